@@ -1,0 +1,12 @@
+namespace NorleRio.Orion.Communication
+{
+    /// <summary>
+    /// Date orders a printer can be set to; ANSI comes first, so it is the default value 0.
+    /// </summary>
+    public enum DateFormatEnum
+    {
+        ANSI,
+        MDY,
+        DMY
+    }
+}

@@ -1,0 +1,15 @@
+namespace NorleRio.Orion.Model
+{
+    using NorleRio.Orion.Resources;
+
+    public enum MeasureUnitEnum
+    {
+        /// <summary>
+        /// Unknown is -1, so Inches is 0 and the default value.
+        /// </summary>
+        Unknown = -1,
+        Inches,
+        Centimeters,
+        Millimeters
+    }
+}
