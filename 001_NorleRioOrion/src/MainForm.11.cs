@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using C1.Win.C1Command;
 using C1.Win.C1Ribbon;
 
-using Neodynamic.WinControls.Barcode;
 
 using NorleRio.Orion.Communication;
 using NorleRio.Orion.UI;

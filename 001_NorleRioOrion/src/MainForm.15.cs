@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using C1.Win.C1Command;
 using C1.Win.C1Ribbon;
 
-using Neodynamic.SDK.Barcode;
 using Neodynamic.WinControls.BarcodeProfessional;
 
 using NorleRio.Orion.Deamon;

@@ -5,7 +5,6 @@ using NorleRio.Orion.Utility;
 using NorleRio.Orion.Model;
 using NorleRio.Orion.UI;
 using NorleRio.Orion.Communication;
-using Neodynamic.SDK.Barcode;
 using C1.Win.C1Ribbon;
 using C1.Win.C1Input;
 using System.Drawing;

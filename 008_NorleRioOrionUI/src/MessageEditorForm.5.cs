@@ -9,7 +9,6 @@ using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms;
 using C1.Win.C1Document;
 using C1.Win.C1Command;
-using C1.Win.C1Ribbon;
 
 using NorleRio.Orion.Model;
 using NorleRio.Orion.Model.PropertyModel;

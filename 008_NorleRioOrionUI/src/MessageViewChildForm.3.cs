@@ -17,7 +17,6 @@ using NorleRio.Orion.Utility;
 using NorleRio.Orion.Communication;
 using NorleRio.Orion.MessageConverter;
 using Spire.Pdf;
-using Spire.Pdf.Fields;
 
 namespace NorleRio.Orion.UI
 {

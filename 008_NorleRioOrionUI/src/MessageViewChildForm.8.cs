@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.IO;
 
 using MindFusion.Diagramming;
+using DrawItemEventArgs = MindFusion.Diagramming.DrawItemEventArgs;
 
 using NorleRio.Orion.Model;
 using NorleRio.Orion.Utility;

@@ -7,6 +7,9 @@ namespace NorleRio.Orion.Communication
     {
         ANSI,
         MDY,
-        DMY
+        DMY,
+
+        // The name the callers use for year-month-day, the ANSI order.
+        YMD = ANSI
     }
 }

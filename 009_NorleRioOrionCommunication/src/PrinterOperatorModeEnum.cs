@@ -8,6 +8,12 @@ namespace NorleRio.Orion.Communication
         Unknown = -1,
         Off = 0,
         On = 1,
-        Persistent = 2
+        Persistent = 2,
+
+        // Names the callers use for the same modes.
+        None = Unknown, NA = Unknown, NotStarted = Unknown, ON_AT_OPERATION_MODE = Unknown,
+        Idle = Off, No = Off, Normal = Off, Production = Off, Prod = Off, Ready = Off, Standby = Off, DoNotChange = Off,
+        OperatorMode = On, Yes = On, TemporaryOn = On, OneTime = On, SystemOperator = On,
+        Persist = Persistent, PersistentOn = Persistent, InkOnly = Persistent, StopSpit = Persistent
     }
 }

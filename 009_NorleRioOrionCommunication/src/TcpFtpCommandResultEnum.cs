@@ -35,6 +35,19 @@ namespace NorleRio.Orion.Communication
         Failure10 = 110,
         InProgress = 200,
         NotSupported = 201,
-        Exception = -100
+        Exception = -100,
+
+        // Names the callers use for the same results and for the bounds of the ranges above.
+        None = Unknown,
+        Ok = Success, OK = Success, SUCCESS = Success, success = Success, Successful = Success,
+        Success_AutoData = Success, GoodMessageStart = Success,
+        GoodMessageEnd = Success10, noNeedToRun = Success10, WarnManualSpeedTooSmall = Success10,
+        Success_PartialContent = InProgress, waiting = InProgress, NoticeMessageStart = InProgress,
+        Error_RetryOperation = Failure, busy = Failure, ErrorMessageStart = Failure, Timeout = Failure, Other = Failure,
+        ErrorMessageEnd = Failure10, invalidInput = Failure10,
+        Error = Exception, retry = Exception,
+        // Results no printer reply is parsed into.
+        AnotherConnectionActive = 202,
+        AlreadyRegistered = 203
     }
 }

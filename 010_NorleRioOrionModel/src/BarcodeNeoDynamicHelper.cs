@@ -429,7 +429,7 @@ namespace NorleRio.Orion.Model
 
 
             bcp.GS1DataStrictValidation = Host.Settings.GS1DataStrictValidation;
-            bcp.Symbology = symbology;
+            bcp.Symbology = (Symbology)symbology;
             string barcodeCode = displayData;
             if (barcode.IsGS1Barcode())
             {
@@ -455,7 +455,7 @@ namespace NorleRio.Orion.Model
             else
                 bcp.BarWidthAdjustment = 0;
 
-            bcp.BearerBarStyle = barcode.BarcodeBearerBars;
+            bcp.BearerBarStyle = (BearerBarStyle)barcode.BarcodeBearerBars;
             if (bcp.BearerBarStyle != BearerBarStyle.None)
             {
                 // A multiplier of 0 means bearer bars 2 narrow bars wide.
@@ -497,7 +497,7 @@ namespace NorleRio.Orion.Model
             else
             {
                 bcp.DisplayCode = true;
-                bcp.CodeAlignment = textPosition;
+                bcp.CodeAlignment = (CodeAlignment)textPosition;
             }
             double height = barcode.BarcodeHeight;
             float hrfontheight = 0;
@@ -1282,7 +1282,7 @@ namespace NorleRio.Orion.Model
             double height = bcp.BarHeight;
             int cc2DHeight = 0;
             string componentBarcode, componentData, supplement;
-            BarcodeElementModel.SplitBarcodeCode(bcp.Symbology, 
+            BarcodeElementModel.SplitBarcodeCode((BarcodeSymbologyEnum)bcp.Symbology, 
                 barCode, out componentBarcode, out componentData, out supplement);
             if (componentData != string.Empty)
             {

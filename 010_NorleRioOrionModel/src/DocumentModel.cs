@@ -1,7 +1,6 @@
 namespace NorleRio.Orion.Model
 {
     using NorleRio.Orion.Utility;
-    using NorleRio.Orion.Resources;
 
     using System;
     using System.ComponentModel;

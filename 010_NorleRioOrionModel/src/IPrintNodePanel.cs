@@ -1,14 +1,10 @@
 namespace NorleRio.Orion.Model
 {
-    using Neodynamic.WinControls.PRODLBL;
 
     using Newtonsoft.Json;
 
     using NorleRio.Orion.Communication;
-    using NorleRio.Orion.Resources;
     using NorleRio.Orion.Utility;
-    using NorleRio.Orion.Utility.WPF;
-    using NorleRio.Orion.Utility.WPF.OptionDialogs;
 
     using System;
     using System.Collections.Generic;

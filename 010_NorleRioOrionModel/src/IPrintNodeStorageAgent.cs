@@ -4,12 +4,10 @@ using System.Windows.Forms;
 
 namespace NorleRio.Orion.Model
 {
-    using Neodynamic.WinControls.PRODLBL;
 
     using Newtonsoft.Json;
 
     using NorleRio.Orion.Communication;
-    using NorleRio.Orion.Resources;
     using NorleRio.Orion.Utility;
 
     public interface IPrintNodeStorageAgent

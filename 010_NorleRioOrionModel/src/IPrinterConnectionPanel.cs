@@ -1,4 +1,3 @@
-using NorleRio.Orion.Resources;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

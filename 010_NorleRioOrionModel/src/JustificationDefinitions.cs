@@ -1,4 +1,3 @@
-using NorleRio.Orion.Resources;
 using NorleRio.Orion.Utility;
 
 namespace NorleRio.Orion.Model

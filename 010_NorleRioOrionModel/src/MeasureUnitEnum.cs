@@ -1,6 +1,5 @@
 namespace NorleRio.Orion.Model
 {
-    using NorleRio.Orion.Resources;
 
     public enum MeasureUnitEnum
     {

@@ -1,5 +1,4 @@
 using NorleRio.Orion.Utility;
-using NorleRio.Orion.Resources;
 using System;
 
 namespace NorleRio.Orion.Model

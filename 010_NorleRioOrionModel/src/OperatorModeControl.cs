@@ -1,4 +1,3 @@
-using NorleRio.Orion.Resources;
 using System;
 
 namespace NorleRio.Orion.Model
@@ -9,7 +8,22 @@ namespace NorleRio.Orion.Model
         TabletOperatorMode = 0,
         ScanAndPrintMode = 1,
         PrintersMonitorMode = 2,
-        PrintNodesMonitorMode = 3
+        PrintNodesMonitorMode = 3,
+
+        // Names of the same modes in Program.cs (/OpMode:), MainForm and the operator mode setup.
+        UnKnown = Unknown,
+        Invalid = Unknown,
+        OPERATORMODE_TABLET = TabletOperatorMode,
+        None = TabletOperatorMode,
+        Normal = TabletOperatorMode,
+        OPERATORMODE_STANDARD = ScanAndPrintMode,
+        ScanAndPrint = ScanAndPrintMode,
+        SingleOnlyNoRun = ScanAndPrintMode,
+        OPERATORMODE_PRINTER = PrintersMonitorMode,
+        PrintersMonitor = PrintersMonitorMode,
+        MultiPrintersNoRun = PrintersMonitorMode,
+        OPERATORMODE_PRINTSTATION = PrintNodesMonitorMode,
+        PrintNodesMonitor = PrintNodesMonitorMode
     }
 
     /// <summary>
@@ -20,7 +34,8 @@ namespace NorleRio.Orion.Model
     {
         None = 0,
         MessageCounter = 0x1,
-        LifetimeCounter = 0x2
+        LifetimeCounter = 0x2,
+        Always = MessageCounter | LifetimeCounter
     }
 
 }

@@ -16,7 +16,7 @@ namespace NorleRio.Orion.Model
         public const string VERSION_XML = "Version.xml";
         public const string VERSION_XML_NEW = "Version.xml.new";
 
-        public static string SQUID_ORION_URL = "https://www.updates-server.example/Orion/";
+        public static string SQUID_ORION_URL = ReBrandHelper.SQUID_ORION_URL;
         public static string SOFTWAREID_ORION = "Orion";
         public static string SOFTWAREID_ORIONTEST = "OrionTest";
         public static string VERSION_XML_BASE_URL = SQUID_ORION_URL;

@@ -1,4 +1,5 @@
 using System;
+using TcpResultTypeEnum = NorleRio.Orion.Communication.TcpFtpCommandResultEnum;
 using System.Windows.Forms;
 using NorleRio.Orion.Communication;
 using System.Drawing;

@@ -9,6 +9,10 @@ namespace NorleRio.Orion.Model
         Photocell = 0,
         NotAvailable = 1,
         PrintheadTexture = 2,
-        NorleRioLogo = 100
+        NorleRioLogo = 100,
+
+        Other_Arrow = Photocell,
+        Exclamation = NotAvailable,
+        PrintheadBackground = PrintheadTexture
     }
 }

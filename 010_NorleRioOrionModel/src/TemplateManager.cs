@@ -205,7 +205,7 @@ namespace NorleRio.Orion.Model
                     {
                         // A failed extraction aborts the whole Load. Templates added before it
                         // stay registered.
-                        if (!PrintNodeManager.StorageAgent.ExtractMessageFiles(templateFile, out tempFolder))
+                        if (!PrintNodeManager.StorageAgent.ExtractMessageFiles(templateFile, ref tempFolder))
                             throw new Exception(string.Format("Failed to extract template file: {0}", templateFile));
                         string configFile = FileIOUtility.NormalizeFolderName(tempFolder) + TemplateManager.CONFIG_FILE_NAME;
 
@@ -251,7 +251,7 @@ namespace NorleRio.Orion.Model
         {
             // This returns before any argument checks, so a missing folder is only reported when
             // an update is needed.
-            if (!NorleRio.Orion.Communication.Host.NeedUpdateTemplatePrinterConfig()) return;
+            if (!Host.NeedUpdateTemplatePrinterConfig()) return;
 
 
             if (string.IsNullOrEmpty(folderName))
@@ -295,7 +295,7 @@ namespace NorleRio.Orion.Model
 
                         try
                         {
-                            if (!PrintNodeManager.StorageAgent.ExtractMessageFiles(templateFile, out tempFolder))
+                            if (!PrintNodeManager.StorageAgent.ExtractMessageFiles(templateFile, ref tempFolder))
                                 throw new Exception(string.Format("Failed to extract template file: {0}", templateFile));
                             string configFile = FileIOUtility.NormalizeFolderName(tempFolder) + TemplateManager.CONFIG_FILE_NAME;
 

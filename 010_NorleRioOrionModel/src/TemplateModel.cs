@@ -623,7 +623,7 @@ namespace NorleRio.Orion.Model
 						pl.SetProperty("ImageFolderName", FileIOUtility.NormalizeFolderName(System.IO.Path.GetDirectoryName(templateFilename) + "\\Images\\" + pl.GetProperty("FolderName")));
 					}
 
-					if (!GeneralUtility.TryParseStringToFloat(tmplVersion, out _templateVersion))
+					if (!GeneralUtility.TryParseStringToFloat(tmplVersion, ref _templateVersion))
 					{
 						// An unparsable version counts as 1, so every printhead gets the invert
 						// upgrade for versions below 2.

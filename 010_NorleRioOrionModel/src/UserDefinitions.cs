@@ -2,12 +2,20 @@ using NorleRio.Orion.Utility;
 
 namespace NorleRio.Orion.Model
 {
+    /// <summary>
+    /// The user editor lists the roles in value order and casts its index: the equipment
+    /// administrator (every feature) first. The second names are the ones callers also use.
+    /// </summary>
     public enum UserRoleEnum
     {
         Unknown = -1,
-        Administrator = 0,
-        Supervisor = 1,
-        Operator = 2
+        EquipmentAdministrator = 0,
+        Administrator = 1,
+        User = 2,
+
+        Admin = EquipmentAdministrator,
+        Supervisor = Administrator,
+        Operator = User
     }
 
     /// <summary>
@@ -76,6 +84,38 @@ namespace NorleRio.Orion.Model
         OpModeEditMessage,
         OpModeDeleteMessage,
         OpModeInputUserData,
-        OpModeStartStopPrint
+        OpModeStartStopPrint,
+
+        // Design-mode administration and the operator mode's printhead pages.
+        Administration = 2301,
+        SystemSettingEditor,
+        CancelCloseApplication,
+        ACCESS_PREVIOUS_PRINT_MODE,
+        ACCESS_PRINTHEAD_WAVEFORM,
+        ACCESS_PRINTHEAD_TEMPERATURE,
+        ACCESS_PRINTHEAD_VOLTAGE,
+
+        // Names the forms use for the features above.
+        UserLoginEditor = EnableSecurityMode,
+        ArtworkEditor = DesignMode,
+        CoPilotSetting = PrinterType_CoPilot,
+        SoloPilotSetting = PrinterType_SoloPilot,
+        CIJSetting = PrinterType_CIJ,
+        JetlineSetting = PrinterType_Jetline,
+        UserFeatureReturntoDesignMode = DesignMode,
+        OperatorModeReturnToDesignMode = DesignMode,
+        UserFeatureOperatorModeExit = ExitOrionFromOpMode,
+        ExitApplication = ExitOrionFromOpMode,
+        ResetProductCounter = OpMode_RESETPRODCOUNTER,
+        Tablet_MessageTab = OpModeMessageOperation,
+        DeleteLog = OpModeClearAlarmLog,
+        Tablet_CounterInfoButton = OpModeCounterInfo,
+        Tablet_MessageNew = OpModeNewMessage,
+        Tablet_MessageEdit = OpModeEditMessage,
+        CanRunTabletOpMsgAndMessageEditor = OpModeEditMessage,
+        Tablet_MessageDelete = OpModeDeleteMessage,
+        Tablet_UserDataButton = OpModeInputUserData,
+        PrintingUserData = OpModeInputUserData,
+        PrintingStartStop = OpModeStartStopPrint
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using NorleRio.Orion;
+using NorleRio.Orion.Utility;
 
 namespace NorleRio.Orion.OrionHelper
 {

@@ -9,7 +9,7 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
 using NorleRio.TcpUtility.Communication;
-using NorleRio.TcpUtility.Utility;
+using NorleRio.Orion.Utility;
 namespace NorleRio.TcpUtility.TcpUtility
 {
     /// <summary>
@@ -223,7 +223,7 @@ namespace NorleRio.TcpUtility.TcpUtility
                     timeout = DEFAULT_COMMAND_TIMEOUT_DBSERVER;
                 }
 
-                tcpConnection.SendTcpCommand(command, ref result, timeout);
+                tcpConnection.SendTcpCommand(command, out result, timeout);
 
                 string activeRawCommand;
                 // Hex commands are saved in their wrapped, normalized form so picking them later
@@ -694,12 +694,12 @@ namespace NorleRio.TcpUtility.TcpUtility
 
             if (fileLog != null)
             {
-                fileLog.LogTcpRequesting(e.Input, e.UIMessage);
+                fileLog.LogTcpRequesting(e.Input, e.UIMessage, false);
             }
 
             if (monitor != null)
             {
-                monitor.LogTcpRequesting(e.Input, e.UIMessage);
+                monitor.LogTcpRequesting(e.Input, e.UIMessage, false);
             }
 
             // The events fire during blocking calls on the UI thread; DoEvents lets the log view
@@ -740,11 +740,11 @@ namespace NorleRio.TcpUtility.TcpUtility
 
             if (fileLog != null)
             {
-                fileLog.LogTcpRequesting(e.Input, e.UIMessage);
+                fileLog.LogTcpRequesting(e.Input, e.UIMessage, false);
             }
             if (monitor != null)
             {
-                monitor.LogTcpRequesting(e.Input, e.UIMessage);
+                monitor.LogTcpRequesting(e.Input, e.UIMessage, false);
             }
 
             System.Windows.Forms.Application.DoEvents();
@@ -782,11 +782,11 @@ namespace NorleRio.TcpUtility.TcpUtility
 
             if (fileLog != null)
             {
-                fileLog.LogTcpRequesting(e.Input, e.UIMessage);
+                fileLog.LogTcpRequesting(e.Input, e.UIMessage, false);
             }
             if (monitor != null)
             {
-                monitor.LogTcpRequesting(e.Input, e.UIMessage);
+                monitor.LogTcpRequesting(e.Input, e.UIMessage, false);
             }
 
             System.Windows.Forms.Application.DoEvents();
@@ -1546,9 +1546,13 @@ namespace NorleRio.TcpUtility.TcpUtility
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);
-            IntPtr systemMenuHandle = GetSystemMenu(this.Handle, false);
-            AppendMenu(systemMenuHandle, MF_SEPARATOR, 0, string.Empty);
-            AppendMenu(systemMenuHandle, MF_STRING, SYSMENU_ABOUT_ID, "&About TCP Utility…");
+            try
+            {
+                IntPtr systemMenuHandle = GetSystemMenu(this.Handle, false);
+                AppendMenu(systemMenuHandle, MF_SEPARATOR, 0, string.Empty);
+                AppendMenu(systemMenuHandle, MF_STRING, SYSMENU_ABOUT_ID, "&About TCP Utility…");
+            }
+            catch (EntryPointNotFoundException) { /* no Win32 system menu (Mono): no About item */ }
         }
 
         // to capture user click on About menu item

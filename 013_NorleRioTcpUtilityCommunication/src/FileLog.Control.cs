@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.IO;
 
-using NorleRio.TcpUtility.Utility;
+using NorleRio.Orion.Utility;
 
 namespace NorleRio.TcpUtility.Communication
 {

@@ -1,7 +1,7 @@
 using System.Text;
 using System.IO;
 
-using NorleRio.TcpUtility.Utility;
+using NorleRio.Orion.Utility;
 
 namespace NorleRio.TcpUtility.Communication
 {

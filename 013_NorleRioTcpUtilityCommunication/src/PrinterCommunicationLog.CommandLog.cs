@@ -1,6 +1,6 @@
 using System;
 using System.Text;
-using NorleRio.TcpUtility.Utility;
+using NorleRio.Orion.Utility;
 
 namespace NorleRio.TcpUtility.Communication
 {

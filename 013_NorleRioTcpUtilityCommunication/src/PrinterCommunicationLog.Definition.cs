@@ -1,5 +1,5 @@
 using System;
-using NorleRio.TcpUtility.Utility;
+using NorleRio.Orion.Utility;
 
 namespace NorleRio.TcpUtility.Communication
 {

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using NorleRio.TcpUtility.Communication.Properties;
-using NorleRio.TcpUtility.Utility;
+using NorleRio.Orion.Utility;
 
 namespace NorleRio.TcpUtility.Communication
 {

@@ -6,7 +6,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 
-using NorleRio.TcpUtility.Utility;
+using NorleRio.Orion.Utility;
 using System.Diagnostics;
 
 namespace NorleRio.TcpUtility.Communication
