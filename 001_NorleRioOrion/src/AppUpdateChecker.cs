@@ -525,7 +525,7 @@ namespace NorleRio.Orion
 
             InitializeProductItems();
 
-            string remoteVersionFileFolder = ProductVersionDataModel.SQUID_ORION_URL;
+            string remoteVersionFileFolder = Host.ReBrandHelperInstance.VersionXmlBaseURL;
             List<DownloadFileJob> versionDownLoadFileList = new List<DownloadFileJob>();
             DownloadFileJob versionDownloadJob = new DownloadFileJob();
             versionDownloadJob.Id = "Version.xml";

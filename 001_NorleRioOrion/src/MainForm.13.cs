@@ -6,22 +6,13 @@ using System.Windows.Forms;
 using C1.Win.C1Command;
 using C1.Win.C1Ribbon;
 using NorleRio.Orion.Communication;
-using NorleRio.Orion.Countries;
 using NorleRio.Orion.Model;
 using NorleRio.Orion.UI;
-using NorleRio.Orion.UISquidCheckLog.Core;
-using NorleRio.Orion.UISquidCheckLog.Model;
 using NorleRio.Orion.UIMessageEditor;
-using NorleRio.Orion.UIPrintNodeEditor;
 using NorleRio.Orion.Utility;
 using NorleRio.Orion.Properties;
 using Neodynamic.WinControls.BarcodeProfessional;
 using NorleRio.Orion.UIAutoDataServer;
-using NorleRio.Orion.UIAutoDataServer.Core;
-using NorleRio.Orion.UIAutoDataServer.Model;
-using NorleRio.Orion.UIDbMessageServer.Core;
-using NorleRio.Orion.UIDbMessageServer.Model;
-using NorleRio.Orion.UIRESTApiServer.Core;
 using NorleRio.Orion.UIOperatorTablet;
 
 namespace NorleRio.Orion

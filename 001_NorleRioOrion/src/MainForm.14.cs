@@ -5,12 +5,10 @@ using System.Net.NetworkInformation;
 using NorleRio.Orion.Model;
 using NorleRio.Orion.Communication;
 using NorleRio.Orion.UI;
-using NorleRio.Orion.UI.Model;
 using NorleRio.Orion.Properties;
 using NorleRio.Orion.Utility;
 using System.Resources;
 using C1.Win.C1Ribbon;
-using NorleRio.Orion.UIMessageEditor.Model;
 using C1.Win.C1Command;
 using NorleRio.Orion.UIMessageEditor;
 

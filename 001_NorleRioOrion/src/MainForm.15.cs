@@ -10,7 +10,6 @@ using C1.Win.C1Ribbon;
 
 using Neodynamic.WinControls.BarcodeProfessional;
 
-using NorleRio.Orion.Deamon;
 using NorleRio.Orion.Model;
 using NorleRio.Orion.UI;
 using NorleRio.Orion.UIAutoDataServer;
@@ -21,7 +20,6 @@ using NorleRio.Orion.UIDbMessageServer;
 using NorleRio.Orion.UISquidCheckLog;
 using NorleRio.Orion.Utility;
 
-using Message = NorleRio.Orion.Model.Message;
 
 namespace NorleRio.Orion
 {

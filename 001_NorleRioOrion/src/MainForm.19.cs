@@ -13,18 +13,11 @@ using NorleRio.Orion.Model;
 using NorleRio.Orion.Utility;
 using C1.Win.C1Ribbon;
 using C1.Win.C1Command;
-using NorleRio.Orion.Model.Printers.PrinterManagementLib;
-using NorleRio.Orion.Model.Printers;
-using NorleRio.Orion.Model.MessageMapping.MessageDatabase;
-using NorleRio.Orion.Model.DataFormatting;
-using NorleRio.Orion.Model.MessageMapping;
-using NorleRio.Orion.Model.MessageMapping.AutoData;
 
 namespace NorleRio.Orion
 {
     public partial class MainForm : C1RibbonForm, IMessageFilter
     {
-        private delegate void OpenMessageFileDelegate(List<string> files);
 
         private void OpenMessageFiles(List<string> files)
         {
@@ -661,7 +654,7 @@ namespace NorleRio.Orion
                     if (!this.PromptToCreateFirstPrintNodeAndPrinter())
                     {
                         if (Host.Settings.ShowOperatorModeOnStartup ||
-                            Host.CommandLineStartOperatorMode != OrionApplicationModes.None)
+                            Host.CommandLineStartOperatorMode != OperatorModeEnum.Unknown)
                         {
                             Host.LogRunningStatus("  Start Operator Mode...", true);
                             startedOperatorMode = true;

@@ -8,15 +8,10 @@ using C1.Win.C1Ribbon;
 using Neodynamic.WinControls.BarcodeProfessional;
 
 using NorleRio.Orion.UI;
-using NorleRio.Orion.RESTApi;
 using NorleRio.Orion.Utility;
 using NorleRio.Orion.Properties;
 using NorleRio.Orion.Model;
 using NorleRio.Orion.Communication;
-using NorleRio.Orion.SquidCheckLog;
-using NorleRio.Orion.Guardian;
-using NorleRio.Orion.Main.Controls;
-using NorleRio.Orion.DbMsgServer;
 using IPAddressControlLib;
 
 namespace NorleRio.Orion

@@ -1,14 +1,11 @@
 #region Using Directives
 
-using NorleRio.Orion.BarcodeModelMigrator;
 using C1.Win.C1Command;
 using C1.Win.C1Ribbon;
 using NorleRio.Orion.Communication;
-using NorleRio.Orion.Communication.CommunicationProviders;
 
-using NorleRio.Orion.Communication.CommunicationProviders.PlatinumMediaTradeIn;
 using NorleRio.Orion.Model;
-using NorleRio.Orion.Model.Host;
+using static NorleRio.Orion.Model.Host;
 using NorleRio.Orion.UI;
 using NorleRio.Orion.Utility;
 using System;
@@ -24,17 +21,9 @@ using System.Text;
 using System.Timers;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using ProgressBar = NorleRio.Orion.UI.ProgressBar;
-using NorleRio.MonthlyCodes;
-using NorleRio.Orion.UI.SharedControlsForm;
 using NorleRio.Orion.UIAutoDataServer;
-using NorleRio.Orion.UIBatchSerialNumberListManager;
-using NorleRio.Orion.UIDbMessageServer.SqlServerMessageLinkQuery;
 using NorleRio.Orion.UIRESTApiServer;
 using NorleRio.Orion.UIOperatorTablet;
-using NorleRio.Orion.UIDailyReportPrinterSetting;
-using NorleRio.Orion.UISyncInkMixer;
-using TransferBitmapFile = NorleRio.Orion.Communication.TransferBitmapFile;
 
 #endregion
 

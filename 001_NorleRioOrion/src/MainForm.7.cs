@@ -19,24 +19,6 @@ namespace NorleRio.Orion
 {
     public partial class MainForm : C1RibbonForm, IMessageFilter
     {
-        private RibbonComboBox ribbonComboBox_Data_Embed;
-        private RibbonButton ribbonButton_Data_Embed;
-        private RibbonToggleButton ribbonToggleButton_Text_LeftJustified;
-        private RibbonToggleButton ribbonToggleButton_Text_CenterJustified;
-        private RibbonToggleButton ribbonToggleButton_Text_RightJustified;
-        private C1DockingTabPage messageExplorerTabPage;
-        private C1DockingTabPage printNodesTabPage;
-        private C1DockingTab connectionsDockingTab;
-        private RibbonToggleButton ribbonToggleButton_Text_Justify;
-        private RibbonToggleButton ribbonToggleButton_Text_AlignTop;
-        private RibbonToggleButton ribbonToggleButton_Text_AlignMiddle;
-        private RibbonToggleButton ribbonToggleButton_Text_AlignBottom;
-        private RibbonCheckBox ribbonCheckBox_Text_AllowSetHeight;
-        private RibbonCheckBox ribbonCheckBox_Text_AutoFontSize;
-        private RibbonNumericBox ribbonNumericBox_Text_MaxFontSize;
-        private DocumentContainer _mdiContainer;
-        private IPrintNodePanel _printNodePanel;
-        private AppUpdateChecker _appUpdateChecker;
         /// <summary>
         /// Set ribbon data of a text element
         /// </summary>

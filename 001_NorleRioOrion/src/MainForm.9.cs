@@ -12,10 +12,7 @@ using C1.Win.C1Ribbon;
 using Neodynamic.WinControls.BarcodeProfessional;
 
 using NorleRio.Orion.Utility;
-using NorleRio.Orion.Utility.GraphicElement;
 using NorleRio.Orion.Model;
-using NorleRio.Orion.Model.DataProviders;
-using NorleRio.Orion.Model.Events;
 using NorleRio.Orion.UI;
 using NorleRio.Orion.UISquidCheckLog;
 using NorleRio.Orion.UIOperatorTablet;

@@ -6,10 +6,7 @@ using C1.Win.C1Ribbon;
 using NorleRio.Orion.Communication;
 using NorleRio.Orion.Model;
 using NorleRio.Orion.UI;
-using NorleRio.Orion.Service;
-using NorleRio.Orion.Model.CustomException;
 using System.Drawing;
-using NorleRio.Orion.Model.Utility;
 
 namespace NorleRio.Orion
 {

@@ -5,14 +5,13 @@ using C1.Win.C1Ribbon;
 using C1.Win.C1Command;
 using NorleRio.Orion.Utility;
 using NorleRio.Orion.Model;
-using NorleRio.Orion.Model.MessageModel;
+using static NorleRio.Orion.Model.MessageModel;
 using Model = NorleRio.Orion.Model;
 using CommModel = NorleRio.Orion.Communication;
 using NorleRio.Orion.UIMessageEditor;
 using Host = NorleRio.Orion.Model.Host;
 using Utility = NorleRio.Orion.Utility;
 using UI = NorleRio.Orion.UI;
-using UtilityKey = NorleRio.Orion.Utility.Key;
 using NorleRio.Orion.Communication;
 #endregion
 

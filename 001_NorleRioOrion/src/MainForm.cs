@@ -4,13 +4,10 @@ using C1.Win.C1Ribbon;
 using System.Drawing.Drawing2D;
 using System.Threading;
 
-using NorleRio.Orion.Office;
 using NorleRio.Orion.UI;
 using NorleRio.Orion.Communication;
 using NorleRio.Orion.Model;
 using NorleRio.Orion.Utility;
-using NorleRio.Orion.Utility.CryptoLicense;
-using NorleRio.Orion.Option;
 
 namespace NorleRio.Orion
 {

@@ -13,7 +13,7 @@ using C1.Win.C1FlexGrid;
 using NorleRio.Orion.UI.General;
 using System.Reflection;
 using System.Drawing.Printing;
-using NorleRio.Orion.Model.PrinterConnectionModel;
+using static NorleRio.Orion.Model.PrinterConnectionModel;
 
 namespace NorleRio.Orion.UIDbMessageServer
 {

@@ -76,12 +76,12 @@ namespace NorleRio.Orion.UIDbMessageServer
       int stepOnXInByte, stepOnY;
       // The pixel bytes are read with 0xFF as the fill value, and each loaded image is then drawn
       // into its own band starting at row nozzle * i.
-      byte[] dataInBits = mergedBitmap.GetBitmapDataInBytes(out stepOnXInByte, out stepOnY, 0xFF);
+      byte[] dataInBits = MonoBitmapDotMatrixHelper.GetBitmapDataInBytes(mergedBitmap, out stepOnXInByte, out stepOnY, 0xFF);
       for (int i = 0; i < bitmaps.Length; ++i)
       {
         if (bitmaps[i] != null)
         {
-          bitmaps[i].SetBitmapOnBitmapBits(/*isDot*/true, dataInBits, stepOnXInByte, stepOnY, ((i < printheadMargins.Length) ? (printheadMargins[i] - margin) : -1), nozzle * i, 0, 0, false);
+          MonoBitmapDotMatrixHelper.SetBitmapOnBitmapBits(bitmaps[i], /*isDot*/true, dataInBits, stepOnXInByte, stepOnY, ((i < printheadMargins.Length) ? (printheadMargins[i] - margin) : -1), nozzle * i, 0, 0, false);
           // Each source bitmap is disposed as soon as it has been copied into the byte buffer.
           bitmaps[i].Dispose();
         }
@@ -105,7 +105,7 @@ namespace NorleRio.Orion.UIDbMessageServer
       
       // The bytes must be written back before the dot pattern is applied, because ApplyDotPattern
       // works on the bitmap rather than on the buffer.
-      mergedBitmap.SetBitmapDataFromBytes(dataInBits);
+      MonoBitmapDotMatrixHelper.SetBitmapDataFromBytes(mergedBitmap, dataInBits);
 
       if (printer.PrinterType.IsDODPrinter())
       {
@@ -113,7 +113,7 @@ namespace NorleRio.Orion.UIDbMessageServer
         // ApplyDotPattern returns a new bitmap, so the old one is disposed to release its GDI
         // handle.
         Bitmap previousBitmap = mergedBitmap;
-        mergedBitmap = mergedBitmap.ApplyDotPattern(pattern, printer.Configuration.CharacterWidthPercentage);
+        mergedBitmap = MonoBitmapDotMatrixHelper.ApplyDotPattern(mergedBitmap, pattern, printer.Configuration.CharacterWidthPercentage);
         previousBitmap.Dispose();
       }
 
@@ -122,19 +122,19 @@ namespace NorleRio.Orion.UIDbMessageServer
       // placeholder sits 2 rows into the failed head's band and carries the 1-based head number.
       if (showBlank4ErrorBitmap)
       {
-        dataInBits = mergedBitmap.GetBitmapDataInBytes(out stepOnXInByte, out stepOnY, 0x00);
+        dataInBits = MonoBitmapDotMatrixHelper.GetBitmapDataInBytes(mergedBitmap, out stepOnXInByte, out stepOnY, 0x00);
         for (int i = 0; i < gotBitmaps.Length; ++i)
         {
           if (!gotBitmaps[i])
           {
             using (Bitmap previewFailBitmap = CreatePrintPreviewFailureBitmap(300, 38, i + 1))
             {
-              previewFailBitmap.SetBitmapOnBitmapBits(false, dataInBits, stepOnXInByte, stepOnY, 0, nozzle * i + 2, 0, 0, false);
+              MonoBitmapDotMatrixHelper.SetBitmapOnBitmapBits(previewFailBitmap, false, dataInBits, stepOnXInByte, stepOnY, 0, nozzle * i + 2, 0, 0, false);
             }
           }
         }
 
-        mergedBitmap.SetBitmapDataFromBytes(dataInBits);
+        MonoBitmapDotMatrixHelper.SetBitmapDataFromBytes(mergedBitmap, dataInBits);
       }
 
       return mergedBitmap;

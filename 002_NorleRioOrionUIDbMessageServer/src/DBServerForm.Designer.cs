@@ -2,24 +2,6 @@ namespace NorleRio.Orion.UIDbMessageServer
 {
     public partial class DBServerForm : NorleRio.Orion.UI.OrionFormBase, NorleRio.Orion.Model.IServerModule
     {
-        /// <summary>
-        /// Required designer variable.
-        /// </summary>
-        private System.ComponentModel.IContainer components = null;
-
-        /// <summary>
-        /// Clean up any resources being used.
-        /// </summary>
-        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
         #region Windows Form Designer generated code
 
         /// <summary>
@@ -548,60 +530,5 @@ namespace NorleRio.Orion.UIDbMessageServer
         }
 
         #endregion
-
-        private System.Windows.Forms.TableLayoutPanel mainTableLayoutPanel;
-        private System.Windows.Forms.Label serverStatusLabel;
-        private System.Windows.Forms.SplitContainer serverSplitContainer;
-        private System.Windows.Forms.TableLayoutPanel serverLogTableLayoutPanel;
-        private NorleRio.Orion.UI.RichTextBox50W serverLogRichTextBox;
-        private System.Windows.Forms.TableLayoutPanel serverOperationTableLayoutPanel;
-        private System.Windows.Forms.ToolStripStatusLabel statusToolStripStatusLabel;
-        private System.Windows.Forms.ToolStripStatusLabel messageCountToolStripStatusLabel;
-        private System.Windows.Forms.StatusStrip serverStatusStrip;
-        private System.Windows.Forms.TabControl printerTabControl;
-        private System.Windows.Forms.TabPage printersTabPage;
-        private System.Windows.Forms.TableLayoutPanel printersTableLayoutPanel;
-        private System.Windows.Forms.Button sendMessageButton;
-        private C1.Win.C1FlexGrid.C1FlexGrid printersFlexGrid;
-        private System.Windows.Forms.Button clearPrinterMessagesButton;
-        private System.Windows.Forms.ToolStripStatusLabel datetimeToolStripStatusLabel;
-        private System.Windows.Forms.Timer serverTimer;
-        private System.Windows.Forms.ToolStripStatusLabel serverStatusToolStripStatusLabel;
-        private System.Windows.Forms.ImageList printerStatusImageList;
-        private System.Windows.Forms.ImageList printerOperationImageList;
-        private System.Windows.Forms.Button startMonitorPrinterButton;
-        private System.Windows.Forms.Button stopMonitorPrinterButton;
-        private System.Windows.Forms.ContextMenuStrip tabPageContextMenuStrip;
-        private System.Windows.Forms.ToolStripMenuItem stopMonitor2ToolStripMenuItem;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
-        private System.Windows.Forms.ToolStripMenuItem refreshPrintStatus2ToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem refreshPrintBitmap2ToolStripMenuItem;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
-        private System.Windows.Forms.ToolStripMenuItem clearPrinterMessages2ToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem sendMessageToPrinter2ToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem exportMessageToUSBStick2ToolStripMenuItem;
-        private System.Windows.Forms.ContextMenuStrip bitmapContextMenuStrip;
-        private System.Windows.Forms.ToolStripMenuItem saveBitmapToFileToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem printBitmapToolStripMenuItem;
-        private System.Windows.Forms.Button exportMessageButton;
-        private System.Windows.Forms.ContextMenuStrip exportMessageContextMenuStrip;
-        private System.Windows.Forms.ToolStripMenuItem exportToUSBStickToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem exportToShareFolderToolStripMenuItem;
-        private System.Windows.Forms.ContextMenuStrip printerContextMenuStrip;
-        private System.Windows.Forms.ToolStripMenuItem startMonitorToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem stopMonitorToolStripMenuItem;
-        private System.Windows.Forms.ToolStripSeparator separatorToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem refreshPrintStatusToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem refreshPrintBitmapToolStripMenuItem;
-        private System.Windows.Forms.ToolStripSeparator separator2ToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem clearPrinterMessagesToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem sendMessageToPrinterToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem exportMessageToUSBStickToolStripMenuItem;
-        private System.Windows.Forms.ToolStripStatusLabel serverIdToolStripStatusLabel;
-        private System.Windows.Forms.Button jobFileWatcherButton;
-        private System.Windows.Forms.Button startServerButton;
-        private System.Windows.Forms.Button stopServerButton;
-        private System.Windows.Forms.Button serverSettingsButton;
-        private System.Windows.Forms.Button dataIdMessageMapButton;
     }
 }

@@ -191,7 +191,7 @@ namespace NorleRio.Orion.UIDbMessageServer
             Cursor.Current = Cursors.WaitCursor;
 
             //Export Options file
-            if (!PrinterCopyingFilesList.CreateExportOptionFile(messageFileFolder, operation, ref exportFileFile))
+            if (!PrinterCopyingFilesList.CreateExportOptionFile(messageFileFolder, operation, out exportFileFile))
             {
                 message = "Failed to create Export Options file - " + exportFileFile;
                 throw new Exception(message);

@@ -117,7 +117,7 @@ namespace NorleRio.Orion.UIDbMessageServer
                     bool saveDataSource = (bool)retVal[1];
                     // Only a source with a real DBMS can be saved to the manager, but any returned
                     // source, even null, replaces the current one.
-                    if (dataSource != null && dataSource.DBMS != DBMSType.None)
+                    if (dataSource != null && dataSource.DBMS != DBMSTypeEnum.None)
                     {
                         if (saveDataSource)
                         {               

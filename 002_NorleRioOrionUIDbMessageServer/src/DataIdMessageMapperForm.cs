@@ -546,7 +546,7 @@ namespace NorleRio.Orion.UIDbMessageServer
 			List<string> selectedPrinterNames = null;
 			// When the user cancels, no row is changed. The existing message of the current row is
 			// offered as the starting selection.
-			if (!Host.PrintNodePanelInstance.SelectMessage(oldNode, title, false, false, oldPrinter, ref oldMachine, ref selectedPrinterNames))
+			if (!Host.PrintNodePanelInstance.SelectMessage(oldNode, title, false, false, oldPrinter, out oldMachine, out selectedPrinterNames))
 			{
 				return;
 			}
@@ -621,7 +621,7 @@ namespace NorleRio.Orion.UIDbMessageServer
 
 			string title = ThisUtils.GetResourceString("DATAIDMAPPER_TITLE_SELECTDEFAULTMESSAGE");
 			List<string> selectedPrinterNames = null;
-			if (!Host.PrintNodePanelInstance.SelectMessage(oldNode, title, false, false, oldPrinter, ref oldMachine, ref selectedPrinterNames))
+			if (!Host.PrintNodePanelInstance.SelectMessage(oldNode, title, false, false, oldPrinter, out oldMachine, out selectedPrinterNames))
 			{
 				return;
 			}

@@ -12,7 +12,6 @@ using NorleRio.Orion.UI;
 using NorleRio.Orion.Model;
 using NorleRio.Orion.UI.LabelDesignSystem;
 using NorleRio.Orion.Utility;
-using NorleRio.Orion.UIDbMessageServer.Commands.PrintStation;
 
 namespace NorleRio.Orion.UIDbMessageServer
 {

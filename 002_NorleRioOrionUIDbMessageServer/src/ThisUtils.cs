@@ -29,6 +29,14 @@ namespace NorleRio.Orion.UIDbMessageServer
                 return str;
         }
 
+        /// <summary>
+        /// The resource string of this name, formatted with args (as GetResourceString).
+        /// </summary>
+        public static string ToResourceString(this string name, params object[] args)
+        {
+            return GetResourceString(name, args);
+        }
+
         public static System.Drawing.Image GetResourceImage(string name)
         {
             object o = ThisResourceManager.GetObject(name);

@@ -176,23 +176,23 @@ namespace NorleRio.Orion.UIMessageEditor
                 if (customDateEditor.DialogResult == DialogResult.OK)
                 {
                     customDateEditor.GetData(
-                        ref _amPm1Char,
-                        ref _amPm2Char,
-                        ref _firstWeekofYearNumber,
-                        ref _firstWeekdayNumber,
-                        ref _firstWeekdayName,
-                        ref _weekday1Char,
-                        ref _weekday3Char,
-                        ref _weekdayName,
-                        ref _month1Char,
-                        ref _month3Char,
-                        ref _monthName,
-                        ref _custom1CharDayString,
-                        ref _hour1Char,
-                        ref _timeDigits,
-                        ref _enableDateDigit,
-                        ref _enableWeekDigit,
-                        ref _enableTimeDigit);
+                        out _amPm1Char,
+                        out _amPm2Char,
+                        out _firstWeekofYearNumber,
+                        out _firstWeekdayNumber,
+                        out _firstWeekdayName,
+                        out _weekday1Char,
+                        out _weekday3Char,
+                        out _weekdayName,
+                        out _month1Char,
+                        out _month3Char,
+                        out _monthName,
+                        out _custom1CharDayString,
+                        out _hour1Char,
+                        out _timeDigits,
+                        out _enableDateDigit,
+                        out _enableWeekDigit,
+                        out _enableTimeDigit);
 
                     generalUIDataChangedEventHandler(sender, e);
                 }

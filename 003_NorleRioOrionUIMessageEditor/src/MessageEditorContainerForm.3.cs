@@ -6,7 +6,6 @@ using NorleRio.Orion.Model;
 using NorleRio.Orion.UI;
 using NorleRio.Orion.Communication;
 using C1.Win.C1Ribbon;
-using C1.Win.C1Input;
 using System.Drawing;
 
 namespace NorleRio.Orion.UIMessageEditor

@@ -18,8 +18,6 @@ namespace NorleRio.Orion.UIMessageEditor
     {
         #region Private members
 
-        private System.ComponentModel.IContainer components = null;
-
         private C1.Win.C1Ribbon.C1Ribbon _hostRibbon = null;
         private NorleRio.Orion.UI.MessageEditorForm _editor = null;
         private NorleRio.Orion.Model.MessageModel _message = null;

@@ -7,7 +7,6 @@ using System.Data.OleDb;
 using System.IO;
 using NorleRio.Orion.Model;
 using NorleRio.Orion.MessageConverter.Properties;
-using NorleRio.Orion.Utilities;
 
 #endregion
 

@@ -636,7 +636,7 @@ namespace NorleRio.Orion.MessageConverter
                 retElement.SetWeekdays(sWeekdays); //set Weekdays format.
                 retElement.Set1CharWeekdays(s1CharWeekdays); //set start character of 1 character Weekdays format.
                 retElement.Set3CharWeekdays(s3CharWeekdays); //set start character of 3 characters Weekdays format.
-                retElement.DisplayLeadingSecondsDuringPrintTime = Host.Settings.GetBoolOption(OrionConfigHelper.SectionKeyName_GlobalSetting, "DisplaySecondsDuringPrintTime");
+                retElement.DisplayLeadingSecondsDuringPrintTime = Host.Settings.GetBoolOption(OrionConfigHelper.SectionKeyName_GlobalSetting, "DisplaySecondsDuringPrintTime", false);
                 retElement.Custom1CharDayString = sCustom1CharDayString; //set custom 1 character Days format.
                 retElement.FirstWeekofYearNumber = iFirstWeekOfYearNumber; //set week of year numbering style.
                 retElement.FirstWeekdayName = sFirstWeekdayName; //set weekday name for ISO-8601 format.

@@ -561,8 +561,8 @@ namespace NorleRio.Orion.MessageConverter
             }
             else if (cmdIdentity == 'C')
             {
-                // code 49
-                sym = BarcodeSymbologyEnum.Code49;
+                // code 128
+                sym = BarcodeSymbologyEnum.Code128;
 
                 // set height, no. of dots
                 height = ProcessCommand_SetBarcode_Height(command, 1);

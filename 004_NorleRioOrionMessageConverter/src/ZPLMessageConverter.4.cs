@@ -949,7 +949,7 @@ namespace NorleRio.Orion.MessageConverter
 
                     for (i = 0; i < cmdData.Length; i++)
                     {
-                        numData[i] = Convert.ToInt64(cmdData[i].Substring(guessStart, guessEnd - guessStart + 1), 8);
+                        numData[i] = System.Convert.ToInt64(cmdData[i].Substring(guessStart, guessEnd - guessStart + 1), 8);
                     }
                 }
                 else if (GeneralUtility.IsAllDigitChar(diffPattern))
@@ -980,7 +980,7 @@ namespace NorleRio.Orion.MessageConverter
 
                     for (i = 0; i < cmdData.Length; i++)
                     {
-                        numData[i] = Convert.ToInt64(cmdData[i].Substring(guessStart, guessEnd - guessStart + 1), 10);
+                        numData[i] = System.Convert.ToInt64(cmdData[i].Substring(guessStart, guessEnd - guessStart + 1), 10);
                     }
                 }
                 else if (GeneralUtility.IsAllHexChar(diffPattern))
@@ -1010,7 +1010,7 @@ namespace NorleRio.Orion.MessageConverter
 
                     for (i = 0; i < cmdData.Length; i++)
                     {
-                        numData[i] = Convert.ToInt64(cmdData[i].Substring(guessStart, guessEnd - guessStart + 1), 16);
+                        numData[i] = System.Convert.ToInt64(cmdData[i].Substring(guessStart, guessEnd - guessStart + 1), 16);
                     }
                 }
                 else if (GeneralUtility.IsAllAlphaChar(diffPattern))

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Drawing;
 using NorleRio.Orion.Model;
-using NorleRio.Orion.Model.TextContents;
 using NorleRio.Orion.Utility;
-using NorleRio.Orion.Model.Codes;
-using NorleRio.Orion.Model.Dialogs;
 
 namespace NorleRio.Orion.MessageConverter
 {
@@ -24,7 +21,7 @@ namespace NorleRio.Orion.MessageConverter
                 long longStep = step > 0 ? step : -step;
                 //for octal digit
                 if (dataType == 'O')
-                    outStr = Convert.ToString(longStep, 8);
+                    outStr = System.Convert.ToString(longStep, 8);
 
                 //for decimal digit
                 else if (dataType == 'D')
@@ -33,7 +30,7 @@ namespace NorleRio.Orion.MessageConverter
                 //for hexadecimal digit
                 else if (dataType == 'H')
                 {
-                    outStr = Convert.ToString(longStep, 16);
+                    outStr = System.Convert.ToString(longStep, 16);
                 }
 
                 //for alpha
@@ -149,7 +146,7 @@ namespace NorleRio.Orion.MessageConverter
 
                             // An existing split copy on that head is reused and only repositioned,
                             // so running the conversion again does not add duplicates.
-                            ElementModel newElement = splitPrintheadData.FindSplitElement(element);
+                            ElementModel newElement = splitPrintheadData.FindSplitElementBySpanId(element);
                             if (newElement == null)
                             {
                                 newElement = element.DuplicateObject();

@@ -2268,7 +2268,7 @@ namespace NorleRio.Orion.UIAutoDataServer
                 return false;
             }
             #region Validate data pre-prompt
-            if (setting.DataSource.DBMS == DBMS.NotSelected || //data source not selected
+            if (setting.DataSource.DBMS == DBMSTypeEnum.None || //data source not selected
                 string.IsNullOrEmpty(setting.DataSource.DataSourceName) ||
                 string.IsNullOrEmpty(setting.DataSource.Table) ||
                 !setting.DataSource.IsReadyToConnect())

@@ -160,7 +160,7 @@ namespace NorleRio.Orion.UIAutoDataServer
                bool addNew = (bool)resultData[1];
                // Only a valid, newly created source is registered with the manager. The selected
                // source is assigned either way.
-               if (dataSource != null && dataSource.DBMS != DBMSEnum.DEFAULT_INVALID_DBMS) {
+               if (dataSource != null && dataSource.DBMS != DBMSTypeEnum.Unknown) {
                   if (addNew) {
                      Host.DatasourceManagerInstance.AddItem(dataSource);
                   }

@@ -10,7 +10,6 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml.XPath;
-using INIFileParser;
 using NorleRio.Orion.Communication;
 using NorleRio.Orion.Model;
 using NorleRio.Orion.Utility;
@@ -1159,7 +1158,7 @@ namespace NorleRio.Orion.UI
                 long localArialUniFileSizeInOrion = -1;
                 long remoteArialUniFileSize = -1;
 
-                if (FreeTypeAPI.GetTrueTypeFontFile(@"Arial Unicode MS", false, false, ref arialUniFontFile) >= 0 &&
+                if (FreeTypeAPI.GetTrueTypeFontFile(@"Arial Unicode MS", false, false, out arialUniFontFile) >= 0 &&
                     File.Exists(arialUniFontFile))
                 {
                     FileInfo fileInfo = new FileInfo(arialUniFontFile);

@@ -3,7 +3,6 @@ using MindFusion.Diagramming.Layout;
 using MindFusion.Diagramming.WinForms;
 using MindFusion.Diagramming.WinForms.Behaviors;
 using NorleRio.Orion.Model;
-using NorleRio.Orion.Utility.Misc;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

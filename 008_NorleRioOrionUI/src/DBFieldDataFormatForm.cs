@@ -336,9 +336,9 @@ namespace NorleRio.Orion.UI
         public void SetData(object data)
         {
             string formatData = data as string;
-            // The fields are passed by ref, so parsing writes straight into the form state.
-            ElementModel.ParseDBFieldFormatData(formatData, ref _formatType, ref _format, ref _monthOffset, ref _dayOffset,
-                ref _expression, ref _caseChange, ref _subStringStartPos, ref _subStringLength, ref _prefix, ref _suffix);
+            // The fields are passed as out arguments, so parsing writes straight into the form state.
+            ElementModel.ParseDBFieldFormatData(formatData, out _formatType, out _format, out _monthOffset, out _dayOffset,
+                out _expression, out _caseChange, out _subStringStartPos, out _subStringLength, out _prefix, out _suffix);
         }
 
         /// <summary>

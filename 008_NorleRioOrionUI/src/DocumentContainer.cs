@@ -686,7 +686,7 @@ namespace NorleRio.Orion.UI
         /// silently first, and a failed save aborts the close. With both set, the changes are lost
         /// without a prompt.
         /// </summary>
-        public bool CloseTabDocument(IDocument document, bool noConfirmation, bool discardChanges)
+        public bool CloseTabDocument(IDocument document, bool noConfirmation, bool discardChanges = false)
         {
             if (document != null)
             {

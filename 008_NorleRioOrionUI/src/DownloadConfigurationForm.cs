@@ -322,7 +322,7 @@ namespace NorleRio.Orion.UI
                         IFtpConnection ftp = new FtpWebRequestConnection();
                         // The connection is opened before the retry loop and reused by every
                         // attempt.
-                        ftp.Initialize("", printer.IP, "root", "<ftp-password>");
+                        ftp.Initialize("", printer.IP, "root", "<ftp-password>", null);
                         ftp.Connect();
 
                         int tryCount = 1;

@@ -245,7 +245,7 @@ namespace NorleRio.Orion.UI
                     {
                         multipleHit = _message.GetPrintheadData(printhead).MultipleHits;
                         Rectangle rect = new Rectangle();
-                        using(System.Drawing.Bitmap bmp = _message.GeneratePrintheadBitmap(printhead, false, false, true, ref rect))
+                        using(System.Drawing.Bitmap bmp = _message.GeneratePrintheadBitmap(printhead, false, false, true, out rect))
                         {
                             int[] dpiXList = printheadType.RunningDpiXList;
                             int[] bmpDotCounts = new int[dpiXList.Length];

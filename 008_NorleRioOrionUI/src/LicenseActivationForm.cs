@@ -139,7 +139,7 @@ namespace NorleRio.Orion.UI
                 //deactivate first.
                 int ret = DeactivatePreviousActivation(true);
                 if (ret < 0) return;
-                activateOK = NLSV10LicenseHelper.InternetActivateLicense(_newLicenseNumber, ref exception);
+                activateOK = NLSV10LicenseHelper.InternetActivateLicense(_newLicenseNumber, out exception);
                 if (activateOK) logMessage += "successfully(Auto)";
                 else logMessage += "failed(Auto)";
 
@@ -191,7 +191,7 @@ namespace NorleRio.Orion.UI
                         DeactivatePreviousActivation(true);
                     }
                     string certificateResponse = licenseImportCertificateForm.GetData();
-                    ret = NLSV10LicenseHelper.ManuallyActivateLicense(_newLicenseNumber, certificateResponse, ref exception);
+                    ret = NLSV10LicenseHelper.ManuallyActivateLicense(_newLicenseNumber, certificateResponse, out exception);
                 }
             }
 
@@ -357,7 +357,7 @@ namespace NorleRio.Orion.UI
             {
                 exportResult = -1;
                 Cursor.Current = Cursors.WaitCursor;
-                deactivated = NLSV10LicenseHelper.ReturnLicense(licenseNumber, ref exception, notifyChange);
+                deactivated = NLSV10LicenseHelper.ReturnLicense(licenseNumber, out exception, notifyChange);
                 Cursor.Current = Cursors.Default;
 
                 if (deactivated)
@@ -401,7 +401,7 @@ namespace NorleRio.Orion.UI
                     if (needExportCertificate)
                     {
                         string certificateResponse = null;
-                        deactivated = NLSV10LicenseHelper.ExportCertificate(licenseNumber, ref certificateResponse, ref exception, notifyChange);
+                        deactivated = NLSV10LicenseHelper.ExportCertificate(licenseNumber, out certificateResponse, out exception, notifyChange);
                         if (deactivated)
                         {
                             using (LicenseExportCertificateForm licenseExportCertificateForm = new LicenseExportCertificateForm())

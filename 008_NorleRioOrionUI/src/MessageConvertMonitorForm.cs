@@ -580,7 +580,7 @@ namespace NorleRio.Orion.UI
         private MessageModel SyncMessageWithPrintNode(MessageModel message, PrintNodeModel printNode, PrintNodeMappingData cachedMappingData)
         {
             bool findNameMatch = false;
-            List<PrintheadModel> mappingPrintheads = message.GenerateAutoMappingList(printNode, ref findNameMatch);
+            List<PrintheadModel> mappingPrintheads = message.GenerateAutoMappingList(printNode, out findNameMatch);
             MessageAutoScaleModeEnum autoScaleMode = this._lastAutoScaleMode;
 
             //Show the Setup form to allow user to change the mapping again

@@ -681,7 +681,7 @@ namespace NorleRio.Orion.UI
                 Boolean ts4 = false, ts5 = false, ts6 = false;
                 // The strings are passed by ref in the order the settings method expects, which is
                 // not the order of the setters below. Keep each pairing as written.
-                Host.Settings.GetUserSavedDatetimeCustomData(ref ap1, ref ap2, ref ti1, ref ti2, ref ts3, ref w1, ref w3, ref m1, ref m3, ref f1, ref f2, ref s3, ref ts1, ref ts2, ref ts4, ref ts5, ref ts6);
+                Host.Settings.GetUserSavedDatetimeCustomData(out ap1, out ap2, out ti1, out ti2, out ts3, out w1, out w3, out m1, out m3, out f1, out f2, out s3, out ts1, out ts2, out ts4, out ts5, out ts6);
                 element.BeginBatchSetProperties();
                 element.Set1CharAMPM(ap1);
                 element.Set2CharAMPM(ap2);

@@ -13,7 +13,7 @@ namespace NorleRio.Orion.UI
     public partial class MessageEditorForm : Form, IPluginPanelChild, IDocumentView, IZoomView
     {
         public GraphicElementModel CreateGraphicElement(MessageModel.PrintheadData printheadData, Point location,
-                                                        string fileName, bool forcePrintheadSpan)
+                                                        string fileName, bool forcePrintheadSpan = false)
         {
             GraphicElementModel graphicElement = null;
             if (printheadData != null)
@@ -86,7 +86,7 @@ namespace NorleRio.Orion.UI
                 GraphicElementDataFormatEnum format = graphic.Format;
                 if (format == GraphicElementDataFormatEnum.OriginalBitmapZipped)
                 {
-                    string fileName = this.BrowseGraphicFile(this, graphic.SourceGraphicFileNameHint,
+                    string fileName = MessageEditorForm.BrowseGraphicFile(this, graphic.SourceGraphicFileNameHint,
                                                              graphic.PrintheadData.Printhead);
                     if (!string.IsNullOrEmpty(fileName))
                     {
@@ -179,7 +179,7 @@ namespace NorleRio.Orion.UI
                 // These flags are filled by reference together with the digit replacement table
                 // and passed through the dialog unchanged in meaning.
                 bool tenCa=false, tenBa=false, tenOa = false;
-                tr = element.GetTimeDigitReplacement(ref tenCa, ref tenBa, ref tenOa);
+                tr = element.GetTimeDigitReplacement(out tenCa, out tenBa, out tenOa);
                 using (CustomDateEditor ced = new CustomDateEditor())
                 {
                     ced.SetData(am, pm, firstYW, firstWeek, firstWeekname, cws, shws, alws, cms, shms, alms, cus, ch, tr,

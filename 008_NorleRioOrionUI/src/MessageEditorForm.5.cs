@@ -11,7 +11,6 @@ using C1.Win.C1Document;
 using C1.Win.C1Command;
 
 using NorleRio.Orion.Model;
-using NorleRio.Orion.Model.PropertyModel;
 using NorleRio.Orion.Utility;
 using NorleRio.Orion.Communication;
 

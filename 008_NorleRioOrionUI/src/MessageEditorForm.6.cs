@@ -439,15 +439,15 @@ namespace NorleRio.Orion.UI
                     {
                         elements = head.GetStaticElementList(false, true);
                     }
-                    head.GetBarcodeElementCountAndLimit(elements, ref barcodeCount, ref barcodeLimit);
-                    head.GetGraphicElementCountAndLimit(elements, ref graphicCount, ref graphicLimit);
-                    head.GetCounterElementCountAndLimit(elements, ref counterCount, ref counterLimit);
-                    head.GetDailyCounterElementCountAndLimit(ref dailyCounterCount, ref dailyCounterLimit);
-                    head.GetDatetimeElementCountAndLimit(elements, ref dateTimeCount, ref dateTimeLimit);
-                    head.GetShiftElementCountAndLimit(elements, ref shiftCount, ref shiftLimit);
-                    head.GetVoicePickCodeElementCountAndLimit(elements, ref voicePickCodeCount, ref voicePickCodeLimit);
-                    head.GetCalcFieldElementCountAndLimit(elements, ref calcFieldCount, ref calcFieldLimit);
-                    head.GetTextElementCountAndLimit(elements, ref textCount, ref textLimit);
+                    head.GetBarcodeElementCountAndLimit(elements, out barcodeCount, out barcodeLimit);
+                    head.GetGraphicElementCountAndLimit(elements, out graphicCount, out graphicLimit);
+                    head.GetCounterElementCountAndLimit(elements, out counterCount, out counterLimit);
+                    head.GetDailyCounterElementCountAndLimit(out dailyCounterCount, out dailyCounterLimit);
+                    head.GetDatetimeElementCountAndLimit(elements, out dateTimeCount, out dateTimeLimit);
+                    head.GetShiftElementCountAndLimit(elements, out shiftCount, out shiftLimit);
+                    head.GetVoicePickCodeElementCountAndLimit(elements, out voicePickCodeCount, out voicePickCodeLimit);
+                    head.GetCalcFieldElementCountAndLimit(elements, out calcFieldCount, out calcFieldLimit);
+                    head.GetTextElementCountAndLimit(elements, out textCount, out textLimit);
 
                     // For every element type, a limit of zero means unlimited. A head is listed
                     // only if it goes over at least one limit.
@@ -737,7 +737,7 @@ namespace NorleRio.Orion.UI
                 // are listed together.
                 if (printer.IsFeatureSupported(PrinterFeatureEnum.RasterModeSupport) == true)
                 {
-                    if (printerData.RasterMode == RasterModeEnum.NONE)
+                    if (printerData.RasterMode == MessageModel.PrinterData.RasterModeEnum.None)
                     {
                         sb.Append("* " + printer.DisplayInfoName + "\n");
                     }

@@ -1047,7 +1047,7 @@ namespace NorleRio.Orion.UI
             System.Collections.Generic.Dictionary<FontData, FontData> matchingHRToFontDic = new Dictionary<FontData, FontData>();
             foreach (var fontData in printerData.FontList)
             {
-                List<TextElementModel> list = printerData.GetElementListWithFont(fontData);
+                List<TextElementModel> list = printerData.GetElementListWithFont(fontData, false, false);
                 if (list.Count > 0)
                 {
                     if (fontData.FontType != FontTypeEnum.Barcode1D2D)
@@ -1120,8 +1120,8 @@ namespace NorleRio.Orion.UI
 
         private void UpdateFontItemTreeNodeForeColor(TreeNode treeNode, MessageModel.PrinterData printerData, FontData fontData, FontData extraFont)
         {
-            List<TextElementModel> refList = printerData.GetElementListWithFont(fontData);
-            if (extraFont != null) refList.AddRange(printerData.GetElementListWithFont(extraFont));
+            List<TextElementModel> refList = printerData.GetElementListWithFont(fontData, false, false);
+            if (extraFont != null) refList.AddRange(printerData.GetElementListWithFont(extraFont, false, false));
 
             bool allStatic = true;
             foreach (var refModel in refList)
@@ -1415,7 +1415,7 @@ namespace NorleRio.Orion.UI
                 {
                     foreach (var p in _message.GetPrinters())
                     {
-                        fontFileList = _message.GetFontFiles(p.Id);
+                        fontFileList = _message.GetFontFiles(p.Id, false);
                         if (fontFileList.Count > 0)
                         {
                             printerFontDic.Add(p, fontFileList);
@@ -1424,7 +1424,7 @@ namespace NorleRio.Orion.UI
                 }
                 else
                 {
-                    fontFileList = _message.GetFontFiles(printer.Id);
+                    fontFileList = _message.GetFontFiles(printer.Id, false);
                     if (fontFileList.Count > 0)
                     {
                         printerFontDic.Add(printer, fontFileList);

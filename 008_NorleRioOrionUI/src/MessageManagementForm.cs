@@ -753,7 +753,7 @@ namespace NorleRio.Orion.UI
                                 {
                                     using (SelectZplDpiForm dialogForm = new SelectZplDpiForm())
                                     {
-                                        dialogForm.SetData(Model.Host.Settings.ZplImportDpi, zplOriginalDpi, zplKeepAspect, zplOrientation, zplLabelWidth, zplLabelHeight, zplLabelAlignment, zplAutoDataLength);
+                                        dialogForm.SetData(new object[] { Model.Host.Settings.ZplImportDpi, zplOriginalDpi, zplKeepAspect, zplOrientation, zplLabelWidth, zplLabelHeight, zplLabelAlignment, zplAutoDataLength });
                                         if (dialogForm.SelectDataUI(this))
                                         {
                                             object[] data = dialogForm.GetData() as object[];
@@ -1542,7 +1542,7 @@ namespace NorleRio.Orion.UI
         private MessageModel SyncMessageWithPrintNode(MessageModel message, PrintNodeModel printNode, PrintNodeMappingData cachedMappingData)
         {
             bool autoScaleAvailable = false;
-            List<PrintheadModel> mappingPrintheads = message.GenerateAutoMappingList(printNode, ref autoScaleAvailable);
+            List<PrintheadModel> mappingPrintheads = message.GenerateAutoMappingList(printNode, out autoScaleAvailable);
             MessageAutoScaleModeEnum autoScaleMode = _lastAutoScaleMode;
 
             // The user chooses the mapping when auto-scaling is not possible or the setting asks

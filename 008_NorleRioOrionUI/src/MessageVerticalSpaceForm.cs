@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using NorleRio.Orion.Model;
-using NorleRio.Orion.Model.MessageModel;
-using NorleRio.Orion.Model.PrinterConnectionModel;
+using static NorleRio.Orion.Model.MessageModel;
+using static NorleRio.Orion.Model.PrinterConnectionModel;
 using NorleRio.Orion.Utility;
 
 namespace NorleRio.Orion.UI

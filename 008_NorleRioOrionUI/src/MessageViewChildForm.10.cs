@@ -469,7 +469,7 @@ namespace NorleRio.Orion.UI {
             if (fontUnderlines.Count > 1) fontUnderlineInUse = -1;
             if (fontStrikeouts.Count > 1) fontStrikeoutInUse = -1;
             using (ElementPropTextFontForm uiForm = new ElementPropTextFontForm()) {
-                uiForm.SetData(fontInUse, fontHeightInUse, fontBoldInUse, fontItalicInUse, fontUnderlineInUse, fontStrikeoutInUse);
+                uiForm.SetData(new object[] { fontInUse, fontHeightInUse, fontBoldInUse, fontItalicInUse, fontUnderlineInUse, fontStrikeoutInUse });
                 if (uiForm.SelectDataUI(this, fontJets)) {
                     object[] fontData = uiForm.GetData() as object[];
                     IFont font = fontData[0] as IFont;
@@ -605,8 +605,8 @@ namespace NorleRio.Orion.UI {
         /// returns false when nothing is selected. The optional lists receive the originals and the
         /// copies in matching order.
         /// </summary>
-        public bool DuplicateSelection(bool shiftElements, List<ElementModel> sourceElements,
-            List<ElementModel> duplicatedElements) {
+        public bool DuplicateSelection(bool shiftElements, List<ElementModel> sourceElements = null,
+            List<ElementModel> duplicatedElements = null) {
             List<ElementModel> elements = GetSelectedElements(true);
             if (elements.Count > 0) {
                 ActionItem totalAction = _undoManager.BeginBatchRecord(ActionTypeEnum.Edit, elements, null, null);

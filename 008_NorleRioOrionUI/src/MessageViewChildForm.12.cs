@@ -3,11 +3,9 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using NorleRio.Orion.Model;
-using NorleRio.Orion.Net;
 using NorleRio.Orion.Utility;
 using NorleRio.Orion.MessageConverter;
 
-using NorleRio.Orion.UI.Diagram;
 using MindFusion.Diagramming;
 using MindFusion.Diagramming.WinForms;
 using ItemLocator = MindFusion.Diagramming.ItemLocator;

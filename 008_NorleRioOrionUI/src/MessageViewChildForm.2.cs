@@ -510,7 +510,7 @@ namespace NorleRio.Orion.UI
                 // The substrate is treated as two boxes side by side: the first is Width - Width2
                 // wide and the second is Width2 wide. Both are converted to jets for this
                 // printhead.
-                SizeF substrateHead = new SizeF(_substrate.Width - _substrate.Width2, 0);
+                SizeF substrateHead = new SizeF((float)(_substrate.Width - _substrate.Width2), 0);
                 int widthOfHead = pair.Value[0].PrintheadData.PhysicalSizeToPrintheadJetSize(substrateHead).Width;
                 int xDelta = -rect.Left;
 
@@ -548,9 +548,9 @@ namespace NorleRio.Orion.UI
             foreach (KeyValuePair<MessageModel.PrintheadData, IList<ElementModel>> pair in printheadDataAndElements)
             {
                 Rectangle rect = GetBoundsOfElements(pair.Value, true);
-                SizeF substrateHead = new SizeF(_substrate.Width - _substrate.Width2, 0);
+                SizeF substrateHead = new SizeF((float)(_substrate.Width - _substrate.Width2), 0);
                 int widthOfHead = pair.Value[0].PrintheadData.PhysicalSizeToPrintheadJetSize(substrateHead).Width;
-                SizeF substrateHead2 = new SizeF(_substrate.Width2, 0);
+                SizeF substrateHead2 = new SizeF((float)_substrate.Width2, 0);
                 int widthOfHead2 = pair.Value[0].PrintheadData.PhysicalSizeToPrintheadJetSize(substrateHead2).Width;
                 // This centres the group within the first box. Example: widthOfHead 500 and a
                 // group 100 wide at Left 50 give xDelta = 200 - 50 = 150.
@@ -590,7 +590,7 @@ namespace NorleRio.Orion.UI
             foreach (KeyValuePair<MessageModel.PrintheadData, IList<ElementModel>> pair in printheadDataAndElements)
             {
                 Rectangle rect = GetBoundsOfElements(pair.Value, true);
-                SizeF substrateHead = new SizeF(_substrate.Width - _substrate.Width2, 0);
+                SizeF substrateHead = new SizeF((float)(_substrate.Width - _substrate.Width2), 0);
                 int widthOfHead = pair.Value[0].PrintheadData.PhysicalSizeToPrintheadJetSize(substrateHead).Width;
                 int xDelta = widthOfHead - rect.Right;
 
@@ -598,7 +598,7 @@ namespace NorleRio.Orion.UI
                 {
                     // For the second box, the right edge is the full substrate width converted to
                     // jets. That is where the second box ends.
-                    substrateHead = new SizeF(_substrate.Width, 0);
+                    substrateHead = new SizeF((float)_substrate.Width, 0);
                     widthOfHead = pair.Value[0].PrintheadData.PhysicalSizeToPrintheadJetSize(substrateHead).Width;
                     xDelta = widthOfHead - rect.Right;
                 }
@@ -720,7 +720,7 @@ namespace NorleRio.Orion.UI
             {
                 Rectangle rect = GetBoundsOfElements(pair.Value, true);
                 int heightOfJet = pair.Value[0].PrintheadData.GetSubstrateJetSize().Height;
-                SizeF oHeight = new SizeF(0, _substrate.Height);
+                SizeF oHeight = new SizeF(0, (float)_substrate.Height);
                 int heightOfSubstrate = pair.Value[0].PrintheadData.PhysicalSizeToPrintheadJetSize(oHeight).Height;
                 // The printhead's start position on the substrate is converted from inches to jet
                 // rows using DpiY, so the group can be centred on the whole substrate height

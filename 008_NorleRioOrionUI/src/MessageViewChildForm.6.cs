@@ -8,7 +8,6 @@ namespace NorleRio.Orion.UI {
     using System.Windows.Forms;
 
     using NorleRio.Orion.Utility;
-    using NorleRio.Orion.Utility.UI;
     using NorleRio.Orion.Model;
     using NorleRio.Orion.Communication;
     using C1.Win.C1Ribbon;
@@ -510,7 +509,7 @@ namespace NorleRio.Orion.UI {
             int currentCount = 0, maxCount = 0;
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
             // Count limits only warn; the user may still confirm.
-            if (targetPrintheadData.ElementCountReachedLimit(element, ref currentCount, ref maxCount))
+            if (targetPrintheadData.ElementCountReachedLimit(element, out currentCount, out maxCount))
             {
                 string label = string.Empty;
                 if (element is GraphicElementModel)

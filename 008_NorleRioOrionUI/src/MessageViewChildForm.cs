@@ -139,7 +139,7 @@ namespace NorleRio.Orion.UI
                     }
                     // No element exists yet while a new shape is being placed, so the substrate
                     // size is sent in place of an element size.
-                    SizeF size = new SizeF(_substrate.Width, _substrate.Height);
+                    SizeF size = new SizeF((float)_substrate.Width, (float)_substrate.Height);
                     SelectionMovingByMouse(this, location, size, null, null);
                 }
             }
@@ -576,7 +576,6 @@ namespace NorleRio.Orion.UI
         internal int _nodeModifiedToSkipForSelectionMoved = 0;
         private ToolTip _rulerTooltip = new ToolTip();
 
-        private System.ComponentModel.IContainer components = null;
         private Ruler ruler;
         private DiagramView diagramView;
         private Diagram diagram;

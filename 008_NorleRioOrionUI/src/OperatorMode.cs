@@ -587,7 +587,7 @@ namespace NorleRio.Orion.UI
                 // below would still need them.
                 if (fileInfo.Length > 0)
                 {
-                    if (!PrintNodeManager.StorageAgent.ExtractMessageFiles(filePath, out _previewMessageFolder))
+                    if (!PrintNodeManager.StorageAgent.ExtractMessageFiles(filePath, ref _previewMessageFolder))
                         throw new Exception(ThisUtils.GetResourceString("MESSAGENAMESELECTOR_ERROR_EXTRACTMESSAGE", new object[] { _messageName }));
 
                     string graphicsFolder = FileIOUtility.NormalizeFolderName(_previewMessageFolder) + "Graphics\\Preview\\";

@@ -8,7 +8,6 @@ using System.Drawing;
 using NorleRio.Orion.Utility;
 using NorleRio.Orion.Communication;
 using NorleRio.Orion.Model;
-using NorleRio.Orion.Debug;
 
 namespace NorleRio.Orion.UI
 {

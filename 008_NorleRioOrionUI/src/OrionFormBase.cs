@@ -88,7 +88,7 @@ namespace NorleRio.Orion.UI
         /// <summary>
         /// Resize OperatorMode form width / height to match the main window.
         /// </summary>
-        public void OperatorMode_ResizeOperatorModeForm(Control[] resizeControls)
+        public void OperatorMode_ResizeOperatorModeForm(params Control[] resizeControls)
         {
             // Resizing OperatorMode
             bool allowResizingOperatorMode = Host.Settings.AllowResizingOperatorMode;

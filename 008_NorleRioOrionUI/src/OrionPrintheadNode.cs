@@ -5,7 +5,7 @@ using System.Drawing.Drawing2D;
 using MindFusion.Diagramming;
 using MindFusion.Drawing;
 using NorleRio.Orion.Model;
-using NorleRio.Orion.Model.MessageModel;
+using static NorleRio.Orion.Model.MessageModel;
 
 namespace NorleRio.Orion.UI
 {

@@ -448,7 +448,7 @@ namespace NorleRio.Orion.UI
             string source, target;
             foreach (string graphicFile in graphicsList)
             {
-                source = MessageModel.Host.PrintNodeStorageAgentInstance.GetRelatedGraphicFileFullPath(graphicFile);
+                source = Host.PrintNodeStorageAgentInstance.GetRelatedGraphicFileFullPath(graphicFile);
                 target = string.Format("{0}{1}\\{2}", _exportFolder, "Graphics", graphicFile);
 
                 FileIOUtility.SafeCopyFile(source, target);

@@ -795,7 +795,7 @@ namespace NorleRio.Orion.UI
 
                 #region Create Message Export Options file (.INI)
                 string errMessage = null;
-                if (!PrinterCopyingFilesList.CreateExportOptionFile(messageExportFolder, pmOperation, ref errMessage))
+                if (!PrinterCopyingFilesList.CreateExportOptionFile(messageExportFolder, pmOperation, out errMessage))
                 {
                     title = "Failed to create Export Options file - " + errMessage;
                     throw new Exception(title);
@@ -1373,7 +1373,7 @@ namespace NorleRio.Orion.UI
             if (printNode != null)
             {
                 // Adding stops when the print node has no free surface left.
-                if (printNode.GetAvailableSurfaces() == SubstrateSurfaceEnum.NONE)
+                if (printNode.GetAvailableSurfaces(null) == SubstrateSurfaceEnum.NONE)
                 {
                     GeneralUtility.ShowError(this, ThisUtils.GetResourceString("PRINTNODEPANEL_NOSUBSTRATESURFACEAVAILABLE"));
                 }
@@ -1492,7 +1492,7 @@ namespace NorleRio.Orion.UI
                     }
                     if (!found)
                     {
-                        substrate.AddPrinthead(head);
+                        substrate.AddPrinthead(head, 0, -1);
                         addedPrintheads.Add(head);
                     }
                 }
@@ -1800,7 +1800,7 @@ namespace NorleRio.Orion.UI
                             {
                                 try
                                 {
-                                    printNodesBak = PrintNodeManager.LoadPrintNodeList(fileName);
+                                    printNodesBak = PrintNodeManager.LoadPrintNodeList(fileName, null);
                                     for (int i = printNodesBak.Count - 1; i >= 0; i--)
                                     {
                                         if (printNode.Id.Equals(printNodesBak[i].Id, StringComparison.OrdinalIgnoreCase))
@@ -4432,7 +4432,7 @@ namespace NorleRio.Orion.UI
                 if (e.Data.GetDataPresent(typeof(PrinterModel)))
                 {
                     printer = e.Data.GetData(typeof(PrinterModel)) as PrinterModel;
-                    printheads = printer.GetPrintheads();
+                    printheads = new List<PrintheadModel>(printer.GetPrintheads());
                 }
                 else if (e.Data.GetDataPresent(typeof(TreeNode)))
                 {

@@ -37,7 +37,7 @@ namespace NorleRio.Orion.UI {
 
                 ProductVersionDataModel updateVersionXmlData = new ProductVersionDataModel();
                 // A non-null result from LoadData is treated as a load failure.
-                if (updateVersionXmlData.LoadData(updateVersionXmlFile) != null) {
+                if (updateVersionXmlData.LoadData(updateVersionXmlFile, null, false) != null) {
                     throw new Exception(ThisUtils.GetResourceString("UPDATEPRINTERS_ERROR_INVALIDVERSIONXML"));
                 }
 

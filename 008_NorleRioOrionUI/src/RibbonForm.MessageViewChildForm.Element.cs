@@ -185,7 +185,7 @@ namespace NorleRio.Orion.UI
                         if (el == null)
                         {
                             el = element.DuplicateObject();
-                            pData.AddElement(el);
+                            pData.AddElement(el, true);
                         }
                         el.SpanId = spanId;
                         // The node is refreshed only when the position really changes, which
@@ -461,7 +461,7 @@ namespace NorleRio.Orion.UI
                 bool resolutionAdjust = !spanMultiHeads;
                 // Resolution adjustment is forced on whatever the span state.
                 resolutionAdjust = true; // always adjust for easy JCAM usage.
-                bmp = elements[0].PrintheadData.SaveElementsBitmap(elements, resolutionAdjust, false, out rect);
+                bmp = elements[0].PrintheadData.SaveElementsBitmap(elements, resolutionAdjust, false, ref rect);
 
                 bmp.SetResolution(data.DpiX, data.DpiY);
                 Rectangle r;
@@ -552,7 +552,7 @@ namespace NorleRio.Orion.UI
             {
                 if (GetActiveElement() != null)
                 {
-                    parent.NotifyDocumentItemBeginEdit(GetActiveElement());
+                    parent.NotifyDocumentItemBeginEdit(GetActiveElement(), false);
                 }
             }
         }

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using NorleRio.Orion.Model;
 using NorleRio.Orion.Communication;
-using NorleRio.Orion.Utility.UI;
 
 namespace NorleRio.Orion.UI
 {

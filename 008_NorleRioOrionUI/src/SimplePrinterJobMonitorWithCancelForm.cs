@@ -290,12 +290,12 @@ namespace NorleRio.Orion.UI
             if (job.CompleteType == ProcessCompleteTypeEnum.NOTSUPPORTED)
             {
                 // Not-supported jobs show a warning even when they produced no output.
-                GeneralUtility.ShowWarning(this, job.Output == null ? "Not supported - " + job.JobType : job.Output, null);
+                GeneralUtility.ShowWarning(this, job.Output == null ? "Not supported - " + job.JobType : job.Output.ToString(), null);
             }
             else if (!job.Succeeded && !job.Canceled)
             {
                 if (job.Output != null)
-                    GeneralUtility.ShowError(this, job.Output, null);
+                    GeneralUtility.ShowError(this, job.Output.ToString(), null);
             }
 
             if (!string.IsNullOrEmpty(job.Title)) jobTitleLabel.Text = job.Title;

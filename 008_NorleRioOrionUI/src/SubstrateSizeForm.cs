@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using NorleRio.Orion.Utility;
 using NorleRio.Orion.Communication;
 using NorleRio.Orion.Model;
-using NorleRio.Orion.Debug;
 
 namespace NorleRio.Orion.UI
 {

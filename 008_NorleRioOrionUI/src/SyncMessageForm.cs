@@ -131,7 +131,7 @@ namespace NorleRio.Orion.UI
             }
             // Initialize the _mappingPrintheads field
             bool needScale = false;
-            _mappingPrintheads = _message.GenerateAutoMappingList(_printNode, ref needScale);
+            _mappingPrintheads = _message.GenerateAutoMappingList(_printNode, out needScale);
         }
 
         private void InitializeGrid()

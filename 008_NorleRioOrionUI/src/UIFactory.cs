@@ -516,7 +516,7 @@ namespace NorleRio.Orion.UI
 				{
 					using (var drivesForm = new RemovableDiskSelectorForm())
 					{
-						drivesForm.SetData(drives, isChecked, title, prompt, isChecked);
+						drivesForm.SetData(new object[] { drives, isChecked, title, prompt, checkTitle });
 						if (drivesForm.SelectDataUI(parent))
 						{
 							var data = drivesForm.GetData() as object[];
@@ -807,14 +807,16 @@ namespace NorleRio.Orion.UI
 			{
                 LoadOffice2016MSODll();
 
-                SendFileTo.MAPI mapi = new SendFileTo.MAPI();
-                mapi.AddRecipientTo(emailTo);
+                MapiMailMessage mapi = new MapiMailMessage();
+                mapi.Recipients.Add(emailTo, MapiMailMessage.RecipientType.To);
 
                 foreach (string file in files)
                 {
-                    mapi.AddAttachment(file);
+                    mapi.Files.Add(file);
                 }
-                int result = mapi.SendMailPopup(subject, body);
+                mapi.Subject = subject;
+                mapi.Body = body;
+                if (!mapi.SendMailDialog()) throw new Exception(mapi.ErrorMessage);
                 return true;
 			}
 			catch (Exception ex)

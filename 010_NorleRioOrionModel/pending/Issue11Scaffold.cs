@@ -60,7 +60,6 @@ namespace NorleRio.Orion.Model
     }
     public class ShiftElementModel { public const int DEFAULT_TOTAL_SHIFTS = 3; }
 
-    public class AzureBCAPIDataSourceDBHelper : SqlServerDBHelper { public AzureBCAPIDataSourceDBHelper(DataSourceModel d) : base(d) { } }
 
     public class FontManager
     {

@@ -5,26 +5,81 @@ namespace NorleRio.Orion.Model
     using NorleRio.Orion.Utility;
     using NorleRio.Orion.Communication;
 
+    /// <summary>
+    /// Bars above and below (or around) the code. In the Neodynamic library's order
+    /// (BarcodeNeoDynamicHelper casts one to the other); the other names callers use stand beside.
+    /// </summary>
     public enum BarcodeBearerBarsEnum
     {
-        None,
-        Horizontal,
-        Box
+        None = 0,
+        HorizontalRules = 1,
+        Frame = 2,
+
+        Horizontal = HorizontalRules,
+        Box = Frame,
+        NONE = None,
+        HORIZONTALRULES = HorizontalRules,
+        FRAME = Frame,
+        BarcodeBearerBarsNone = None,
+        BarcodeBearerBarsHorizontalRules = HorizontalRules,
+        BarcodeBearerBarsFrame = Frame,
     };
 
+    /// <summary>
+    /// Where the human readable text stands, in the Neodynamic library's order (CodeAlignment).
+    /// </summary>
     public enum BarcodeTextPositionEnum
     {
-        None,
-        Above,
-        Below,
-        Both
+        Undefined = -1,
+        None = 0,
+        AboveLeft,
+        AboveCenter,
+        AboveRight,
+        AboveJustify,
+        BelowLeft,
+        BelowCenter,
+        BelowRight,
+        BelowJustify,
+
+        NoText = None,
+        NONE = None,
+        BarcodeTextPositionNone = None,
+        Above = AboveCenter,
+        AboveBarcode = AboveCenter,
+        Below = BelowCenter,
+        BottomCenter = BelowCenter,
+        ABOVELEFT = AboveLeft,
+        ABOVECENTER = AboveCenter,
+        ABOVERIGHT = AboveRight,
+        ABOVEJUSTIFY = AboveJustify,
+        BELOWLEFT = BelowLeft,
+        BELOWCENTER = BelowCenter,
+        BELOWRIGHT = BelowRight,
+        BELOWJUSTIFY = BelowJustify,
+        BarcodeTextPositionAboveLeft = AboveLeft,
+        BarcodeTextPositionAboveCenter = AboveCenter,
+        BarcodeTextPositionAboveRight = AboveRight,
+        BarcodeTextPositionAboveJustify = AboveJustify,
+        BarcodeTextPositionBelowLeft = BelowLeft,
+        BarcodeTextPositionBelowCenter = BelowCenter,
+        BarcodeTextPositionBelowRight = BelowRight,
+        BarcodeTextPositionBelowJustify = BelowJustify,
     };
 
+    /// <summary>
+    /// Whether the check digit is shown in the text ("Display Check Digit" of a symbology's
+    /// barcode settings): with the check digit, always, never, or as the element says.
+    /// </summary>
     public enum BarcodeDisplayCheckDigitEnum
     {
-        Auto,
-        Display,
-        Hide
+        Auto = 0,
+        On = 1,
+        Off = 2,
+        User = 3,
+
+        Display = On,
+        Hide = Off,
+        ALWAYSEXISTS = User,
     };
 
     // Barcode setting manager

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
 using System.Text;
-using NorleRio.Orion.Common;
 
 namespace NorleRio.Orion.Model
 {

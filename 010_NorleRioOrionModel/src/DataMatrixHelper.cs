@@ -112,7 +112,7 @@ namespace NorleRio.Orion.Model
             return retVal.Substring(index);
         }
 
-        public static DataMatrixFormat StringToDataMatrixFormat(string formatString, DataMatrixFormat defaultFormat)
+        public static DataMatrixFormat StringToDataMatrixFormat(string formatString, DataMatrixFormat defaultFormat = DataMatrixFormat.Automatic)
         {
             DataMatrixFormat retFormat = defaultFormat;
             // Tries the name as given, then with a "C" and then a "DMRE" prefix, ignoring case. A

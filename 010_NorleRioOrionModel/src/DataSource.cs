@@ -274,7 +274,9 @@ namespace NorleRio.Orion.Model
                         }
                         else
                         {
-                            connectionBuiler = new OleDbConnectionStringBuilder();
+                            // Mono does not implement OleDbConnectionStringBuilder; the base builder
+                            // writes the same OLE DB form.
+                            connectionBuiler = (Type.GetType("Mono.Runtime") == null) ? new OleDbConnectionStringBuilder() : new DbConnectionStringBuilder();
                         }
                         if (connectionBuiler != null)
                         {

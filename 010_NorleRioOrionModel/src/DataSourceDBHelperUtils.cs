@@ -8,39 +8,12 @@ namespace NorleRio.Orion.Model
     public static class DataSourceDBHelperUtils
     {
         /// <summary>
-        /// The column type code Orion stores as "oriontype": S text, I integer, N decimal number,
-        /// D date/time, B yes/no; empty for types a message cannot print (binary data).
+        /// The column type code Orion stores as "oriontype" (I, N, D, S, or B for BLOB); the ODBC
+        /// helper holds the mapping.
         /// </summary>
         public static string DotNetDataTypeToOrionDataType(string dotNetTypeName)
         {
-            switch (dotNetTypeName)
-            {
-                case "String":
-                case "Char":
-                case "Guid":
-                    return "S";
-                case "Byte":
-                case "SByte":
-                case "Int16":
-                case "UInt16":
-                case "Int32":
-                case "UInt32":
-                case "Int64":
-                case "UInt64":
-                    return "I";
-                case "Single":
-                case "Double":
-                case "Decimal":
-                    return "N";
-                case "DateTime":
-                case "DateTimeOffset":
-                case "TimeSpan":
-                    return "D";
-                case "Boolean":
-                    return "B";
-                default:
-                    return string.Empty;
-            }
+            return ODBCDataSourceDBHelper.DotNetDataTypeToOrionDataType1(dotNetTypeName);
         }
 
         /// <summary>

@@ -6,8 +6,10 @@ namespace NorleRio.Orion.Model
     /// <summary>
     /// Builds the SQL text of the ODBC helpers from the templates of the User.DBSQL settings
     /// ({0} table, {1} columns, {2} values). Values always go in as ? markers bound by the caller.
-    /// Names are bracketed unless the data source sets NoBracket; the data source may also give
-    /// its own table and column name prefix and suffix.
+    /// Names get the data source's table and column name prefix and suffix; where it has none,
+    /// the old NoBracket flag decides (false: [ ], true or missing: nothing), as DataSourceManager
+    /// converts it. A schema-qualified table ("dbo.Orders", as GetTableList lists them) is quoted
+    /// part by part.
     /// </summary>
     public class DataSourceDBSqlGenerator
     {
@@ -28,14 +30,15 @@ namespace NorleRio.Orion.Model
 
         private string GetNameDecoration(string propName, string bracket)
         {
-            string defaultValue = _dataSource.Properties.GetBoolProperty(ODBCDataSourceDBHelper.CONNSTR_PROP_NOBRACKET, false) ? string.Empty : bracket;
+            string defaultValue = _dataSource.Properties.GetBoolProperty(ODBCDataSourceDBHelper.CONNSTR_PROP_NOBRACKET, true) ? string.Empty : bracket;
             return _dataSource.Properties.GetProperty(propName, defaultValue);
         }
 
         public string GenerateTableName(string table)
         {
-            return GetNameDecoration(ODBCDataSourceDBHelper.CONNSTR_PROP_TBLNAME_PREFIX, "[") + table
-                + GetNameDecoration(ODBCDataSourceDBHelper.CONNSTR_PROP_TBLNAME_SUFFIX, "]");
+            string prefix = GetNameDecoration(ODBCDataSourceDBHelper.CONNSTR_PROP_TBLNAME_PREFIX, "[");
+            string suffix = GetNameDecoration(ODBCDataSourceDBHelper.CONNSTR_PROP_TBLNAME_SUFFIX, "]");
+            return prefix + table.Replace(".", suffix + "." + prefix) + suffix;
         }
 
         public string GenerateColumnName(string column)

@@ -13,7 +13,9 @@ namespace NorleRio.Orion.Model
         Native = 0,
         Custom = 1,
         TrueType = 2,
-        UserDefined = 3
+        UserDefined = 3,
+
+        None = Unknown
     }
 
     /// <summary>

@@ -676,15 +676,16 @@ namespace NorleRio.Orion.Model
         }
 
         /// <summary>
-        /// Throws when the licence is in its trial state (no licence number yet), so that the
-        /// caller stops what the trial does not allow.
+        /// Throws while Orion runs on a trial (running or expired) or on a licence state it could
+        /// not read, so that the caller stops what the trial does not allow; a licence and the free
+        /// one-printer licence pass.
         /// </summary>
         public static void CheckTrialLicenseMode()
         {
             if (SkipLicenseCheck()) return;
 
-            LicenseData data = NLSV10LicenseHelper.LicenseData;
-            if (data.LicenseStatus != LicenseStatusEnum.Licensed || data.SupportedPrinters <= 0)
+            LicenseStatusEnum status = NLSV10LicenseHelper.LicenseData.LicenseStatus;
+            if (status != LicenseStatusEnum.Licensed && status != LicenseStatusEnum.NoLicense)
             {
                 throw new Exception(ThisUtils.GetResourceString("HOST_ERROR_TRIALMODE_LIMITEATION"));
             }

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Xml;
 using NorleRio.Orion.Utility;
-using NorleRio.Orion.DataFile;
 
 namespace NorleRio.Orion.Model
 {

@@ -10,7 +10,6 @@ using System.Linq;
 
 using NorleRio.Orion.Utility;
 using NorleRio.Orion.Communication;
-using NorleRio.Orion.OrionHelper;
 using NorleRio;
 
 namespace NorleRio.Orion.Model

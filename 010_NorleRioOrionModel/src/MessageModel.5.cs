@@ -63,7 +63,6 @@ namespace NorleRio.Orion.Model
 
         public partial class PrintheadData
         {
-            public MessageModel.PrinterData PrinterData { get; set; }
             #region Event handler
 
             public event ElementDataValidatingHandler ElementDataValidatingEventHandler;

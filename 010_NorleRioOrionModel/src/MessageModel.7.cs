@@ -75,20 +75,6 @@ namespace NorleRio.Orion.Model
 
 			#endregion Constants
 
-			#region Properties
-
-			public int Jets
-			{
-				get { return m_printhead.Jets; }
-			}
-
-			public PrintheadModel Printhead
-			{
-				get { return m_printhead; }
-			}
-
-			#endregion Properties
-
 			#region Methods
 
 			/// <summary>

@@ -827,21 +827,21 @@ namespace NorleRio.Orion.Model
             {
                 string[] props = new string[]
                 {
-                    PrintheadData.PROP_STATIC_BMP_X, PrintheadData.PROP_STATIC_BMP_Y,
-                    PrintheadData.PROP_STATIC_ELEMENTS, PrintheadData.PROP_SUBSTRATE_JET_HEIGHT,
-                    PrintheadData.PROP_ELEMENT_LEFT_MARGIN, PrintheadData.PROP_ELEMENT_RIGHT_MARGIN, 
-                    PrintheadData.PROP_ELEMENT_TOP_MARGIN, PrintheadData.PROP_ELEMENT_BOTTOM_MARGIN
+                    MessageModel.PrintheadData.PROP_STATIC_BMP_X, MessageModel.PrintheadData.PROP_STATIC_BMP_Y,
+                    MessageModel.PrintheadData.PROP_STATIC_ELEMENTS, MessageModel.PrintheadData.PROP_SUBSTRATE_JET_HEIGHT,
+                    MessageModel.PrintheadData.PROP_ELEMENT_LEFT_MARGIN, MessageModel.PrintheadData.PROP_ELEMENT_RIGHT_MARGIN, 
+                    MessageModel.PrintheadData.PROP_ELEMENT_TOP_MARGIN, MessageModel.PrintheadData.PROP_ELEMENT_BOTTOM_MARGIN
 
                 };                
                 
                 string[] bmpProps = new string[]
                 {
-                    PrintheadData.PROP_STATIC_BMP, PrintheadData.PROP_STATIC_EXT_BMP
+                    MessageModel.PrintheadData.PROP_STATIC_BMP, MessageModel.PrintheadData.PROP_STATIC_EXT_BMP
                 };
 
                 string[] bmpFileNameIds = new string[]
                 {
-                    PrintheadData.STATIC_ELEMENTS_BMP_FILENAE, PrintheadData.STATIC_ELEMENTS_EXT_BMP_FILENAE
+                    MessageModel.PrintheadData.STATIC_ELEMENTS_BMP_FILENAE, MessageModel.PrintheadData.STATIC_ELEMENTS_EXT_BMP_FILENAE
                 };
 
 
@@ -855,18 +855,18 @@ namespace NorleRio.Orion.Model
                 // dpi gives 150 dots.
                 int offset = (int)Math.Round(targetPrintheadData.CopyOffset * targetPrintheadData.DpiX, 0);
                 int x;
-                x = targetProps.GetIntProperty(PrintheadData.PROP_STATIC_BMP_X, 0);
-                targetProps.SetProperty(PrintheadData.PROP_STATIC_BMP_X, x + offset);
-                x = targetProps.GetIntProperty(PrintheadData.PROP_ELEMENT_LEFT_MARGIN, 0);
-                targetProps.SetProperty(PrintheadData.PROP_ELEMENT_LEFT_MARGIN, x + offset);
+                x = targetProps.GetIntProperty(MessageModel.PrintheadData.PROP_STATIC_BMP_X, 0);
+                targetProps.SetProperty(MessageModel.PrintheadData.PROP_STATIC_BMP_X, x + offset);
+                x = targetProps.GetIntProperty(MessageModel.PrintheadData.PROP_ELEMENT_LEFT_MARGIN, 0);
+                targetProps.SetProperty(MessageModel.PrintheadData.PROP_ELEMENT_LEFT_MARGIN, x + offset);
 
-                int sourceWidth = sourceProps.GetIntProperty(PrintheadData.PROP_SUBSTRATE_JET_WIDTH, 0);
-                int targetWidth = targetProps.GetIntProperty(PrintheadData.PROP_SUBSTRATE_JET_WIDTH, 0);
-                x = targetProps.GetIntProperty(PrintheadData.PROP_ELEMENT_RIGHT_MARGIN, 0);
+                int sourceWidth = sourceProps.GetIntProperty(MessageModel.PrintheadData.PROP_SUBSTRATE_JET_WIDTH, 0);
+                int targetWidth = targetProps.GetIntProperty(MessageModel.PrintheadData.PROP_SUBSTRATE_JET_WIDTH, 0);
+                x = targetProps.GetIntProperty(MessageModel.PrintheadData.PROP_ELEMENT_RIGHT_MARGIN, 0);
                 // The right margin shrinks by the width difference plus the offset. With a right
                 // margin of 300, both widths 1000 and an offset of 150, it becomes 150.
                 x = x - (sourceWidth - targetWidth + offset);
-                targetProps.SetProperty(PrintheadData.PROP_ELEMENT_RIGHT_MARGIN, x);
+                targetProps.SetProperty(MessageModel.PrintheadData.PROP_ELEMENT_RIGHT_MARGIN, x);
 
                 string path = _message._messageFileFolder;
                 for (int i = 0; i < bmpProps.Length; i++)

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.ComponentModel;
 using NorleRio.Orion.Communication;
 using NorleRio.Orion.Utility;
-using NorleRio.Orion.Utility.Imaging;
 using System.Xml;
 using System.Drawing.Imaging;
 using System.Collections;
@@ -56,16 +55,16 @@ namespace NorleRio.Orion.Model {
                         // (5,2). The destination offset is taken from elementBound in the same
                         // way.
                         sourceRect.Offset(-e.Bound.Left, -e.Bound.Top);
-                        sourceArrayBytes = MonoBitmapDotMatrixHelper.GetBitmapDataInBytes(eleBmp, out sourceArrayPadding, out sourceArrayRowBytes);
+                        sourceArrayBytes = MonoBitmapDotMatrixHelper.GetBitmapDataInBytes(eleBmp, out sourceArrayPadding, out sourceArrayRowBytes, -1);
                         byte[] eleDotMatrix = MonoBitmapDotMatrixHelper.GetDotMatrixFromBitmapBits(sourceArrayBytes, sourceArrayPadding, sourceArrayRowBytes, sourceRect);
                         MonoBitmapDotMatrixHelper.SetDotMatrixOnBitmapBits(eleDotMatrix, sourceRect.Width, sourceRect.Height, overallBytes, overallBitmapPadding, overallBitmapRowBytes, (intersection.Left - elementBound.Left), (intersection.Top - elementBound.Top));
                     }
                 }
                 if (overallBitmap != null) {
-                    sourceArrayBytes = MonoBitmapDotMatrixHelper.GetBitmapDataInBytes(elementBitmp, out sourceArrayPadding, out sourceArrayRowBytes);
+                    sourceArrayBytes = MonoBitmapDotMatrixHelper.GetBitmapDataInBytes(elementBitmp, out sourceArrayPadding, out sourceArrayRowBytes, -1);
                     // elementBitmp is read using elementBound's width and height, so it must have
                     // that size.
-                    MonoBitmapDotMatrixHelper.SetBitmapBitsOnBitmapBitsInverseBg(sourceArrayBytes, false, elementBound.Width, elementBound.Height, sourceArrayPadding, overallBytes, overallBitmapPadding, overallBitmapRowBytes, 0, 0);
+                    MonoBitmapDotMatrixHelper.SetBitmapBitsOnBitmapBitsInverseBg(sourceArrayBytes, false, elementBound.Width, elementBound.Height, sourceArrayPadding, overallBytes, overallBitmapPadding, overallBitmapRowBytes, 0, 0, 1, 1);
                     MonoBitmapDotMatrixHelper.SetBitmapDataFromBytes(overallBitmap, overallBytes);
                     element.ProcessElementBitmapForColorDpiForDisplay(overallBitmap);
                     return overallBitmap;
@@ -531,9 +530,9 @@ namespace NorleRio.Orion.Model {
 			return retList;
 		}
 		public bool AddElement(ElementModel element, bool validate) {
-			if (validate && OnElementAdding != null) {
+			if (validate && ElementDataValidatingEventHandler != null) {
 				CancelEventArgs e = new CancelEventArgs();
-				OnElementAdding(this, this, ref element, e);
+				ElementDataValidatingEventHandler(this, this, ref element, e);
 				if (e.Cancel)
 					return false;
 			}

@@ -13,7 +13,10 @@ namespace NorleRio.Orion.Model
     public enum MessageExportModeEnum
     {
         USBStickMode,
-        ShareFolderMode
+        ShareFolderMode,
+        // Names the DB message server (002) uses.
+        UsbPort = USBStickMode, UsbStick = USBStickMode, USBFlashStick = USBStickMode, CopyToUSBDrive = USBStickMode,
+        ShareFolder = ShareFolderMode
     }
 
     /// <summary>

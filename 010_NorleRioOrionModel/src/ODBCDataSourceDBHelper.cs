@@ -9,6 +9,7 @@ using System.Collections;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 
 
 using NorleRio.Orion.Utility;
@@ -160,9 +161,7 @@ namespace NorleRio.Orion.Model
         {
           conn.Open();
 
-          // The OleDb constant is only the collection name string ("Tables"). The ODBC connection
-          // serves the collection.
-          DataTable tableSchema = conn.GetSchema(OleDbMetaDataCollectionNames.Tables);
+          DataTable tableSchema = GetSchema(conn, OdbcMetaDataCollectionNames.Tables);
 
           // Column Restrictions: collection-dependant, some are: TABLE_SCHEM, TABLE_NAME
           string schemaNameColumn = SchemaNameColumn;
@@ -213,7 +212,7 @@ namespace NorleRio.Orion.Model
             // gathered are still returned.
             try
             {
-              tableSchema = conn.GetSchema(OleDbMetaDataCollectionNames.Views);
+              tableSchema = GetSchema(conn, OdbcMetaDataCollectionNames.Views);
 
               // Column Restrictions: TABLE_SCHEM, TABLE_NAME
               schemaNameColumn = SchemaNameColumn;
@@ -272,6 +271,33 @@ namespace NorleRio.Orion.Model
       tables.Sort();
 
       return tables.ToArray();
+    }
+
+    /// <summary>
+    /// The Tables or Views collection of the connection (the SQLTables result: TABLE_CAT,
+    /// TABLE_SCHEM, TABLE_NAME, TABLE_TYPE, REMARKS). Mono's System.Data lacks the metadata
+    /// resource GetSchema reads, so there the same SQLTables call that GetSchema makes is made
+    /// through the command.
+    /// </summary>
+    private static DataTable GetSchema(OdbcConnection conn, string collectionName)
+    {
+      try
+      {
+        return conn.GetSchema(collectionName);
+      }
+      catch (ArgumentNullException)
+      {
+        MethodInfo method = typeof(OdbcCommand).GetMethod("ExecuteReaderFromSQLMethod", BindingFlags.NonPublic | BindingFlags.Instance);
+        object sqlTables = Enum.Parse(method.GetParameters()[1].ParameterType, "SQLTABLES");
+        string tableTypes = (collectionName == OdbcMetaDataCollectionNames.Tables) ? "TABLE,SYSTEM TABLE" : "VIEW";
+        DataTable table = new DataTable(collectionName);
+        using (OdbcCommand cmd = new OdbcCommand(string.Empty, conn))
+        using (OdbcDataReader reader = (OdbcDataReader)method.Invoke(cmd, new object[] { new object[] { null, null, null, tableTypes }, sqlTables }))
+        {
+          table.Load(reader);
+        }
+        return table;
+      }
     }
 
     // this function assumes that the DataSource is preset and correct

@@ -14,13 +14,38 @@ namespace NorleRio.Orion.Model
     /// </summary>
     public delegate void OrionShowingInfoErrorWarningHandler(object sender, MessageBoxIcon type, string text, ref bool canceled);
 
+    /// <summary>
+    /// Kind of picture a graphic element shows: a shape Orion draws (the names its source hint
+    /// starts with) or a picture file. The other names callers use stand beside them.
+    /// </summary>
     public enum GraphicElementDataFormatEnum
     {
         Line,
         HorizontalVerticalLine,
         Rectangle,
         Ellipse,
-        GraphicFile
+        GraphicFile,
+        EMF,
+        WMF,
+        UNINITIALIZED = -1,
+
+        orion_line = Line,
+        orion_horizontal_vertical_line = HorizontalVerticalLine,
+        orion_rectangle = Rectangle,
+        orion_circle_or_ellipse = Ellipse,
+        OrionLine = Line,
+        PolyLine = Line,
+        OrionHorzVertLine = HorizontalVerticalLine,
+        HorzVertLine = HorizontalVerticalLine,
+        HVLine = HorizontalVerticalLine,
+        OrionRectangle = Rectangle,
+        Box = Rectangle,
+        OrionEllipse = Ellipse,
+        BMP = GraphicFile,
+        Image = GraphicFile,
+        ImageFile = GraphicFile,
+        OriginalBitmapZipped = GraphicFile,
+        None = UNINITIALIZED,
     }
 
     /// <summary>

@@ -279,7 +279,171 @@ namespace NorleRio.Orion.Model
             FtpCreateDirectory,
             FtpSetCurrentDirectory,
             FtpGetFileSize,
-            FtpJobEnd = 3000
+            // Downloads the printer's configuration into its stored configuration file and reloads it.
+            FtpDownloadConfigurationFile,
+            FtpJobEnd = 3000,
+
+            // Names the panels (008, 015, 002, 003, 007, 016, 001) create the same jobs under.
+            ConnectPrinter = Connect, SendConnectCommand = Connect, InitializeConnection = Connect,
+            SendDisconnectCommand = Disconnect, ClearConnection = Disconnect,
+            PT_CONNECT = WaitUntilConnect, ReconnectPrinter = WaitUntilConnect, WaitingForPrinterReady = WaitUntilConnect,
+            WaitForEvent = Pause,
+            NotifyUserPowerCyclePrinter = PromptUser,
+            EnablePrintComplete = TcpEnablePrintCompleteAck,
+            DisablePrintComplete = TcpDisablePrintCompleteAck,
+            PT_BUILDMESSAGE = TcpBuildMessage, BuildMessage = TcpBuildMessage, RebuildMessage = TcpBuildMessage, BuildMessageWithPackets = TcpBuildMessage, LoadMessageWithPackets = TcpBuildMessage, FlushPrintMeta = TcpBuildMessage, SetRotationCurMsg = TcpBuildMessage, SelectPrintingMessage = TcpBuildMessage, SetPrintingMessage = TcpBuildMessage,
+            ReadBuildTime = TcpReadBuildTime, GetBuildTimeJob = TcpReadBuildTime,
+            CheckAutoDataQueue = TcpReadAutoDataStatus,
+            PT_SENDAUTODATA = TcpWriteAutoData, SendAutoData = TcpWriteAutoData, SendAutoDataRecord = TcpWriteAutoData, PrinterCmd_WriteAutoDataText = TcpWriteAutoData,
+            PT_SETMESSAGENAME = TcpWriteWorkingFileName, SetMemoryMessageName = TcpWriteWorkingFileName, SetMessageFile = TcpWriteWorkingFileName, OpenMessageOnPrinter = TcpWriteWorkingFileName, ModifyPrintMeta = TcpWriteWorkingFileName, DecompressMessageFile = TcpWriteWorkingFileName, UseBasicMessageStructure = TcpWriteWorkingFileName,
+            PT_MAKEBMP_BYNAME = TcpWriteWorkingFileNameAndBuildMessage, ReloadMessage = TcpWriteWorkingFileNameAndBuildMessage, UpdateMessage = TcpWriteWorkingFileNameAndBuildMessage, BuildMessageToTemp = TcpWriteWorkingFileNameAndBuildMessage, BuildMessageToTempNoDelete = TcpWriteWorkingFileNameAndBuildMessage, BuildMessageFromPCFiles = TcpWriteWorkingFileNameAndBuildMessage, UpdatePrintingMessageWithXML = TcpWriteWorkingFileNameAndBuildMessage, GenerateRemoteSelectRipMeta = TcpWriteWorkingFileNameAndBuildMessage,
+            GetMessageNameOnPrinter = TcpReadLastMessageBuilt,
+            InkHeadSetInkLevel = TcpWriteInkLevel, SetInkLevel = TcpWriteInkLevel,
+            ReadInkLevel = TcpReadInkLevel,
+            PT_SETTIME_DATETIME = TcpWriteSystemDateTime, WriteSystemDateTime = TcpWriteSystemDateTime, SetDateTime = TcpWriteSystemDateTime, SyncDateTime = TcpWriteSystemDateTime, SyncPrintTime = TcpWriteSystemDateTime, SyncTime = TcpWriteSystemDateTime,
+            ReadSystemDateTime = TcpReadSystemDateTime,
+            GetPrintheadVersion = TcpReadPrintheadVersion, PrinterHead_GetSoftwareVersion = TcpReadPrintheadVersion, GetPrintheadExtendedInfo = TcpReadPrintheadVersion,
+            InkHeadSystemInfo = TcpGetInkSystemConfigVersion, RetrieveInkSystemConfiguration = TcpGetInkSystemConfigVersion,
+            PrinterJobType_GetManualSpeed = TcpGetManualSpeed,
+            PrinterJobType_SetManualSpeed = TcpSetManualSpeed,
+            PrinterJobType_SetEncoderTimeout = TcpSetEncoderTimeout,
+            PrinterJobType_GetEncoderTimeout = TcpGetEncoderTimeout,
+            PrinterJobType_SetEncoderDirection = TcpSetEncoderDirection,
+            PrinterJobType_GetEncoderDirection = TcpGetEncoderDirection,
+            SetPrintDirection = TcpSetPrintDirection,
+            GetPrintDirection = TcpGetPrintDirection, FetchPrintDirectionJob = TcpGetPrintDirection,
+            GetPrintDelayJob = TcpGetPrintDelay,
+            SetPrintDelayJob = TcpSetPrintDelay,
+            PrinterJobType_SetEncoderStatus = TcpSetEncoderStatus,
+            PrinterJobType_GetEncoderStatus = TcpGetEncoderStatus, GetEncoderStatusJob = TcpGetEncoderStatus,
+            PrinterJobType_GetEncoderSpeed = TcpGetEncoderSpeed,
+            RetrievePrintingTrigger = TcpGetRepeatTrigger, GetRepeatPrinterTrigger = TcpGetRepeatTrigger, GetPrintTriggerRepeatMode = TcpGetRepeatTrigger,
+            ChangePrintingTrigger = TcpSetRepeatTrigger,
+            GetPrintStatus = TcpReadPrintStatus, GetPrintTriggerStatus = TcpReadPrintStatus,
+            SetPrintTriggerStatus = TcpWritePrintStatus, SetNormalPrintStatus = TcpWritePrintStatus,
+            RemoteUIStartPrinting = TcpStartPrinting,
+            RemoteUIStopPrinting = TcpStopPrinting, SP_END_PRINT = TcpStopPrinting, StopJetting = TcpStopPrinting,
+            GetManualRepeatPrint = TcpGetManualRepeatPrint, GetManualRepeatPrintStatus = TcpGetManualRepeatPrint,
+            SetManualRepeatPrint = TcpSetManualRepeatPrint, SetManualRepeatPrintStatus = TcpSetManualRepeatPrint,
+            GetPrintheadParam_SPIT = TcpGetSpitSettings,
+            SetPrintheadParam_SPIT = TcpSetSpitSettings,
+            ReadProductionCounter = TcpReadProductionCounter, PrinterMsg_GetProductionCounter = TcpReadProductionCounter,
+            ReadNonResetProdCounter = TcpReadNonResetProductionCounter, GetLifetimeCounter = TcpReadNonResetProductionCounter,
+            SetProductionCounter = TcpWriteProductionCounter, IndustrialProductionCounter = TcpWriteProductionCounter,
+            GetPrinterName = TcpGetPrinterName, PrinterMsg_GetPrinterName = TcpGetPrinterName,
+            GetActiveCounters = TcpGetActiveCounters,
+            GetCounterInfo = TcpGetCounterInfo, GetCounterValue = TcpGetCounterInfo,
+            SetCounterCurrent = TcpSetCounterInfo,
+            ReadPassiveInkCountDrops = TcpGetInkCountDrops,
+            WritePassiveInkCountDrops = TcpSetInkCountDrops,
+            ReadPassiveInkCombineBags = TcpGetInkCombineBags,
+            WritePassiveInkCombineBags = TcpSetInkCombineBags,
+            IsCustomKeyboardEnabled = TcpSetCustomKeyboard,
+            SavePassiveInkSettings = TcpWriteConfigFile, SaveSettingsToPrinter = TcpWriteConfigFile, CommitPrinterChanges = TcpWriteConfigFile, FlashData = TcpWriteConfigFile,
+            GetOperatorMode = TcpGetOperatorMode, GetPrinterOperatorMode = TcpGetOperatorMode, GetPrinterOperationMode = TcpGetOperatorMode, GetSystemOperatorMode = TcpGetOperatorMode, GetOpMode = TcpGetOperatorMode, CIJMsg_QueryStartOpModeIdleOpMode = TcpGetOperatorMode, GetOptModeEnabled = TcpGetOperatorMode, GetTemporaryOptMode = TcpGetOperatorMode,
+            SetPrinterOperatorMode = TcpSetOperatorMode, SetPrinterOperationMode = TcpSetOperatorMode, SetSystemOperatorMode = TcpSetOperatorMode, SetOpMode = TcpSetOperatorMode, PrinterMsg_SetPrinterOperatorMode = TcpSetOperatorMode, ApplyPrinterOperatorMode = TcpSetOperatorMode, SettingMode = TcpSetOperatorMode, SetOptModeEnabled = TcpSetOperatorMode,
+            BDHPC_GET = TcpGetDotSize,
+            BDHPC_SET = TcpSetDotSize,
+            GetCharWidth = TcpGetCharacterWidth,
+            SetCharWidth = TcpSetCharacterWidth,
+            HG_GET = TcpGetHeadSpacing,
+            HG_SET = TcpSetHeadSpacing,
+            FetchPrintheadEnableJob = TcpGetPrintheadEnable,
+            SetPrintheadEnableJob = TcpSetPrintheadEnable,
+            GetGeminiHorizontal = TcpGetGeminiHorizontal,
+            SetGeminiHorizontal = TcpSetGeminiHorizontal,
+            GetGeminiVertical = TcpGetGeminiVertical, GetVerticalSpace = TcpGetGeminiVertical,
+            SetGeminiVertical = TcpSetGeminiVertical,
+            PurgeStart = TcpStartPurge,
+            PurgeStop = TcpStopPurge,
+            GetPrinterEncoderDivider = TcpGetEncoderDivider, PrinterJobType_GetEncoderDivider = TcpGetEncoderDivider, PrinterJobType_GetCoPilotEncoderDivider = TcpGetEncoderDivider, GetPrintBufferEncoderDividerJob = TcpGetEncoderDivider,
+            PrinterJobType_SetEncoderDivider = TcpSetEncoderDivider, PrinterJobType_SetCoPilotEncoderDivider = TcpSetEncoderDivider,
+            GetSystemInformation = TcpGetSystemInformation, GetMachineSystemInfo = TcpGetSystemInformation, PrinterMsg_GetSystemInfo = TcpGetSystemInformation, ProductInfo = TcpGetSystemInformation,
+            PT_REFRESH_INK_SYSTEM = TcpReloadConfig, ApplyInkSystemConfig = TcpReloadConfig, NotifyOptModeSettingsUpdated = TcpReloadConfig, NotifyPrinterCalibrationFileHasChanged = TcpReloadConfig, RefreshSquidCheckScannerList = TcpReloadConfig,
+            GetPowerStatus = TcpReadSystemStatus, GetCommunicationStatus = TcpReadSystemStatus,
+            StartFPGAUpdate = TcpStartFPGAUpdate,
+            WaitForFPGAUpdateComplete = TcpWaitFPGAUpdateFinish,
+            PT_STARTSWUPDATE = TcpStartSoftwareUpdate, StartSoftwareUpdate = TcpStartSoftwareUpdate,
+            PT_WAITUNTIL = TcpWaitSoftwareUpdateFinish, WaitForSoftwareUpdateComplete = TcpWaitSoftwareUpdateFinish,
+            StartPrintheadSoftwareUpdate = TcpStartPrintheadSoftwareUpdate,
+            WaitForPrintheadSoftwareUpdateComplete = TcpWaitPrintheadSoftwareUpdateFinish,
+            PT_CLEANFILE = TcpStartFileClean, FileClean = TcpStartFileClean, FileCleanStart = TcpStartFileClean, PrepareToSend = TcpStartFileClean,
+            PT_WAIT_CLEANFILE = TcpWaitFileCleanFinish, Mediaset = TcpWaitFileCleanFinish, CheckIfFilesCleaned = TcpWaitFileCleanFinish,
+            PT_RESET = TcpResetPrinter, ResetPrinter = TcpResetPrinter, SendRebootCommand = TcpResetPrinter, RebootPrinter = TcpResetPrinter,
+            GetRemoteServerMulticastIP = TcpGetRemoteMulticastIP, TcpClientDbServerMulticastIP = TcpGetRemoteMulticastIP,
+            SetRemoteServerMulticastIP = TcpSetRemoteMulticastIP,
+            GetRemoteServerMulticastPortNumber = TcpGetRemoteMulticastPort, TcpClientDbServerMulticastPort = TcpGetRemoteMulticastPort,
+            SetRemoteServerMulticastPortNumber = TcpSetRemoteMulticastPort,
+            GetRemoteServerTcpPortNumber = TcpGetRemoteTcpPort, TcpClientDbServerTcpPort = TcpGetRemoteTcpPort,
+            SetRemoteServerTcpPortNumber = TcpSetRemoteTcpPort,
+            GetRemoteServerName = TcpGetRemoteServerName, TcpClientDbServerName = TcpGetRemoteServerName,
+            SetRemoteServerName = TcpSetRemoteServerName,
+            GetRemoteServerIP = TcpGetRemoteServerIP, TcpClientDbServerIP = TcpGetRemoteServerIP,
+            SetRemoteServerIP = TcpSetRemoteServerIP,
+            GetRemoteMode = TcpGetRemoteMode, GetRemoteServerMode = TcpGetRemoteMode, PrinterMsg_GetPrinterRemoteMode = TcpGetRemoteMode, TcpClientDbServerInquiryMode = TcpGetRemoteMode,
+            SetRemoteServerMode = TcpSetRemoteMode,
+            CustomizeRestartRemoteDelay = TcpSetWriteDelay,
+            GetPrinterPeakEncoderSpeed = TcpGetPeakEncoderSpeed,
+            ResetPrinterPeakEncoderSpeed = TcpResetPeakEncoderSpeed,
+            GetNetIFType = TcpGetNetIFType, PrinterMsg_GetPrinterNetIFType = TcpGetNetIFType,
+            SetNetIFType = TcpSetNetIFType,
+            GetWifiSSID = TcpGetWifiSSID,
+            SetWifiSSID = TcpSetWifiSSID,
+            SetWifiPassword = TcpSetWifiPassword,
+            GetPrinterLanguage = TcpGetLanguage,
+            SetPrinterLanguage = TcpSetLanguage,
+            GetLanguageList = TcpGetLanguageList,
+            ReadDateFormat = TcpGetDateFormat,
+            WriteDateFormat = TcpSetDateFormat,
+            PrintStatus = TcpUpdatePrinterStatus, GetCombinedPrintStatus = TcpUpdatePrinterStatus, GetPrintStatusInformation = TcpUpdatePrinterStatus, LoadPrintStatusData = TcpUpdatePrinterStatus,
+            GetAlarmData = TcpGetAlarmData, ForceToGetAlarmData = TcpGetAlarmData,
+            ClearAlarmLog = TcpClearAlarmData, ClearAlarmDataLog = TcpClearAlarmData, PrinterJobTypeEnum_CIJClearWasteWarnFlag = TcpClearAlarmData,
+            GetHeadTemperature = TcpGetHeadTemperature,
+            GetPageStatus = TcpGetPrintheadInkType,
+            PrinterJobType_GetDpiX = TcpGetDpiX, GetHorzPrintMode = TcpGetDpiX,
+            SetHorzPrintMode = TcpSetDpiX,
+            ReplaceInkSac = TcpSetInkCartridgeChange,
+            CheckCognexEnable = TcpCognexGetEnabled,
+            ChangeCognexEnable = TcpCognexSetEnabled,
+            IsPrintTriggerEnabled = TcpGetSquidConnectPrintEnabled,
+            ChangeEnableSquidConnect = TcpSetSquidConnectPrintEnabled,
+            IsSquidConnectOn = TcpGetSquidConnectStatus,
+            GetPacketSystemId = TcpGetSysID,
+            SetPacketSystemId = TcpSetSysID,
+            GetPrintParams = TcpCIJGetPrintParams, GetCharWidthHeight = TcpCIJGetPrintParams, SDK_PrinterSettingGroup_Trigger_Get = TcpCIJGetPrintParams,
+            SetPrintParams = TcpCIJSetPrintParams, SetCharWidthHeight = TcpCIJSetPrintParams, SDK_PrinterSettingGroup_Trigger_Set = TcpCIJSetPrintParams,
+            GetSystemParams = TcpCIJGetSystemParams, PrinterJobTypeEnum_GetCIJSystemParams = TcpCIJGetSystemParams, PrinterJobType_GetSystemParams = TcpCIJGetSystemParams,
+            PrinterJobType_SetSystemParams = TcpCIJSetSystemParams,
+            GetAlarmParams = TcpCIJGetAlarmParams,
+            SetAlarmParams = TcpCIJSetAlarmParams,
+            GetStatusData = TcpCIJGetStatusData, PrinterJobTypeEnum_GetCIJStatusData = TcpCIJGetStatusData, PrinterJobTypeEnum_GetPrinterStatus = TcpCIJGetStatusData, GetPrintheadTemp = TcpCIJGetStatusData,
+            InkOperation = TcpCIJInkOperation,
+            GetInkOperationStatus = TcpCIJGetInkOperationStatus, CIJ_INKOPERATION_CHECK_STATUS = TcpCIJGetInkOperationStatus,
+            CIJ_GET_JETTINGSTATUS = TcpCIJGetInkJettingStatus, GetJettignStatus = TcpCIJGetInkJettingStatus,
+            CIJ_MonitorReceivedMessageJob = TcpCIJWaitInkOperation,
+            PrinterJobTypeEnum_CIJViscosityAdjust = TcpCIJViscosityAdjust,
+            PrinterJobTypeEnum_ExecuteCIJInkOperation = TcpCIJAddSolvent,
+            CIJ_StartEmptyTubeJob = TcpCIJEmptyTubeStart,
+            CIJ_StopEmptyTubeJob = TcpCIJEmptyTubeStop,
+            PerformDeviceDiagnostic = TcpCIJDeviceDiagnostic,
+            PrinterJobTypeEnum_CIJLongTermShutDownClean = TcpCIJCleanForLongTermShutOff,
+            PrinterJobTypeEnum_CIJShortTermShutDownClean = TcpCIJCleanForShortTermShutOff,
+            CIJMsg_GetFirmwareVersion = TcpCIJGetVersion,
+            PrinterJobTypeEnum_GetCIJChipInfo = TcpCIJGetChipInfo, GetFilterTimeLeft = TcpCIJGetChipInfo,
+            CIJMsg_CIJRFIDChipMode = TcpCIJGetRFIDChipMode,
+            QUERY_PRESSURESTATE = TcpCIJGetPressureState,
+            GetPrintheadHeaterState = TcpCIJGetPrintheadHeaterState,
+            CancelPrintheadHeating = TcpCIJCancelPrintheadHeating,
+            INK_V = TcpCIJInkValueOnOff,
+            PT_WRITEFILE = FtpUploadFile, UploadFile = FtpUploadFile, SendFile = FtpUploadFile, WriteFile = FtpUploadFile, TransferFileToPrinter = FtpUploadFile, UploadFontFile = FtpUploadFile, UploadMessageFile = FtpUploadFile, SendMessageFile = FtpUploadFile, SendMessageFont = FtpUploadFile, UploadPrintMeta = FtpUploadFile,
+            PT_WRITEFILEADD = FtpCheckAndUploadFile, WriteFileIfNotExists = FtpCheckAndUploadFile, TransferFileToPrinterSkipOnExist = FtpCheckAndUploadFile,
+            DownloadFile = FtpDownloadFile, DownloadFileWithoutValidation = FtpDownloadFile, DownloadMessageFile = FtpDownloadFile, RetrieveFileFromPrinter = FtpDownloadFile, DownloadFileIfNewerOrDifferentSize = FtpDownloadFile,
+            DownloadFileWithRetry = FtpDownloadFileWithRetry, DownloadImageFile = FtpDownloadFileWithRetry, DownloadFileAndCompareContent = FtpDownloadFileWithRetry,
+            DeleteMessageFile = FtpDeleteFile, DeleteFileOrEmptyDirectory = FtpDeleteFile, ResetOperatorPasscode = FtpDeleteFile,
+            GetFileList = FtpListFiles, ListMessageFolder = FtpListFiles, EnumeratesFileByFileSystemData = FtpListFiles,
+            PT_MAKEDIR = FtpCreateDirectory, CreateDir = FtpCreateDirectory, CreateDirectoryRecursive = FtpCreateDirectory,
+            GetFileSize = FtpGetFileSize, CheckIfRemoteFileExists = FtpGetFileSize,
+            GetConfigurationFile = FtpDownloadConfigurationFile,
         };
 
         /// <summary>
@@ -318,7 +482,7 @@ namespace NorleRio.Orion.Model
             /// Every job starts with one attempt, no group (-1), no cancel request and no result.
             /// The monitor may be null.
             /// </summary>
-            public PrinterJob(PrinterJobTypeEnum jobType, object input, IProgressMonitor montior)
+            public PrinterJob(PrinterJobTypeEnum jobType, object input = null, IProgressMonitor montior = null)
             {
                 PrinterConnection = null;
                 _jobId = Interlocked.Increment(ref _lastJobId);
@@ -454,6 +618,15 @@ namespace NorleRio.Orion.Model
             {
                 get;
                 set;
+            }
+
+            /// <summary>
+            /// The job's Input, for callers that give it after creating the job.
+            /// </summary>
+            public object JobData
+            {
+                get { return _input; }
+                set { _input = value; }
             }
 
             public object Output
@@ -1982,16 +2155,25 @@ namespace NorleRio.Orion.Model
                         break;
 
                     case PrinterJobTypeEnum.FtpDownloadFile:
-                        ta1 = job.Input as string[];
+                        // Input is { local file, printer file } as string[] or object[].
+                        ta2 = job.Input as object[];
                         _ftpConnection.Connect();
                         if (job.Monitor != null)
                         {
-                            job.Output = success = ftpConnection.DownloadFile(ta1[0], ta1[1], job.JobId.ToString(), job.Monitor);
+                            job.Output = success = ftpConnection.DownloadFile(ta2[0] as string, ta2[1] as string, job.JobId.ToString(), job.Monitor);
                         }
                         else
                         {
-                            job.Output = success = ftpConnection.DownloadFile(ta1[0], ta1[1]);
+                            job.Output = success = ftpConnection.DownloadFile(ta2[0] as string, ta2[1] as string);
                         }
+                        break;
+
+                    case PrinterJobTypeEnum.FtpDownloadConfigurationFile:
+                        _ftpConnection.Connect();
+                        string localConfigFile = _printer.GetConfigurationFile();
+                        FileIOUtility.CreateFolder(FileIOUtility.GetPathNameFromFullPath(localConfigFile));
+                        job.Output = success = ftpConnection.DownloadFile(localConfigFile, _printer.GetRemoteConfigurationFile());
+                        if (success) _printer.ReloadConfiguration();
                         break;
 
                     // Input is object[] { string, string, int, int }; both ints must be boxed
@@ -2172,7 +2354,8 @@ namespace NorleRio.Orion.Model
                     // Job: WriteSystemDateTime, Input: System.DateTime
                     // 
                     case PrinterJobTypeEnum.TcpWriteSystemDateTime:
-                        job.Output = success = tcpConnection.TcpCmd_WriteSystemDateTime((System.DateTime)job.Input, out cmdResult);
+                        // Without an input the printer is set to this computer's time.
+                        job.Output = success = tcpConnection.TcpCmd_WriteSystemDateTime(job.Input is System.DateTime ? (System.DateTime)job.Input : System.DateTime.Now, out cmdResult);
                         break;
 
                     case PrinterJobTypeEnum.TcpReadSystemDateTime:

@@ -57,5 +57,14 @@ namespace NorleRio.Orion.Model
         DownloadCanceled = -200,
         Downloading = 0,
         DownloadComplete = 200,
+
+        // Names Orion's update checker (001 AppUpdateChecker) uses for the states above.
+        WaitUpdate = WaitingForChecking,
+        VersionNotFound = CheckSkipped,
+        DownloadSuccess = UpToDate,
+        UpdateAvailable = WaitingForDownload,
+        DownloadFailed = DownloadError,
+        DownloadCancelled = DownloadCanceled,
+        DownloadProgressing = Downloading,
     }
 }

@@ -873,10 +873,9 @@ namespace NorleRio.Orion.Model
             IPAddress ipAddress = IPAddress.None;
             try
             {
-                // An adapter must be up, support multicast and have multicast addresses before its
-                // IPv4 address is read. Any failure yields None.
-                if (adapter.GetIPProperties().MulticastAddresses.Count > 0
-                    && adapter.SupportsMulticast && OperationalStatus.Up == adapter.OperationalStatus)
+                // An adapter must be up and support multicast before its IPv4 address is read (its
+                // joined groups are not asked: Mono reports none on Linux). Any failure yields None.
+                if (adapter.SupportsMulticast && OperationalStatus.Up == adapter.OperationalStatus)
                 {
                     // && binds tighter than ||, so this reads: setting off, or neither VM-host
                     // prefix matches. With the setting off, every adapter passes.

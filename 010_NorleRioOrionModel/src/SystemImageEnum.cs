@@ -10,6 +10,7 @@ namespace NorleRio.Orion.Model
         NotAvailable = 1,
         PrintheadTexture = 2,
         NorleRioLogo = 100,
+        LabelPrinter = 3,
 
         Other_Arrow = Photocell,
         Exclamation = NotAvailable,

@@ -8,7 +8,7 @@ using System.Data;
 
 namespace NorleRio.Orion.Model
 {
-    public class TextElementModel : ElementModel
+    public partial class TextElementModel : ElementModel
     {
         /// <summary>
         /// These statics are shared by every instance in the process.
@@ -292,7 +292,7 @@ namespace NorleRio.Orion.Model
         {
             get
             {
-                int result = this.Host.Settings.MaxXmlDataLength;
+                int result = Host.Settings.MaxXmlDataLength;
                 // Never less than 1000, whatever the settings say.
                 if (result < 1000) result = 1000;
                 return result;

@@ -6,7 +6,7 @@ namespace NorleRio.Orion.Model
     /// <summary>
     /// Resource access for the Model assembly, in the form the other parts' ThisUtils use.
     /// </summary>
-    internal static class ThisUtils
+    internal static partial class ThisUtils
     {
         static ResourceManager _resourceManager = null;
 

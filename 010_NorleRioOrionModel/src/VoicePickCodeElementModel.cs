@@ -580,7 +580,7 @@ namespace NorleRio.Orion.Model
                                 // The bits are read once, both digit bitmaps are merged into the
                                 // same buffer, and the buffer is written back once. The inversion
                                 // runs only after the write-back.
-                                Byte[] receivingBlackWhiteBits = MonoBitmapDotMatrixHelper.GetBitmapDataInBytes(bmp, out bmpReceiverBits, out bmpReceiverHeight);
+                                Byte[] receivingBlackWhiteBits = MonoBitmapDotMatrixHelper.GetBitmapDataInBytes(bmp, out bmpReceiverBits, out bmpReceiverHeight, -1);
                                 MonoBitmapDotMatrixHelper.SetBitmapOnBitmapBits(bigDigits, false, receivingBlackWhiteBits, bmpReceiverBits, bmpReceiverHeight, _bigTextLocation.X, _bigTextLocation.Y);
                                 MonoBitmapDotMatrixHelper.SetBitmapOnBitmapBits(smallDigits, false, receivingBlackWhiteBits, bmpReceiverBits, bmpReceiverHeight, _smallTextLocation.X, _smallTextLocation.Y);
                                 MonoBitmapDotMatrixHelper.SetBitmapDataFromBytes(bmp, receivingBlackWhiteBits);

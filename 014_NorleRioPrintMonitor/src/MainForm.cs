@@ -2672,13 +2672,20 @@ namespace NorleRio.PrintMonitor
         /// </summary>
         private void AddCustomItemsToSystemMenu()
         {
-            // The menu is reset first because this runs again on each language change.
-            User32Api.ResetSystemMenu(this);
+            try
+            {
+                // The menu is reset first because this runs again on each language change.
+                User32Api.ResetSystemMenu(this);
 
-            // Add custom options
-            User32Api.AddMenuItemToSystemMenu(this, ID_CUSTOMITEM_SETTINGS, iconSettingsToolStripMenuItem.Text, true);
-            User32Api.AddMenuItemToSystemMenu(this, ID_CUSTOMITEM_ABOUT, iconAboutToolStripMenuItem.Text, false);
-            User32Api.AddMenuItemToSystemMenu(this, ID_CUSTOMITEM_EXIT, iconExitToolStripMenuItem.Text, true);
+                // Add custom options
+                User32Api.AddMenuItemToSystemMenu(this, ID_CUSTOMITEM_SETTINGS, iconSettingsToolStripMenuItem.Text, true);
+                User32Api.AddMenuItemToSystemMenu(this, ID_CUSTOMITEM_ABOUT, iconAboutToolStripMenuItem.Text, false);
+                User32Api.AddMenuItemToSystemMenu(this, ID_CUSTOMITEM_EXIT, iconExitToolStripMenuItem.Text, true);
+            }
+            catch (EntryPointNotFoundException)
+            {
+                // No Win32 system menu (Mono); the same commands stay on the tray icon menu.
+            }
         }
 
         /// <summary>

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Net.NetworkInformation;
-using NorleRio.Orion.Model;
 using NorleRio.Orion.Utility;
 using NorleRio.Orion.Communication;
 using NorleRio.PrintMonitor.Model;

@@ -8,6 +8,7 @@ using IPAddressControlLib;
 using NorleRio.Orion.Utility;
 using NorleRio.Orion.Model;
 using NorleRio.PrintMonitor.Model;
+using PrinterModel = NorleRio.PrintMonitor.Model.PrinterModel;
 
 #endregion //Using directives
 

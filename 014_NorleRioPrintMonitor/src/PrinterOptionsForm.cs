@@ -8,6 +8,8 @@ using System.IO;
 using NorleRio.Orion.Model;
 using NorleRio.Orion.Utility;
 using NorleRio.PrintMonitor.Model;
+using Host = NorleRio.PrintMonitor.Model.Host;
+using PrinterModel = NorleRio.PrintMonitor.Model.PrinterModel;
 
 namespace NorleRio.PrintMonitor 
 {

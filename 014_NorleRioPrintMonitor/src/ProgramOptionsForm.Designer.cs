@@ -1,6 +1,5 @@
 using NorleRio.Orion.Communication;
 using NorleRio.Orion.Utility;
-using NorleRio.Orion.Utility.EventsArg;
 using NorleRio.PrintMonitor.Model;
 using NorleRio.Orion.Model;
 using IPAddressControlLib;

@@ -6,8 +6,8 @@ using System.Windows.Forms;
 using NorleRio.Orion.Utility;
 using NorleRio.Orion.UI;
 using NorleRio.Orion.Model;
-using NorleRio.Orion.Model.MessageModel;
-using NorleRio.Orion.Model.PrinterConnectionModel;
+using static NorleRio.Orion.Model.MessageModel;
+using static NorleRio.Orion.Model.PrinterConnectionModel;
 
 namespace NorleRio.Orion.UIOperatorTablet
 {

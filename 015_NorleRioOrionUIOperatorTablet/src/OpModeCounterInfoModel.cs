@@ -4,7 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 using NorleRio.Orion.Communication;
 using NorleRio.Orion.Model;
-using NorleRio.Orion.Model.PrinterConnectionModel;
+using static NorleRio.Orion.Model.PrinterConnectionModel;
 using NorleRio.Orion.Utility;
 
 namespace NorleRio.Orion.UIOperatorTablet

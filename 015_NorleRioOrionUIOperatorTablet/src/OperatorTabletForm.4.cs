@@ -15,6 +15,7 @@ namespace NorleRio.Orion.UIOperatorTablet
     using NorleRio.Orion.Communication;
     using NorleRio.Orion.UI;
 	using NorleRio.Orion.UIMessageEditor;
+	using MessageNameEditorForm = NorleRio.Orion.UIMessageEditor.MessageNameEditorForm;
 
 
     public partial class OperatorTabletForm : OrionFormBaseWithScanner

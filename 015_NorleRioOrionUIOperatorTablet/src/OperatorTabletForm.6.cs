@@ -144,9 +144,9 @@ namespace NorleRio.Orion.UIOperatorTablet
 
         void FtpConnection_FtpRequestCompletedEvent(object sender, FtpConnectionEventArgs e)
         {
-            // Results from Ready through Aborted count as success. Anything outside that range is
+            // Results from Success through Success10 count as success. Anything outside that range is
             // shown as an error.
-            bool isError = e.Result < FtpResultEnum.Ready || e.Result > FtpResultEnum.Aborted;
+            bool isError = e.Result < TcpFtpCommandResultEnum.Success || e.Result > TcpFtpCommandResultEnum.Success10;
             if (!isError && e.UIMessage.Contains(NorleRio.Orion.Communication.TcpProtocolBase.PREVIEW_IMAGE_FOLDER + "head"))
                 return;
             string requestingResultSubImgKey = IMGKEY_REQUEST_INFO;

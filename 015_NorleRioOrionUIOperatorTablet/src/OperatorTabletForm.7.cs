@@ -14,9 +14,9 @@ namespace NorleRio.Orion.UIOperatorTablet
         protected void UpdateUIData_PrintTriggerStatus()
         {
 			// Listeners are notified before the status is derived from the same printer info.
-			if (this.ab != null)
+			if (this.PrintTriggerStatusChangeHanlder != null)
 			{
-                this.ab(this, new DataEventArgs(_printerInfo));
+                this.PrintTriggerStatusChangeHanlder(this, new DataEventArgs(_printerInfo));
 			}
 
 			var printJettingStatus = JettingStatusEnum.Unknown;

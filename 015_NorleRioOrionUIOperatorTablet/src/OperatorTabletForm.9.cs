@@ -14,53 +14,6 @@ namespace NorleRio.Orion.UIOperatorTablet
     public partial class OperatorTabletForm : OrionFormBaseWithScanner
     {
         /// <summary>
-        /// Commands listed here have their request traffic filtered. CMD_GETPRINTRESULTCOUNTER
-        /// appears twice; a duplicate entry changes nothing for a membership check.
-        /// </summary>
-        private static TcpCommandEnum[] filterRequestCommands = new TcpCommandEnum[]
-        {
-            TcpCommandEnum.CMD_DATA_PRINTERSTATUS,
-            TcpCommandEnum.CMD_STATUS_ALARMS,
-            TcpCommandEnum.CMD_STATUS_ALARMSHISTORY,
-            TcpCommandEnum.CMD_STATUS_ALARMSHISTORY_BLOCK,
-            TcpCommandEnum.CMD_GETPRINTRESULTCOUNTER,
-            TcpCommandEnum.CMD_DATA_PRINTXITEMNAMETIME,
-            TcpCommandEnum.CMD_GET_PRINTERTIME,
-
-            TcpCommandEnum.CMD_GETPRINTRESULTCOUNTER,
-            TcpCommandEnum.CMD_JETCOMMAND,
-            TcpCommandEnum.CMD_EXCEPTIONINTERRUPT,
-            TcpCommandEnum.CMD_EXCEPTIONINTERRUPTRESPONSE,
-        };
-
-        /// <summary>
-        /// Commands whose request-complete traffic is filtered. Each entry also listed above is
-        /// matched in both phases, and the pressure get/set commands are matched here only.
-        /// </summary>
-        private static TcpCommandEnum[] filterRequestCompleteCommands = new TcpCommandEnum[]
-        {
-            TcpCommandEnum.CMD_DATA_PRINTERSTATUS,
-            TcpCommandEnum.CMD_STATUS_ALARMS,
-            TcpCommandEnum.CMD_STATUS_ALARMSHISTORY,
-            TcpCommandEnum.CMD_STATUS_ALARMSHISTORY_BLOCK,
-            TcpCommandEnum.CMD_GETPRINTRESULTCOUNTER,
-            TcpCommandEnum.CMD_DATA_PRINTXITEMNAMETIME,
-            TcpCommandEnum.CMD_GET_PRINTERTIME,
-
-            TcpCommandEnum.CMD_GETPRINTRESULTCOUNTER,
-            TcpCommandEnum.CMD_DATA_PRINTQTYRESULT,
-            TcpCommandEnum.CMD_DATA_PRINTERRORCOUNTER,
-
-            TcpCommandEnum.CMD_GETSYSTEMINKPRESSURE,
-            TcpCommandEnum.CMD_SETSYSTEMINKPRESSURE,
-            TcpCommandEnum.CMD_SETDDSPRESSURE,
-
-            TcpCommandEnum.CMD_JETCOMMAND,
-            TcpCommandEnum.CMD_EXCEPTIONINTERRUPT,
-            TcpCommandEnum.CMD_EXCEPTIONINTERRUPTRESPONSE,
-        };
-
-        /// <summary>
         /// Signature used when the download of a printing message by name is marshalled to another
         /// thread.
         /// </summary>
@@ -83,6 +36,15 @@ namespace NorleRio.Orion.UIOperatorTablet
             InvalidStatus = 4,
             JetFailed = 5,
             IsInjectingInk = 6
+        }
+
+        /// <summary>
+        /// Print and manual repeat print status as the printer reports them (0 off, 1 on).
+        /// </summary>
+        public enum StartFlag
+        {
+            Stop = 0,
+            Start = 1
         }
 
         /// <summary>

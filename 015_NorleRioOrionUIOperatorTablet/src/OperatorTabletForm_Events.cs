@@ -7,8 +7,8 @@ using System.Text;
 using System.Windows.Forms;
 using NorleRio.Orion.Communication;
 using NorleRio.Orion.Model;
-using NorleRio.Orion.Model.Host;
-using NorleRio.Orion.Model.PrinterConnectionModel;
+using static NorleRio.Orion.Model.Host;
+using static NorleRio.Orion.Model.PrinterConnectionModel;
 using NorleRio.Orion.Utility;
 
 namespace NorleRio.Orion.UIOperatorTablet

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using NorleRio.Orion.Model;
 using NorleRio.Orion.Utility;
-using NorleRio.Orion.Model.PrinterConnectionModel;
+using static NorleRio.Orion.Model.PrinterConnectionModel;
 using NorleRio.Orion.UI;
 using NorleRio.Orion.Communication;
 

@@ -9,7 +9,6 @@ using System.Xml.Serialization;
 using NorleRio.Orion.Model;
 using NorleRio.Orion.Utility;
 using NorleRio.Orion.Communication;
-using NorleRio.Orion.UI.Utility;
 
 
 namespace NorleRio.Orion.UIOperatorTablet

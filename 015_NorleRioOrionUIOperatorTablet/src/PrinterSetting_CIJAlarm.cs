@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using NorleRio.Orion.Model;
-using NorleRio.Orion.Model.PrinterConnectionModel;
+using static NorleRio.Orion.Model.PrinterConnectionModel;
 using NorleRio.Orion.UI;
 using NorleRio.Orion.Communication;
 using NorleRio.Orion.Utility;

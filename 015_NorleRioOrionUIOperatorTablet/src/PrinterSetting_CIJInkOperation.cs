@@ -700,7 +700,7 @@ namespace NorleRio.Orion.UIOperatorTablet
             // status job must stay last, because DoAndWaitForInkOperationComplete reads the final
             // job's output.
             job = new PrinterConnectionModel.PrinterJob(PrinterConnectionModel.PrinterJobTypeEnum.InkOperation, inkOperation, null);
-            job.Title = ThisUtils.GetResourceString("CIJ_INKOP_TITLE_INITIATE", title);
+            job.Title = ThisUtils.GetResourceString("OPERATOR_CIJ_INKOP_TITLE_INITIATE", title);
             jobList.Add(job);
 
             job = new PrinterConnectionModel.PrinterJob(PrinterConnectionModel.PrinterJobTypeEnum.GetInkOperationStatus, null, null);

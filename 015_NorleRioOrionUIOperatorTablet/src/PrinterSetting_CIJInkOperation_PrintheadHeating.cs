@@ -6,7 +6,7 @@ using System.Drawing;
 
 using NorleRio.Orion.Communication;
 using NorleRio.Orion.Model;
-using NorleRio.Orion.Model.PrinterConnectionModel;
+using static NorleRio.Orion.Model.PrinterConnectionModel;
 using NorleRio.Orion.UI;
 using NorleRio.Orion.Utility;
 

@@ -11,8 +11,7 @@ using PrinterJob = NorleRio.Orion.Model.PrinterConnectionModel.PrinterJob;
 using PrinterJobTypeEnum = NorleRio.Orion.Model.PrinterConnectionModel.PrinterJobTypeEnum;
 
 using System.Collections;
-using NorleRio.Orion.Model.PrinterConnectionModel;
-using NorleRio.Orion.Model.LogInfo;
+using static NorleRio.Orion.Model.PrinterConnectionModel;
 
 namespace NorleRio.Orion.UIOperatorTablet
 {
@@ -289,7 +288,7 @@ namespace NorleRio.Orion.UIOperatorTablet
             #region Form and send command
             PrinterJob job = new PrinterJob(PrinterJobTypeEnum.PrinterJobTypeEnum_ExecuteCIJInkOperation, null, null);
             String tempStr = ThisUtils.GetResourceString("CIJ_INKOPERATION_TITLE_ADDSOLVENT");
-            job.Title = ThisUtils.GetResourceString("CIJ_INKMAN_TITLE_INITIATE", tempStr);
+            job.Title = ThisUtils.GetResourceString("OPERATOR_CIJ_INKMAN_TITLE_INITIATE", tempStr);
             jobList.Add(job);
 
             // A printer status request follows the ink operation command in the same list.

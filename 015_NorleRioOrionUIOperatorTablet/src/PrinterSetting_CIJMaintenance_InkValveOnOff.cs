@@ -6,7 +6,7 @@ using NorleRio.Orion.Model;
 using NorleRio.Orion.Utility;
 using NorleRio.Orion.Communication;
 using NorleRio.Orion.UI;
-using NorleRio.Orion.Model.PrinterConnectionModel;
+using static NorleRio.Orion.Model.PrinterConnectionModel;
 using NorleRio.Orion.UIOperatorTablet.Properties;
 
 namespace NorleRio.Orion.UIOperatorTablet

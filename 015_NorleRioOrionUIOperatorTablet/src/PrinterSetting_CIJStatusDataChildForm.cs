@@ -286,7 +286,7 @@ namespace NorleRio.Orion.UIOperatorTablet
         /// Initialize runs before the form is shown, so any setup it does is in place before the
         /// Load handler.
         /// </summary>
-        public void PlugIn(ControlCollection controls, params object[] args)
+        public void PlugIn(Control.ControlCollection controls, params object[] args)
         {
             // do initialize stuff that derived classes might not know what it is...
             Initialize(args);

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using NorleRio.Orion.Model;
 using NorleRio.Orion.UI;
 using NorleRio.Orion.Utility;
-using NorleRio.Orion.Model.PrinterConnectionModel;
+using static NorleRio.Orion.Model.PrinterConnectionModel;
 using System.Net.Sockets;
 
 namespace NorleRio.Orion.UIOperatorTablet

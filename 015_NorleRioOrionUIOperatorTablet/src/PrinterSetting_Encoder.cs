@@ -1,5 +1,5 @@
 using NorleRio.Orion.Model;
-using NorleRio.Orion.Model.PrinterConnectionModel;
+using static NorleRio.Orion.Model.PrinterConnectionModel;
 using NorleRio.Orion.Communication;
 using NorleRio.Orion.Utility;
 using System;

@@ -6,12 +6,11 @@ using System.Windows.Forms;
 using NativeWifi;
 using NorleRio.Orion.Communication;
 using NorleRio.Orion.Model;
-using NorleRio.Orion.Model.PrinterConnectionModel;
+using static NorleRio.Orion.Model.PrinterConnectionModel;
 using NorleRio.Orion.UI;
 using NorleRio.Orion.Utility;
 using Message = System.Windows.Forms.Message;
 using TextBox = System.Windows.Forms.TextBox;
-using NorleRio.Orion.UI.Printer;
 using System.Diagnostics.CodeAnalysis;
 
 namespace NorleRio.Orion.UIOperatorTablet

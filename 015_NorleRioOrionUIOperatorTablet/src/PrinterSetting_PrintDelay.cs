@@ -6,7 +6,7 @@ using NorleRio.Orion.Model;
 using NorleRio.Orion.UI;
 using NorleRio.Orion.Utility;
 using NorleRio.Orion.Communication;
-using NorleRio.Orion.Model.PrinterConnectionModel;
+using static NorleRio.Orion.Model.PrinterConnectionModel;
 
 namespace NorleRio.Orion.UIOperatorTablet
 {

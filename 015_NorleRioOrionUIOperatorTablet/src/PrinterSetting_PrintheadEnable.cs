@@ -121,7 +121,7 @@ namespace NorleRio.Orion.UIOperatorTablet
             // The form height covers every possible row, including rows later hidden by UpdateUI.
             this.Height = head1Panel.Top + offset * maxHeadCount;
 
-            titleLabel.Text = ThisUtils.GetResourceString("OPERATOR_SETTINGS_PRINTHEADEANBLE");
+            titleLabel.Text = ThisUtils.GetResourceString("OPERATOR_SETTINGS_HEADENABLE");
             // No printer data has arrived yet, so every flag is false and every row shows
             // disabled.
             UpdateUI();

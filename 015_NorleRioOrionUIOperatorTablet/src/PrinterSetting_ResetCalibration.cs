@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using NorleRio.Orion.Communication;
 using NorleRio.Orion.Model;
 using NorleRio.Orion.UI;
-using NorleRio.Orion.UI.FormService;
 using NorleRio.Orion.Utility;
 
 using NorleRio.Orion.UIOperatorTablet.Properties;

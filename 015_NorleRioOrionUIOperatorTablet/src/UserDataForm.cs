@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using NorleRio.Orion.Utility;
-using NorleRio.Orion.UIMessageEditor.Controls;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;

@@ -207,28 +207,28 @@ namespace NorleRio.Orion.Utility
                 MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button3);
         }
 
-        public static void ShowInformation(IWin32Window ownerWindow, string message, string caption = null)
+        public static void ShowInformation(this IWin32Window ownerWindow, string message, string caption = null)
         {
             string title = (caption == null ? Application.ProductName : caption);
             MessageBox.Show(ownerWindow, message, title, 
                 MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
-        public static void ShowError(IWin32Window ownerWindow, string message, string caption = null)
+        public static void ShowError(this IWin32Window ownerWindow, string message, string caption = null)
         {
             string title = (caption == null ? Application.ProductName : caption);
             MessageBox.Show(ownerWindow, message, title,
                 MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
-        public static void ShowWarning(IWin32Window ownerWindow, string message, string caption = null)
+        public static void ShowWarning(this IWin32Window ownerWindow, string message, string caption = null)
         {
             string title = (caption == null ? Application.ProductName : caption);
             MessageBox.Show(ownerWindow, message, title, 
                 MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
 
-        public static bool YesToPrompt(IWin32Window ownerWindow, string message, bool warningIcon = false, string caption = null)
+        public static bool YesToPrompt(this IWin32Window ownerWindow, string message, bool warningIcon = false, string caption = null)
         {
             string title = (caption == null ? Application.ProductName : caption);   
             DialogResult ret = MessageBox.Show(ownerWindow, message, title,
@@ -1091,7 +1091,7 @@ namespace NorleRio.Orion.Utility
             numericUpDown.Value = value;
         }
 
-        public static void SetNumericUpDownIntValue(NumericUpDown numericUpDown, int value)
+        public static void SetNumericUpDownIntValue(this NumericUpDown numericUpDown, int value)
         {
             SetNumericUpDownValue(numericUpDown, (decimal)value);
         }
@@ -1107,7 +1107,7 @@ namespace NorleRio.Orion.Utility
         /// Limits typing in the control's text box to the length of its longest value, so
         /// a Maximum of 9999 allows 4 characters.
         /// </summary>
-        public static void SetNumericUpDownMaxLength(NumericUpDown numericUpDown)
+        public static void SetNumericUpDownMaxLength(this NumericUpDown numericUpDown)
         {
             string format = "N" + numericUpDown.DecimalPlaces;
             string maxText = numericUpDown.ThousandsSeparator ? numericUpDown.Maximum.ToString(format) : numericUpDown.Maximum.ToString("F" + numericUpDown.DecimalPlaces);

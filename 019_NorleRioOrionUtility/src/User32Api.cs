@@ -61,8 +61,8 @@ namespace NorleRio.Orion.Utility
         [StructLayout(LayoutKind.Sequential)]
         public struct COPYDATASTRUCT
         {
-            [MarshalAs(UnmanagedType.I4)]
-            public int dwData; // user data
+            [MarshalAs(UnmanagedType.SysInt)]
+            public IntPtr dwData; // user data
 
             [MarshalAs(UnmanagedType.I4)]
             public int cbData; // size of data

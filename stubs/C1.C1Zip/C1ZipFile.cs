@@ -92,8 +92,8 @@ namespace C1.C1Zip
 
         private Encoding EntryEncoding()
         {
-            // Without UTF-8 the names are stored in the system's code page, as older zip tools do.
-            return UseUtf8Encoding ? Encoding.UTF8 : Encoding.Default;
+            // Without UseUtf8Encoding the framework's own choice applies (names marked as UTF-8 when they need it).
+            return UseUtf8Encoding ? Encoding.UTF8 : null;
         }
     }
 

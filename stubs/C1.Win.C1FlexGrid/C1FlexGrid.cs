@@ -197,7 +197,7 @@ namespace C1.Win.C1FlexGrid
             }
         }
 
-        public new BorderStyleEnum BorderStyle
+        public BorderStyleEnum BorderStyle
         {
             get { return _borderStyle; }
             set
@@ -435,17 +435,14 @@ namespace C1.Win.C1FlexGrid
             if (col < 0 || col >= _cols.Count)
                 return;
             int width = 0;
-            using (Graphics g = CreateGraphics())
+            for (int r = 0; r < _rows.Count; r++)
             {
-                for (int r = 0; r < _rows.Count; r++)
-                {
-                    if (!_rows[r].Visible)
-                        continue;
-                    CellRange? merged = GetMergedRange(r, col);
-                    if (merged.HasValue && merged.Value.LeftCol != merged.Value.RightCol)
-                        continue;
-                    width = Math.Max(width, MeasureCell(g, r, col).Width);
-                }
+                if (!_rows[r].Visible)
+                    continue;
+                CellRange? merged = GetMergedRange(r, col);
+                if (merged.HasValue && merged.Value.LeftCol != merged.Value.RightCol)
+                    continue;
+                width = Math.Max(width, MeasureCell(r, col));
             }
             _cols[col].Width = width + extraSpace;
         }
@@ -480,22 +477,19 @@ namespace C1.Win.C1FlexGrid
             BeginUpdate();
             try
             {
-                using (Graphics g = CreateGraphics())
+                for (int r = Math.Max(0, row1); r <= row2 && r < _rows.Count; r++)
                 {
-                    for (int r = Math.Max(0, row1); r <= row2 && r < _rows.Count; r++)
+                    int height = _rows.DefaultSize;
+                    for (int c = Math.Max(0, col1); c <= col2 && c < _cols.Count; c++)
                     {
-                        int height = _rows.DefaultSize;
-                        for (int c = Math.Max(0, col1); c <= col2 && c < _cols.Count; c++)
-                        {
-                            string text = FormatValue(GetData(r, c));
-                            if (text.Length == 0)
-                                continue;
-                            Size size = TextRenderer.MeasureText(g, text, Font, new Size(Math.Max(1, _cols[c].WidthDisplay - 4), int.MaxValue),
-                                TextFormatFlags.WordBreak);
-                            height = Math.Max(height, size.Height + 4 + extraSpace);
-                        }
-                        _rows[r].Height = height;
+                        string text = FormatValue(GetData(r, c));
+                        if (text.Length == 0)
+                            continue;
+                        Size size = TextRenderer.MeasureText(text, Font, new Size(Math.Max(1, _cols[c].WidthDisplay - 4), int.MaxValue),
+                            TextFormatFlags.WordBreak);
+                        height = Math.Max(height, size.Height + 4 + extraSpace);
                     }
+                    _rows[r].Height = height;
                 }
             }
             finally
@@ -504,18 +498,18 @@ namespace C1.Win.C1FlexGrid
             }
         }
 
-        private Size MeasureCell(Graphics g, int row, int col)
+        private int MeasureCell(int row, int col)
         {
             string text = FormatValue(GetData(row, col));
             Image image = _rows[row].GetCellImage(col);
             int width = 0;
             if (text.Length > 0 && (image == null || _cols[col].ImageAndText))
-                width = TextRenderer.MeasureText(g, text, Font).Width;
+                width = TextRenderer.MeasureText(text, Font).Width;
             if (image != null)
                 width += image.Width + 2;
             if (col == _tree.Column && row >= _rows.Fixed)
                 width += TreeIndent(row);
-            return new Size(width + 6, _rows[row].HeightDisplay);
+            return width + 6;
         }
 
         #endregion
@@ -533,7 +527,9 @@ namespace C1.Win.C1FlexGrid
                     _rows[row].SelectedFlag = true;
             }
             CellRange old = Selection;
-            if (MoveCursor(row, col, true))
+            bool moved = MoveCursor(row, col, true);
+            Invalidate();
+            if (moved || _selectionMode == SelectionModeEnum.ListBox)
                 RaiseSelChange(old);
         }
 

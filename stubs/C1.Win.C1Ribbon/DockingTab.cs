@@ -110,18 +110,20 @@ namespace C1.Win.C1Command
     /// <summary>The pages of a docking tab, typed as docking tab pages.</summary>
     public class C1DockingTabPageCollection : IEnumerable<C1DockingTabPage>
     {
-        private readonly TabControl.TabPageCollection _pages;
-        internal C1DockingTabPageCollection(TabControl.TabPageCollection pages) { _pages = pages; }
+        private readonly TabControl _owner;
+        internal C1DockingTabPageCollection(TabControl owner) { _owner = owner; }
 
-        public int Count { get { return _pages.Count; } }
-        public C1DockingTabPage this[int index] { get { return (C1DockingTabPage)_pages[index]; } }
-        public void Add(C1DockingTabPage page) { _pages.Add(page); }
-        public void Insert(int index, C1DockingTabPage page) { _pages.Insert(index, page); }
-        public void Remove(C1DockingTabPage page) { _pages.Remove(page); }
-        public void Clear() { _pages.Clear(); }
-        public int IndexOf(C1DockingTabPage page) { return _pages.IndexOf(page); }
-        public bool Contains(C1DockingTabPage page) { return _pages.Contains(page); }
-        public IEnumerator<C1DockingTabPage> GetEnumerator() { return _pages.Cast<C1DockingTabPage>().GetEnumerator(); }
+        private TabControl.TabPageCollection Pages { get { return _owner.TabPages; } }
+
+        public int Count { get { return Pages.Count; } }
+        public C1DockingTabPage this[int index] { get { return (C1DockingTabPage)Pages[index]; } }
+        public void Add(C1DockingTabPage page) { Pages.Add(page); C1DockingTab.ShowSelectedPage(_owner); }
+        public void Insert(int index, C1DockingTabPage page) { Pages.Insert(index, page); C1DockingTab.ShowSelectedPage(_owner); }
+        public void Remove(C1DockingTabPage page) { Pages.Remove(page); C1DockingTab.ShowSelectedPage(_owner); }
+        public void Clear() { Pages.Clear(); }
+        public int IndexOf(C1DockingTabPage page) { return Pages.IndexOf(page); }
+        public bool Contains(C1DockingTabPage page) { return Pages.Contains(page); }
+        public IEnumerator<C1DockingTabPage> GetEnumerator() { return Pages.Cast<C1DockingTabPage>().GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 
@@ -138,7 +140,7 @@ namespace C1.Win.C1Command
 
         public C1DockingTab()
         {
-            TabPages = new C1DockingTabPageCollection(base.TabPages);
+            TabPages = new C1DockingTabPageCollection(this);
             KeepClosedPages = true;
             DrawMode = TabDrawMode.OwnerDrawFixed;
         }
@@ -218,6 +220,22 @@ namespace C1.Win.C1Command
             TabPages.Remove(page);
             if (TabPageClosed != null) TabPageClosed(this, new TabPageEventArgs(page));
             if (!KeepClosedPages) page.Dispose();
+        }
+
+        /// <summary>
+        /// Shows the selected page and hides the others: Mono's TabControl leaves the selected page hidden after
+        /// pages are taken off or put in before it.
+        /// </summary>
+        internal static void ShowSelectedPage(TabControl tabs)
+        {
+            int selected = tabs.SelectedIndex;
+            for (int i = 0; i < tabs.TabPages.Count; i++) ((Control)tabs.TabPages[i]).Visible = i == selected;
+        }
+
+        protected override void OnControlAdded(ControlEventArgs e)
+        {
+            base.OnControlAdded(e);
+            ShowSelectedPage(this);
         }
 
         protected override void SetVisibleCore(bool value)

@@ -13,7 +13,7 @@ using System.Windows.Forms;
 
 namespace C1.Framework
 {
-    public enum AutoSizeElement { None, Width, Height, Both }
+    public enum AutoSizeElement { Width }
 }
 
 namespace C1.Win.C1Ribbon
@@ -28,14 +28,22 @@ namespace C1.Win.C1Ribbon
         public static void UpdateInstance(ThemeColor color, ThemeLightness lightness) { }
     }
 
-    /// <summary>A form that shows a ribbon; it runs the ShortcutKeys of the ribbon's enabled items.</summary>
+    /// <summary>
+    /// A form that shows a ribbon; it runs the ShortcutKeys of the ribbon's enabled items, except that a focused text
+    /// box keeps its own editing keys (Ctrl+C, X, V, Z, Y).
+    /// </summary>
     public class C1RibbonForm : Form
     {
+        private static readonly Keys[] EditingKeys = { Keys.Control | Keys.C, Keys.Control | Keys.X, Keys.Control | Keys.V, Keys.Control | Keys.Z, Keys.Control | Keys.Y };
+
         public VisualStyle VisualStyle { get; set; }
         public VisualStyle VisualStyleHolder { get; set; }
 
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
+            Control focused = ActiveControl;
+            while (focused is ContainerControl && ((ContainerControl)focused).ActiveControl != null) focused = ((ContainerControl)focused).ActiveControl;
+            if (focused is TextBoxBase && EditingKeys.Contains(keyData)) return base.ProcessCmdKey(ref msg, keyData);
             foreach (C1Ribbon ribbon in Controls.OfType<C1Ribbon>())
             {
                 RibbonItem item = ribbon.AllItems().FirstOrDefault(i => i.ShortcutKeys == keyData && i.Enabled && i.Visible);
@@ -187,8 +195,8 @@ namespace C1.Win.C1Ribbon
             Name = string.Empty;
             _text = "File";
             ItemStrip right = new ItemStrip { Dock = DockStyle.Fill, LayoutStyle = ToolStripLayoutStyle.VerticalStackWithOverflow, BackColor = SystemColors.Window };
-            ItemStrip left = new ItemStrip { Dock = DockStyle.Left, AutoSize = true, LayoutStyle = ToolStripLayoutStyle.VerticalStackWithOverflow };
-            ItemStrip bottom = new ItemStrip { Dock = DockStyle.Bottom, RightToLeft = RightToLeft.Yes };
+            ItemStrip left = new ItemStrip { Dock = DockStyle.Left, AutoSize = false, LayoutStyle = ToolStripLayoutStyle.VerticalStackWithOverflow };
+            ItemStrip bottom = new ItemStrip { Dock = DockStyle.Bottom };
             _panel.Controls.Add(right);
             _panel.Controls.Add(left);
             _panel.Controls.Add(bottom);
@@ -201,10 +209,11 @@ namespace C1.Win.C1Ribbon
             _host = new ToolStripControlHost(_panel) { AutoSize = false, Size = _panel.Size, Margin = new Padding(0) };
             DropDown = new ToolStripDropDown { Padding = new Padding(1) };
             DropDown.Items.Add(_host);
-            DropDown.Opening += (s, e) =>
+            DropDown.Opened += (s, e) =>
             {
-                RibbonItem.FitWidths(LeftPaneItems);
-                RibbonItem.FitWidths(RightPaneItems);
+                left.Width = RibbonItem.FitWidths(LeftPaneItems) + left.Padding.Horizontal + 6;
+                RibbonItem.FitWidths(RightPaneItems, right.ClientSize.Width - right.Padding.Horizontal - 4);
+                foreach (ToolStrip strip in new[] { left, right, bottom }) strip.PerformLayout();
             };
         }
 
@@ -275,7 +284,7 @@ namespace C1.Win.C1Ribbon
             Items.ShowIn(Strip);
         }
 
-        internal readonly ToolStrip Strip = new ItemStrip { Dock = DockStyle.Right, AutoSize = true };
+        internal readonly ToolStrip Strip = new ItemStrip { AutoSize = true, Anchor = AnchorStyles.Top | AnchorStyles.Right };
 
         public string Name { get; set; }
         public RibbonItemCollection Items { get; private set; }
@@ -305,7 +314,7 @@ namespace C1.Win.C1Ribbon
     /// </summary>
     public class C1Ribbon : Control, ISupportInitialize
     {
-        private const int HeaderHeight = 27, ContentHeight = 116;
+        private const int HeaderHeight = 30, ContentHeight = 116;
         private readonly Panel _header = new Panel { Dock = DockStyle.Top, Height = HeaderHeight };
         private readonly ToolStrip _menuStrip = new ItemStrip { Dock = DockStyle.Fill };
         private readonly ToolStripDropDownButton _menuButton = new ToolStripDropDownButton { ShowDropDownArrow = false };
@@ -322,6 +331,11 @@ namespace C1.Win.C1Ribbon
             _menuButton.Font = new Font(Font, FontStyle.Bold);
             _menuStrip.Items.Add(_menuButton);
             _header.Controls.Add(_menuStrip);
+            // A tool strip docked at the right turns vertical, so the configuration tool bar is placed there by hand.
+            _header.Layout += (s, e) =>
+            {
+                if (_configToolBar != null) _configToolBar.Strip.Location = new Point(_header.Width - _configToolBar.Strip.Width, 0);
+            };
             Controls.Add(TabControl);
             Controls.Add(_header);
             Height = HeaderHeight + ContentHeight + TabControl.ItemSize.Height + 8;
@@ -372,6 +386,7 @@ namespace C1.Win.C1Ribbon
                 if (_configToolBar != null) _header.Controls.Remove(_configToolBar.Strip);
                 _configToolBar = value;
                 _header.Controls.Add(value.Strip);
+                value.Strip.BringToFront();
             }
         }
 
@@ -431,6 +446,7 @@ namespace C1.Win.C1Ribbon
             }
             while (pages.Count > shown.Count) pages.RemoveAt(pages.Count - 1);
             if (selected != null && pages.Contains(selected)) TabControl.SelectedTab = selected;
+            C1.Win.C1Command.C1DockingTab.ShowSelectedPage(TabControl);
             TabControl.ResumeLayout();
         }
 
@@ -463,6 +479,8 @@ namespace C1.Win.C1Ribbon
         {
             Dock = DockStyle.Bottom;
             SizingGrip = false;
+            AutoSize = false;
+            Height = 28;
             Items.Add(_spring);
             LeftPaneItems = new RibbonItemCollection(this);
             LeftPaneItems.ShowIn(this);

@@ -25,9 +25,9 @@ namespace C1.Win.C1Ribbon
     using C1.Win.C1Ribbon.Data;
 
     public enum RibbonComboBoxStyle { DropDown, DropDownList }
-    public enum TextImageRelation { ImageBeforeText, ImageAboveText, TextBeforeImage }
-    public enum FontPadding { Tight, Medium, Loose }
-    public enum SupportedGroupSizing { Default, SmallOnly }
+    public enum TextImageRelation { ImageBeforeText, TextBeforeImage }
+    public enum FontPadding { Medium }
+    public enum SupportedGroupSizing { }
 
     public class SpinButtonClickEventArgs : EventArgs
     {
@@ -84,7 +84,7 @@ namespace C1.Win.C1Ribbon
         internal RibbonItemCollectionBase(object owner)
         {
             Owner = owner;
-            Inserted = (i, item) => { item.OwnerCollection = this; item.UpdateLook(); };
+            Inserted = (i, item) => { item.OwnerCollection = this; item.UpdateLook(); item.Refit(); };
             Removed = item => { if (item.OwnerCollection == this) item.OwnerCollection = null; };
         }
 
@@ -157,6 +157,10 @@ namespace C1.Win.C1Ribbon
         {
             Name = string.Empty;
             Margin = new Padding(1);
+            // Sized by Refit from the control's needs (Mono's host measures only its own text), also when the
+            // control takes the font of the strip it is put in.
+            AutoSize = false;
+            control.FontChanged += (s, e) => Refit();
             // .NET's ToolStripControlHost passes the hosted control's Click on as the item's Click; Mono's does not.
             if (Type.GetType("Mono.Runtime") != null) control.Click += (s, e) => OnClick(e);
         }
@@ -172,7 +176,28 @@ namespace C1.Win.C1Ribbon
         public override string Text
         {
             get { return Face.Text; }
-            set { Face.Text = value; }
+            set { Face.Text = value; Refit(); }
+        }
+
+        /// <summary>The size the item's control needs.</summary>
+        internal virtual Size FaceSize { get { return Control.GetPreferredSize(Size.Empty); } }
+
+        public override Size GetPreferredSize(Size constrainingSize)
+        {
+            return FaceSize + Padding.Size;
+        }
+
+        /// <summary>Resizes the row (tool bar, list item) the item sits in after the item changed size.</summary>
+        internal void Refit()
+        {
+            Size size = GetPreferredSize(Size.Empty);
+            if (size != Size)
+            {
+                Size = size;
+                if (Owner != null) Owner.PerformLayout();
+            }
+            RibbonItemContainer row = OwnerCollection == null ? null : OwnerCollection.Owner as RibbonItemContainer;
+            if (row != null) row.FitToItems();
         }
 
         /// <summary>The text, as lists (a combo box's) show the item.</summary>
@@ -190,20 +215,20 @@ namespace C1.Win.C1Ribbon
         public Image SmallImage
         {
             get { return _smallImage; }
-            set { _smallImage = value; UpdateLook(); }
+            set { _smallImage = value; UpdateLook(); Refit(); }
         }
 
         public Image LargeImage
         {
             get { return _largeImage; }
-            set { _largeImage = value; UpdateLook(); }
+            set { _largeImage = value; UpdateLook(); Refit(); }
         }
 
         /// <summary>The item's own shown state (not whether its tab is on screen).</summary>
         public new bool Visible
         {
             get { return Available; }
-            set { Available = value; }
+            set { Available = value; Refit(); }
         }
 
         /// <summary>The item's own enabled state (not its container's).</summary>
@@ -259,35 +284,132 @@ namespace C1.Win.C1Ribbon
             }
         }
 
-        /// <summary>Makes the items of a drop-down or pane one width, the widest.</summary>
-        internal static void FitWidths(IEnumerable<RibbonItem> items)
+        /// <summary>Makes the items of a drop-down or pane one width, the widest or the given one; returns it.</summary>
+        internal static int FitWidths(IEnumerable<RibbonItem> items, int minWidth = 0)
         {
-            List<RibbonItem> shown = items.Where(i => i.Visible && !(i is RibbonSeparator)).ToList();
-            foreach (RibbonItem item in shown) { item.AutoSize = true; item.Control.AutoSize = true; }
-            int width = shown.Select(i => i.GetPreferredSize(Size.Empty).Width).DefaultIfEmpty(0).Max();
+            List<RibbonItem> shown = items.Where(i => i.Visible).ToList();
+            int width = shown.Select(i => i.FaceSize.Width).Concat(new[] { minWidth }).Max();
             foreach (RibbonItem item in shown)
             {
-                item.Control.AutoSize = false;
                 item.AutoSize = false;
-                item.Width = width;
+                item.Size = new Size(width, item is RibbonSeparator ? 4 : item.GetPreferredSize(Size.Empty).Height);
+                // Mono's host centres its control in the item instead of stretching it.
+                item.Control.Size = new Size(width, item is RibbonSeparator ? 2 : item.Control.Height);
             }
+            return width;
         }
     }
 
-    /// <summary>A flat button face.</summary>
+    /// <summary>
+    /// A flat button face that sizes itself to its text and image and draws them itself: the image above the text
+    /// (large), before or after it, centred or, in menus, at the left (Mono's own button drawing and AutoSize wrap
+    /// or cut the text in tool strips).
+    /// </summary>
     internal class FaceButton : Button
     {
+        private bool _hot;
+
         public FaceButton()
         {
             FlatStyle = FlatStyle.Flat;
             FlatAppearance.BorderSize = 0;
-            AutoSize = true;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
             TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
-            Padding = new Padding(2, 0, 2, 0);
             UseVisualStyleBackColor = false;
             SetStyle(ControlStyles.Selectable, false);
+            Fit();
         }
+
+        /// <summary>Keeps the size given (gallery items) instead of fitting the text.</summary>
+        public bool FixedSize;
+
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            return FixedSize ? Size : FaceSize(this, Image, TextImageRelation, 12, 8);
+        }
+
+        public void Fit()
+        {
+            if (!FixedSize) Size = GetPreferredSize(Size.Empty);
+        }
+
+        protected override void OnTextChanged(EventArgs e) { base.OnTextChanged(e); Fit(); }
+        protected override void OnFontChanged(EventArgs e) { base.OnFontChanged(e); Fit(); }
+        protected override void OnMouseEnter(EventArgs e) { base.OnMouseEnter(e); _hot = true; Invalidate(); }
+        protected override void OnMouseLeave(EventArgs e) { base.OnMouseLeave(e); _hot = false; Invalidate(); }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            Graphics g = e.Graphics;
+            g.Clear(_hot && Enabled ? SystemColors.GradientInactiveCaption : BackColor);
+            if (FlatAppearance.BorderSize > 0) ControlPaint.DrawBorder(g, ClientRectangle, SystemColors.Highlight, ButtonBorderStyle.Solid);
+            Size text = TextSize(Text, Font);
+            Size img = Image == null ? Size.Empty : Image.Size;
+            Point imageAt, textAt;
+            if (TextImageRelation == System.Windows.Forms.TextImageRelation.ImageAboveText)
+            {
+                int top = (Height - text.Height - img.Height) / 2;
+                imageAt = new Point((Width - img.Width) / 2, top);
+                textAt = new Point((Width - text.Width) / 2, top + img.Height);
+            }
+            else
+            {
+                int gap = text.IsEmpty || img.IsEmpty ? 0 : 4;
+                int left = TextAlign == ContentAlignment.MiddleLeft ? 4 : (Width - text.Width - img.Width - gap) / 2;
+                bool textFirst = TextImageRelation == System.Windows.Forms.TextImageRelation.TextBeforeImage;
+                imageAt = new Point(textFirst ? left + text.Width + gap : left, (Height - img.Height) / 2);
+                textAt = new Point(textFirst ? left : left + img.Width + gap, (Height - text.Height) / 2);
+            }
+            if (Image != null)
+            {
+                if (Enabled) g.DrawImage(Image, new Rectangle(imageAt, img));
+                else ControlPaint.DrawImageDisabled(g, Image, imageAt.X, imageAt.Y, BackColor);
+            }
+            if (!text.IsEmpty)
+                using (Brush brush = new SolidBrush(Enabled ? ForeColor : SystemColors.GrayText))
+                    g.DrawString(Text, Font, brush, textAt);
+        }
+
+        private static readonly Graphics Measuring = Graphics.FromImage(new Bitmap(1, 1));
+
+        /// <summary>The size of a text as DrawString draws it.</summary>
+        internal static Size TextSize(string text, Font font)
+        {
+            return string.IsNullOrEmpty(text) ? Size.Empty : Size.Ceiling(Measuring.MeasureString(text, font));
+        }
+
+        /// <summary>The size that shows the text and image, at least MinimumSize.</summary>
+        internal static Size FaceSize(Control face, Image image, System.Windows.Forms.TextImageRelation relation, int padX, int padY)
+        {
+            Size text = TextSize(face.Text, face.Font);
+            Size img = image == null ? Size.Empty : image.Size;
+            Size size = relation == System.Windows.Forms.TextImageRelation.ImageAboveText
+                ? new Size(Math.Max(text.Width, img.Width), text.Height + img.Height)
+                : new Size(text.Width + img.Width + (text.IsEmpty || img.IsEmpty ? 0 : 4), Math.Max(text.Height, img.Height));
+            return new Size(Math.Max(size.Width + padX, face.MinimumSize.Width), Math.Max(size.Height + padY, face.MinimumSize.Height));
+        }
+    }
+
+    /// <summary>A label face that sizes itself to its text and image.</summary>
+    internal class FaceLabel : Label
+    {
+        public FaceLabel()
+        {
+            TextAlign = ContentAlignment.MiddleLeft;
+            ImageAlign = ContentAlignment.MiddleLeft;
+            Fit();
+        }
+
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            // The image sits in the left padding that its owner leaves for it.
+            Size size = FaceButton.FaceSize(this, null, System.Windows.Forms.TextImageRelation.ImageBeforeText, Padding.Horizontal + 4, 6);
+            return Image == null ? size : new Size(size.Width, Math.Max(size.Height, Image.Height + 4));
+        }
+
+        public void Fit() { Size = GetPreferredSize(Size.Empty); }
+
+        protected override void OnTextChanged(EventArgs e) { base.OnTextChanged(e); Fit(); }
+        protected override void OnFontChanged(EventArgs e) { base.OnFontChanged(e); Fit(); }
     }
 
     public class RibbonButton : RibbonItem
@@ -319,8 +441,8 @@ namespace C1.Win.C1Ribbon
                 : _textImageRelation == TextImageRelation.TextBeforeImage ? System.Windows.Forms.TextImageRelation.TextBeforeImage
                 : System.Windows.Forms.TextImageRelation.ImageBeforeText;
             face.TextAlign = InMenu ? ContentAlignment.MiddleLeft : ContentAlignment.MiddleCenter;
-            face.ImageAlign = InMenu ? ContentAlignment.MiddleLeft : ContentAlignment.MiddleCenter;
             face.MinimumSize = large ? new Size(40, 66) : new Size(0, 22);
+            ((FaceButton)face).Fit();
         }
 
         protected override void OnClick(EventArgs e)
@@ -414,14 +536,14 @@ namespace C1.Win.C1Ribbon
 
     public class RibbonLabel : RibbonItem
     {
-        public RibbonLabel() : base(new Label { AutoSize = true, TextAlign = ContentAlignment.MiddleLeft, Padding = new Padding(0, 4, 0, 4) }) { }
+        public RibbonLabel() : base(new FaceLabel()) { }
         public RibbonLabel(string text) : this() { Text = text; }
 
         internal override void UpdateLook()
         {
-            ((Label)Face).Image = SmallImage;
-            ((Label)Face).ImageAlign = ContentAlignment.MiddleLeft;
-            Face.Padding = new Padding(SmallImage != null ? SmallImage.Width + 2 : 0, 4, 0, 4);
+            ((FaceLabel)Face).Image = SmallImage;
+            Face.Padding = new Padding(SmallImage != null ? SmallImage.Width + 2 : 0, 0, 0, 0);
+            ((FaceLabel)Face).Fit();
         }
     }
 
@@ -433,11 +555,15 @@ namespace C1.Win.C1Ribbon
         {
             Control.Size = InMenu ? new Size(120, 2) : new Size(2, 22);
         }
+
+        internal override Size FaceSize { get { return InMenu ? new Size(0, 2) : Control.Size; } }
     }
 
     public class RibbonProgressBar : RibbonItem
     {
         public RibbonProgressBar() : base(new ProgressBar { Size = new Size(80, 16) }) { }
+
+        internal override Size FaceSize { get { return Control.Size; } }
 
         public int Value
         {
@@ -457,6 +583,8 @@ namespace C1.Win.C1Ribbon
 
         private TrackBar TrackBar { get { return (TrackBar)Control; } }
 
+        internal override Size FaceSize { get { return Control.Size; } }
+
         public event EventHandler ValueChanged;
 
         public int Minimum { get { return TrackBar.Minimum; } set { TrackBar.Minimum = value; } }
@@ -473,23 +601,40 @@ namespace C1.Win.C1Ribbon
     }
 
     /// <summary>A label before an input control, as the ribbon's text, combo and numeric boxes show them.</summary>
-    internal class LabeledBox : FlowLayoutPanel
+    internal class LabeledBox : Panel
     {
-        public readonly Label Label = new Label { AutoSize = true, TextAlign = ContentAlignment.MiddleLeft, Margin = new Padding(0, 4, 2, 0), Visible = false };
+        public readonly FaceLabel Label = new FaceLabel { Visible = false };
         public readonly Control Box;
+        /// <summary>The label's width, or 0 to fit its text.</summary>
+        public int LabelWidth;
 
         public LabeledBox(Control box)
         {
             Box = box;
-            box.Margin = new Padding(0);
             box.Width = 80;
-            AutoSize = true;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
-            WrapContents = false;
             Margin = new Padding(0);
-            Padding = new Padding(0);
             Controls.Add(Label);
             Controls.Add(box);
+            box.Resize += (s, e) => Fit();
+            Label.TextChanged += (s, e) => Fit();
+            Label.VisibleChanged += (s, e) => Fit();
+            Fit();
+        }
+
+        private int LabelPart { get { return !Label.Visible ? 0 : LabelWidth > 0 ? LabelWidth : Label.GetPreferredSize(Size.Empty).Width; } }
+
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            return new Size(LabelPart + Box.Width, Math.Max(Box.Height, Label.Visible ? Label.Height : 0));
+        }
+
+        public void Fit() { Size = GetPreferredSize(Size.Empty); }
+
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            int labelPart = LabelPart;
+            Label.SetBounds(0, (Height - Label.Height) / 2, labelPart, Label.Height);
+            Box.Location = new Point(labelPart, (Height - Box.Height) / 2);
         }
     }
 
@@ -498,6 +643,7 @@ namespace C1.Win.C1Ribbon
     {
         internal RibbonLabeledItem(Control box) : base(new LabeledBox(box))
         {
+            Control.Resize += (s, e) => Refit();
             box.KeyDown += (s, e) => { OnKeyDown(e); if (e.KeyCode == Keys.Enter) { _modified = true; OnChangeCommitted(); } };
             box.KeyPress += (s, e) => OnKeyPress(e);
             box.Leave += (s, e) => OnChangeCommitted();
@@ -526,14 +672,14 @@ namespace C1.Win.C1Ribbon
 
         public int LabelWidth
         {
-            get { return Box.Label.Width; }
-            set { Box.Label.AutoSize = value <= 0; if (value > 0) Box.Label.Width = value; }
+            get { return Box.LabelWidth; }
+            set { Box.LabelWidth = value; Box.Fit(); }
         }
 
         public int TextAreaWidth
         {
             get { return Box.Box.Width; }
-            set { Box.Box.Width = value; }
+            set { Box.Box.MinimumSize = new Size(value, Box.Box.MinimumSize.Height); Box.Box.Width = value; }
         }
 
         /// <summary>Raised on Enter, on leaving the box after an edit, and on a pick from a list.</summary>
@@ -558,6 +704,8 @@ namespace C1.Win.C1Ribbon
             Box.Label.ImageAlign = ContentAlignment.MiddleLeft;
             Box.Label.Padding = new Padding(SmallImage != null ? SmallImage.Width + 2 : 0, 0, 0, 0);
             if (SmallImage != null) Box.Label.Visible = true;
+            Box.Label.Fit();
+            Box.Fit();
         }
     }
 
@@ -577,6 +725,7 @@ namespace C1.Win.C1Ribbon
     {
         public RibbonComboBox() : base(new LabeledBox(new ComboBox { DropDownStyle = ComboBoxStyle.DropDown }))
         {
+            Control.Resize += (s, e) => Refit();
             Items.Inserted += (i, item) => ComboBox.Items.Insert(i, item);
             Items.Removed += item => ComboBox.Items.Remove(item);
             Control box = ComboBox;
@@ -586,6 +735,7 @@ namespace C1.Win.C1Ribbon
             box.Leave += (s, e) => { if (_typed) RaiseChangeCommitted(); };
             ComboBox.SelectedIndexChanged += (s, e) => { if (SelectedIndexChanged != null) SelectedIndexChanged(this, e); };
             ComboBox.SelectionChangeCommitted += (s, e) => BeginInvokeCommit();
+            ComboBox.DropDown += (s, e) => { if (DropDown != null) DropDown(this, e); };
         }
 
         private bool _typed;
@@ -595,6 +745,7 @@ namespace C1.Win.C1Ribbon
 
         public event EventHandler SelectedIndexChanged;
         public event EventHandler ChangeCommitted;
+        public event EventHandler DropDown;
 
         /// <summary>The edit part of the combo box.</summary>
         public Control TextBox { get { return ComboBox; } }
@@ -628,8 +779,8 @@ namespace C1.Win.C1Ribbon
 
         public int LabelWidth
         {
-            get { return Box.Label.Width; }
-            set { Box.Label.AutoSize = value <= 0; if (value > 0) Box.Label.Width = value; }
+            get { return Box.LabelWidth; }
+            set { Box.LabelWidth = value; Box.Fit(); }
         }
 
         public int TextAreaWidth
@@ -657,6 +808,68 @@ namespace C1.Win.C1Ribbon
             Box.Label.ImageAlign = ContentAlignment.MiddleLeft;
             Box.Label.Padding = new Padding(SmallImage != null ? SmallImage.Width + 2 : 0, 0, 0, 0);
             if (SmallImage != null) Box.Label.Visible = true;
+            Box.Label.Fit();
+            Box.Fit();
+        }
+    }
+
+    /// <summary>A text box with the spin buttons at its right.</summary>
+    internal class SpinPanel : Panel
+    {
+        public override Size GetPreferredSize(Size proposedSize) { return Size; }
+
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            if (Controls.Count < 2) return;
+            Controls[1].SetBounds(Width - 15, 0, 15, Height);
+            Controls[0].SetBounds(0, 0, Width - 15, Height);
+        }
+    }
+
+    /// <summary>Up and down buttons; a press steps once, holding it steps again every Interval.</summary>
+    internal class SpinButtons : Control
+    {
+        private readonly Timer _repeat = new Timer();
+        private int _direction;
+
+        public SpinButtons()
+        {
+            Interval = 100;
+            _repeat.Tick += (s, e) => { _repeat.Interval = Interval; Spin(_direction); };
+        }
+
+        public event Action<int> Spin = delegate { };
+        public int Interval { get; set; }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            _direction = e.Y < Height / 2 ? 1 : -1;
+            Spin(_direction);
+            _repeat.Interval = 400;
+            _repeat.Start();
+            Invalidate();
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            _repeat.Stop();
+            _direction = 0;
+            Invalidate();
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            int half = Height / 2;
+            ControlPaint.DrawScrollButton(e.Graphics, new Rectangle(0, 0, Width, half), ScrollButton.Up, _direction > 0 ? ButtonState.Pushed : ButtonState.Normal);
+            ControlPaint.DrawScrollButton(e.Graphics, new Rectangle(0, half, Width, Height - half), ScrollButton.Down, _direction < 0 ? ButtonState.Pushed : ButtonState.Normal);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) _repeat.Dispose();
+            base.Dispose(disposing);
         }
     }
 
@@ -672,26 +885,22 @@ namespace C1.Win.C1Ribbon
         private bool _isNull;
         private bool _showing;
 
-        public RibbonNumericBox() : base(new Panel { Height = 22, Width = 80 })
+        public RibbonNumericBox() : base(new SpinPanel { Size = new Size(80, 22), MinimumSize = new Size(80, 22) })
         {
             Panel panel = (Panel)Face;
-            VScrollBar spin = new VScrollBar { Dock = DockStyle.Right, Width = 16, Minimum = 0, Maximum = 2, LargeChange = 1, SmallChange = 1, Value = 1 };
-            spin.Scroll += (s, e) =>
-            {
-                if (e.Type == ScrollEventType.SmallDecrement) Spin(1);
-                else if (e.Type == ScrollEventType.SmallIncrement) Spin(-1);
-                e.NewValue = 1;
-            };
+            _spin.Spin += Spin;
             panel.Controls.Add(_textBox);
-            panel.Controls.Add(spin);
+            panel.Controls.Add(_spin);
             _textBox.KeyDown += (s, e) => { OnKeyDown(e); if (e.KeyCode == Keys.Enter) { MarkModified(); OnChangeCommitted(); } };
             _textBox.KeyPress += (s, e) => OnKeyPress(e);
             _textBox.TextChanged += (s, e) => { if (!_showing) MarkModified(); OnTextChanged(e); };
             ShowValue();
         }
 
+        private readonly SpinButtons _spin = new SpinButtons { Width = 15 };
+
         // Made before the base constructor runs, which already reads Text.
-        private readonly System.Windows.Forms.TextBox _textBox = new System.Windows.Forms.TextBox { Dock = DockStyle.Fill };
+        private readonly System.Windows.Forms.TextBox _textBox = new System.Windows.Forms.TextBox();
 
         public event EventHandler ValueChanged;
         public event SpinButtonClickEventHandler SpinButtonClick;
@@ -730,7 +939,12 @@ namespace C1.Win.C1Ribbon
         public string Format { get { return _format; } set { _format = value ?? string.Empty; ShowValue(); } }
 
         public HorizontalAlignment TextAlign { get { return _textBox.TextAlign; } set { _textBox.TextAlign = value; } }
-        public int SpinButtonPressInterval { get; set; }
+        /// <summary>Milliseconds between steps while a spin button is held.</summary>
+        public int SpinButtonPressInterval
+        {
+            get { return _spin.Interval; }
+            set { _spin.Interval = value; }
+        }
 
         private void ShowValue()
         {
@@ -811,36 +1025,55 @@ namespace C1.Win.C1Ribbon
     /// <summary>Hosts any control in the ribbon.</summary>
     public class RibbonControlHost : RibbonItem
     {
-        public RibbonControlHost(Control control) : base(control) { }
+        public RibbonControlHost(Control control) : base(control)
+        {
+            control.Resize += (s, e) => Refit();
+        }
+
+        /// <summary>As large as the hosted control is made.</summary>
+        internal override Size FaceSize { get { return Control.Size; } }
     }
 
     /// <summary>An item that holds other items in a row (tool bars, list items).</summary>
     public class RibbonItemContainer : RibbonItem
     {
-        internal RibbonItemContainer() : base(new ItemStrip { AutoSize = true, Dock = DockStyle.None, Padding = new Padding(0) })
+        internal RibbonItemContainer() : base(new ItemStrip { AutoSize = false, Dock = DockStyle.None, Padding = new Padding(0) })
         {
+            AutoSize = false;
             Items = new RibbonItemCollection(this);
             Items.ShowIn(Strip);
+            Items.Inserted += (i, item) => FitToItems();
+            Items.Removed += item => FitToItems();
         }
 
         internal ToolStrip Strip { get { return (ToolStrip)Control; } }
         internal override RibbonItemCollectionBase SubItems { get { return Items; } }
 
+        public RibbonItemCollection Items { get; private set; }
+
         /// <summary>The row of its shown items.</summary>
-        public override Size GetPreferredSize(Size constrainingSize)
+        internal override Size FaceSize
         {
-            Size size = new Size(Strip.Padding.Horizontal, 0);
-            foreach (RibbonItem item in Items.Where(i => i.Visible))
+            get
             {
-                Size itemSize = item.GetPreferredSize(Size.Empty);
-                size.Width += itemSize.Width + item.Margin.Horizontal;
-                size.Height = Math.Max(size.Height, itemSize.Height + item.Margin.Vertical);
+                Size size = new Size(Strip.Padding.Horizontal + 2, 0);
+                foreach (RibbonItem item in Items.Where(i => i.Visible))
+                {
+                    Size itemSize = item.GetPreferredSize(Size.Empty);
+                    size.Width += itemSize.Width + item.Margin.Horizontal;
+                    size.Height = Math.Max(size.Height, itemSize.Height + item.Margin.Vertical);
+                }
+                size.Height += Strip.Padding.Vertical;
+                return size;
             }
-            size.Height += Strip.Padding.Vertical;
-            return size;
         }
 
-        public RibbonItemCollection Items { get; private set; }
+        /// <summary>Sizes the row to its items (the strip would hide the items that do not fit).</summary>
+        internal void FitToItems()
+        {
+            Size = FaceSize;
+            Refit();
+        }
     }
 
     public class RibbonToolBar : RibbonItemContainer
@@ -892,14 +1125,15 @@ namespace C1.Win.C1Ribbon
 
         private ToolStripDropDown _dropDown;
 
-        /// <summary>The drop-down that shows the items, made on first use.</summary>
+        /// <summary>The drop-down that shows the items one below the other, made on first use.</summary>
         internal ToolStripDropDown DropDownList
         {
             get
             {
                 if (_dropDown == null)
                 {
-                    _dropDown = new ToolStripDropDown { OwnerItem = this };
+                    _dropDown = new ToolStripDropDown { OwnerItem = this, AutoSize = false, Padding = new Padding(1) };
+                    ((FlowLayoutSettings)_dropDown.LayoutSettings).FlowDirection = FlowDirection.TopDown;
                     foreach (RibbonItem item in Items) _dropDown.Items.Add(item);
                     Items.ShowIn(_dropDown);
                 }
@@ -911,8 +1145,15 @@ namespace C1.Win.C1Ribbon
         internal void ShowDropDown(Control below)
         {
             ToolStripDropDown dropDown = DropDownList;
-            FitWidths(Items);
-            dropDown.Show(below, new Point(0, below.Height));
+            // Fitted again once shown, when the items have the drop-down's font.
+            for (int pass = 0; pass < 2; pass++)
+            {
+                int width = FitWidths(Items);
+                int height = Items.Where(i => i.Visible).Sum(i => i.Height + i.Margin.Vertical);
+                dropDown.Size = new Size(width + 4 + dropDown.Padding.Horizontal, height + dropDown.Padding.Vertical + 2);
+                if (pass == 0) dropDown.Show(below, new Point(0, below.Height));
+            }
+            dropDown.PerformLayout();
         }
     }
 
@@ -937,6 +1178,33 @@ namespace C1.Win.C1Ribbon
             face.TextImageRelation = IsLarge ? System.Windows.Forms.TextImageRelation.ImageAboveText : System.Windows.Forms.TextImageRelation.ImageBeforeText;
             face.MinimumSize = IsLarge ? new Size(40, 66) : new Size(0, 22);
             face.TextAlign = InMenu ? ContentAlignment.MiddleLeft : ContentAlignment.MiddleCenter;
+            ((FaceButton)face).Fit();
+        }
+    }
+
+    /// <summary>A panel showing its controls in a row, as wide as they are together.</summary>
+    internal class RowPanel : Panel
+    {
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            return new Size(Controls.Cast<Control>().Sum(c => c.Width), Controls.Cast<Control>().Select(c => c.Height).DefaultIfEmpty(0).Max());
+        }
+
+        protected override void OnControlAdded(ControlEventArgs e)
+        {
+            base.OnControlAdded(e);
+            e.Control.Resize += (s, a) => { Size = GetPreferredSize(Size.Empty); PerformLayout(); };
+            Size = GetPreferredSize(Size.Empty);
+        }
+
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            int x = 0;
+            foreach (Control c in Controls)
+            {
+                c.Location = new Point(x, (Height - c.Height) / 2);
+                x += c.Width;
+            }
         }
     }
 
@@ -946,9 +1214,9 @@ namespace C1.Win.C1Ribbon
         private readonly FaceButton _button = new FaceButton();
         private readonly FaceButton _arrow = new FaceButton { Text = "\u25BE" };
 
-        public RibbonSplitButton() : base(new FlowLayoutPanel { AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, WrapContents = false, Margin = new Padding(0) })
+        public RibbonSplitButton() : base(new RowPanel())
         {
-            _button.Margin = _arrow.Margin = new Padding(0);
+            Control.Resize += (s, e) => Refit();
             Control.Controls.Add(_button);
             Control.Controls.Add(_arrow);
             _button.Click += (s, e) => PerformClick();
@@ -968,6 +1236,8 @@ namespace C1.Win.C1Ribbon
             _button.Image = IsLarge ? LargeImage : SmallImage;
             _button.TextImageRelation = IsLarge ? System.Windows.Forms.TextImageRelation.ImageAboveText : System.Windows.Forms.TextImageRelation.ImageBeforeText;
             _button.MinimumSize = _arrow.MinimumSize = IsLarge ? new Size(0, 66) : new Size(0, 22);
+            _button.Fit();
+            _arrow.Fit();
         }
     }
 
@@ -990,11 +1260,8 @@ namespace C1.Win.C1Ribbon
             FaceButton face = (FaceButton)Face;
             face.Image = LargeImage ?? SmallImage;
             face.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            if (gallery != null && !gallery.ItemSize.IsEmpty)
-            {
-                face.AutoSize = false;
-                face.Size = gallery.ItemSize;
-            }
+            face.FixedSize = gallery != null && !gallery.ItemSize.IsEmpty;
+            if (face.FixedSize) face.Size = gallery.ItemSize; else face.Fit();
         }
     }
 
@@ -1011,6 +1278,7 @@ namespace C1.Win.C1Ribbon
         }
 
         internal override RibbonItemCollectionBase SubItems { get { return Items; } }
+        internal override Size FaceSize { get { return Control.Size; } }
 
         public RibbonItemCollection Items { get; private set; }
 
@@ -1032,6 +1300,7 @@ namespace C1.Win.C1Ribbon
         {
             if (_itemSize.IsEmpty) return;
             Control.Size = new Size(_visibleItems * (_itemSize.Width + 2) + 16, _itemSize.Height + 6);
+            Refit();
         }
     }
 }

@@ -90,19 +90,22 @@ namespace C1.Win.C1Win7Pack
                 panel.Padding = new Padding(12);
                 form.Controls.Add(panel);
 
-                Label content = new Label();
-                content.AutoSize = true;
-                content.MaximumSize = new Size(480, 0);
-                content.Margin = new Padding(3, 3, 3, 12);
-                content.Text = Content ?? string.Empty;
+                FlowLayoutPanel top = new FlowLayoutPanel();
+                top.AutoSize = true;
+                top.Margin = new Padding(3, 3, 3, 12);
                 if (MainCommonIcon == TaskDialogCommonIcon.Warning)
                 {
-                    content.Image = SystemIcons.Warning.ToBitmap();
-                    content.ImageAlign = ContentAlignment.TopLeft;
-                    content.Padding = new Padding(40, 0, 0, 0);
-                    content.MinimumSize = new Size(0, 36);
+                    PictureBox icon = new PictureBox();
+                    icon.Image = SystemIcons.Warning.ToBitmap();
+                    icon.SizeMode = PictureBoxSizeMode.AutoSize;
+                    top.Controls.Add(icon);
                 }
-                panel.Controls.Add(content);
+                Label content = new Label();
+                content.AutoSize = true;
+                content.MaximumSize = new Size(440, 0);
+                content.Text = Content ?? string.Empty;
+                top.Controls.Add(content);
+                panel.Controls.Add(top);
 
                 foreach (C1CustomButton custom in _customButtons)
                 {

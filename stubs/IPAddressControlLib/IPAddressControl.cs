@@ -15,7 +15,7 @@ namespace IPAddressControlLib
         private const int FieldCount = 4;
 
         private readonly TextBox[] _fields = new TextBox[FieldCount];
-        private readonly Label[] _dots = new Label[FieldCount - 1];
+        private readonly Rectangle[] _dots = new Rectangle[FieldCount - 1];
         private bool _autoHeight = true;
         private bool _readOnly;
         private bool _settingText;
@@ -36,15 +36,6 @@ namespace IPAddressControlLib
                 field.TextChanged += (s, e) => Field_TextChanged(index);
                 _fields[i] = field;
                 Controls.Add(field);
-                if (i < FieldCount - 1)
-                {
-                    Label dot = new Label();
-                    dot.Text = ".";
-                    dot.TextAlign = ContentAlignment.MiddleCenter;
-                    dot.AutoSize = false;
-                    _dots[i] = dot;
-                    Controls.Add(dot);
-                }
             }
             _fields[0].TabStop = true;
             Size = new Size(130, 20);
@@ -163,11 +154,20 @@ namespace IPAddressControlLib
             base.OnEnabledChanged(e);
             foreach (Control c in Controls)
                 c.Enabled = Enabled;
+            Invalidate();
         }
 
-        protected override void OnResize(EventArgs e)
+        protected override void OnPaint(PaintEventArgs e)
         {
-            base.OnResize(e);
+            base.OnPaint(e);
+            Color color = Enabled ? ForeColor : SystemColors.GrayText;
+            foreach (Rectangle dot in _dots)
+                TextRenderer.DrawText(e.Graphics, ".", Font, dot, color, TextFormatFlags.HorizontalCenter | TextFormatFlags.Bottom);
+        }
+
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            base.OnLayout(e);
             LayoutFields();
         }
 
@@ -196,26 +196,28 @@ namespace IPAddressControlLib
         {
             if (_fields[FieldCount - 1] == null)
                 return;
+            int fieldHeight = _fields[0].Height;
             if (_autoHeight)
             {
-                int height = _fields[0].PreferredHeight + (Height - ClientSize.Height) + 2;
+                int height = fieldHeight + 4 + (Height - ClientSize.Height);
                 if (Height != height)
                     Height = height;
             }
             int dotWidth = TextRenderer.MeasureText(".", Font).Width;
             int fieldWidth = Math.Max(10, (ClientSize.Width - dotWidth * (FieldCount - 1)) / FieldCount);
-            int top = Math.Max(0, (ClientSize.Height - _fields[0].PreferredHeight) / 2) + 1;
+            int top = Math.Max(0, (ClientSize.Height - fieldHeight) / 2);
             int x = 0;
             for (int i = 0; i < FieldCount; i++)
             {
-                _fields[i].SetBounds(x, top, fieldWidth, _fields[0].PreferredHeight);
+                _fields[i].SetBounds(x, top, fieldWidth, fieldHeight);
                 x += fieldWidth;
                 if (i < FieldCount - 1)
                 {
-                    _dots[i].SetBounds(x, top, dotWidth, _fields[0].PreferredHeight);
+                    _dots[i] = new Rectangle(x, top, dotWidth, fieldHeight);
                     x += dotWidth;
                 }
             }
+            Invalidate();
         }
 
         private void Field_KeyPress(int index, KeyPressEventArgs e)

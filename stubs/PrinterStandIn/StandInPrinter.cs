@@ -157,7 +157,8 @@ namespace PrinterStandIn
                         string command = Encoding.UTF8.GetString(line.ToArray()).TrimEnd('\r');
                         line.Clear();
                         if (command.Length == 0) continue;
-                        string reply = HandleCommand(command, session);
+                        string reply = command.StartsWith(RemoteMessageCommand)
+                            ? RemoteMessageReply(command) : HandleCommand(command, session);
                         _log(string.Format("{0}:{1} < {2}\n{0}:{1} > ACK-{3}", Settings.Address, Settings.TcpPort, command, reply));
                         session.Send("ACK-" + reply);
                     }

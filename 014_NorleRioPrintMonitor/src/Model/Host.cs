@@ -928,7 +928,17 @@ namespace NorleRio.PrintMonitor.Model
             // registered.
             string key = LicenseHelper.GenerateEncryptionKey(null);
             string cipherText = "<ENCRYPTED_MINDFUSION_LICENSE>";
-            string plaintText = GeneralUtility.DecryptString( cipherText, key );
+            string plaintText;
+            try
+            {
+                plaintText = GeneralUtility.DecryptString( cipherText, key );
+            }
+            catch ( FormatException )
+            {
+                // The stored licence text is a placeholder that does not decrypt; the diagram
+                // library then runs unlicensed.
+                return;
+            }
 
             MindFusion.Licensing.LicenseManager.Clear();
             MindFusion.Licensing.LicenseManager.AddLicense( plaintText );

@@ -186,7 +186,7 @@ namespace NorleRio.PrintMonitor.Model
 
 		#endregion // Public Properties
 
-		public static void LogPrintStatus( string log, int jobId )
+		public static void LogPrintStatus( string log, int jobId = 0 )
 		{
 			// Ids are padded to four digits: 7 logs as "0007: " and 12345 as "12345: ". An id of 0
 			// or below logs without a prefix.

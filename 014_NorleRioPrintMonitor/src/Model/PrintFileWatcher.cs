@@ -5,7 +5,7 @@ using System.IO;
 using System.Windows.Forms;
 using NorleRio.Orion.Utility;
 
-using Host = NorleRio.PrintMonitor.UI.PrintMonitorHost;
+using Host = NorleRio.PrintMonitor.Model.Host;
 
 #endregion Using Directives
 

@@ -657,7 +657,7 @@ namespace NorleRio.PrintMonitor.Model
             _snLength = new int[snTmp.Length];
             for (int i = 0; i < snTmp.Length; i++)
             {
-                if (!GeneralUtility.TryParseStringToInt32(snTmp[i], ref _snLength[i]))
+                if (!GeneralUtility.TryParseStringToInt32(snTmp[i], out _snLength[i]))
                     _snLength[i] = -1;
             }
 

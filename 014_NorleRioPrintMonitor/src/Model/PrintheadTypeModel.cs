@@ -33,7 +33,7 @@ namespace NorleRio.PrintMonitor.Model
 
             for (Int32 i = 0; i < array.Length; i++)
             {
-                if (false == GeneralUtility.TryParseStringToInt32(array[i], ref drops[i]))
+                if (false == GeneralUtility.TryParseStringToInt32(array[i], out drops[i]))
                 {
                     drops[i] = 0;
                 }
@@ -643,7 +643,7 @@ namespace NorleRio.PrintMonitor.Model
             int des = 0, i = 0;
             for (int c = 0; c < containers.Length; c++)
             {
-                if (GeneralUtility.TryParseStringToInt32(containers[c], ref des))
+                if (GeneralUtility.TryParseStringToInt32(containers[c], out des))
                 {
                     i++;
                 }
@@ -661,7 +661,7 @@ namespace NorleRio.PrintMonitor.Model
                 i = 0;
                 for (int c = 0; c < containers.Length; c++)
                 {
-                    if (GeneralUtility.TryParseStringToInt32(containers[c], ref _containerSize[i]))
+                    if (GeneralUtility.TryParseStringToInt32(containers[c], out _containerSize[i]))
                     {
                         // Throws IndexOutOfRange when there are fewer prices than sizes, because
                         // of prices[c].
@@ -681,7 +681,7 @@ namespace NorleRio.PrintMonitor.Model
             i = 0;
             for (int c = 0; c < containers.Length; c++)
             {
-                if (GeneralUtility.TryParseStringToInt32(containers[c], ref des))
+                if (GeneralUtility.TryParseStringToInt32(containers[c], out des))
                 {
                     i++;
                 }
@@ -698,7 +698,7 @@ namespace NorleRio.PrintMonitor.Model
                 i = 0;
                 for (int c = 0; c < containers.Length; c++)
                 {
-                    if (GeneralUtility.TryParseStringToInt32(containers[c], ref _makeupContainerSize[i]))
+                    if (GeneralUtility.TryParseStringToInt32(containers[c], out _makeupContainerSize[i]))
                     {
                         if (!GeneralUtility.TryParseStringToFloat(prices[c], ref _makeupContainerPrice[i]))
                         {

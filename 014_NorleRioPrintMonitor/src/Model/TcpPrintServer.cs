@@ -5,6 +5,7 @@ using System.Net.Sockets;
 using System.IO;
 using NorleRio.Orion.Communication;
 using NorleRio.Orion.Utility;
+using NorleRio.Orion.Model;
 
 namespace NorleRio.PrintMonitor.Model
 {

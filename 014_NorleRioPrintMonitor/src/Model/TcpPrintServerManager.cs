@@ -1,5 +1,6 @@
 using NorleRio.PrintMonitor.Model;
 using NorleRio.Orion.Utility;
+using NorleRio.Orion.Model;
 using System;
 using System.Collections.Generic;
 using System.IO;

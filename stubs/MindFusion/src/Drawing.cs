@@ -34,6 +34,7 @@ namespace MindFusion.Drawing
         void FillEllipse(System.Drawing.Brush brush, RectangleF rect);
         void DrawString(string s, Font font, System.Drawing.Brush brush, RectangleF layoutRectangle);
         void DrawString(string s, Font font, System.Drawing.Brush brush, RectangleF layoutRectangle, StringFormat format);
+        void DrawString(string s, Font font, System.Drawing.Brush brush, float x, float y);
         SizeF MeasureString(string text, Font font);
         void DrawImage(Image image, float x, float y);
         void DrawImage(Image image, float x, float y, float width, float height);
@@ -72,6 +73,7 @@ namespace MindFusion.Drawing
         public void FillEllipse(System.Drawing.Brush brush, RectangleF rect) { _g.FillEllipse(brush, rect); }
         public void DrawString(string s, Font font, System.Drawing.Brush brush, RectangleF layoutRectangle) { _g.DrawString(s, font, brush, layoutRectangle); }
         public void DrawString(string s, Font font, System.Drawing.Brush brush, RectangleF layoutRectangle, StringFormat format) { _g.DrawString(s, font, brush, layoutRectangle, format); }
+        public void DrawString(string s, Font font, System.Drawing.Brush brush, float x, float y) { _g.DrawString(s, font, brush, x, y); }
         public SizeF MeasureString(string text, Font font) { return _g.MeasureString(text, font); }
         public void DrawImage(Image image, float x, float y) { _g.DrawImage(image, x, y); }
         public void DrawImage(Image image, float x, float y, float width, float height) { _g.DrawImage(image, x, y, width, height); }

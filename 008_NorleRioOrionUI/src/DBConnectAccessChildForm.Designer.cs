@@ -1,0 +1,90 @@
+namespace NorleRio.Orion.UI
+{
+    partial class DBConnectAccessChildForm
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.fileLabel = new System.Windows.Forms.Label();
+            this.fileTextBox = new System.Windows.Forms.TextBox();
+            this.browseButton = new System.Windows.Forms.Button();
+            this.passwordLabel = new System.Windows.Forms.Label();
+            this.passwordTextBox = new System.Windows.Forms.TextBox();
+            this.SuspendLayout();
+            // 
+            // fileLabel
+            // 
+            this.fileLabel.AutoSize = true;
+            this.fileLabel.Location = new System.Drawing.Point(3, 6);
+            this.fileLabel.Text = "Database file:";
+            this.fileLabel.Name = "fileLabel";
+            // 
+            // fileTextBox
+            // 
+            this.fileTextBox.Location = new System.Drawing.Point(90, 3);
+            this.fileTextBox.Size = new System.Drawing.Size(220, 21);
+            this.fileTextBox.Name = "fileTextBox";
+            this.fileTextBox.TabIndex = 0;
+            // 
+            // browseButton
+            // 
+            this.browseButton.Location = new System.Drawing.Point(316, 2);
+            this.browseButton.Size = new System.Drawing.Size(64, 25);
+            this.browseButton.Text = "...";
+            this.browseButton.UseVisualStyleBackColor = true;
+            this.browseButton.Click += new System.EventHandler(this.browseButton_Click);
+            this.browseButton.Name = "browseButton";
+            this.browseButton.TabIndex = 1;
+            // 
+            // passwordLabel
+            // 
+            this.passwordLabel.AutoSize = true;
+            this.passwordLabel.Location = new System.Drawing.Point(3, 36);
+            this.passwordLabel.Text = "Password:";
+            this.passwordLabel.Name = "passwordLabel";
+            // 
+            // passwordTextBox
+            // 
+            this.passwordTextBox.Location = new System.Drawing.Point(90, 33);
+            this.passwordTextBox.Size = new System.Drawing.Size(220, 21);
+            this.passwordTextBox.PasswordChar = '*';
+            this.passwordTextBox.Name = "passwordTextBox";
+            this.passwordTextBox.TabIndex = 2;
+            // 
+            // DBConnectAccessChildForm
+            // 
+            this.ClientSize = new System.Drawing.Size(400, 64);
+            this.Controls.Add(this.fileLabel);
+            this.Controls.Add(this.fileTextBox);
+            this.Controls.Add(this.browseButton);
+            this.Controls.Add(this.passwordLabel);
+            this.Controls.Add(this.passwordTextBox);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "DBConnectAccessChildForm";
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.Text = "Access";
+            this.MinimumSize = new System.Drawing.Size(400, 64);
+            this.Load += new System.EventHandler(this.DBConnectAccessChildForm_Load);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+
+        private System.Windows.Forms.Label fileLabel;
+        private System.Windows.Forms.TextBox fileTextBox;
+        private System.Windows.Forms.Button browseButton;
+        private System.Windows.Forms.Label passwordLabel;
+        private System.Windows.Forms.TextBox passwordTextBox;
+    }
+}

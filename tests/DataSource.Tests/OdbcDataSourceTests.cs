@@ -1,0 +1,123 @@
+using System;
+using System.Data;
+using System.Data.Odbc;
+using System.Linq;
+using NorleRio.Orion.Model;
+using NorleRio.Orion.Utility;
+using Xunit;
+
+namespace NorleRio.Orion.DataSource.Tests
+{
+    [Collection("Database")]
+    public class OdbcDataSourceTests
+    {
+        private readonly DatabaseFixture _db;
+
+        public OdbcDataSourceTests(DatabaseFixture db)
+        {
+            _db = db;
+        }
+
+        [Fact]
+        public void DsnListsTablesAndColumnsAndReadsTheRows()
+        {
+            DataSourceModel dataSource = _db.NewSource(DBMSTypeEnum.OdbcDSN, "public.ds_items");
+            using (DataSourceDBHelper helper = dataSource.GetDBHelper())
+            {
+                string defaultTable;
+                string[] tables = helper.GetTableList(true, out defaultTable);
+                Assert.Contains("public.ds_items", tables);
+                Assert.Contains("public.ds_items_view", tables);
+
+                XmlSetting columns = helper.GetTableColumns();
+                Assert.Equal(new[] { "id", "code", "qty", "price", "made" }, columns.Sections.Select(c => c.Id));
+                Assert.Equal(new[] { "I", "S", "I", "N", "D" }, columns.Sections.Select(c => c.GetProperty("oriontype")));
+                Assert.Equal("1", columns.GetItem("id").GetProperty("auto", ""));
+                Assert.Equal("", columns.GetItem("qty").GetProperty("auto", ""));
+
+                DataTable preview = helper.GetDataSourceDataTable(null, 2);
+                Assert.Equal(2, preview.Rows.Count);
+                Assert.Equal("B2", preview.Rows[1]["code"]);
+
+                // NULL codes are left out of a column's values.
+                Assert.Equal(new[] { "A1", "B2" }, helper.GetAllRowsForColumn("code").OrderBy(c => c));
+                Assert.Equal("2", helper.GetDataRecord("code", "B2", null).GetProperty("qty"));
+            }
+
+            // What the data source dialog keeps of the columns: the size of a text column limits its field.
+            dataSource.RetrieveColumnsInfo();
+            Assert.Equal(20, dataSource.GetColumnMaxLength("code"));
+            Assert.Equal(0, dataSource.GetColumnMaxLength("qty"));
+        }
+
+        [Fact]
+        public void DsnFileWithQuotedNamesWritesAndFindsRecordsByBoundValues()
+        {
+            DataSourceModel dataSource = _db.NewSource(DBMSTypeEnum.OdbcDSNFile, "public.Lot Codes");
+            foreach (string name in new[] { "TblNamePrefix", "TblNameSuffix", "ColNamePrefix", "ColNameSuffix" })
+                dataSource.Properties.SetProperty(name, "\"");
+            string code = "O'Brien; DROP TABLE ds_items";
+
+            using (DataSourceDBHelper helper = dataSource.GetDBHelper())
+            {
+                string defaultTable;
+                Assert.Contains("public.Lot Codes", helper.GetTableList(true, out defaultTable));
+                Assert.Equal("1", helper.GetTableColumns().GetItem("Lot Id").GetProperty("auto"));
+
+                PropertyList row = new PropertyList("row");
+                row.SetProperty("Code", code);
+                helper.AddDataRecord(row);
+                Assert.Equal(1, helper.GetDataRecordCount("Code", code));
+                Assert.Equal(typeof(int), helper.GetDataIDColumnType("Lot Id"));
+
+                row.SetProperty("Code", "X-1");
+                helper.UpdateDataRecord("Code", code, row);
+                Assert.Equal(0, helper.GetDataRecordCount("Code", code));
+                Assert.NotNull(helper.GetDataRecord("Code", "X-1", null));
+
+                helper.DeleteDataRecord("Code", "X-1");
+                Assert.Equal(0, helper.GetDataRecordCount("Code", "X-1"));
+            }
+        }
+
+        [Fact]
+        public void WrongDsnOrTableFailsWithTheDriverManagersError()
+        {
+            DataSourceModel wrongDsn = _db.NewSource(DBMSTypeEnum.OdbcDSN, "public.ds_items");
+            wrongDsn.DataSourceName = "no_such_dsn";
+            using (DataSourceDBHelper helper = wrongDsn.GetDBHelper())
+            {
+                string defaultTable;
+                OdbcException error = Assert.Throws<OdbcException>(() => helper.GetTableList(true, out defaultTable));
+                Assert.Contains("Data source name not found", error.Message);
+            }
+
+            using (DataSourceDBHelper helper = _db.NewSource(DBMSTypeEnum.OdbcDSN, "public.no_such_table").GetDBHelper())
+            {
+                Assert.Throws<OdbcException>(() => helper.GetTableColumns());
+                Assert.Throws<OdbcException>(() => helper.GetDataSourceDataTable(null, 10));
+            }
+        }
+
+        [Fact]
+        public void NamesAreQuotedByTheDataSourceOrTheOldNoBracketFlagAndSqlComesFromTheSettings()
+        {
+            DataSourceModel dataSource = _db.NewSource(DBMSTypeEnum.OdbcDSN, "dbo.Orders");
+            Assert.Equal("SELECT * FROM dbo.Orders WHERE 1=0", new DataSourceDBSqlGenerator(dataSource).GenerateSQL_SelectAll(0));
+
+            dataSource.Properties.SetProperty("NoBracket", false);
+            DataSourceDBSqlGenerator generator = new DataSourceDBSqlGenerator(dataSource);
+            Assert.Equal("SELECT * FROM [dbo].[Orders] WHERE [Order No] = ?", generator.GenerateSQL_SelectAllQueryColumn("dbo.Orders", "Order No"));
+
+            Host.Settings.SetOption(AppSettings.SECTIONNAME_USER_DBSQL, "SQLDeleteFrom", "DELETE {0}");
+            try
+            {
+                Assert.Equal("DELETE [dbo].[Orders] WHERE [Id] = ?", generator.GenerateSQL_DeleteQueryColumn("dbo.Orders", "Id"));
+            }
+            finally
+            {
+                Host.Settings.SetOption(AppSettings.SECTIONNAME_USER_DBSQL, "SQLDeleteFrom", DataSourceDBSqlGenerator.SQL_DELETE_FROM);
+            }
+        }
+    }
+}

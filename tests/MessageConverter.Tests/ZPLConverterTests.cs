@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using NorleRio.Orion.Model;
+using Xunit;
+using static NorleRio.Orion.MessageConverter.ZPLMessageConverter;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace NorleRio.Orion.MessageConverter.Tests
+{
+    public class ZPLConverterTests : IClassFixture<ZPLConverterTests.OrionHostFixture>
+    {
+        /// <summary>
+        /// Starts Orion's Host the way MainForm does in the test's own installation (bin/Orion/Bin and
+        /// its sibling folders), and makes a print station with one CoPilot printhead (256 jets, 300 dpi).
+        /// </summary>
+        public class OrionHostFixture
+        {
+            public PrintNodeModel PrintNode { get; private set; }
+
+            public OrionHostFixture()
+            {
+                string bin = AppDomain.CurrentDomain.BaseDirectory;
+                string root = Directory.GetParent(bin.TrimEnd(Path.DirectorySeparatorChar)).FullName;
+                foreach (string folder in new[] { "PrintNode", "Temp" })
+                    if (Directory.Exists(Path.Combine(root, folder))) Directory.Delete(Path.Combine(root, folder), true);
+
+                Host host = Host.GetInstance();
+                host.LoadRootAndLanguageSettings();
+                host.LoadAppSettings();
+                host.CheckAppFilesAndFolders(null);
+                host.LoadAppData(null, true);
+
+                PrinterModel printer = new PrinterModel();
+                printer.Id = printer.SerialNo = "CP2401020";
+                printer.PrinterType = PrinterModel.RetrievePrinterType(printer.SerialNo, null);
+                printer.UpdatePrinterPrintheadJetsAndType(0, null);
+                Host.PrinterManagerInstance.UpdateItem(printer, false);
+
+                SubstrateModel substrate = new SubstrateModel(SubstrateSurfaceEnum.Front, "Front", 4.0, 1.0);
+                substrate.AddPrinthead(printer.Printheads[0], 0.0, 0);
+                PrintNode = new PrintNodeModel();
+                PrintNode.Name = "ZPL";
+                PrintNode.Substrates.Add(substrate);
+                PrintNode.SyncDimensionsFromSubstrate(substrate);
+            }
+        }
+
+        private readonly OrionHostFixture _host;
+
+        public ZPLConverterTests(OrionHostFixture host)
+        {
+            _host = host;
+        }
+
+        /// <summary>
+        /// Converts the label at 300 dpi into a message of the same dpi, so ZPL dots are Orion dots.
+        /// </summary>
+        private MessageModel Convert(ZPLMessageConverter converter, string zpl, out string logFile)
+        {
+            string zplFile = Host.GetTempFilename(".zpl");
+            File.WriteAllText(zplFile, zpl);
+            logFile = Host.GetTempFilename(".log");
+            return converter.Convert(zplFile, 300, 300, 0, true, false, 0, 0, -1, 100, _host.PrintNode,
+                false, false, MessageModel.LabelAlignmentEnum.None, logFile, true);
+        }
+
+        private List<ElementModel> Elements(MessageModel message)
+        {
+            return message.GetPrintheadData(_host.PrintNode.Substrates[0].Printheads[0]).GetElementList();
+        }
+
+        [Fact]
+        public void TextAndBarcodeFieldsBecomeElementsAtTheirFieldOrigins()
+        {
+            ZPLMessageConverter converter = new ZPLMessageConverter();
+            string logFile;
+            MessageModel message = Convert(converter,
+                "^XA\r\n^FO50,40^A0N,30,30^FDLOT 42^FS\r\n^BY2^FO60,100^BCN,60,Y,N,N^FDABC123^FS\r\n^XZ\r\n", out logFile);
+
+            Assert.NotNull(message);
+            Assert.DoesNotContain(converter.ConvertErrors, e => e.ErrorType == ConvertErrorModel.ConvertErrorTypeEnum.Error);
+            List<ElementModel> elements = Elements(message);
+            Assert.Equal(2, elements.Count);
+
+            ElementModel text = elements.Single(e => !(e is BarcodeElementModel));
+            Assert.IsType<TextElementModel>(text);
+            Assert.Equal("LOT 42", text.Data);
+            Assert.Equal(new Point(50, 40), text.Location);
+
+            BarcodeElementModel barcode = elements.OfType<BarcodeElementModel>().Single();
+            Assert.Equal(BarcodeSymbologyEnum.Code128, barcode.BarcodeSymbology);
+            Assert.Equal("ABC123", barcode.Data);
+            Assert.Equal(new Point(60, 100), barcode.Location);
+            message.Close();
+        }
+
+        [Fact]
+        public void UnknownAndMalformedCommandsAreLoggedAndTheOtherFieldsConverted()
+        {
+            ZPLMessageConverter converter = new ZPLMessageConverter();
+            string logFile;
+            MessageModel message = Convert(converter,
+                "^XA^FO20,30^FDA^FS^QQ5^FOx,70^FDB^FS^XZ", out logFile);
+
+            string[] errors = converter.ConvertErrors
+                .Where(e => e.ErrorType == ConvertErrorModel.ConvertErrorTypeEnum.Error)
+                .Select(e => e.Message).ToArray();
+            Assert.Equal(new[] { "Command not supported - ^QQ5", "X position should be an integer - ^FOx,70" }, errors);
+            string log = File.ReadAllText(logFile);
+            Assert.Contains("Error: Command not supported - ^QQ5", log);
+            Assert.Contains("Error: X position should be an integer - ^FOx,70", log);
+
+            // the malformed origin falls back to x = 0; the label still converts
+            Assert.Equal(new[] { new Point(20, 30), new Point(0, 70) },
+                Elements(message).OrderBy(e => e.Data).Select(e => e.Location).ToArray());
+            message.Close();
+        }
+    }
+}
