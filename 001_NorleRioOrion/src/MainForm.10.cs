@@ -425,12 +425,12 @@ namespace NorleRio.Orion
                 // If the new start passes stop in the counting direction, stop is moved onto
                 // start. Current is moved the same way.
                 if ((direction == CounterElementDirectionEnum.Up && stop < start)
-                    || (direction == CounterElementDirectionEnum.Dowm && stop > start))
+                    || (direction == CounterElementDirectionEnum.Down && stop > start))
                 {
                     ribbonTextBox_Counter_Stop.Text = s;
                 }
                 if ((direction == CounterElementDirectionEnum.Up && current < start)
-                    || (direction == CounterElementDirectionEnum.Dowm && current > start))
+                    || (direction == CounterElementDirectionEnum.Down && current > start))
                 {
                     ribbonTextBox_Counter_Current.Text = s;
                 }
@@ -452,12 +452,12 @@ namespace NorleRio.Orion
                 // A new stop that crosses start drags start along. Current is pulled back to stop
                 // if it now lies beyond it.
                 if ((direction == CounterElementDirectionEnum.Up && start > stop)
-                    || (direction == CounterElementDirectionEnum.Dowm && start < stop))
+                    || (direction == CounterElementDirectionEnum.Down && start < stop))
                 {
                     ribbonTextBox_Counter_Start.Text = s;
                 }
                 if ((direction == CounterElementDirectionEnum.Up && current > stop)
-                    || (direction == CounterElementDirectionEnum.Dowm && current < stop))
+                    || (direction == CounterElementDirectionEnum.Down && current < stop))
                 {
                     ribbonTextBox_Counter_Current.Text = s;
                 }
@@ -478,12 +478,12 @@ namespace NorleRio.Orion
                 // Current is clamped into the counting range. Stop is checked first and start
                 // second, so when the two are crossed, start wins.
                 if ((direction == CounterElementDirectionEnum.Up && current > stop)
-                    || (direction == CounterElementDirectionEnum.Dowm && current < stop))
+                    || (direction == CounterElementDirectionEnum.Down && current < stop))
                 {
                     current = stop;
                 }
                 if ((direction == CounterElementDirectionEnum.Up && current < start)
-                    || (direction == CounterElementDirectionEnum.Dowm && current > start))
+                    || (direction == CounterElementDirectionEnum.Down && current > start))
                 {
                     current = start;
                 }
@@ -499,7 +499,7 @@ namespace NorleRio.Orion
             // This is the default range: counting up runs 1 to the format default, counting down
             // runs the format default to 1.
             if ((direction == CounterElementDirectionEnum.Up && start == 1 && stop == defaultValue) 
-                || (direction == CounterElementDirectionEnum.Dowm && stop == 1 && start == defaultValue))
+                || (direction == CounterElementDirectionEnum.Down && stop == 1 && start == defaultValue))
             {
                 return true;
             }
@@ -531,7 +531,7 @@ namespace NorleRio.Orion
                         {
                             stop = CounterElementModel.GetDefaultCounterValue(format);
                         }
-                        else if (direction == CounterElementDirectionEnum.Dowm)
+                        else if (direction == CounterElementDirectionEnum.Down)
                         {
                             start = CounterElementModel.GetDefaultCounterValue(format);;
                         }

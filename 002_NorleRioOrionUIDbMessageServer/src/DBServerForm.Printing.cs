@@ -61,7 +61,7 @@ namespace NorleRio.Orion.UIDbMessageServer
             {
                 // If the monitor form fails to initialize, no jobs are monitored and the form is
                 // closed without the preview refresh.
-                if (form.Initialize(printerCopyingFiles, messageToPrint))
+                if (form.Initialize(printerCopyingFiles, messageToPrint, null, null, false))
                 {
                     //Register printer job event
                     form.PrinterJobCompleted += PushMessageMonitor_PrinterJobCompleted;

@@ -587,28 +587,26 @@ namespace NorleRio.Orion.MessageConverter
                 retElement.Location = location;
 
                 //Load any user configured date/time setting
-                String s1CharAMPM;
-                String s2CharAMPM;
-                String s1Char12Hours;
+                String[] s1CharAMPM;
+                String[] s2CharAMPM;
+                String[] s1Char12Hours;
 
-                String s1CharMonths;
-                String s3CharMonths;
-                String sMonths;
+                String[] s1CharMonths;
+                String[] s3CharMonths;
+                String[] sMonths;
 
-                String s1CharWeekdays;
-                String s3CharWeekdays;
-                String sWeekdays;
+                String[] s1CharWeekdays;
+                String[] s3CharWeekdays;
+                String[] sWeekdays;
                 String sCustom1CharDayString;
                 int iFirstWeekOfYearNumber;
                 int iFirstWeekdayNumber;
                 string sFirstWeekdayName;
 				
-                String s1CharLeadingTime;
-                String s1CharLeadingUTCTime;
-                String sCharNum0;            
-                bool bDisplayTimezoneOffset;
-                bool bDisplayTimezoneName;
-                bool bDisplayUTCDateTime;
+                String[] sTimeDigits;
+                bool bDateDigitReplacement;
+                bool bWeekDigitReplacement;
+                bool bTimeDigitReplacement;
 
                 iFirstWeekdayNumber = 1;        // 1 - Sunday
                 sFirstWeekdayName = null;       // Unknown, use NorleRioSetting.ini
@@ -619,10 +617,9 @@ namespace NorleRio.Orion.MessageConverter
                 Host.Settings.GetUserSavedDatetimeCustomData(
                     out s1CharAMPM, out s2CharAMPM, 
                     out iFirstWeekOfYearNumber, out iFirstWeekdayNumber, out sFirstWeekdayName,
-                    out s1Char12Hours, 
-                    out s3CharMonths, out s1CharMonths, out sMonths, 
-                    out s3CharWeekdays, out s1CharWeekdays, out sWeekdays, out sCustom1CharDayString,
-                    out s1CharLeadingTime, out s1CharLeadingUTCTime, out sCharNum0, out bDisplayTimezoneOffset, out bDisplayTimezoneName, out bDisplayUTCDateTime);
+                    out s1CharWeekdays, out s3CharWeekdays, out sWeekdays,
+                    out s1CharMonths, out s3CharMonths, out sMonths, out sCustom1CharDayString,
+                    out s1Char12Hours, out sTimeDigits, out bDateDigitReplacement, out bWeekDigitReplacement, out bTimeDigitReplacement);
 
                 // The date/time settings below are applied as one batch. Each setter must stay
                 // between BeginBatchSetProperties and EndBatchSetProperties.
@@ -641,7 +638,7 @@ namespace NorleRio.Orion.MessageConverter
                 retElement.FirstWeekofYearNumber = iFirstWeekOfYearNumber; //set week of year numbering style.
                 retElement.FirstWeekdayName = sFirstWeekdayName; //set weekday name for ISO-8601 format.
                 retElement.FirstWeekdayNumber = iFirstWeekdayNumber; //set first calendar day of week.
-                retElement.SetTimeDigitReplacement(s1CharLeadingTime, s1CharLeadingUTCTime, sCharNum0, bDisplayTimezoneOffset, bDisplayTimezoneName, bDisplayUTCDateTime);
+                retElement.SetTimeDigitReplacement(sTimeDigits, bDateDigitReplacement, bWeekDigitReplacement, bTimeDigitReplacement);
                 retElement.EndBatchSetProperties();
 
                 printheadData.AddElement(retElement);

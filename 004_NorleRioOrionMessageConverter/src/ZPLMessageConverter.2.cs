@@ -675,15 +675,15 @@ namespace NorleRio.Orion.MessageConverter
 
                     // The maximum is the segment filled with its highest digit. "DDD" gives "999"
                     // = 999, and "HH" gives "FF" = 255.
-                    CounterElementModel.TryParseCounterString(new string(defaultChar, maskList[i].Length), dataFormat, ref maxChar);
+                    CounterElementModel.TryParseCounterString(new string(defaultChar, maskList[i].Length), dataFormat, out maxChar);
 
                     string sMask = cmdCounter.Substring(parsedMaskPos, maskList[i].Length).TrimStart();
                     // A blank or unparsable step slice counts as 0.
-                    if (!CounterElementModel.TryParseCounterString(sMask, dataFormat, ref cmdValue)) //No decrement
+                    if (!CounterElementModel.TryParseCounterString(sMask, dataFormat, out cmdValue)) //No decrement
                         cmdValue = 0;
 
                     string sData = data.Substring(parsedMaskPos, maskList[i].Length);
-                    if (!CounterElementModel.TryParseCounterString(sData, dataFormat, ref curValue))
+                    if (!CounterElementModel.TryParseCounterString(sData, dataFormat, out curValue))
                         curValue = 0;
                     // The starting value taken from the data is clamped into 0..max, and
                     // unparsable data starts at 0.

@@ -747,7 +747,7 @@ namespace NorleRio.Orion.MessageConverter
                 sizeMatch = false;
                 int fontHeight;
                 IFont font = Host.FontManagerInstance.GetZPLTrueTypeFont(ZplDpiX,
-                    fontName, zplHeight, zplWidth, ref fontNameFound, out fontHeight, ref widthX);
+                    fontName, zplHeight, zplWidth, out fontNameFound, out fontHeight, out widthX);
                 // A null return means no TrueType font was mapped, and the out values then keep
                 // their defaults.
                 if (font != null)

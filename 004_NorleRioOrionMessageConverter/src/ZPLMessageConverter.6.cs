@@ -153,6 +153,121 @@ namespace NorleRio.Orion.MessageConverter
 
         #endregion
 
+        #region ^GF data
+
+        /// <summary>
+        /// Decodes ZPL ASCII hex graphic data into the rows of a 1bpp bitmap buffer (scanWidth bytes
+        /// a row, scanHeight rows), a set bit being a black dot. The compression ZPL allows: G-Y
+        /// repeat the next hex digit 1-19 times, g-z 20-400 times (counts add up, "gH" = 22);
+        /// ',' fills the rest of the row with 0, '!' with 1; ':' repeats the previous row. Blanks
+        /// and line ends are skipped. False on any other character.
+        /// </summary>
+        private static bool ConvertASCIIHexData_ASCII(string zplData, int startPos, int endPos, int totalBytes, int bytesPerRow, byte[] bytes, int scanWidth, int scanHeight)
+        {
+            int rowCount = Math.Min(totalBytes / bytesPerRow, scanHeight);
+            int digitsPerRow = bytesPerRow * 2;
+            byte[] line = new byte[bytesPerRow];
+            byte[] previousLine = new byte[bytesPerRow];
+            int row = 0;
+            int digit = 0;
+            int repeat = 0;
+            for (int i = startPos; i < endPos && row < rowCount; i++)
+            {
+                char ch = zplData[i];
+                bool endOfRow = false;
+                if (ch >= 'G' && ch <= 'Y')
+                {
+                    repeat += ch - 'F';
+                }
+                else if (ch >= 'g' && ch <= 'z')
+                {
+                    repeat += (ch - 'f') * 20;
+                }
+                else if (IsHexCharacter(ch))
+                {
+                    byte value = (byte)HexCharacterToValue(ch);
+                    for (int n = Math.Max(repeat, 1); n > 0 && digit < digitsPerRow; n--, digit++)
+                    {
+                        line[digit / 2] |= (byte)((digit % 2 == 0) ? value << 4 : value);
+                    }
+                    repeat = 0;
+                    endOfRow = digit == digitsPerRow;
+                }
+                else if (ch == ',')
+                {
+                    endOfRow = true;
+                }
+                else if (ch == '!')
+                {
+                    for (; digit < digitsPerRow; digit++)
+                    {
+                        line[digit / 2] |= (byte)((digit % 2 == 0) ? 0xF0 : 0x0F);
+                    }
+                    endOfRow = true;
+                }
+                else if (ch == ':')
+                {
+                    Array.Copy(previousLine, line, bytesPerRow);
+                    endOfRow = true;
+                }
+                else if (!char.IsWhiteSpace(ch))
+                {
+                    return false;
+                }
+
+                if (endOfRow)
+                {
+                    Array.Copy(line, 0, bytes, row * scanWidth, bytesPerRow);
+                    byte[] done = previousLine;
+                    previousLine = line;
+                    line = done;
+                    Array.Clear(line, 0, bytesPerRow);
+                    digit = 0;
+                    row++;
+                }
+            }
+            if (digit > 0 && row < rowCount)
+            {
+                Array.Copy(line, 0, bytes, row * scanWidth, bytesPerRow);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Decodes :Z64: (base64 of zlib data) or :B64: (base64 of the bytes themselves) graphic
+        /// data, the flag standing just before startPos, into the rows of a 1bpp bitmap buffer.
+        /// False when the text is no base64 or the zlib data is broken.
+        /// </summary>
+        private static bool ConvertASCIIHexData_Z64(string zplData, int startPos, int endPos, int totalBytes, int bytesPerRow, byte[] bytes, int scanWidth, int scanHeight)
+        {
+            byte[] data;
+            try
+            {
+                data = System.Convert.FromBase64String(zplData.Substring(startPos, endPos - startPos));
+                if (startPos >= 5 && zplData.Substring(startPos - 5, 5).ToUpper() == ":Z64:")
+                {
+                    data = DecompressLZ77(data);
+                }
+            }
+            catch (FormatException)
+            {
+                return false;
+            }
+            catch (System.IO.InvalidDataException)
+            {
+                return false;
+            }
+
+            int rowCount = Math.Min(Math.Min(totalBytes, data.Length) / bytesPerRow, scanHeight);
+            for (int row = 0; row < rowCount; row++)
+            {
+                Array.Copy(data, row * bytesPerRow, bytes, row * scanWidth, bytesPerRow);
+            }
+            return true;
+        }
+
+        #endregion
+
         #region Font and encoding commands
 
         /// <summary>

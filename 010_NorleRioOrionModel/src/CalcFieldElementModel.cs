@@ -134,6 +134,32 @@ namespace NorleRio.Orion.Model
 
         #endregion
 
+        /// <summary>
+        /// Applies the settings of the calculated field dialog as one change (001 MainForm
+        /// passes the dialog's GetData: formula, type, digits, decimals, zero padding,
+        /// separators, dictionary).
+        /// </summary>
+        public void SetCalcFieldData(string formula, CalcFieldElementDataTypeEnum dataType, int digits, int decimals, bool padding,
+            string decimalSeparator, string groupSeparator, string dictionary)
+        {
+            BeginBatchSetProperties();
+            try
+            {
+                Data = formula ?? string.Empty;
+                DataType = dataType;
+                Digits = digits;
+                Decimals = decimals;
+                Padding = padding ? "0" : string.Empty;
+                DecimalSeparator = decimalSeparator ?? ".";
+                GroupSeparator = groupSeparator ?? string.Empty;
+                Dictionary = dictionary ?? string.Empty;
+            }
+            finally
+            {
+                EndBatchSetProperties();
+            }
+        }
+
         #region Formula
 
         /// <summary>

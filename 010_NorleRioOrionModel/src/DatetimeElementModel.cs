@@ -43,6 +43,7 @@ namespace NorleRio.Orion.Model
         public static string PROP_DATETIME_TIMEDIGITREPLACE = "Enable Time Digit Replacement"  ;
         public static string PROP_DATETIME_DIGITBASE = "Digit "  ;
         public static string PROP_DATETIME_HOLDDATETIME = "Hold Date Time";
+        public static string PROP_DATETIME_DISPLAYLEADINGSECONDS = "Display Leading Seconds During Print Time";
 
         protected static string[] DatetimePropertyList =
                 {
@@ -131,6 +132,12 @@ namespace NorleRio.Orion.Model
         /// DateTime.MinValue means the preview follows the live clock.
         /// </summary>
         DateTime _currentDateTime = DateTime.MinValue;
+
+        // The default tables are read by Reset and the settings before any editor fills them.
+        static DatetimeElementModel()
+            {
+            InitializeDefaultData();
+            }
 
         protected DatetimeElementModel()
             {
@@ -391,6 +398,9 @@ namespace NorleRio.Orion.Model
                         }
                     }
                 printerCode.Append(printerToken);
+                // i stands after the token here; step back one so that the loop's i++ lands on
+                // the next letter instead of skipping it (the separator in "DD/MM").
+                i--;
                 }
             return printerCode.ToString();
             }
@@ -957,6 +967,16 @@ namespace NorleRio.Orion.Model
             {
             get { return _properties.GetBoolProperty(PROP_DATETIME_HOLDDATETIME, false) ; }
             set { SetProperty(PROP_DATETIME_HOLDDATETIME, value); }
+            }
+
+        /// <summary>
+        /// The printer shows the seconds while it prints a time (004 takes it from the global
+        /// setting DisplaySecondsDuringPrintTime when it converts a message).
+        /// </summary>
+        public bool DisplayLeadingSecondsDuringPrintTime
+            {
+            get { return _properties.GetBoolProperty(PROP_DATETIME_DISPLAYLEADINGSECONDS, false); }
+            set { SetProperty(PROP_DATETIME_DISPLAYLEADINGSECONDS, value); }
             }
 
     

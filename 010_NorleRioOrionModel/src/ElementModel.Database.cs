@@ -195,5 +195,42 @@ namespace NorleRio.Orion.Model
         }
 
         #endregion
+
+        #region System IDs in database rows
+
+        /// <summary>
+        /// A copy of a database row in which every embedded system id ("{SYSID n}", any case,
+        /// n = 1..TotalSysIDs) is replaced by that printer's system id n. Null when there is no
+        /// row or no value of it holds an embedded system id, so the caller leaves its message
+        /// as it is (002 DatabaseServer/DBServerForm before the message files are sent).
+        /// </summary>
+        public static PropertyList ApplySysIDOnDbData(PropertyList dbData, PrinterModel printer)
+        {
+            if (dbData == null || printer == null) return null;
+            bool found = false;
+            PropertyList result = new PropertyList();
+            result.Copy(dbData);
+            foreach (KeyValuePair<string, string> kv in dbData.Properties)
+            {
+                string value = kv.Value;
+                if (string.IsNullOrEmpty(value) || !PrinterConfigurationHelper.IsSysIDEmbedded(value)) continue;
+                for (int n = 1; n <= PrinterConfigurationHelper.TotalSysIDs; n++)
+                {
+                    string embedded = PrinterConfigurationHelper.GenerateEmbeddedSysIDString(n);
+                    string sysId = printer.Configuration.GetSysID(n) ?? string.Empty;
+                    int at = 0;
+                    while ((at = value.IndexOf(embedded, at, StringComparison.OrdinalIgnoreCase)) >= 0)
+                    {
+                        value = value.Substring(0, at) + sysId + value.Substring(at + embedded.Length);
+                        at += sysId.Length;
+                    }
+                }
+                result.SetProperty(kv.Key, value);
+                found = true;
+            }
+            return found ? result : null;
+        }
+
+        #endregion
     }
 }

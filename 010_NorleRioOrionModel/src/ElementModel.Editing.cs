@@ -66,6 +66,19 @@ namespace NorleRio.Orion.Model
         /// <summary>
         /// Drawing order on the editor canvas (below 0: under the other elements).
         /// </summary>
+        /// <summary>
+        /// Moves the element up against the top edge of its printhead (true) or down against
+        /// the bottom edge (false), so it joins the part on the neighbouring head: the bottom
+        /// head's elements snap to its top, the top head's to its bottom (008 editor).
+        /// </summary>
+        public void SnapToPrinthead(bool top)
+        {
+            if (_printheadData == null || Locked) return;
+            int y = top ? 0 : _printheadData.Jets - Bound.Height;
+            if (y < 0) y = 0;
+            if (y != Location.Y) Location = new Point(Location.X, y);
+        }
+
         public int ZIndex
         {
             get { return _properties.GetIntProperty(PROP_ZINDEX, 0); }

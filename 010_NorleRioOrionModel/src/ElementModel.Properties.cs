@@ -62,11 +62,23 @@ namespace NorleRio.Orion.Model
             }
             if (changes.Properties.Count == 0) return;
 
-            ValidateElementProperties(changes);
-
+            // The subclasses check the whole set (a counter's start against its format, a
+            // shift's times against its total), and may normalize values in it.
             PropertyList newSet = new PropertyList();
             newSet.Copy(_properties);
             newSet.Update(changes);
+            ValidateElementProperties(newSet);
+            foreach (KeyValuePair<string, string> kv in newSet.Properties)
+            {
+                string oldValue = _properties.Exists(kv.Key) ? _properties.GetProperty(kv.Key) : null;
+                if (oldValue != kv.Value && !changes.Exists(kv.Key))
+                {
+                    changes.SetProperty(kv.Key, kv.Value);
+                    oldValues.SetProperty(kv.Key, oldValue);
+                }
+                else if (changes.Exists(kv.Key))
+                    changes.SetProperty(kv.Key, kv.Value);
+            }
             string oldType = _properties.GetProperty(PROP_TYPE, string.Empty);
             UpdateElementType(newSet);
             string newType = newSet.GetProperty(PROP_TYPE, string.Empty);
@@ -249,6 +261,15 @@ namespace NorleRio.Orion.Model
         /// <summary>
         /// Works out the element type from a whole set of properties (and writes it there).
         /// </summary>
+        /// <summary>
+        /// Brings the element's own settings in line with its (just changed) ElementType, so
+        /// that no value of the former type stays (001 MainForm, 003 DynaData form).
+        /// </summary>
+        public void UpdateElementType()
+        {
+            UpdateElementType(_properties);
+        }
+
         public virtual void UpdateElementType(PropertyList properties)
         {
         }

@@ -13,9 +13,7 @@ namespace NorleRio.Orion.Model
         Native = 0,
         Custom = 1,
         TrueType = 2,
-        UserDefined = 3,
-
-        None = Unknown
+        UserDefined = 3
     }
 
     /// <summary>

@@ -968,6 +968,9 @@ namespace NorleRio.Orion.Model
             fileName = string.Empty;
             int faceIndex = -1;
 
+            // Without an index (FreeType not initialized) no TrueType font file is known.
+            if (_setting == null) return faceIndex;
+
             // Keys are compared case-sensitively and exactly, except for the prefix rule below.
             // Values that are not integers read as -1, which means not found.
             foreach (PropertyList item in _setting.Sections)

@@ -60,7 +60,7 @@ namespace NorleRio.Orion.Model
 
         #region Orion shapes
 
-        public static string GenerateOrionGraphicType_Line(int lineThickness, bool fill)
+        public static string GenerateOrionGraphicType_Line(int lineThickness, bool fill = false)
         {
             return string.Format("{0},{1}", ORION_LINE, Math.Max(1, lineThickness));
         }
@@ -70,12 +70,12 @@ namespace NorleRio.Orion.Model
             return ORION_HVLINE;
         }
 
-        public static string GenerateOrionGraphicType_Rectangle(int lineThickness, bool fill)
+        public static string GenerateOrionGraphicType_Rectangle(int lineThickness, bool fill = false)
         {
             return string.Format("{0},{1},{2}", ORION_RECTANGLE, Math.Max(1, lineThickness), fill ? 1 : 0);
         }
 
-        public static string GenerateOrionGraphicType_Ellipse(int lineThickness, bool fill)
+        public static string GenerateOrionGraphicType_Ellipse(int lineThickness, bool fill = false)
         {
             return string.Format("{0},{1},{2}", ORION_ELLIPSE, Math.Max(1, lineThickness), fill ? 1 : 0);
         }

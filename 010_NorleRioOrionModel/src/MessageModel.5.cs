@@ -498,7 +498,7 @@ namespace NorleRio.Orion.Model
         #region Document interface
 
         #region Event handler
-        public static IPrintNodeStorageAgent StorageAgent = null;
+        public static IPrintNodeStorageAgent StorageAgent = PrintNodeStorageAgent.GetInstance();
 
         public event EventHandler DocumentReloadedEventHandler
         {

@@ -418,7 +418,7 @@ namespace NorleRio.Orion.Model
 
         // Every font type except TrueType is resolved to a bitmap font. TrueType is too, when the
         // element or the printer does not support it.
-        if (fontData.FontType == FontTypeEnum.None
+        if (fontData.FontType == FontTypeEnum.Native
           || fontData.FontType == FontTypeEnum.Custom
           || fontData.FontType == FontTypeEnum.UserDefined
           || (fontData.FontType == FontTypeEnum.TrueType && !ttfSupport)

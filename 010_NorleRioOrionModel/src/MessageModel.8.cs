@@ -424,7 +424,7 @@ namespace NorleRio.Orion.Model
             /// get next available autodata index
             /// </summary>
             /// <returns></returns>
-            public int GetNextAutoDataIndex(int recommendIndex)
+            public int GetNextAutoDataIndex(int recommendIndex = 0)
             {
                 int max = this.Printer.Configuration.MaxAutoDataCount;
                 List<int> inUse = new List<int>();

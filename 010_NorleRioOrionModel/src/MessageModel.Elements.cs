@@ -186,9 +186,18 @@ namespace NorleRio.Orion.Model
             #region Embedded elements
 
             /// <summary>
+            /// The elements embedded in an element's data (004 ZPL converter, 008 editor).
+            /// </summary>
+            public List<ElementModel> GetEmbeddedElementList(ElementModel element, ElementModel exclude)
+            {
+                if (element == null) return new List<ElementModel>();
+                return GetEmbeddedElementList(element.Data, exclude);
+            }
+
+            /// <summary>
             /// The elements the data embeds ("{Counter 1}"), each once, without exclude.
             /// </summary>
-            public List<ElementModel> GetEmbeddedElementList(string data, ElementModel exclude)
+            public List<ElementModel> GetEmbeddedElementList(string data, ElementModel exclude = null)
             {
                 List<ElementModel> list = new List<ElementModel>();
                 foreach (string id in ElementModel.GetEmbeddedElementList(data))

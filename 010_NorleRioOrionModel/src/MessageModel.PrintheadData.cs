@@ -529,7 +529,7 @@ namespace NorleRio.Orion.Model {
 			}
 			return retList;
 		}
-		public bool AddElement(ElementModel element, bool validate) {
+		public bool AddElement(ElementModel element, bool validate = true) {
 			if (validate && ElementDataValidatingEventHandler != null) {
 				CancelEventArgs e = new CancelEventArgs();
 				ElementDataValidatingEventHandler(this, this, ref element, e);

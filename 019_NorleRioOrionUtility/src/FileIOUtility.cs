@@ -71,7 +71,9 @@ namespace NorleRio.Orion.Utility
 
         static public string GetFileNameFromFullPath(string fullPathFileName)
         {
-            return Path.GetFileName(fullPathFileName);
+            // '\\' separates folders on every system, as GetPathNameFromFullPath takes it (Mono's
+            // Path does not).
+            return Path.GetFileName(fullPathFileName == null ? null : fullPathFileName.Replace('\\', '/'));
         }
 
         static public string GetFileExtensionName(string fileName)
@@ -86,7 +88,7 @@ namespace NorleRio.Orion.Utility
 
         static public string GetFileNameWithoutExtensionFromFullPath(string fullPathFileName)
         {
-            return Path.GetFileNameWithoutExtension(fullPathFileName);
+            return Path.GetFileNameWithoutExtension(fullPathFileName == null ? null : fullPathFileName.Replace('\\', '/'));
         }
 
         #endregion

@@ -13,6 +13,7 @@ namespace NorleRio.PrintMonitor.Model
     /// </summary>
     internal class BufferingFileSystemWatcher : Component
     {
+        private string _path;
         private FileSystemWatcher _watcher;
         private BlockingCollection<FileSystemEventArgs> _events;
         private Thread _raiseThread;
@@ -22,7 +23,10 @@ namespace NorleRio.PrintMonitor.Model
 
         public BufferingFileSystemWatcher(string path)
         {
-            _watcher = new FileSystemWatcher(path);
+            _path = path;
+            // Mono's watcher raises no events for a folder named with a trailing '\\' (the
+            // program's folder names end in one), so it watches the folder without it.
+            _watcher = new FileSystemWatcher(Path.DirectorySeparatorChar == '\\' ? path : path.TrimEnd('\\'));
             _watcher.InternalBufferSize = 64 * 1024;
             _watcher.Changed += new FileSystemEventHandler(_watcher_Event);
             _watcher.Created += new FileSystemEventHandler(_watcher_Event);
@@ -85,7 +89,8 @@ namespace NorleRio.PrintMonitor.Model
             BlockingCollection<FileSystemEventArgs> events = _events;
             if (events != null && !events.IsAddingCompleted)
             {
-                events.Add(e);
+                // Reported under the folder name as given, as the Windows watcher does.
+                events.Add(new FileSystemEventArgs(e.ChangeType, _path, e.Name));
             }
         }
 

@@ -63,8 +63,7 @@ namespace NorleRio.PrintMonitor.Model
         /// </summary>
         public static string GetPrinterImageFileName(string imageFile)
         {
-            // The local path may mix '\\' and '/' (Host folders end in '\\').
-            return Host.ORION_PRINTER_FTP_AUTODATA_FOLDER + imageFile.Substring(imageFile.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
+            return Host.ORION_PRINTER_FTP_AUTODATA_FOLDER + FileIOUtility.GetFileNameFromFullPath(imageFile);
         }
 
         /// <summary>

@@ -720,7 +720,7 @@ namespace NorleRio.PrintMonitor.Model
             double availableSpace = 0.0;
             TcpFtpCommandResultEnum result;
 
-            if (!_tcpConnection.TcpCmd_ReadDiskUsage(out usedSpace, out availableSpace, out result))
+            if (!_tcpConnection.TcpCmd_ReadDiskUsage(out availableSpace, out usedSpace, out result))
             {
                 throw new Exception("Failed to check space on printer controller.");
             }
@@ -751,7 +751,7 @@ namespace NorleRio.PrintMonitor.Model
             }
 
             // check data file is what we need
-            if (!curMsg.Equals(messageName))
+            if (!messageName.Equals(curMsg))
             {
                 // build template message to make it available, then assgin data file
                 try

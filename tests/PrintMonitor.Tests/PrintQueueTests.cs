@@ -1,0 +1,289 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using NorleRio.PrintMonitor.Model;
+using PrinterStandIn;
+using Xunit;
+
+namespace NorleRio.PrintMonitor.Tests
+{
+    /// <summary>
+    /// PrintMonitor's host set up as MainForm_Load does (settings, printer types), with one printer
+    /// stand-in found by IP scan of 127.0.0.1 and registered as a printer and print station.
+    /// The print queue classes are internal to the program, so they are reached by name.
+    /// </summary>
+    public class PrintMonitorFixture : IDisposable
+    {
+        public static readonly Assembly App = typeof(Host).Assembly;
+        public StandInHost StandIn { get; private set; }
+        public StandInPrinter Printer { get { return StandIn.Printers[0]; } }
+        public PrintStationModel Station { get; private set; }
+        public string Root { get; private set; }
+
+        public PrintMonitorFixture()
+        {
+            Root = Path.Combine(Path.GetTempPath(), "PMTests" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Root);
+            PrinterSettings settings = new PrinterSettings
+            {
+                Address = "127.0.0.1",
+                TcpPort = FreePort(),
+                UdpPort = FreePort(),
+                PrintInterval = 200,
+            };
+            // PrintMonitor's printers use the FTP port 21 (FtpWebRequestConnection's default).
+            StandIn = new StandInHost(new[] { settings }, Root);
+            StandIn.Start();
+
+            Host.MainWindow = new Form();
+            Host host = Host.GetInstance();
+            host.LoadAppSettings();
+            Host.Settings.ScanIPMode = true;
+            Host.Settings.StartIP = Host.Settings.EndIP = "127.0.0.1";
+            Host.Settings.PrinterPort = settings.TcpPort;
+            string typeFolder = FindInstallFolder("PrinterType");
+            PrinterTypeManager.GetInstance().Load(Path.Combine(typeFolder, "PrinterTypes.Setting"));
+            PrintheadTypeManager.GetInstance().Load(Path.Combine(typeFolder, "PrintheadTypes.Setting"));
+
+            PrinterModel printer = new PrinterModel();
+            printer.SerialNo = settings.Serial;
+            printer.PrettyName = settings.Name;
+            printer.IP = "127.0.0.1";
+            printer.Port = settings.TcpPort;
+            printer.Heads = settings.Heads;
+            printer.Initialize();
+            Host.PrinterManagerInstance.AddOrUpdateItem(printer);
+            Station = PrintStationModel.CreateFromPrinter(printer);
+            Station.SaveImageForReference = false;
+        }
+
+        public static int FreePort()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        /// <summary>The build's installation folder (build/X) above the test output.</summary>
+        static string FindInstallFolder(string name)
+        {
+            for (DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
+            {
+                string folder = Path.Combine(dir.FullName, "build", name);
+                if (Directory.Exists(folder)) return folder;
+            }
+            throw new DirectoryNotFoundException("build/" + name);
+        }
+
+        /// <summary>
+        /// A new PrintDocManager; in debug mode its worker is not started. The worker runs for the
+        /// program's lifetime, so it is started outside the test framework's synchronization
+        /// context, which would wait for it to end.
+        /// </summary>
+        public object NewDocManager(bool debugMode)
+        {
+            object manager = Activator.CreateInstance(App.GetType("NorleRio.PrintMonitor.Model.PrintDocManager"), true);
+            SynchronizationContext context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
+            try
+            {
+                Call(manager, "Initialize", debugMode);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(context);
+            }
+            return manager;
+        }
+
+        public static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, args);
+        }
+
+        public static object Get(object target, string property)
+        {
+            return target.GetType().GetProperty(property, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
+        }
+
+        /// <summary>The documents in the queue (its private list).</summary>
+        public static IList Docs(object manager)
+        {
+            return (IList)manager.GetType().GetField("_printDocList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager);
+        }
+
+        public static bool WaitFor(Func<bool> condition, int milliseconds)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (watch.ElapsedMilliseconds > milliseconds) return false;
+                Thread.Sleep(100);
+            }
+            return true;
+        }
+
+        /// <summary>An image document: INI file with its document section and one page.</summary>
+        public string WriteImageDoc(string name, Action<string> writePage)
+        {
+            string folder = Path.Combine(Root, "docs" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            writePage(Path.Combine(folder, "page1.png"));
+            string ini = Path.Combine(folder, name + ".ini");
+            File.WriteAllText(ini, "[Document]\r\nName=" + name + "\r\nMachineName=HOST1\r\nCopies=2\r\n[Pages]\r\nPage1=page1.png\r\n");
+            return ini;
+        }
+
+        /// <summary>Sends one command line to the stand-in's command port and returns the reply.</summary>
+        public string Command(string command)
+        {
+            using (TcpClient client = new TcpClient("127.0.0.1", Printer.Settings.TcpPort))
+            using (StreamReader reader = new StreamReader(client.GetStream(), Encoding.UTF8))
+            {
+                reader.ReadLine();
+                byte[] bytes = Encoding.UTF8.GetBytes(command + "\n");
+                client.GetStream().Write(bytes, 0, bytes.Length);
+                return reader.ReadLine();
+            }
+        }
+
+        public void Dispose()
+        {
+            StandIn.Dispose();
+            try { Directory.Delete(Root, true); } catch { }
+        }
+    }
+
+    public class PrintQueueTests : IClassFixture<PrintMonitorFixture>
+    {
+        private readonly PrintMonitorFixture _f;
+
+        public PrintQueueTests(PrintMonitorFixture fixture)
+        {
+            _f = fixture;
+        }
+
+        private static string StatusOf(object doc)
+        {
+            return PrintMonitorFixture.Get(doc, "PrintStatus").ToString();
+        }
+
+        [Fact]
+        public void QueuedZplDocumentIsBuiltOnThePrinterAndPrints()
+        {
+            object manager = _f.NewDocManager(false);
+            string folder = Path.Combine(_f.Root, "zpl");
+            Directory.CreateDirectory(folder);
+            string zpl = Path.Combine(folder, "SHIP1.ZPL");
+            File.WriteAllText(zpl, "^XA^FO50,50^A0N,40,40^FDSHIP 1^FS^XZ");
+
+            PrintMonitorFixture.Call(manager, "AddItem_ZplFile", zpl, _f.Station);
+            object doc = PrintMonitorFixture.Docs(manager)[0];
+            Assert.True(PrintMonitorFixture.WaitFor(() => StatusOf(doc) == "Complete" || StatusOf(doc) == "Error", 60000));
+            Assert.Equal("Complete", StatusOf(doc));
+            Assert.Equal("SHIP1", _f.Printer.LastBuiltMessage);
+
+            long prints = _f.Printer.TotalPrints;
+            Assert.Equal("ACK-PRINT_TRIGGER=ON", _f.Command("PRINT_TRIGGER=ON"));
+            Assert.True(PrintMonitorFixture.WaitFor(() => _f.Printer.TotalPrints > prints, 5000));
+            _f.Command("PRINT_TRIGGER=OFF");
+        }
+
+        [Fact]
+        public void QueuedImageDocumentIsSentAsAutoDataAndPrintsItsCopies()
+        {
+            File.WriteAllText(Path.Combine(_f.Printer.Folder, "messages", "DefaultAD.orion"), "template");
+            _f.Station.SetPrinterTplMessageMode(_f.Station.GetPrinter(0), PrintStationModel.TemplateMessageModeEnum.Printer);
+            object manager = _f.NewDocManager(false);
+            string ini = _f.WriteImageDoc("Label42", file =>
+            {
+                using (Bitmap page = new Bitmap(300, 100))
+                using (Graphics g = Graphics.FromImage(page))
+                {
+                    g.Clear(Color.White);
+                    g.FillRectangle(Brushes.Black, 10, 10, 100, 50);
+                    page.SetResolution(300, 300);
+                    page.Save(file, ImageFormat.Png);
+                }
+            });
+
+            PrintMonitorFixture.Call(manager, "AddItem_ImageDoc", ini, _f.Station, null);
+            object doc = PrintMonitorFixture.Docs(manager)[0];
+            Assert.True(PrintMonitorFixture.WaitFor(() => StatusOf(doc) != "Waiting" && StatusOf(doc) != "Printing", 30000));
+            Assert.Equal("Complete", StatusOf(doc));
+            Assert.Equal("DefaultAD", _f.Printer.LastBuiltMessage);
+            string[] images = Directory.GetFiles(Path.Combine(_f.Printer.Folder, "autodata"), "__PM__*.bmp");
+            Assert.Single(images);
+
+            // The record (one image, two copies) prints twice once the trigger is on.
+            long prints = _f.Printer.TotalPrints;
+            _f.Command("PRINT_TRIGGER=ON");
+            Assert.True(PrintMonitorFixture.WaitFor(() => _f.Printer.TotalPrints >= prints + 2, 5000));
+            Thread.Sleep(600);
+            _f.Command("PRINT_TRIGGER=OFF");
+            Assert.Equal(prints + 2, _f.Printer.TotalPrints);
+        }
+
+        [Fact]
+        public void WatchedFolderQueuesANewFile()
+        {
+            object manager = _f.NewDocManager(true);
+            string folder = Path.Combine(_f.Root, "watch");
+            Directory.CreateDirectory(folder);
+            _f.Station.ZplFileFolder = folder;
+            object watchers = Activator.CreateInstance(PrintMonitorFixture.App.GetType("NorleRio.PrintMonitor.Model.PrintFileWatcherManager"),
+                BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { manager }, null);
+            // The watcher hands its events to Host.MainWindow's thread, which has no message loop
+            // here, so the test takes them on the watcher's own thread.
+            Form mainWindow = Host.MainWindow;
+            Host.MainWindow = null;
+            PrintMonitorFixture.Call(watchers, "AddItem", _f.Station, false);
+            Host.MainWindow = mainWindow;
+            try
+            {
+                File.WriteAllText(Path.Combine(folder, "LABEL7.ZPL"), "^XA^FDLABEL 7^FS^XZ");
+                File.WriteAllText(Path.Combine(folder, "notes.txt"), "not a label");
+
+                Assert.True(PrintMonitorFixture.WaitFor(() => PrintMonitorFixture.Docs(manager).Count > 0, 10000));
+                Thread.Sleep(500);
+                IList docs = PrintMonitorFixture.Docs(manager);
+                Assert.Single(docs);
+                Assert.Equal("LABEL7.ZPL", PrintMonitorFixture.Get(docs[0], "DocName"));
+                Assert.Equal("Waiting", StatusOf(docs[0]));
+            }
+            finally
+            {
+                PrintMonitorFixture.Call(watchers, "Clear");
+            }
+        }
+
+        [Fact]
+        public void UnreadablePageEndsTheJobInErrorWithoutSendingAnything()
+        {
+            object manager = _f.NewDocManager(true);
+            string ini = _f.WriteImageDoc("Broken", file => File.WriteAllBytes(file, new byte[] { 1, 2, 3, 4 }));
+            int before = Directory.GetFiles(Path.Combine(_f.Printer.Folder, "autodata")).Length;
+
+            PrintMonitorFixture.Call(manager, "AddItem_ImageDoc", ini, _f.Station, null);
+            object doc = PrintMonitorFixture.Docs(manager)[0];
+            PrintMonitorFixture.Call(manager, "ManualPrintItem", doc);
+
+            Assert.Equal("Error", StatusOf(doc));
+            Assert.Contains("page1.png", (string)PrintMonitorFixture.Get(doc, "ErrorMessage"));
+            Assert.True((bool)PrintMonitorFixture.Get(doc, "CanResume"));
+            Assert.Equal(before, Directory.GetFiles(Path.Combine(_f.Printer.Folder, "autodata")).Length);
+        }
+    }
+}
