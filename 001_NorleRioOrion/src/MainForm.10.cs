@@ -81,7 +81,7 @@ namespace NorleRio.Orion
                 var element = GetActiveElement() as TextElementModel;
                 if (element != null)
                 {
-                    RibbonData_UpdateTextFontHeightList(element);
+                    RibbonData_UpdateTextFontHeightList(element, 0);
                     RibbonData_UpdateTextFontStyle();
                     RibbonData_UpdateTextFontCharLineSpace(element, ribbonTextBox_Data_Text.Text);
                 }
@@ -99,7 +99,7 @@ namespace NorleRio.Orion
             if (!_ribbonDataInUpdating)
             {
                 _ribbonDataInUpdating = true;
-                int val = RibbonData_GetRibbonComboBoxSelectedValue(ribbonComboBox_Font_Height);
+                int val = RibbonData_GetRibbonComboBoxSelectedValue(ribbonComboBox_Font_Height, 0);
 
                 // With an empty list the lower bound falls back to 4. A max of 0 means no upper
                 // clamp is applied.
@@ -303,7 +303,7 @@ namespace NorleRio.Orion
                 // accepted only when the increment is fractional. Every other key is swallowed.
                 if ((maybeNegative && (e.KeyChar == '-'))
                     || ((numBox.Increment < 1) && (e.KeyChar == '.'))
-                    || e.KeyChar.IsNumericKeyCharOrShortcutChar())
+                    || GeneralUtility.IsNumericKeyCharOrShortcutChar(e.KeyChar))
                 {
                     // Selected text will be replaced by the key, so its length is subtracted
                     // before adding the new character.
@@ -346,7 +346,7 @@ namespace NorleRio.Orion
         private void ribbonTextBox_Counter_AlphaOrAlphaNumeric_KeyPress(object sender, KeyPressEventArgs e)
         {
             // Shortcut keys pass through unchanged so copy and paste keep working.
-            if (e.KeyChar.IsSystemShortcutChar())
+            if (GeneralUtility.IsSystemShortcutChar(e.KeyChar))
             {
             }
             else
@@ -360,10 +360,10 @@ namespace NorleRio.Orion
                 {
                     format = (CounterElementDataFormatEnum)ribbonComboBox_Counter_Type.SelectedItem.Tag;
                 }
-                if ((format == CounterElementDataFormatEnum.Alpha) || (format == CounterElementDataFormatEnum.AlphaTime))
+                if ((format == CounterElementDataFormatEnum.Alpha) || (format == CounterElementDataFormatEnum.Alpha0Based))
                 {
-                    // Alpha and AlphaTime accept only letters. AlphaNumeric accepts 0-9 and A-Z,
-                    // Hexadecimal accepts 0-9 and A-F, and Octal accepts 0-7. Any other format
+                    // Alpha and Alpha0Based accept only letters. AlphaNumeric accepts 0-9 and A-Z,
+                    // Hex accepts 0-9 and A-F, and Octal accepts 0-7. Any other format
                     // accepts every key.
                     if ((c < 'A') || (c > 'Z'))
                         e.Handled = true;
@@ -373,7 +373,7 @@ namespace NorleRio.Orion
                     if ((c < '0') || ((c > '9') && (c < 'A') || (c > 'Z')))
                         e.Handled = true;
                 }
-                else if (format == CounterElementDataFormatEnum.Hexadecimal)
+                else if (format == CounterElementDataFormatEnum.Hex)
                 {
                     if ((c < '0') || ((c > '9') && (c < 'A') || (c > 'F')))
                         e.Handled = true;

@@ -191,13 +191,8 @@ namespace NorleRio.Orion
                     }
 
                     RibbonData_GetTextProperty(textElement);
-                    // Line feed and graphical elements may be empty. Any other text element left
-                    // empty is queued for a deletion prompt.
-                    if (textElement.Data == String.Empty &&
-                        (textElement.ElementType != ElementTypeEnum.LineFeed) &&
-                        (textElement.ElementType != ElementTypeEnum.Graphical) &&
-                        (textElement.ElementType != ElementTypeEnum.Graphical2)
-                        )
+                    // A text element left empty is queued for a deletion prompt.
+                    if (textElement.Data == String.Empty)
                     {
                         // Deletion is deferred to the timer tick. Any handler that clears
                         // _emptyToDeleteTextElement before the tick cancels the prompt.
@@ -307,7 +302,7 @@ namespace NorleRio.Orion
 
                         if (lineHeight > 0)
                         {
-                            string displayText = activeElement.GetDisplayData(rawText, ElementDisplayFormatEnum.DisplayOnly);
+                            string displayText = activeElement.GetDisplayData(rawText, ElementDisplayFormatEnum.RealData);
                             // The count is one higher than the lines in the display text, so a
                             // text that already fills the head is judged as if one more line were
                             // present.

@@ -129,7 +129,7 @@ namespace NorleRio.Orion
         {
             this.VisualStyle = mainRibbon.VisualStyle = ThisUtils.GetRibbonVisualStyle();
 
-            if (mainRibbon.VisualStyle == VisualStyle.Office2013)
+            if (mainRibbon.VisualStyle == C1.Win.C1Ribbon.VisualStyle.Office2013)
             {
                 C1.Win.C1Ribbon.RibbonStyle.UpdateInstance(ThemeColor.Dark, ThemeLightness.Light);
             }

@@ -324,7 +324,7 @@ namespace NorleRio.Orion
             String unit = "\"";
             if (sender != null)
             {
-                if (Host.Settings.MeasureUnit == MeasureUnitEnum.Inch)
+                if (Host.Settings.MeasureUnit == MeasureUnitEnum.Inches)
                 {
                     x = location.X;
                     y = location.Y;
@@ -333,7 +333,7 @@ namespace NorleRio.Orion
                     decimalPlace = 2;
                     unit = "\"";
                 }
-                else if (Host.Settings.MeasureUnit == MeasureUnitEnum.Millimeter)
+                else if (Host.Settings.MeasureUnit == MeasureUnitEnum.Millimeters)
                 {
                     // Locations and sizes come in inches. One inch is 25.4 mm, so 2.0" is shown as
                     // "50.8 mm" with one decimal place.
@@ -344,7 +344,7 @@ namespace NorleRio.Orion
                     decimalPlace = 1;
                     unit = " mm";
                 }
-                else if (Host.Settings.MeasureUnit == MeasureUnitEnum.Centimeter)
+                else if (Host.Settings.MeasureUnit == MeasureUnitEnum.Centimeters)
                 {
                     // One inch is 2.54 cm, so 2.0" is shown as "5.08 cm" with two decimal places.
                     x = location.X * 2.54;
@@ -650,7 +650,9 @@ namespace NorleRio.Orion
                 //语言资源加载完成后，再判断RTL系统的问题。因为若当前启动的语言不是当前Window，需要强制修改启动语言。
                 OrionFormBase.EnableRightToLeftLayout = Host.Settings.EnableRightToLeftLayout;
                 //设置主窗口左对齐右对齐
-                OrionFormBase.ApplyRightToLeftLayoutForForm(this);
+                // Mono raises Shown at once when the form is hidden and shown inside Load, so the flip runs only when it changes the layout.
+                if (Application.CurrentCulture.TextInfo.IsRightToLeft || this.RightToLeftLayout)
+                    OrionFormBase.ApplyRightToLeftLayoutForForm(this);
 
                 Host.LogRunningStatus("  UpdateVisualStyle...");
 
@@ -671,7 +673,14 @@ namespace NorleRio.Orion
                 
                 CheckCommandLineForUserOptions();
 
-                UIFactory.RegisterMindFusionDiagramLicense();
+                try
+                {
+                    UIFactory.RegisterMindFusionDiagramLicense();
+                }
+                catch (FormatException)
+                {
+                    // The stored licence text is a placeholder that does not decrypt; the diagram library then runs unlicensed.
+                }
 
                 ///STEP 3: Initialize UIs.
                 splash.DisplayStatusResource("APP_INIT_UI");

@@ -607,9 +607,9 @@ namespace NorleRio.Orion
                 Host.LogRunningStatus("  CheckUnregisterPrinters...", true);
                 this.CheckUnregisterPrinters();
 
-                if (this._printNodePanel.Parent != null &&
-                    this._printNodePanel.Parent.Parent != null)
-                    this.ActiveControl = this._printNodePanel;
+                if ((this._printNodePanel as Control).Parent != null &&
+                    (this._printNodePanel as Control).Parent.Parent != null)
+                    this.ActiveControl = this._printNodePanel as Control;
                 else
                     MainForm_FocusedControlChanged(null, null);
                 // This is set only after focus is placed, so handlers that check it do not act

@@ -385,7 +385,7 @@ namespace NorleRio.Orion
 		private void ribbonButton_ZoomTo_SelectionView_Click(object sender, EventArgs e)
 		{
 			MessageEditorForm currentEditor = GetCurrentMessageEditor();
-			if (currentEditor != null) currentEditor.ZoomTo(MessageViewZoomEnum.AreaView);
+			if (currentEditor != null) currentEditor.ZoomTo(MessageViewZoomEnum.SelectionView);
 		}
 
 		/// <summary>
@@ -394,7 +394,7 @@ namespace NorleRio.Orion
 		private void ribbonButton_ZoomTo_MessageView_Click(object sender, EventArgs e)
 		{
 			MessageEditorForm currentEditor = GetCurrentMessageEditor();
-			if (currentEditor != null) currentEditor.ZoomTo(MessageViewZoomEnum.FitMessageView);
+			if (currentEditor != null) currentEditor.ZoomTo(MessageViewZoomEnum.MessageView);
 		}
 
 		/// <summary>
@@ -403,7 +403,7 @@ namespace NorleRio.Orion
 		private void ribbonButton_ZoomTo_SubstrateView_Click(object sender, EventArgs e)
 		{
 			MessageEditorForm currentEditor = GetCurrentMessageEditor();
-			if (currentEditor != null) currentEditor.ZoomTo(MessageViewZoomEnum.FitSubstrateView);
+			if (currentEditor != null) currentEditor.ZoomTo(MessageViewZoomEnum.SubstrateView);
 		}
 
 		/// <summary>
@@ -412,7 +412,7 @@ namespace NorleRio.Orion
 		private void ribbonButton_ZoomTo_PrintheadView_Click(object sender, EventArgs e)
 		{
 			MessageEditorForm currentEditor = GetCurrentMessageEditor();
-			if (currentEditor != null) currentEditor.ZoomTo(MessageViewZoomEnum.FitPrintheadView);
+			if (currentEditor != null) currentEditor.ZoomTo(MessageViewZoomEnum.PrintheadView);
 		}
 
 		/// <summary>
@@ -421,7 +421,7 @@ namespace NorleRio.Orion
 		private void ribbonButton_ZoomTo_WholeLayoutView_Click(object sender, EventArgs e)
 		{
 			MessageEditorForm currentEditor = GetCurrentMessageEditor();
-			if (currentEditor != null) currentEditor.ZoomTo(MessageViewZoomEnum.FitPrintNodeView);
+			if (currentEditor != null) currentEditor.ZoomTo(MessageViewZoomEnum.WholeLayoutView);
 		}
 
 		/// <summary>
@@ -430,7 +430,7 @@ namespace NorleRio.Orion
 		private void ribbonButton_ZoomTo_Scale50_Click(object sender, EventArgs e)
 		{
 			MessageEditorForm currentEditor = GetCurrentMessageEditor();
-			if (currentEditor != null) currentEditor.ZoomTo(MessageViewZoomEnum.Scale50Percent);
+			if (currentEditor != null) currentEditor.ZoomTo(MessageViewZoomEnum.Scale50);
 		}
 
 		/// <summary>
@@ -439,7 +439,7 @@ namespace NorleRio.Orion
 		private void ribbonButton_ZoomTo_Scale100_Click(object sender, EventArgs e)
 		{
 			MessageEditorForm currentEditor = GetCurrentMessageEditor();
-			if (currentEditor != null) currentEditor.ZoomTo(MessageViewZoomEnum.Scale100Percent);
+			if (currentEditor != null) currentEditor.ZoomTo(MessageViewZoomEnum.Scale100);
 		}
 
 		/// <summary>
@@ -448,7 +448,7 @@ namespace NorleRio.Orion
 		private void ribbonButton_ZoomTo_Scale200_Click(object sender, EventArgs e)
 		{
 			MessageEditorForm currentEditor = GetCurrentMessageEditor();
-			if (currentEditor != null) currentEditor.ZoomTo(MessageViewZoomEnum.Scale200Percent);
+			if (currentEditor != null) currentEditor.ZoomTo(MessageViewZoomEnum.Scale200);
 		}
 
 		#endregion // Zoom/Scale
@@ -466,7 +466,7 @@ namespace NorleRio.Orion
 			if (ribbonToggleButton_DateTimeDisplay_WindowsCode.Pressed)
 				currentFormat = ElementDisplayFormatEnum.Windows;
 			else if (ribbonToggleButton_DateTimeDisplay_PrinterCode.Pressed)
-				currentFormat = ElementDisplayFormatEnum.Printer;
+				currentFormat = ElementDisplayFormatEnum.PrinterCode;
 			else if (ribbonToggleButton_DateTimeDisplay_RealData.Pressed)
 				currentFormat = ElementDisplayFormatEnum.RealData;
 

@@ -295,7 +295,7 @@ namespace NorleRio.Orion
 			// Set the display to the DateTime/DynaElements selected button
 			if (Host.Settings.ElementDisplayFormat == ElementDisplayFormatEnum.PrinterCode)
 				ribbonToggleButton_DateTimeDisplay_PrinterCode.Pressed = true;
-			else if (Host.Settings.ElementDisplayFormat == ElementDisplayFormatEnum.WindowsCode)
+			else if (Host.Settings.ElementDisplayFormat == ElementDisplayFormatEnum.Windows)
 				ribbonToggleButton_DateTimeDisplay_WindowsCode.Pressed = true;
 			else
 				ribbonToggleButton_DateTimeDisplay_RealData.Pressed = true;
@@ -397,7 +397,7 @@ namespace NorleRio.Orion
 			this.mainRibbon.BeginUpdate();
 			try
 			{
-				DocumentTypeEnum documentType = DocumentTypeEnum.None;
+				DocumentTypeEnum documentType = DocumentTypeEnum.Unknown;
 				IDocument doc = _mdiContainer.GetCurrentTabDocument();
 				if (doc != null)
 					documentType = doc.GetDocumentType();
@@ -409,7 +409,7 @@ namespace NorleRio.Orion
 				}
 
 				bool isMessageDoc = documentType == DocumentTypeEnum.MessageDocument;
-				bool isPrinterDoc = documentType == DocumentTypeEnum.PrinterDocument;
+				bool isPrinterDoc = documentType == DocumentTypeEnum.PrinterConfigurationDocument;
 
 				IList<PrintNodeModel> printNodeList = Host.PrintNodeManagerInstance.GetSortedPrintNodeList(true);
 				ribbonButton_Message_New.Enabled = (Host.PrintNodeManagerInstance.PrintNodes.Count > 0);

@@ -191,7 +191,7 @@ namespace NorleRio.Orion
 				// This dereferences textElement even when only the barcode check holds. It relies
 				// on barcode elements also being TextElementModel, because a null textElement
 				// would throw here and on the paragraph line.
-				ribbonGroup_TextData.Visible = ((isRealOrionText || element is BarcodeElementModel) && (textElement.ElementType != ElementTypeEnum.AutoData && textElement.ElementType != ElementTypeEnum.UserData && textElement.ElementType != ElementTypeEnum.DBData));
+				ribbonGroup_TextData.Visible = ((isRealOrionText || element is BarcodeElementModel) && (textElement.ElementType != ElementTypeEnum.AutoData && textElement.ElementType != ElementTypeEnum.UserData && textElement.ElementType != ElementTypeEnum.DatabaseField));
 
 				bool allowParagraph = printheadData.Printhead.Printer.IsFeatureSupported(PrinterFeatureEnum.AllowParagraphStringAction);
 				ribbonGroup_Paragraph.Visible = (isRealOrionText && (allowParagraph || (textElement.ElementType != ElementTypeEnum.AutoData && textElement.ElementType != ElementTypeEnum.UserData)));
@@ -409,7 +409,7 @@ namespace NorleRio.Orion
             // data even when their type is DBData.
             this.autoDataToggleButton.Pressed = (element.ElementType == ElementTypeEnum.AutoData);
             this.userDataToggleButton.Pressed = (element.ElementType == ElementTypeEnum.UserData);
-            this.dbDataToggleButton.Pressed = (element.ElementType == ElementTypeEnum.DBData && !(element is DatetimeElementModel));
+            this.dbDataToggleButton.Pressed = (element.ElementType == ElementTypeEnum.DatabaseField && !(element is DatetimeElementModel));
 
             this.RibbonData_UpdateDynamicDataInputField(element);
         }
@@ -541,9 +541,9 @@ namespace NorleRio.Orion
 			else if (this.userDataToggleButton.Pressed)
 				elemType = ElementTypeEnum.UserData;
             else if (this.dbDataToggleButton.Pressed)
-				elemType = ElementTypeEnum.DBData;
+				elemType = ElementTypeEnum.DatabaseField;
 			else
-				elemType = ElementTypeEnum.Normal;
+				elemType = ElementTypeEnum.Static;
 
 			// UpdateElementType runs before the dynamic-data fields are written, so those writes
 			// apply to the new type.
@@ -600,7 +600,7 @@ namespace NorleRio.Orion
                 element.DatabaseField = string.Empty;
                 element.Data = element.UserDataDefault;
 			}
-			else if (elemType == ElementTypeEnum.DBData)
+			else if (elemType == ElementTypeEnum.DatabaseField)
 			{
 				element.AutoDataIndex = -1;
 				element.AutoDataLength = 0;

@@ -23,7 +23,7 @@ namespace NorleRio.Orion
             // exceeds stopValue.
             long startValue = start < stop ? start : stop;
             long stopValue = start < stop ? stop : start;
-            if ((format == CounterElementDataFormatEnum.ASCII) && (startValue == 0))
+            if ((format == CounterElementDataFormatEnum.Alpha) && (startValue == 0))
             {
                 startValue = 1; // '0' is invalid for ASCII type.
             }
@@ -34,18 +34,18 @@ namespace NorleRio.Orion
             if (currentValue < startValue) currentValue = startValue;
             if (currentValue > stopValue) currentValue = stopValue;
 
-            ribbonNumericBox_Counter_Start.Visible = (format == CounterElementDataFormatEnum.Number);
-            ribbonNumericBox_Counter_Stop.Visible = (format == CounterElementDataFormatEnum.Number);
-            ribbonNumericBox_Counter_Current.Visible = (format == CounterElementDataFormatEnum.Number);
+            ribbonNumericBox_Counter_Start.Visible = (format == CounterElementDataFormatEnum.Numeric);
+            ribbonNumericBox_Counter_Stop.Visible = (format == CounterElementDataFormatEnum.Numeric);
+            ribbonNumericBox_Counter_Current.Visible = (format == CounterElementDataFormatEnum.Numeric);
 
-            ribbonTextBox_Counter_Start.Visible = (format != CounterElementDataFormatEnum.Number);
-            ribbonTextBox_Counter_Stop.Visible = (format != CounterElementDataFormatEnum.Number);
-            ribbonTextBox_Counter_Current.Visible = (format != CounterElementDataFormatEnum.Number);
+            ribbonTextBox_Counter_Start.Visible = (format != CounterElementDataFormatEnum.Numeric);
+            ribbonTextBox_Counter_Stop.Visible = (format != CounterElementDataFormatEnum.Numeric);
+            ribbonTextBox_Counter_Current.Visible = (format != CounterElementDataFormatEnum.Numeric);
 
             string stopValueString;
-            if (direction == CounterElementDirectionEnum.UpCount)
+            if (direction == CounterElementDirectionEnum.Up)
             {
-                if (format == CounterElementDataFormatEnum.Number)
+                if (format == CounterElementDataFormatEnum.Numeric)
                 {
                     // The maximum of Start and the minimum of Stop both track the other value, so
                     // neither box can pass the other.
@@ -81,7 +81,7 @@ namespace NorleRio.Orion
                 // When counting down, the Start box shows the higher value and the Stop box the
                 // lower, so the ranges and texts of the two boxes are swapped compared with
                 // counting up.
-                if (format == CounterElementDataFormatEnum.Number)
+                if (format == CounterElementDataFormatEnum.Numeric)
                 {
                     ribbonNumericBox_Counter_Stop.Minimum = 0;
                     ribbonNumericBox_Counter_Stop.Maximum = stopValue;
@@ -175,7 +175,7 @@ namespace NorleRio.Orion
 
             // Count direction combo box
             CounterElementDirectionEnum direction = counter.Direction;
-            if (direction == CounterElementDirectionEnum.UpCount) ribbonComboBox_Counter_Direction.SelectedItem = ribbonButton_Direction_Up;
+            if (direction == CounterElementDirectionEnum.Up) ribbonComboBox_Counter_Direction.SelectedItem = ribbonButton_Direction_Up;
             else ribbonComboBox_Counter_Direction.SelectedItem = ribbonButton_Direction_Down;
 
             // Start, stop, current, data format
@@ -194,9 +194,9 @@ namespace NorleRio.Orion
             PaddingEnum padding = counter.Padding;
             // A counter in ASCII format cannot pad with zero, so zero padding becomes none and the
             // zero option is removed from the list.
-            if ((format == CounterElementDataFormatEnum.ASCII) && (padding == PaddingEnum.Zero)) padding = PaddingEnum.None; // No '0' in ASCII.
+            if ((format == CounterElementDataFormatEnum.Alpha) && (padding == PaddingEnum.Zero)) padding = PaddingEnum.None; // No '0' in ASCII.
 
-            if (format == CounterElementDataFormatEnum.ASCII) ribbonComboBox_Counter_Padding.Items.Remove(ribbonButton_Padding_Zero);
+            if (format == CounterElementDataFormatEnum.Alpha) ribbonComboBox_Counter_Padding.Items.Remove(ribbonButton_Padding_Zero);
             else
             {
                 // Add padding 0 back to ComboBox
@@ -224,7 +224,7 @@ namespace NorleRio.Orion
             else if (justification == JustificationEnum.Center) ribbonComboBox_Counter_Justification.SelectedItem = ribbonButton_Counter_Justification_Center;
             else ribbonComboBox_Counter_Justification.SelectedItem = ribbonButton_Counter_Justification_Right;
 
-            ribbonComboBox_Counter_Padding.Enabled = (format != CounterElementDataFormatEnum.ASCII);
+            ribbonComboBox_Counter_Padding.Enabled = (format != CounterElementDataFormatEnum.Alpha);
             ribbonComboBox_Counter_Justification.Enabled = (padding == PaddingEnum.None);
 
             // Auto reset

@@ -85,7 +85,7 @@ namespace NorleRio.Orion {
 
                 // HRText Font
                 if (hrTextFontHeight > 0) {
-                    IFont font = Host.FontManagerInstance.GetFont(BarcodeElementModel.BarcodeHRTextFontFaceName, hrTextFontHeight, FontTypeEnum.OpenType);
+                    IFont font = Host.FontManagerInstance.GetFont(BarcodeElementModel.BarcodeHRTextFontFaceName, hrTextFontHeight, FontTypeEnum.TrueType);
                     FontData fontData = new FontData();
                     fontData.Font = font;
                     fontData.Height = hrTextFontHeight;
@@ -299,7 +299,7 @@ namespace NorleRio.Orion {
                         GS1128BarcodeTypeEnum gs1128BarcodeType = (GS1128BarcodeTypeEnum)this.ribbonComboBox_Barcode_GS1128_Format.SelectedItem.Tag;
                         if (gs1128BarcodeType == GS1128BarcodeTypeEnum.PIATS)
                             barcode.GS1128PIATS = true;
-                        else if (gs1128BarcodeType == GS1128BarcodeTypeEnum.CS)
+                        else if (gs1128BarcodeType == GS1128BarcodeTypeEnum.ConsSmalls)
                             barcode.GS1128ConsSmalls = true;
                         else if (gs1128BarcodeType == GS1128BarcodeTypeEnum.UCC128)
                             barcode.GS1128UCC128 = true;

@@ -68,7 +68,7 @@ namespace NorleRio.Orion
                 // The flags are checked in a fixed order: PIA-TS, then ConsSmalls, then UCC128. If
                 // more than one flag is set, the first match wins.
                 if (barcode.GS1128PIATS)
-                    bt = GS1128BarcodeTypeEnum.PIA_TS;
+                    bt = GS1128BarcodeTypeEnum.PIATS;
                 else if (barcode.GS1128ConsSmalls)
                     bt = GS1128BarcodeTypeEnum.ConsSmalls;
                 else if (barcode.GS1128UCC128)
@@ -218,7 +218,7 @@ namespace NorleRio.Orion
             {
                 // The two arrays are paired by index, so each format needs its resource key at the
                 // same position.
-                GS1128BarcodeTypeEnum[] bts = new GS1128BarcodeTypeEnum[] { GS1128BarcodeTypeEnum.Standard, GS1128BarcodeTypeEnum.PIA_TS, GS1128BarcodeTypeEnum.ConsSmalls, GS1128BarcodeTypeEnum.UCC128 };
+                GS1128BarcodeTypeEnum[] bts = new GS1128BarcodeTypeEnum[] { GS1128BarcodeTypeEnum.Standard, GS1128BarcodeTypeEnum.PIATS, GS1128BarcodeTypeEnum.ConsSmalls, GS1128BarcodeTypeEnum.UCC128 };
                 string[] res = new string[] { "ORION_BARCODE_GS1128_STANDARD", "ORION_BARCODE_GS1128_PIATS", "ORION_BARCODE_GS1128_CONSSMALLS", "ORION_BARCODE_GS1128_UCC128" };
 
                 for (int i = 0; i < bts.Length; i++)
@@ -468,7 +468,7 @@ namespace NorleRio.Orion
                 {
                     string textData = RibbonData_GetTextDataControlData(text);
 
-                    ElementAlignmentEnum align = ElementAlignmentEnum.BaseLine;
+                    ElementAlignmentEnum align = ElementAlignmentEnum.TopLeft;
                     bool isMultiLine = IsMultiLineElementType(text);
 
                     if (text is ParaTextElementModel)
@@ -483,49 +483,49 @@ namespace NorleRio.Orion
 
                         // Horizontal alignment comes from the pressed justification button. The
                         // vertical part is only added when the height can be set. With no
-                        // justification pressed, alignment stays BaseLine.
+                        // justification pressed, alignment stays TopLeft.
                         if (ribbonToggleButton_Text_LeftJustified.Pressed)
                         {
-                            align = ElementAlignmentEnum.Left;
+                            align = ElementAlignmentEnum.TopLeft;
                             if (ribbonCheckBox_Text_AllowSetHeight.Checked)
                             {
                                 if (ribbonToggleButton_Text_AlignMiddle.Pressed)
-                                    align = ElementAlignmentEnum.VMiddle;
+                                    align = ElementAlignmentEnum.MiddleLeft;
                                 else if (ribbonToggleButton_Text_AlignBottom.Pressed)
-                                    align = ElementAlignmentEnum.VBottom;
+                                    align = ElementAlignmentEnum.BottomLeft;
                             }
                         }
                         else if (ribbonToggleButton_Text_CenterJustified.Pressed)
                         {
-                            align = ElementAlignmentEnum.Center;
+                            align = ElementAlignmentEnum.TopCenter;
                             if (ribbonCheckBox_Text_AllowSetHeight.Checked)
                             {
                                 if (ribbonToggleButton_Text_AlignMiddle.Pressed)
-                                    align = ElementAlignmentEnum.HMVCenter;
+                                    align = ElementAlignmentEnum.MiddleCenter;
                                 else if (ribbonToggleButton_Text_AlignBottom.Pressed)
-                                    align = ElementAlignmentEnum.HCenterVB;
+                                    align = ElementAlignmentEnum.BottomCenter;
                             }
                         }
                         else if (ribbonToggleButton_Text_RightJustified.Pressed)
                         {
-                            align = ElementAlignmentEnum.Right;
+                            align = ElementAlignmentEnum.TopRight;
                             if (ribbonCheckBox_Text_AllowSetHeight.Checked)
                             {
                                 if (ribbonToggleButton_Text_AlignMiddle.Pressed)
-                                    align = ElementAlignmentEnum.HRVM;
+                                    align = ElementAlignmentEnum.MiddleRight;
                                 else if (ribbonToggleButton_Text_AlignBottom.Pressed)
-                                    align = ElementAlignmentEnum.HRVB;
+                                    align = ElementAlignmentEnum.BottomRight;
                             }
                         }
                         else if (ribbonToggleButton_Text_Justify.Pressed)
                         {
-                            align = ElementAlignmentEnum.HJust;
+                            align = ElementAlignmentEnum.TopJustify;
                             if (ribbonCheckBox_Text_AllowSetHeight.Checked)
                             {
                                 if (ribbonToggleButton_Text_AlignMiddle.Pressed)
-                                    align = ElementAlignmentEnum.HJustVM;
+                                    align = ElementAlignmentEnum.MiddleJustify;
                                 else if (ribbonToggleButton_Text_AlignBottom.Pressed)
-                                    align = ElementAlignmentEnum.HJustVB;
+                                    align = ElementAlignmentEnum.BottomJustify;
                             }
                         }
 
@@ -538,13 +538,13 @@ namespace NorleRio.Orion
                     }
                     else if (isMultiLine || text.PrintheadData.IsMultilineText(textData))
                     {
-                        align = ElementAlignmentEnum.Left;
+                        align = ElementAlignmentEnum.TopLeft;
                         if (ribbonToggleButton_Text_CenterJustified.Pressed)
-                            align = ElementAlignmentEnum.Center;
+                            align = ElementAlignmentEnum.TopCenter;
                         else if (ribbonToggleButton_Text_RightJustified.Pressed)
-                            align = ElementAlignmentEnum.Right;
+                            align = ElementAlignmentEnum.TopRight;
                         else if (ribbonToggleButton_Text_Justify.Pressed)
-                            align = ElementAlignmentEnum.HJust;
+                            align = ElementAlignmentEnum.TopJustify;
                     }
 
                     RibbonData_GetTextElementProperty(text);

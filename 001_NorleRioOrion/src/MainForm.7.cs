@@ -62,9 +62,9 @@ namespace NorleRio.Orion
             {
                 ribbonToggleButton_Text_RightJustified.Pressed = true;
             }
-            else if (alignment == ElementAlignmentEnum.TopJustified
-                    || alignment == ElementAlignmentEnum.MiddleJustified
-                    || alignment == ElementAlignmentEnum.BottomJustified)
+            else if (alignment == ElementAlignmentEnum.TopJustify
+                    || alignment == ElementAlignmentEnum.MiddleJustify
+                    || alignment == ElementAlignmentEnum.BottomJustify)
             {
                 ribbonToggleButton_Text_Justify.Pressed = true;
             }
@@ -91,14 +91,14 @@ namespace NorleRio.Orion
                 if (alignment == ElementAlignmentEnum.MiddleLeft
                     || alignment == ElementAlignmentEnum.MiddleCenter
                     || alignment == ElementAlignmentEnum.MiddleRight
-                    || alignment == ElementAlignmentEnum.MiddleJustified)
+                    || alignment == ElementAlignmentEnum.MiddleJustify)
                 {
                     ribbonToggleButton_Text_AlignMiddle.Pressed = true;
                 }
                 else if (alignment == ElementAlignmentEnum.BottomLeft
                         || alignment == ElementAlignmentEnum.BottomCenter
                         || alignment == ElementAlignmentEnum.BottomRight
-                        || alignment == ElementAlignmentEnum.BottomJustified)
+                        || alignment == ElementAlignmentEnum.BottomJustify)
                 {
                     ribbonToggleButton_Text_AlignBottom.Pressed = true;
                 }

@@ -34,7 +34,7 @@ namespace NorleRio.Orion
             {
                 // Holding Shift while pasting passes true for SameLocation.
                 bool SameLocation = Host.IsShiftKeyPressed();
-                form.Paste(MessageEditorForm._UNDEFINED_LOCATION, MessageAutoScaleModeEnum.None, SameLocation);
+                form.Paste(MessageEditorForm._UNDEFINED_LOCATION, MessageAutoScaleModeEnum.AutoScaleOff, SameLocation);
             }
         }
         void ribbonButton_Clipboard_PasteAndScale_Click(object sender, EventArgs e)
@@ -60,10 +60,10 @@ namespace NorleRio.Orion
             // Only the button that matches the stored mode ends up pressed, so the last used mode
             // shows as the default.
             MessageAutoScaleModeEnum autoScaleMode = Host.Settings.PasteScaleMode;
-            ribbonToggleButton_Clipboard_PasteScaleFit.Pressed = (autoScaleMode == MessageAutoScaleModeEnum.ScaleFit);
-            ribbonToggleButton_Clipboard_PasteScaleSameWidth.Pressed = (autoScaleMode == MessageAutoScaleModeEnum.ScaleSameWidth);
-            ribbonToggleButton_Clipboard_PasteScaleSameHeight.Pressed = (autoScaleMode == MessageAutoScaleModeEnum.ScaleSameHeight);
-            ribbonToggleButton_Clipboard_PasteScaleSameWidthHeight.Pressed = (autoScaleMode == MessageAutoScaleModeEnum.ScaleSameWidthHeight);
+            ribbonToggleButton_Clipboard_PasteScaleFit.Pressed = (autoScaleMode == MessageAutoScaleModeEnum.AutoScaleFit);
+            ribbonToggleButton_Clipboard_PasteScaleSameWidth.Pressed = (autoScaleMode == MessageAutoScaleModeEnum.AutoScaleSameWidth);
+            ribbonToggleButton_Clipboard_PasteScaleSameHeight.Pressed = (autoScaleMode == MessageAutoScaleModeEnum.AutoScaleSameHeight);
+            ribbonToggleButton_Clipboard_PasteScaleSameWidthHeight.Pressed = (autoScaleMode == MessageAutoScaleModeEnum.AutoScaleSameWidthHeight);
         }
         void ribbonToggleButton_Clipboard_PasteScaleFit_PressedButtonChanged(object sender, EventArgs e)
         {
@@ -79,13 +79,13 @@ namespace NorleRio.Orion
                 if (form != null)
                 {
                     // ScaleFit is the fallback when none of the other three buttons is pressed.
-                    MessageAutoScaleModeEnum autoScaleMode = MessageAutoScaleModeEnum.ScaleFit;
+                    MessageAutoScaleModeEnum autoScaleMode = MessageAutoScaleModeEnum.AutoScaleFit;
                     if (ribbonToggleButton_Clipboard_PasteScaleSameWidth.Pressed)
-                        autoScaleMode = MessageAutoScaleModeEnum.ScaleSameWidth;
+                        autoScaleMode = MessageAutoScaleModeEnum.AutoScaleSameWidth;
                     else if (ribbonToggleButton_Clipboard_PasteScaleSameHeight.Pressed)
-                        autoScaleMode = MessageAutoScaleModeEnum.ScaleSameHeight;
+                        autoScaleMode = MessageAutoScaleModeEnum.AutoScaleSameHeight;
                     else if (ribbonToggleButton_Clipboard_PasteScaleSameWidthHeight.Pressed)
-                        autoScaleMode = MessageAutoScaleModeEnum.ScaleSameWidthHeight;
+                        autoScaleMode = MessageAutoScaleModeEnum.AutoScaleSameWidthHeight;
 
                     // The chosen mode is stored before pasting. A plain Paste and Scale click and
                     // the next dropdown refresh then reuse it.
@@ -767,7 +767,7 @@ namespace NorleRio.Orion
                 // Input fields and text spacing are refreshed for the new data mode before
                 // anything is committed.
                 RibbonData_UpdateDynamicDataInputField(element);
-                RibbonData_UpdateTextFontCharLineSpace(element as TextElementModel);
+                RibbonData_UpdateTextFontCharLineSpace(element as TextElementModel, null);
                 _ribbonDataInUpdating = false;
             }
 
@@ -800,7 +800,7 @@ namespace NorleRio.Orion
         void userDataValueListRibbonButton_Click(object sender, EventArgs e)
         {
             ElementModel element = GetActiveElement();
-            if (element != null && element.ElementType == ElementTypeEnum.UserDataEntry)
+            if (element != null && element.ElementType == ElementTypeEnum.UserData)
             {
                 using (DataListEditForm dlg = new DataListEditForm())
                 {

@@ -529,10 +529,10 @@ namespace NorleRio.Orion
             if (textElement != null)
             {
                 // Datetime elements are static text but are excluded from multi-line handling.
-                rtn = (textElement.ElementType == ElementTypeEnum.StaticText && !(textElement is DatetimeElementModel))
-                        || textElement.ElementType == ElementTypeEnum.UserText
-                        || textElement.ElementType == ElementTypeEnum.AutoDataText
-                        || textElement.ElementType == ElementTypeEnum.DatabaseText
+                rtn = (textElement.ElementType == ElementTypeEnum.Static && !(textElement is DatetimeElementModel))
+                        || textElement.ElementType == ElementTypeEnum.UserData
+                        || textElement.ElementType == ElementTypeEnum.AutoData
+                        || textElement.ElementType == ElementTypeEnum.DatabaseField
                         || textElement is ParaTextElementModel;
             }
             return rtn;

@@ -169,7 +169,7 @@ namespace NorleRio.Orion
                     ribbonToggleButton_ShareCounters.Visible = ribbonToggleButton_ShareCounters.Enabled = printer.Printheads.Count > 1 && printer.IsFeatureSupported(PrinterFeatureEnum.SetShareCounters);
                     ribbonToggleButton_CountInkEveryPrint.Visible = ribbonToggleButton_CountInkEveryPrint.Enabled = printer.IsFeatureSupported(PrinterFeatureEnum.SetInkCounterMode);
                     ribbonLabel_RasterMode.Visible = ribbonSeparator_RasterMode.Visible = ribbonComboBox_RasterMode.Visible = printer.IsFeatureSupported(PrinterFeatureEnum.RasterMode);
-                    ribbonButton_PrinterMoreSettings.Visible = printer.PrinterType.ReloadConfigFromMessage != PrinterTypeModel.ReloadConfigFromMessageEnum.NotSupported;
+                    ribbonButton_PrinterMoreSettings.Visible = printer.PrinterType.ReloadConfigFromMessage != PrinterTypeModel.ReloadConfigFromMessageEnum.No;
                     ribbonButton_PrinterMoreSettings.Enabled = printer.IsFeatureSupported(PrinterFeatureEnum.GetAllConfiguration);
 
                     // check if the printhead has multiple hit capability
@@ -271,7 +271,7 @@ namespace NorleRio.Orion
             {
                 foreach (PrinterData.RasterModeEnum raster in Enum.GetValues(typeof(PrinterData.RasterModeEnum)))
                 {
-                    if (raster == PrinterData.RasterModeEnum.RasterTripleK && !Host.Settings.AllowRasterMode9x7C) continue;
+                    if (raster == PrinterData.RasterModeEnum.CIJ_9x7C && !Host.Settings.AllowRasterMode9x7C) continue;
                     string title = PrinterData.GetRasterModeDispayString(raster);
                     RibbonButton buttonRasterHD = new RibbonButton(title);
                     buttonRasterHD.Tag = raster;
@@ -470,11 +470,11 @@ namespace NorleRio.Orion
             else
             {
                 MeasureUnitEnum unit = Host.Settings.MeasureUnit;
-                if (unit == MeasureUnitEnum.Inch) 
+                if (unit == MeasureUnitEnum.Inches) 
                     lengthRepeatUnitObject = ribbonButton_RepeatLengthUnit_INCH;
-                else if (unit == MeasureUnitEnum.Cm) 
+                else if (unit == MeasureUnitEnum.Centimeters) 
                     lengthRepeatUnitObject = ribbonButton_RepeatLengthUnit_CM;
-                else if (unit == MeasureUnitEnum.Mm) 
+                else if (unit == MeasureUnitEnum.Millimeters) 
                     lengthRepeatUnitObject = ribbonButton_RepeatLengthUnit_MM;
 
                 // With repeat mode off the value falls back to the minimum, the message width plus

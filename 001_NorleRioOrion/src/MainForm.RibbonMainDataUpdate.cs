@@ -104,7 +104,7 @@ namespace NorleRio.Orion
         // needs a paragraph, a static element, or a printer that supports spaced text.
         bool enabled =
           textElement != null &&
-          ((textElement.FontData.FontType != FontTypeEnum.Internal || !isSpecialText)
+          ((textElement.FontData.FontType != FontTypeEnum.Native || !isSpecialText)
          && (textElement is ParaTextElementModel || ((ElementModel)textElement).IsStaticElement(false) || ((ElementModel)textElement).PrintheadData.Printhead.Printer.IsFeatureSupported(PrinterFeatureEnum.SpaceText))
           );
 
@@ -238,11 +238,11 @@ namespace NorleRio.Orion
         {
           IFont rawFont = ribbonComboBox_Font.SelectedItem.Tag as IFont;
           FontTypeEnum fontType = rawFont.FontType;
-          if (fontType != FontTypeEnum.NA)
+          if (fontType != FontTypeEnum.Unknown)
           {
             // Non-internal fonts also need a height picked from the list. Internal fonts accept
             // any typed height.
-            if((fontType == FontTypeEnum.Internal || ribbonComboBox_Font_Height.SelectedItem != null))
+            if((fontType == FontTypeEnum.Native || ribbonComboBox_Font_Height.SelectedItem != null))
             {
               string faceName = rawFont.FontFaceName;
               IFont theFont = Host.FontManagerInstance.GetFont(faceName, height, fontType);
@@ -254,7 +254,7 @@ namespace NorleRio.Orion
 
                 // Height and style flags are copied only for internal fonts. Other font types take
                 // them from the font returned by the manager.
-                if (fontType == FontTypeEnum.Internal)
+                if (fontType == FontTypeEnum.Native)
                 {
 
                   fontData.Height = height;
@@ -462,12 +462,12 @@ namespace NorleRio.Orion
           || !string.IsNullOrEmpty(dbFormat))
         {
           datetime.DataSource = (int)DatasourceTypeEnum.Database;
-          datetime.ElementType = ElementTypeEnum.DatabaseDatetime;
+          datetime.ElementType = ElementTypeEnum.DatabaseField;
         }
         else
         {
           datetime.DataSource = (int)DatasourceTypeEnum.Internal;
-          datetime.ElementType = ElementTypeEnum.Datetime;
+          datetime.ElementType = ElementTypeEnum.Static;
         }
 
         datetime.EndBatchSetProperties();
@@ -548,9 +548,9 @@ namespace NorleRio.Orion
       if (ribbonComboBox_Counter_Padding.SelectedItem == ribbonButton_Padding_None)
         padding = PaddingEnum.None;
       else if (ribbonComboBox_Counter_Padding.SelectedItem == ribbonButton_Padding_Zero)
-        padding = PaddingEnum.Zeros;
+        padding = PaddingEnum.Zero;
       else
-        padding = PaddingEnum.Spaces;
+        padding = PaddingEnum.Space;
 
       long start, stop, current;
       var format = RibbonData_GetCounterProperty_FormatStartStopCurrentValue(out start, out stop, out current);
@@ -627,7 +627,7 @@ namespace NorleRio.Orion
 
     private CounterElementDataFormatEnum RibbonData_GetCounterProperty_Format()
     {
-      var format = CounterElementDataFormatEnum.Default;
+      var format = CounterElementDataFormatEnum.Numeric;
       if (ribbonComboBox_Counter_Type.SelectedItem != null)
       {
         format = (CounterElementDataFormatEnum)(ribbonComboBox_Counter_Type.SelectedItem.Tag);
@@ -641,7 +641,7 @@ namespace NorleRio.Orion
 
       // The default format is read from the numeric boxes. Other formats parse the matching text
       // boxes with that format.
-      if (format == CounterElementDataFormatEnum.Default)
+      if (format == CounterElementDataFormatEnum.Numeric)
       {
         start = (long)ribbonNumericBox_Counter_Start.Value;
         stop = (long)ribbonNumericBox_Counter_Stop.Value;

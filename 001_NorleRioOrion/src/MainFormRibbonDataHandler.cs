@@ -631,7 +631,7 @@ namespace NorleRio.Orion
                     ribbonComboBox_Barcode_GS1128_Format.SelectedItem = RibbonData_GetRibbonComboBoxItemByTag(ribbonComboBox_Barcode_GS1128_Format, codeType);
                 }
 
-                if (barcode.ElementType == ElementTypeEnum.Text)
+                if (barcode.ElementType == ElementTypeEnum.Static)
                 {
                     string data = _lastUserInputTextData;
                     // With no typed data, text that still starts with the old symbology's default

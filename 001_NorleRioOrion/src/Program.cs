@@ -456,7 +456,7 @@ namespace NorleRio.Orion
                     }
 
                     // Prompt warning while the update package include multi-printer software update and not only involving InkSystemConfig. 
-					if (_selectedUpdates[i].DetailedVersionData.InstallMethod == ProductItemVersionDataModel.ProductInstallMethodEnum.METHOD_NORMALINSTALL
+					if (_selectedUpdates[i].DetailedVersionData.InstallMethod == ProductItemVersionDataModel.ProductInstallMethodEnum.Orion
                         && !_selectedUpdates[i].Id.Equals(currentId + "InkSystem", StringComparison.OrdinalIgnoreCase))
                     {
                         // The operator is asked at most once, because of the break after a

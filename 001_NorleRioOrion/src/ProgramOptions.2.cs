@@ -64,7 +64,7 @@ namespace NorleRio.Orion
                 comboBox_PZFontWidth.SelectedIndex = 1;
 
             // DOD Font type
-            var fonts = Host.FontManagerInstance.GetBitmapFontListForPrinterType(FontPrinterTypeEnum.Inkjet, false, false, 16);
+            var fonts = Host.FontManagerInstance.GetBitmapFontListForPrinterType(FontPrinterTypeEnum.DODFont, false, false, 16);
             foreach (IFont f in fonts)
             {
                 IFont font = f;
@@ -75,7 +75,7 @@ namespace NorleRio.Orion
             SetComboBoxSelectedFont(comboBox_DODFontType, pzFontFile, true);
 
             // CIJ Font type
-            fonts = Host.FontManagerInstance.GetBitmapFontListForPrinterType(FontPrinterTypeEnum.Inkjet, true, true, 32);
+            fonts = Host.FontManagerInstance.GetBitmapFontListForPrinterType(FontPrinterTypeEnum.DODFont, true, true, 32);
             foreach (IFont f in fonts)
             {
                 IFont font = f;
@@ -92,25 +92,25 @@ namespace NorleRio.Orion
             foreach (MessageModel.PrinterData.RasterModeEnum rm in rmValues)
             {
                 // 9x7C is listed only when allowed by settings.
-                if (rm == MessageModel.PrinterData.RasterModeEnum.Raster9x7C && !Host.Settings.AllowRasterMode9x7C)
+                if (rm == MessageModel.PrinterData.RasterModeEnum.CIJ_9x7C && !Host.Settings.AllowRasterMode9x7C)
                     continue;
 
                 var rmStr = MessageModel.PrinterData.GetRasterModeDispayString(rm);
                 comboBox_CIJRasterMode.Items.Add(rmStr);
             }
             // the first one (-1) for auto
-            MessageModel.PrinterData.RasterModeEnum rasterMode = MessageModel.PrinterData.RasterModeEnum.Auto;
+            MessageModel.PrinterData.RasterModeEnum rasterMode = MessageModel.PrinterData.RasterModeEnum.None;
             Enum.TryParse<MessageModel.PrinterData.RasterModeEnum>(Host.Settings.CIJRasterMode, out rasterMode);
             // With 9x7C hidden, every mode after it sits one slot earlier in the combo, so its
             // value is lowered by one to keep value+1 equal to the item index.
-            if (!Host.Settings.AllowRasterMode9x7C && (int)rasterMode > (int)MessageModel.PrinterData.RasterModeEnum.Raster9x7C)
+            if (!Host.Settings.AllowRasterMode9x7C && (int)rasterMode > (int)MessageModel.PrinterData.RasterModeEnum.CIJ_9x7C)
                 rasterMode -= 1;
 
             // Out-of-range text fails Enum.TryParse and leaves Auto, so Auto (value -1 per the
             // note above) maps to index 0. A value below Auto would give a negative index, so it
             // is reset to Auto.
             if ((int)rasterMode + 1 < 0)
-                rasterMode = MessageModel.PrinterData.RasterModeEnum.Auto;
+                rasterMode = MessageModel.PrinterData.RasterModeEnum.None;
             // Index is the enum value plus one because items were added in sorted enum order
             // starting at Auto (-1).
             comboBox_CIJRasterMode.SelectedIndex = (int)rasterMode + 1;
@@ -288,7 +288,7 @@ namespace NorleRio.Orion
                 upDown_TcpPort.Enabled = false;
             }
 
-            trackCounterInfoCheckBox.Checked = Host.Settings.OpModeTrackCounter.HasFlag(OpModeTrackCounterEnum.Summary);
+            trackCounterInfoCheckBox.Checked = Host.Settings.OpModeTrackCounter.HasFlag(OpModeTrackCounterEnum.Always);
             autoStartStopOpModeCheckBox.Checked = Host.Settings.AutoStartOperatorMode;
             fastUpdateTabletProdCounterCheckBox.Checked = Host.Settings.FastUpdateProductionCounter;
 
@@ -476,7 +476,7 @@ namespace NorleRio.Orion
         private void Text_InitializePZFonts()
         {
             comboBox_PZFontType.Items.Clear();
-            var fonts = Host.FontManagerInstance.GetBitmapFontListForPrinterType(FontPrinterTypeEnum.PZ, false, false, 1024);
+            var fonts = Host.FontManagerInstance.GetBitmapFontListForPrinterType(FontPrinterTypeEnum.PZFont, false, false, 1024);
             for (int i = 0; i < fonts.Count; i++)
             {
                 string name = fonts[i].FontFaceName;
@@ -495,7 +495,7 @@ namespace NorleRio.Orion
             }
             // TrueType fonts are added without the prefix, which is how the height list tells them
             // apart.
-            fonts = Host.FontManagerInstance.GetFontList(FontTypeEnum.Truetype);
+            fonts = Host.FontManagerInstance.GetFontList(FontTypeEnum.TrueType);
             for (int i = 0; i < fonts.Count; i++)
             {
                 comboBox_PZFontType.Items.Add(fonts[i].FontFaceName);
@@ -523,8 +523,8 @@ namespace NorleRio.Orion
 
             if (bmp)
             {
-                var fonts = Host.FontManagerInstance.GetBitmapFontListForPrinterType(FontPrinterTypeEnum.PZ, false, false, 1024);
-                values = FontManager.GetFontSizesFromFontList(fonts, font, FontTypeEnum.Any);
+                var fonts = Host.FontManagerInstance.GetBitmapFontListForPrinterType(FontPrinterTypeEnum.PZFont, false, false, 1024);
+                values = FontManager.GetFontSizesFromFontList(fonts, font, FontTypeEnum.Unknown);
             }
             else
             {

@@ -76,12 +76,12 @@ namespace NorleRio.Orion
             // A typed entry in the font combo is used only when nothing is selected from the list.
             if (this.comboBox_PZFontType.SelectedItem != null)
                 fontFile = this.comboBox_PZFontType.SelectedItem as string;
-            int fontHeight = this.GetComboBoxIntValue(this.comboBox_PZFontHeight, 64);
+            int fontHeight = GetComboBoxIntValue(this.comboBox_PZFontHeight, 64);
             Host.Settings.PZFontFile = fontFile;
             Host.Settings.PZFontHeight = fontHeight;
             // Width is looked up by position in PZFontWidthValues, so the combo items and that
             // array must stay in the same order and length.
-            Host.Settings.PZFontWidthX = ProgramOptions.PZFontWidthValues.GetValue(this.comboBox_PZFontWidth.SelectedIndex) as string;
+            Host.Settings.PZFontWidthX = PZFontWidthValues.GetValue(this.comboBox_PZFontWidth.SelectedIndex) as string;
             string dodFontType = this.GetComboBoxSelectedFont(this.comboBox_DODFontType);
             // An empty font choice leaves the saved DOD and CIJ fonts unchanged instead of
             // clearing them.
@@ -102,7 +102,7 @@ namespace NorleRio.Orion
                 MessageModel.PrinterData.RasterModeEnum rasterMode = (MessageModel.PrinterData.RasterModeEnum)(this.comboBox_CIJRasterMode.SelectedIndex - 1);
                 if (!Host.Settings.AllowRasterMode9x7C)
                 {
-                    if (rasterMode > MessageModel.PrinterData.RasterModeEnum.Serial_210_If25_If35_As_Serial_If20_New_As_Serial_9x7_New)
+                    if (rasterMode > MessageModel.PrinterData.RasterModeEnum.CIJ_9x7B)
                     {
                         // The raster enum has one more member than the combo box when 9x7C is not
                         // allowed, so any choice past the skipped value is shifted up by one to
@@ -114,11 +114,11 @@ namespace NorleRio.Orion
             }
 
             Host.Settings.SetOption("User.DefaultBarcode", "Symbology", this.Barcode_GetSelectedSymbology());
-            Host.Settings.SetOption("User.DefaultBarcode", "Height", this.GetComboBoxIntValue(this.comboBox_BarcodeHeight, 64));
+            Host.Settings.SetOption("User.DefaultBarcode", "Height", GetComboBoxIntValue(this.comboBox_BarcodeHeight, 64));
             Host.Settings.SetOption("User.DefaultBarcode", "Text Position", this.Barcode_GetSelectedTextPosition());
-            Host.Settings.SetOption("User.DefaultBarcode", "Text Height", this.GetComboBoxIntValue(this.comboBox_HumanReadableHeight, 0));
-            Host.Settings.SetOption("User.DefaultBarcode", "Narrow Bar", this.GetComboBoxIntValue(this.comboBox_NarrowBarWidth, 2));
-            Host.Settings.SetOption("User.DefaultBarcode", "Ratio", this.GetComboBoxDoubleValue(this.comboBox_Ratio, 0));
+            Host.Settings.SetOption("User.DefaultBarcode", "Text Height", GetComboBoxIntValue(this.comboBox_HumanReadableHeight, 0));
+            Host.Settings.SetOption("User.DefaultBarcode", "Narrow Bar", GetComboBoxIntValue(this.comboBox_NarrowBarWidth, 2));
+            Host.Settings.SetOption("User.DefaultBarcode", "Ratio", GetComboBoxDoubleValue(this.comboBox_Ratio, 0));
             Host.Settings.GS1DataStrictValidation = this.checkBox_GS1DataStrictValidation.Checked;
             if (this.comboBox_SpreadFactor.SelectedItem != null)
             {
@@ -143,12 +143,12 @@ namespace NorleRio.Orion
             // With nothing selected, message sync falls back to asking every time. Otherwise the
             // combo index is cast straight to the enum, so the item order must match it.
             if (this.syncMessageComboBox.SelectedIndex < 0)
-                Host.Settings.AlwaysSkipMessageSyncWhenOpen = AppSettings.SyncOperation.AskEveryTime;
+                Host.Settings.AlwaysSkipMessageSyncWhenOpen = AppSettings.SyncOperation.PromptUser;
             else
                 Host.Settings.AlwaysSkipMessageSyncWhenOpen = (AppSettings.SyncOperation)this.syncMessageComboBox.SelectedIndex;
 
-            MessageViewModeEnum viewMode = MessageViewModeEnum.Normal;
-            // Same rule for the view mode: no selection means Normal, and the index is cast
+            MessageViewModeEnum viewMode = MessageViewModeEnum.Auto;
+            // Same rule for the view mode: no selection means Auto, and the index is cast
             // directly to the enum.
             if (this.comboBox_MessageView.SelectedIndex >= 0)
                 viewMode = (MessageViewModeEnum)this.comboBox_MessageView.SelectedIndex;
@@ -228,12 +228,12 @@ namespace NorleRio.Orion
             }
             if (this.trackCounterInfoCheckBox.Checked)
             {
-                // Enabling adds the Enabled flag and keeps any other flags already set, but
+                // Enabling adds both counter flags and keeps any other flags already set, but
                 // disabling clears every flag.
-                Host.Settings.OpModeTrackCounter = Host.Settings.OpModeTrackCounter | OpModeTrackCounterEnum.Enabled;
+                Host.Settings.OpModeTrackCounter = Host.Settings.OpModeTrackCounter | OpModeTrackCounterEnum.Always;
             }
             else
-                Host.Settings.OpModeTrackCounter = OpModeTrackCounterEnum.Disabled;
+                Host.Settings.OpModeTrackCounter = OpModeTrackCounterEnum.None;
             Host.Settings.AutoStartOperatorMode = this.autoStartStopOpModeCheckBox.Checked;
             Host.Settings.FastUpdateProductionCounter = this.fastUpdateTabletProdCounterCheckBox.Checked;
 
@@ -336,7 +336,7 @@ namespace NorleRio.Orion
                 else
                 {
                     bool error = false;
-                    usbRootPath = UIFactory.SelectUSBDrive(this, browseFolderDialogTitle, null, false, out error);
+                    usbRootPath = UIFactory.SelectUSBDrive(this, browseFolderDialogTitle, null, false, ref error);
                 }
 
                 if (usbRootPath != null)

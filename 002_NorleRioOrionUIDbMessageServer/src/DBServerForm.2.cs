@@ -10,7 +10,6 @@ using NorleRio.Orion.Utility;
 using NorleRio.Orion.UI;
 using System.Resources;
 using C1.Win.C1FlexGrid;
-using NorleRio.Orion.UI.General;
 using System.Reflection;
 using System.Drawing.Printing;
 using static NorleRio.Orion.Model.PrinterConnectionModel;

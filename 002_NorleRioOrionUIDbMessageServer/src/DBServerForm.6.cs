@@ -12,8 +12,6 @@ using NorleRio.Orion.Communication;
 using NorleRio.Orion.UI;
 using NorleRio.Orion.Utility;
 using NorleRio.Orion.Model;
-using NorleRio.Orion.UI.SecurityGroupSystem;
-using NorleRio.Orion.UI.LabelDesignSystem;
 
 
 namespace NorleRio.Orion.UIDbMessageServer

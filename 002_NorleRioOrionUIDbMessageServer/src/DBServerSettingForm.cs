@@ -83,7 +83,7 @@ namespace NorleRio.Orion.UIDbMessageServer
             }
             string title = ThisUtils.GetResourceString("DATAIDMAPPER_TITLE_SELECTDEFAULTMESSAGE");
             List<string> seletedID = null;
-            if (Host.PrintNodePanelInstance.SelectMessage(msgRoot, title, false, false, objectId, ref name, out seletedID))
+            if (Host.PrintNodePanelInstance.SelectMessage(msgRoot, title, false, false, objectId, out name, out seletedID))
             {
                 // Only the first selected id is used; the page parsed from the old value is kept,
                 // giving "name\id" or "name\id\page".

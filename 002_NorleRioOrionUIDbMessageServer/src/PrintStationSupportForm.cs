@@ -10,7 +10,6 @@ using SApplication = System.Windows.Forms.Application;
 
 using NorleRio.Orion.UI;
 using NorleRio.Orion.Model;
-using NorleRio.Orion.UI.LabelDesignSystem;
 using NorleRio.Orion.Utility;
 
 namespace NorleRio.Orion.UIDbMessageServer

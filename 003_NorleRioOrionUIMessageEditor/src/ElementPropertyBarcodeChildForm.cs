@@ -147,7 +147,7 @@ namespace NorleRio.Orion.UIMessageEditor
             // A zero text height means no readable text, so the element's font is left as it is.
             if (_textHeight > 0)
             {
-                IFont font = Host.FontManagerInstance.GetFont(BarcodeElementModel.BarcodeHRTextFontFaceName, _textHeight, FontTypeEnum.UFIIFonts);
+                IFont font = Host.FontManagerInstance.GetFont(BarcodeElementModel.BarcodeHRTextFontFaceName, _textHeight, FontTypeEnum.TrueType);
                 FontData fontData = Host.FontManagerInstance.CreateFontData(font, _textHeight);
                 // The font is replaced only when it differs, which avoids a needless change on the
                 // element.

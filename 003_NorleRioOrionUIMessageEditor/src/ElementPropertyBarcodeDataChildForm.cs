@@ -140,12 +140,11 @@ namespace NorleRio.Orion.UIMessageEditor
 			// Selecting everything lets the next keystroke replace the whole value.
 			this.dataTextBox.SelectAll();
 
-			// Plain text, composite text and date-time elements get this tab disabled.
+			// Auto-data and database-field elements (data filled in at print time) get this tab disabled.
 			switch(this._element.ElementType)
 			{
-                case ElementTypeEnum.TextElement:
-                case ElementTypeEnum.CompositeTextElement:
-                case ElementTypeEnum.DateTimeElement:
+                case ElementTypeEnum.AutoData:
+                case ElementTypeEnum.DatabaseField:
 					_containerForm.EnableTab(this.GetType(), false);
 					break;
 				default:
@@ -294,7 +293,7 @@ namespace NorleRio.Orion.UIMessageEditor
 			if (_barcodeElement != null)
 			{
                 // The preview shows the data as it will print, not as typed.
-                string displayData = _barcodeElement.GetDisplayData(data, ElementDisplayFormatEnum.Printing, null);
+                string displayData = _barcodeElement.GetDisplayData(data, ElementDisplayFormatEnum.RealData, null);
 				this.dataPreviewTextBox.Text = displayData;
 			}
 			else

@@ -230,7 +230,7 @@ namespace NorleRio.Orion.UIMessageEditor
 			_groupSeparator = string.Empty;
 
             System.Exception ex = null;
-            string data = _calcFieldElement.GetDisplayData(_formula, ElementDisplayFormatEnum.ShowEmbedData);
+            string data = _calcFieldElement.GetDisplayData(_formula, ElementDisplayFormatEnum.RealData);
             // If the formula resolves to nothing, a sample number is used so the format still
             // shows in the preview.
             if (string.IsNullOrEmpty(data)) data = "1234.56789";
@@ -326,7 +326,7 @@ namespace NorleRio.Orion.UIMessageEditor
                 _groupSeparator = groupSepComboBox.Text;
 			_groupSeparator = string.Empty;
 
-            string data = _calcFieldElement.GetDisplayData(_formula, ElementDisplayFormatEnum.ShowEmbedData);
+            string data = _calcFieldElement.GetDisplayData(_formula, ElementDisplayFormatEnum.RealData);
             if (string.IsNullOrEmpty(data)) data = "1234.56789";
 
             System.Exception ex = null;
@@ -378,7 +378,7 @@ namespace NorleRio.Orion.UIMessageEditor
             // TextChanged can fire before InitializeDataAndControls assigns the element.
             if (IsInSettingData() || _calcFieldElement == null) return;
 
-            string data = _calcFieldElement.GetDisplayData(formulaTextBox.Text, ElementDisplayFormatEnum.ShowEmbedData);
+            string data = _calcFieldElement.GetDisplayData(formulaTextBox.Text, ElementDisplayFormatEnum.RealData);
             if (string.IsNullOrEmpty(data)) data = "12345.6789";
 
             System.Exception ex = null;
@@ -400,7 +400,7 @@ namespace NorleRio.Orion.UIMessageEditor
             {
                 string formatter = CalcFieldElementModel.GenerateFormatter(_dataType, _digits, _decimals, _padding, _decimalSeparator, _groupSeparator);
                 System.IFormatProvider formatInfo = CalcFieldElementModel.GetNumberFormatInfo(_decimalSeparator, _groupSeparator);
-                result = CalcFieldElementModel.EvaluateAndOutput(_dataType, expression, formatter, formatInfo, _dictionary, ref ex);
+                result = CalcFieldElementModel.EvaluateAndOutput(_dataType, expression, formatter, formatInfo, _dictionary, out ex);
             }
 
             return result;

@@ -475,9 +475,9 @@ namespace NorleRio.Orion.UIMessageEditor
 			}
 
 			if (!(_element is DatetimeElementModel) &&
-				(_element.ElementType == ElementTypeEnum.OneDimensionalBarcode ||
-				_element.ElementType == ElementTypeEnum.TwoDimensionalBarcode ||
-				_element.ElementType == ElementTypeEnum.TextGeneral))
+				(_element.ElementType == ElementTypeEnum.AutoData ||
+				_element.ElementType == ElementTypeEnum.UserData ||
+				_element.ElementType == ElementTypeEnum.DatabaseField))
 			{
 				// For these element types the dyna-data page is preselected instead of the main
 				// data page. If no dyna-data page was built for this element, this becomes null

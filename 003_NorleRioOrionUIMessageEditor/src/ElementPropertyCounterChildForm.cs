@@ -151,20 +151,20 @@ namespace NorleRio.Orion.UIMessageEditor
                 // Alpha formats take letters only, alphanumeric takes digits and letters,
                 // hexadecimal takes 0-9 and A-F, and octal takes 0-7. Other formats are not
                 // filtered here.
-                if (counterType == CounterElementDataFormatEnum.AlphaIncreasing ||
-                    counterType == CounterElementDataFormatEnum.AlphaDecreasing)
+                if (counterType == CounterElementDataFormatEnum.Alpha ||
+                    counterType == CounterElementDataFormatEnum.Alpha0Based)
                 {
                     if (keyChar < 'A' || keyChar > 'Z') e.Handled = true;
                 }
-                else if (counterType == CounterElementDataFormatEnum.AlphaNumericIncreasing)
+                else if (counterType == CounterElementDataFormatEnum.AlphaNumeric)
                 {
                     if ((keyChar < '0' || keyChar > '9') && (keyChar < 'A' || keyChar > 'Z')) e.Handled = true;
                 }
-                else if (counterType == CounterElementDataFormatEnum.HexadecimalIncreasing)
+                else if (counterType == CounterElementDataFormatEnum.Hex)
                 {
                     if ((keyChar < '0' || keyChar > '9') && (keyChar < 'A' || keyChar > 'F')) e.Handled = true;
                 }
-                else if (counterType == CounterElementDataFormatEnum.OctalIncreasing)
+                else if (counterType == CounterElementDataFormatEnum.Octal)
                 {
                     if (keyChar < '0' || keyChar > '7') e.Handled = true;
                 }
@@ -301,7 +301,7 @@ namespace NorleRio.Orion.UIMessageEditor
 
             // Only the decimal format uses the spinners. All other formats edit start, stop and
             // current as text.
-            bool isDecimal = dataFormat == CounterElementDataFormatEnum.DecimalIncreasing;
+            bool isDecimal = dataFormat == CounterElementDataFormatEnum.Numeric;
             counterStartNumericUpDown.Visible = isDecimal;
             counterStopNumericUpDown.Visible = isDecimal;
             counterCurrentNumericUpDown.Visible = isDecimal;
@@ -358,7 +358,7 @@ namespace NorleRio.Orion.UIMessageEditor
         /// <param name="dataFormat"></param>
         protected void GetControlData_StartStopCurrentValue(CounterElementDataFormatEnum dataFormat)
         {
-            if (dataFormat == CounterElementDataFormatEnum.DecimalIncreasing)
+            if (dataFormat == CounterElementDataFormatEnum.Numeric)
             {
                 // Spinner values are decimals, and they are truncated to long.
                 _start = (long)counterStartNumericUpDown.Value; // ignore bool return
@@ -412,15 +412,15 @@ namespace NorleRio.Orion.UIMessageEditor
             _step = (long)counterStepNumericUpDown.Value;
 
             // Any state other than up is stored as a decreasing count.
-            if (directionUpRadioButton.Checked) _direction = CounterElementDirectionEnum.IncreasingCount;
-            else _direction = CounterElementDirectionEnum.DecreasingCount;
+            if (directionUpRadioButton.Checked) _direction = CounterElementDirectionEnum.Up;
+            else _direction = CounterElementDirectionEnum.Down;
 
             if (alignmentLeftRadioButton.Checked) _justification = JustificationEnum.Left;
             else if (alignmentCenterRadioButton.Checked) _justification = JustificationEnum.Center;
             else _justification = JustificationEnum.Right;
 
             // An unchecked box means space padding.
-            _padding = paddingZeroCheckBox.Checked ? PaddingEnum.Zeros : PaddingEnum.Spaces;
+            _padding = paddingZeroCheckBox.Checked ? PaddingEnum.Zero : PaddingEnum.Space;
 
             _recall = recallCheckBox.Checked;
 
@@ -466,7 +466,7 @@ namespace NorleRio.Orion.UIMessageEditor
             long max = _start < _stop ? _stop : _start;
 
             long start, stop;
-            if (_direction == CounterElementDirectionEnum.IncreasingCount)
+            if (_direction == CounterElementDirectionEnum.Up)
             {
                 start = min;
                 stop = max;
@@ -501,17 +501,17 @@ namespace NorleRio.Orion.UIMessageEditor
 
             counterStepNumericUpDown.Value = _step;
 
-            if (_direction == CounterElementDirectionEnum.IncreasingCount) directionUpRadioButton.Checked = true;
+            if (_direction == CounterElementDirectionEnum.Up) directionUpRadioButton.Checked = true;
             else directionDownRadioButton.Checked = true;
 
             // Zero padding always selects left alignment, whatever the stored justification is.
-            if (_justification == JustificationEnum.Left || _padding == PaddingEnum.Zeros) alignmentLeftRadioButton.Checked = true;
+            if (_justification == JustificationEnum.Left || _padding == PaddingEnum.Zero) alignmentLeftRadioButton.Checked = true;
             else if (_justification == JustificationEnum.Center) alignmentCenterRadioButton.Checked = true;
             else alignmentRightRadioButton.Checked = true;
 
-            // The AlphaIncreasing format cannot use zero padding, so the option is turned off and
+            // The Alpha format cannot use zero padding, so the option is turned off and
             // cleared.
-            if (_dataFormat == CounterElementDataFormatEnum.AlphaIncreasing)
+            if (_dataFormat == CounterElementDataFormatEnum.Alpha)
             {
                 paddingZeroCheckBox.Enabled = false;
                 paddingZeroCheckBox.Checked = false;
@@ -521,7 +521,7 @@ namespace NorleRio.Orion.UIMessageEditor
                 paddingZeroCheckBox.Enabled = true;
                 // The checkbox text shows what zero looks like in the current format and case.
                 paddingZeroCheckBox.Text = ThisUtils.GetResourceString("COUNTER_PROP_PADDINGWITH0", CounterElementModel.CounterToString(0, _dataFormat, _lowerCase));
-                paddingZeroCheckBox.Checked = _padding == PaddingEnum.Zeros;
+                paddingZeroCheckBox.Checked = _padding == PaddingEnum.Zero;
             }
 
             recallCheckBox.Checked = _recall;

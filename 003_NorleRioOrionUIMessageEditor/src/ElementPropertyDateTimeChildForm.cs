@@ -235,9 +235,9 @@ namespace NorleRio.Orion.UIMessageEditor
             _firstWeekdayNumber = _datetimeElement.FirstWeekdayNumber;
             _firstWeekdayName = _datetimeElement.FirstWeekdayName;
 
-            // The three enable flags are filled through ref alongside the returned digit table and
+            // The three enable flags are filled through out alongside the returned digit table and
             // must be written back together by SetTimeDigitReplacement.
-            _timeDigits = _datetimeElement.GetTimeDigitReplacement(ref _enableDateDigit, ref _enableWeekDigit, ref _enableTimeDigit);
+            _timeDigits = _datetimeElement.GetTimeDigitReplacement(out _enableDateDigit, out _enableWeekDigit, out _enableTimeDigit);
 
             _dbFieldOffset = _datetimeElement.DatabaseField;
             _dbFieldFormat = _datetimeElement.DatabaseFieldFormat;
@@ -285,13 +285,13 @@ namespace NorleRio.Orion.UIMessageEditor
             _datetimeElement.DatabaseField = _dbFieldOffset;
             if ((!string.IsNullOrEmpty(_dbFieldFormat)) || (!string.IsNullOrEmpty(_dbFieldOffset)))
             {
-                _datetimeElement.DataSource = DataSourceEnum.Database;
-                _datetimeElement.ElementType = ElementTypeEnum.DatabaseFieldText;
+                _datetimeElement.DataSource = (int)DataSourceEnum.Database;
+                _datetimeElement.ElementType = ElementTypeEnum.DatabaseField;
             }
             else
             {
-                _datetimeElement.DataSource = DataSourceEnum.NotDatabase;
-                _datetimeElement.ElementType = ElementTypeEnum.DateTime;
+                _datetimeElement.DataSource = (int)DataSourceEnum.NotDatabase;
+                _datetimeElement.ElementType = ElementTypeEnum.Static;
             }
         }
 

@@ -342,16 +342,16 @@ namespace NorleRio.Orion.UIMessageEditor
         protected void GetControlData()
         {
             ElementTypeEnum type = _element.ElementType;
-            if (dynaAutoDataRadioButton.Checked) type = ElementTypeEnum.Autodata;
+            if (dynaAutoDataRadioButton.Checked) type = ElementTypeEnum.AutoData;
             else if (dynaUserDataRadioButton.Checked) type = ElementTypeEnum.UserData;
             else if (dynaDbFieldRadioButton.Checked) type = ElementTypeEnum.DatabaseField;
-            else type = ElementTypeEnum.None;
+            else type = ElementTypeEnum.Static;
             _element.ElementType = type;
             // The new type is applied before the type-specific fields. Each branch below resets
             // the fields of the other types, so no stale values of another type stay on the
             // element.
             _element.UpdateElementType();
-            if (type == ElementTypeEnum.Autodata)
+            if (type == ElementTypeEnum.AutoData)
             {
                 _element.AutoDataIndex = (int)autoDataIndexNumericUpDown.Value;
                 _element.AutoDataLength = (int)autoDataSizeNumericUpDown.Value;
@@ -464,7 +464,7 @@ namespace NorleRio.Orion.UIMessageEditor
                 case ElementTypeEnum.UserData:
                     dynaUserDataRadioButton.Checked = true;
                     break;
-                case ElementTypeEnum.Autodata:
+                case ElementTypeEnum.AutoData:
                     dynaAutoDataRadioButton.Checked = true;
                     break;
                 case ElementTypeEnum.DatabaseField:

@@ -270,10 +270,10 @@ namespace NorleRio.Orion.UIMessageEditor
 
             if (textElement != null)
             {
-                ret = (textElement.ElementType == ElementTypeEnum.Barcode && !(textElement is DatetimeElementModel)) ||
-                    textElement.ElementType == ElementTypeEnum.Text ||
-                    textElement.ElementType == ElementTypeEnum.FreeText ||
-                     textElement.ElementType == ElementTypeEnum.Catalog || textElement is ParaTextElementModel;
+                ret = (textElement is BarcodeElementModel && !(textElement is DatetimeElementModel)) ||
+                    textElement.ElementType == ElementTypeEnum.Static ||
+                    textElement.ElementType == ElementTypeEnum.Variable ||
+                     textElement.ElementType == ElementTypeEnum.UserData || textElement is ParaTextElementModel;
             }
 
             return ret;
@@ -285,7 +285,7 @@ namespace NorleRio.Orion.UIMessageEditor
         protected override void UpdateUIStatus()
         {
             bool isParaTextElement = _textElement is ParaTextElementModel;
-            bool isBarElement = _textElement.ElementType == ElementTypeEnum.Barcode && (!(_textElement is DatetimeElementModel));
+            bool isBarElement = _textElement is BarcodeElementModel && (!(_textElement is DatetimeElementModel));
            
             bool multiLines = IsMultiLineElementType(_textElement);
             
@@ -353,15 +353,15 @@ namespace NorleRio.Orion.UIMessageEditor
          
             bool showThisTab = true;
 
-            // The tab is disabled for Text and FreeText elements, and for barcode elements that
-            // are not TextElementModel.
-            if (elementType == ElementTypeEnum.Text ||
-                elementType == ElementTypeEnum.FreeText)
+            // The tab is disabled for auto-data and database-field elements, and for barcode
+            // elements that are not TextElementModel.
+            if (elementType == ElementTypeEnum.AutoData ||
+                elementType == ElementTypeEnum.DatabaseField)
             {
                 showThisTab = false;
 
             }
-            else if (elementType == ElementTypeEnum.Barcode)
+            else if (_element is BarcodeElementModel)
             {
                 if (!(_element is TextElementModel))
                     showThisTab = false;
@@ -383,7 +383,7 @@ namespace NorleRio.Orion.UIMessageEditor
 
             if (_textElement != null)
             {
-                string realData = _textElement.GetDisplayData(data, ElementDisplayFormatEnum.RealTime, null);
+                string realData = _textElement.GetDisplayData(data, ElementDisplayFormatEnum.RealData, null);
                 originalDataTextBox.Text = FormatRealData(realData);
                 dataPreviewTextBox.Text = _textElement.ApplyMaskFormat(realData, maskFormat);
             }
@@ -416,7 +416,7 @@ namespace NorleRio.Orion.UIMessageEditor
                 List<string> errorMessages = new List<string>();
 
                 string data = GetTextData();
-                string realData = _textElement.GetDisplayData(data, ElementDisplayFormatEnum.RealTime, null);
+                string realData = _textElement.GetDisplayData(data, ElementDisplayFormatEnum.RealData, null);
 
                 if (!_textElement.ValidateMaskFormat(realData, maskFormat, errorMessages))
                 {
@@ -560,19 +560,19 @@ namespace NorleRio.Orion.UIMessageEditor
         /// </summary>
         private ElementAlignmentEnum GetTextJustification()
         {
-            ElementAlignmentEnum ret = ElementAlignmentEnum.Near;
+            ElementAlignmentEnum ret = ElementAlignmentEnum.TopLeft;
             if (alignLeftRadioButton.Checked)
-                ret = ElementAlignmentEnum.Near;
+                ret = ElementAlignmentEnum.TopLeft;
             else if (alignCenterRadioButton.Checked)
-                ret = ElementAlignmentEnum.Center;
+                ret = ElementAlignmentEnum.TopCenter;
             else if (alignRightRadioButton.Checked)
-                ret = ElementAlignmentEnum.Far;
+                ret = ElementAlignmentEnum.TopRight;
             else if (alignJustifyRadioButton.Checked)
-                ret = ElementAlignmentEnum.Justify;
+                ret = ElementAlignmentEnum.TopJustify;
 
-            if (ret == ElementAlignmentEnum.Near)
+            if (ret == ElementAlignmentEnum.TopLeft)
             {
-                ret = ElementAlignmentEnum.Left;		//left is the default justfication
+                ret = ElementAlignmentEnum.TopLeft;		//left is the default justfication
             }
 
             return ret;
@@ -584,27 +584,27 @@ namespace NorleRio.Orion.UIMessageEditor
         /// </summary>
         private void SetTextJustfication(ElementAlignmentEnum alignemnt)
         {
-            if (alignemnt == ElementAlignmentEnum.Near ||
-                alignemnt == ElementAlignmentEnum.LeftRight ||
-                alignemnt == ElementAlignmentEnum.BarcodeTextLeft)
+            if (alignemnt == ElementAlignmentEnum.TopLeft ||
+                alignemnt == ElementAlignmentEnum.MiddleLeft ||
+                alignemnt == ElementAlignmentEnum.BottomLeft)
             {
                 alignLeftRadioButton.Checked = true;
             }
-            else if (alignemnt == ElementAlignmentEnum.Far ||
-                alignemnt == ElementAlignmentEnum.FarRight ||
-                alignemnt == ElementAlignmentEnum.BarcodeTextRight)
+            else if (alignemnt == ElementAlignmentEnum.TopRight ||
+                alignemnt == ElementAlignmentEnum.MiddleRight ||
+                alignemnt == ElementAlignmentEnum.BottomRight)
             {
                 alignRightRadioButton.Checked = true;
             }
-            else if (alignemnt == ElementAlignmentEnum.Center ||
-                alignemnt == ElementAlignmentEnum.CenterCenter ||
-                alignemnt == ElementAlignmentEnum.BarcodeTextCenter)
+            else if (alignemnt == ElementAlignmentEnum.TopCenter ||
+                alignemnt == ElementAlignmentEnum.MiddleCenter ||
+                alignemnt == ElementAlignmentEnum.BottomCenter)
             {
                 alignCenterRadioButton.Checked = true;
             }
-            else if (alignemnt == ElementAlignmentEnum.Justify ||
-                alignemnt == ElementAlignmentEnum.JustifyLeft ||
-                alignemnt == ElementAlignmentEnum.BarcodeTextJustify)
+            else if (alignemnt == ElementAlignmentEnum.TopJustify ||
+                alignemnt == ElementAlignmentEnum.MiddleJustify ||
+                alignemnt == ElementAlignmentEnum.BottomJustify)
             {
                 alignJustifyRadioButton.Checked = true;
             }

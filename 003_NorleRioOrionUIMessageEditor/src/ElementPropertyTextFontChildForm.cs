@@ -900,8 +900,8 @@ namespace NorleRio.Orion.UIMessageEditor
             bool isLineSpaceSupported = false;
             if (_textElement != null)
             {
-                isLineSpaceSupported = ((_textElement.ElementType == ElementTypeEnum.TextAndBarcode && !(_textElement is DatetimeElementModel))
-                                        || _textElement.ElementType == ElementTypeEnum.Text)
+                isLineSpaceSupported = ((_textElement.ElementType == ElementTypeEnum.Static && !(_textElement is DatetimeElementModel))
+                                        || _textElement.ElementType == ElementTypeEnum.Variable)
                                         || _textElement is ParaTextElementModel;
             }
 

@@ -445,7 +445,7 @@ namespace NorleRio.Orion.UIMessageEditor
             // Free-typed widths are allowed only for TrueType fonts, when the setting is on and
             // the text is not special. Otherwise item 0 is offered only for static elements or
             // printers with that counter feature.
-            bool flag = Host.Settings.TtfFlexibleWidthX && font.FontType == FontTypeEnum.TrueTypeFont && !TextBitmapGenerator.IsSpecialText(textElement.Data);
+            bool flag = Host.Settings.TtfFlexibleWidthX && font.FontType == FontTypeEnum.TrueType && !TextBitmapGenerator.IsSpecialText(textElement.Data);
             if (!flag)
             {
                 this.ribbonComboBox_Font_WidthX.DropDownStyle = RibbonComboBoxStyle.DropDownList;
@@ -487,7 +487,7 @@ namespace NorleRio.Orion.UIMessageEditor
             {
                 fontHeightList = new int[0];
             }
-            else if (currentFont.FontType != FontTypeEnum.TrueTypeFont)
+            else if (currentFont.FontType != FontTypeEnum.TrueType)
             {
                 List<IFont> bitmapFonts = printheadData.GetSupportedBitmapFontList(textElement);
                 fontHeightList = FontManager.GetFontSizesFromFontList(bitmapFonts, currentFont.FontFaceName, currentFont.FontType);
@@ -584,7 +584,7 @@ namespace NorleRio.Orion.UIMessageEditor
                 {
                     // A TrueType height that is not in the list is kept as typed text. Bitmap
                     // fonts snap to the nearest height, or to the first item.
-                    if (applyValue == 0 || currentFont.FontType != FontTypeEnum.TrueTypeFont)
+                    if (applyValue == 0 || currentFont.FontType != FontTypeEnum.TrueType)
                     {
                         selectedItem = RibbonData_GetRibbonComboBoxItemByTag(ribbonComboBox_Font_Height, distance);
                         if (selectedItem == null) selectedItem = (RibbonButton)this.ribbonComboBox_Font_Height.Items[0];

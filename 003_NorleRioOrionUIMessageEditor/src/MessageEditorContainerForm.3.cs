@@ -24,7 +24,7 @@ namespace NorleRio.Orion.UIMessageEditor
 
             System.Drawing.FontFamily ff = null;
             bool b1 = false, b2 = false, bN = false, bB = false, bU = false, bS = false;
-            if (font != null && font.FontType == FontTypeEnum.TrueTypeFont)
+            if (font != null && font.FontType == FontTypeEnum.TrueType)
             {
                 TrueTypeFont TTF = (TrueTypeFont)font;
                 ff = TTF.Family;
@@ -224,7 +224,7 @@ namespace NorleRio.Orion.UIMessageEditor
             bool bodyBlenabled;
             // TrueType special text disables both spacings. Otherwise spacing needs paragraph
             // text, a static element, or printer support for multi-line TrueType messages.
-            if (textElement != null && (textElement.FontData.FontType != FontTypeEnum.TrueTypeFont || !isSpecialText))
+            if (textElement != null && (textElement.FontData.FontType != FontTypeEnum.TrueType || !isSpecialText))
                 bodyBlenabled = (textElement is ParaTextElementModel) || textElement.IsStaticElement(false) || textElement.PrintheadData.Printhead.Printer.IsFeatureSupported(PrinterFeatureEnum.TrueTypeFontMultiLineMessage);
             else
                 bodyBlenabled = false;
@@ -233,8 +233,8 @@ namespace NorleRio.Orion.UIMessageEditor
             bool enabled = false;
             if (textElement != null)
             {
-                enabled = (textElement.ElementType == ElementTypeEnum.RealtimeReload && !(textElement is DatetimeElementModel))
-                    || textElement.ElementType == ElementTypeEnum.AutoDelete || textElement is ParaTextElementModel;
+                enabled = (textElement.ElementType == ElementTypeEnum.Static && !(textElement is DatetimeElementModel))
+                    || textElement.ElementType == ElementTypeEnum.Variable || textElement is ParaTextElementModel;
             }
             // Some element kinds always allow line space. Others allow it only when the text spans
             // several lines that can fit.
@@ -317,7 +317,7 @@ namespace NorleRio.Orion.UIMessageEditor
                     {
                         // Non-TrueType fonts need a height picked from the list, because only
                         // listed sizes exist for them.
-                        if (type == FontTypeEnum.TrueTypeFont || ribbonComboBox_Font_Height.SelectedItem != null)
+                        if (type == FontTypeEnum.TrueType || ribbonComboBox_Font_Height.SelectedItem != null)
                         {
                             string name = font.FontFaceName;
                             IFont newFont = Host.FontManagerInstance.GetFont(name, height, type);
@@ -327,7 +327,7 @@ namespace NorleRio.Orion.UIMessageEditor
                                 fontData.Font = newFont;
                                 // Height and style flags are set only for TrueType. Other font
                                 // types take them from the font fetched for that height.
-                                if (type == FontTypeEnum.TrueTypeFont)
+                                if (type == FontTypeEnum.TrueType)
                                 {
                                     fontData.Height = height;
 
@@ -449,7 +449,7 @@ namespace NorleRio.Orion.UIMessageEditor
 
         private void ribbonButton_Clipboard_Paste_Click(object sender, EventArgs e)
         {
-            _editor.Paste(MessageEditorForm._UNDEFINED_LOCATION, MessageAutoScaleModeEnum.NoScale, false);
+            _editor.Paste(MessageEditorForm._UNDEFINED_LOCATION, MessageAutoScaleModeEnum.AutoScaleOff, false);
         }
 
         private void ribbonButton_Message_Undo_Click(object sender, EventArgs e)

@@ -232,7 +232,7 @@ namespace NorleRio.Orion.UIMessageEditor
             PrinterModel printer = phData.Printhead.Printer;
             if (printer.IsFeatureSupported(PrinterFeatureEnum.GetMessageConfigurationExtInfo))
             {
-                if (printer.PrinterType.ReloadConfigFromMessage != PrinterTypeModel.ReloadConfigFromMessageEnum.None)
+                if (printer.PrinterType.ReloadConfigFromMessage != PrinterTypeModel.ReloadConfigFromMessageEnum.No)
                 {
                     try
                     {
@@ -450,7 +450,7 @@ namespace NorleRio.Orion.UIMessageEditor
                     ribbonToggleButton_ShareCounters.Visible = ribbonToggleButton_ShareCounters.Enabled = printer.IsFeatureSupported(PrinterFeatureEnum.CounterSharing);
                     ribbonToggleButton_CountInkEveryPrint.Visible = ribbonToggleButton_CountInkEveryPrint.Enabled = printer.IsFeatureSupported(PrinterFeatureEnum.CounterIgnoreNozzleCompensation);
                     ribbonLabel_RasterMode.Visible = ribbonSeparator_RasterMode.Visible = ribbonComboBox_RasterMode.Visible = printer.IsFeatureSupported(PrinterFeatureEnum.RasterMode);
-                    ribbonButton_PrinterMoreSettings.Visible = (printer.PrinterType.ReloadConfigFromMessage != PrinterTypeModel.ReloadConfigFromMessageEnum.None);
+                    ribbonButton_PrinterMoreSettings.Visible = (printer.PrinterType.ReloadConfigFromMessage != PrinterTypeModel.ReloadConfigFromMessageEnum.No);
                     ribbonButton_PrinterMoreSettings.Enabled = printer.IsFeatureSupported(PrinterFeatureEnum.GetMessageConfigurationExtInfo);
 
                     int maxXHitsSupported = printer.GetMaxXHitsSupported();
@@ -513,9 +513,9 @@ namespace NorleRio.Orion.UIMessageEditor
                     {
                         // default by Host Settings.MeasureUnit
                         MeasureUnitEnum unit = Host.Settings.MeasureUnit;
-                        if (unit == MeasureUnitEnum.inch) repeatLengthUnit = ribbonButton_RepeatLengthUnit_INCH;
-                        else if (unit == MeasureUnitEnum.cm) repeatLengthUnit = ribbonButton_RepeatLengthUnit_CM;
-                        else if (unit == MeasureUnitEnum.mm) repeatLengthUnit = ribbonButton_RepeatLengthUnit_MM;
+                        if (unit == MeasureUnitEnum.Inches) repeatLengthUnit = ribbonButton_RepeatLengthUnit_INCH;
+                        else if (unit == MeasureUnitEnum.Centimeters) repeatLengthUnit = ribbonButton_RepeatLengthUnit_CM;
+                        else if (unit == MeasureUnitEnum.Millimeters) repeatLengthUnit = ribbonButton_RepeatLengthUnit_MM;
                         // Outside repeat mode the length shows 0 in the host's default measure
                         // unit; any stored length is not displayed.
                         repeatLength = 0;
@@ -577,7 +577,7 @@ namespace NorleRio.Orion.UIMessageEditor
                 foreach (MessageModel.PrinterData.RasterModeEnum mode in Enum.GetValues(typeof(MessageModel.PrinterData.RasterModeEnum)))
                 {
                     // This raster mode is listed only when a host setting allows it.
-                    if (mode == MessageModel.PrinterData.RasterModeEnum.RS485_1 && !Host.Settings.AllowRasterMode9x7C) continue;
+                    if (mode == MessageModel.PrinterData.RasterModeEnum.CIJ_9x7C && !Host.Settings.AllowRasterMode9x7C) continue;
                     string s = MessageModel.PrinterData.GetRasterModeDispayString(mode);
                     RibbonButton rbtn = new RibbonButton(s);
                     rbtn.Tag = mode;

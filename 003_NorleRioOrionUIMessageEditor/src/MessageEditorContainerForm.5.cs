@@ -203,7 +203,7 @@ namespace NorleRio.Orion.UIMessageEditor
 
         private void ribbonButton_EntireLayoutView_Click(object sender, EventArgs e)
         {
-            _editor.ZoomTo(MessageViewZoomEnum.EntireLayoutView);
+            _editor.ZoomTo(MessageViewZoomEnum.WholeLayoutView);
         }
 
         #endregion

@@ -187,7 +187,7 @@ namespace NorleRio.Orion.UIMessageEditor
             // With a null sender every value stays 0 and is shown with the inch sign.
             if (sender != null)
             {
-                if (Host.Settings.MeasureUnit == MeasureUnitEnum.Inch)
+                if (Host.Settings.MeasureUnit == MeasureUnitEnum.Inches)
                 {
                     x = location.X;
                     y = location.Y;
@@ -196,7 +196,7 @@ namespace NorleRio.Orion.UIMessageEditor
                     decimals = 2;
                     unitSign = "\"";
                 }
-                else if (Host.Settings.MeasureUnit == MeasureUnitEnum.Millimeter)
+                else if (Host.Settings.MeasureUnit == MeasureUnitEnum.Millimeters)
                 {
                     // Incoming values are in inches, since the inch branch shows them unchanged.
                     // There are 25.4 mm per inch, so 1.5 in shows as "38.1 mm" with one decimal.
@@ -207,7 +207,7 @@ namespace NorleRio.Orion.UIMessageEditor
                     decimals = 1;
                     unitSign = " mm";
                 }
-                else if (Host.Settings.MeasureUnit == MeasureUnitEnum.Centimeter)
+                else if (Host.Settings.MeasureUnit == MeasureUnitEnum.Centimeters)
                 {
                     // There are 2.54 cm per inch, so 1.5 in shows as "3.81 cm" with two decimals.
                     x = location.X * 2.54;

@@ -277,7 +277,7 @@ namespace NorleRio.Orion.MessageConverter
 
       // Create a list of the Orion bitmap fonts
       // for the source printer type
-      var bitmapFontList = Host.FontManagerInstance.GetBitmapFontListForPrinterType(FontPrinterTypeEnum.EaglePZ4, false, false, 1024);
+      var bitmapFontList = Host.FontManagerInstance.GetBitmapFontListForPrinterType(FontPrinterTypeEnum.PZFont, false, false, 1024);
 
       // Create dictionaries of ImageMaster font names and their
       // Orion equivalents.
@@ -500,7 +500,7 @@ namespace NorleRio.Orion.MessageConverter
           }
           if (font == null)
           {
-            font = Host.FontManagerInstance.GetFont(fontFolderName, fontSize, FontTypeEnum.Windows);
+            font = Host.FontManagerInstance.GetFont(fontFolderName, fontSize, FontTypeEnum.TrueType);
           }
           if (font != null)
           {

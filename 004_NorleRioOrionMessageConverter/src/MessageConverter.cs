@@ -297,6 +297,116 @@ namespace NorleRio.Orion.MessageConverter
         }
 
         /// <summary>
+        /// Converts an ImageMaster message file into an Orion message for the print node. When the
+        /// file cannot be converted the reasons go into errors and null is returned; a barcode
+        /// type Orion has not is left out and reported in errors too. The elements' places and
+        /// heads are in the heads' "Message Data" lines, which are not read, so every element goes
+        /// on the print node's first printhead where the editor puts a new element (below the one
+        /// before). Bitmap text, dates, shifts and auto data are not converted.
+        /// </summary>
+        public MessageModel ConvertMessage(string file, PrintNodeModel printNode, List<string> errors)
+        {
+            LogData(String.Format(@"Converting ""{0}""", file), false);
+            LoadImageMasterMessage(file);
+            if (!ValidateImageMasterMessage(file, printNode, errors))
+            {
+                LogData(@"   Conversion canceled", true);
+                return null;
+            }
+
+            MessageModel message = CreateMessage(printNode, globalDataSettings.PrettyFileName);
+            try
+            {
+                PrintheadModel printhead = printNode.Substrates[0].Printheads[0];
+                List<PrinterModel> printerList = printNode.GetPrinters();
+                int printerIndex = printerList.IndexOf(printhead.Printer);
+                int printheadIndex = printerList[printerIndex].Printheads.IndexOf(printhead);
+                MessageModel.PrintheadData printheadData = message.GetPrintheadData(printhead);
+
+                // The validation has put the name of the matching Orion bitmap font in FontFileName.
+                List<IFont> bitmapFontList = Host.FontManagerInstance.GetBitmapFontListForPrinterType(FontPrinterTypeEnum.PZFont, false, false, 1024);
+                foreach (TextElement item in textList)
+                {
+                    TextElementModel element = CreateTextElement(message, printNode, printheadData.GetNextElementLocation(), printerIndex, printheadIndex);
+                    FontData fontData = new FontData();
+                    fontData.Font = bitmapFontList.Find(f => String.Equals(f.FontFileName, item.FontFileName, StringComparison.OrdinalIgnoreCase));
+                    double widthX;
+                    element.BeginBatchSetProperties();
+                    element.SetFontData(fontData);
+                    if (double.TryParse(item.TextWidth, out widthX)) element.WidthX = widthX;
+                    element.Data = item.TextData;
+                    element.EndBatchSetProperties();
+                    printheadData.UpdateLastCreateElementBound(element);
+                    LogData(String.Format(@"   Text #{0} converted", item.Index), false);
+                }
+
+                List<CounterElement> counters = new List<CounterElement>(counterList);
+                if (dailyCounterElement != null) counters.Add(dailyCounterElement);
+                foreach (CounterElement item in counters)
+                {
+                    CounterElementModel element = CreateCounterElement(message, printNode, printheadData.GetNextElementLocation(), printerIndex, printheadIndex);
+                    element.BeginBatchSetProperties();
+                    element.Stop = item.Stop;
+                    element.Start = item.Start;
+                    element.Step = item.Step;
+                    element.Current = item.Current;
+                    element.Direction = (item.Direction == "DN") ? CounterElementDirectionEnum.Down : CounterElementDirectionEnum.Up;
+                    element.Padding = (item.LeadingCharacter == "ZERO") ? PaddingEnum.Zero : PaddingEnum.None;
+                    element.EndBatchSetProperties();
+                    printheadData.UpdateLastCreateElementBound(element);
+                    LogData(String.Format(@"   Counter #{0} converted", item.Index), false);
+                }
+
+                // Barcodes the printer draws and barcodes ImageMaster sent as bitmaps both become
+                // Orion barcodes.
+                var barcodes = dynamicBarcodeList.Select(b => new { b.Index, b.Type, b.Data, b.Height, b.NarrowBar, b.Ratio, b.SpreadFactor })
+                    .Concat(bitmapBarcodeList.Select(b => new { b.Index, b.Type, b.Data, b.Height, b.NarrowBar, b.Ratio, b.SpreadFactor }));
+                foreach (var item in barcodes)
+                {
+                    BarcodeSymbologyEnum symbology = BarcodeElementModel.BarcodeSymbologyStringToEnum(item.Type);
+                    if (symbology == BarcodeSymbologyEnum.Unknown)
+                    {
+                        LogData(String.Format(@"   Barcode #{0}: Error - {1}", item.Index, ThisUtils.GetResourceString("MESSAGECONVERTER_BARCODE_NOT_SUPPORTED", item.Type)), false);
+                        errors.Add(ThisUtils.GetResourceString("MESSAGECONVERTER_BARCODE_NOT_SUPPORTED", item.Type));
+                        continue;
+                    }
+                    BarcodeElementModel element = CreateBarcodeElement(message, printNode, printheadData.GetNextElementLocation(), printerIndex, printheadIndex);
+                    double ratio;
+                    element.BeginBatchSetProperties();
+                    element.BarcodeSymbology = symbology;
+                    element.Data = item.Data;
+                    element.BarcodeHeight = item.Height;
+                    element.BarcodeNarrowBar = item.NarrowBar;
+                    if (double.TryParse(item.Ratio, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out ratio)) element.BarcodeRatio = ratio;
+                    element.BarcodeSpreadFactor = item.SpreadFactor;
+                    element.EndBatchSetProperties();
+                    printheadData.UpdateLastCreateElementBound(element);
+                    LogData(String.Format(@"   Barcode #{0} converted", item.Index), false);
+                }
+
+                // The validation has put the file it found in FoundGraphic.
+                foreach (GraphicElement item in graphicList)
+                {
+                    GraphicElementModel element = CreateGraphicElement(message, printNode, printheadData.GetNextElementLocation(), printerIndex, printheadIndex);
+                    element.BeginBatchSetProperties();
+                    element.KeepAspectRatio = true;
+                    element.SourceGraphicFileNameHint = item.FoundGraphic;
+                    element.EndBatchSetProperties();
+                    printheadData.UpdateLastCreateElementBound(element);
+                    LogData(String.Format(@"   Graphic #{0} converted", item.Index), false);
+                }
+            }
+            catch (Exception)
+            {
+                message.Close();
+                LogData(@"   Conversion failed", true);
+                throw;
+            }
+            LogData(@"   Conversion complete", true);
+            return message;
+        }
+
+        /// <summary>
         /// used to create new message and make initialized as print node.
         /// </summary>
         /// <param name="printNode">PrintNodeModel used to initialize the message model.</param>
@@ -343,7 +453,7 @@ namespace NorleRio.Orion.MessageConverter
                 // is used, and an empty list leaves the font null.
                 if (printheadType.IsDODPrinthead())
                 {
-                    List<IFont> fontList = Host.FontManagerInstance.GetBitmapFontListForPrinterType(FontPrinterTypeEnum.DOD, false, false, printheadData.Printhead.Jets);
+                    List<IFont> fontList = Host.FontManagerInstance.GetBitmapFontListForPrinterType(FontPrinterTypeEnum.DODFont, false, false, printheadData.Printhead.Jets);
                     // The built-in default file name depends on whether the printhead type also
                     // reports itself as CIJ.
                     fontFileName = Host.Settings.GetOption("User.DefaultText", "DOD Font File", printheadType.IsCIJPrinthead() ? "CIJ_6x7.DOD" : "7x7.DOD");
@@ -391,10 +501,10 @@ namespace NorleRio.Orion.MessageConverter
                             //
                             fontFileName = fontFileName.Substring(2);
 
-                            font = Host.FontManagerInstance.GetFont(fontFileName, defaultJetHeight, FontTypeEnum.DOD);
+                            font = Host.FontManagerInstance.GetFont(fontFileName, defaultJetHeight, FontTypeEnum.Native);
                             if (font == null)
                             {
-                                font = Host.FontManagerInstance.GetFont(fontFileName, defaultJetHeight, FontTypeEnum.CIJ);
+                                font = Host.FontManagerInstance.GetFont(fontFileName, defaultJetHeight, FontTypeEnum.Native);
                             }
                             if (font == null)
                             {
@@ -496,7 +606,7 @@ namespace NorleRio.Orion.MessageConverter
                 // so text elements always start at width 1.0.
                 retElement.WidthX = 1.0d;   // add default value.
                 retElement.Data = retElement.DefaultData;
-                retElement.Alignment = ElementAlignmentEnum.Top_Right;
+                retElement.Alignment = ElementAlignmentEnum.TopRight;
                 // Use pixel solution.
                 retElement.Location = location;
                 printheadData.AddElement(retElement, true);
@@ -536,8 +646,8 @@ namespace NorleRio.Orion.MessageConverter
                 // value so the first print shows the start value.
                 UInt32 startValue = (uint)Host.Settings.GetIntOption("User.DefaultCounter", "Start Value", 1);
                 SetDefaultFont(retElement);
-                retElement.Format = CounterElementDataFormatEnum.NormalFormat;
-                retElement.Alignment = ElementAlignmentEnum.Top_Right;
+                retElement.Format = CounterElementDataFormatEnum.Numeric;
+                retElement.Alignment = ElementAlignmentEnum.TopRight;
                 retElement.Start = startValue;
                 retElement.Current = startValue;
                 // Use pixel solution.
@@ -579,7 +689,7 @@ namespace NorleRio.Orion.MessageConverter
                 SetDefaultFont(retElement);
                 retElement.Format = OrionConfigHelper.SpecialNormalDateStringStyles[0];
                 retElement.WidthX = 1.0d;
-                retElement.Alignment = ElementAlignmentEnum.Top_Right;
+                retElement.Alignment = ElementAlignmentEnum.TopRight;
                 // Midnight handling follows the host's global setting rather than anything in the
                 // source message.
                 retElement.Midnight24 = Host.Settings.MidnightAs2400;
@@ -675,7 +785,7 @@ namespace NorleRio.Orion.MessageConverter
             {
                 retElement = new ShiftElementModel(printheadData);
                 SetDefaultFont(retElement);
-                retElement.Alignment = ElementAlignmentEnum.Top_Right;
+                retElement.Alignment = ElementAlignmentEnum.TopRight;
                 retElement.WidthX = 1.0d;
                 // Use pixel solution.
                 retElement.Location = location;
@@ -783,7 +893,7 @@ namespace NorleRio.Orion.MessageConverter
             {
                 // Graphic elements get no font, only alignment and location.
                 retElement = new GraphicElementModel(printheadData);
-                retElement.Alignment = ElementAlignmentEnum.Top_Right;
+                retElement.Alignment = ElementAlignmentEnum.TopRight;
                 // Use pixel solution.
                 retElement.Location = location;
                 printheadData.AddElement(retElement, true);

@@ -153,7 +153,7 @@ namespace NorleRio.Orion.MessageConverter
                 }
                 clockDtElement.FirstWeekdayNumber = 0;
 
-                clockDtElement.Alignment = ElementAlignmentEnum.Default;
+                clockDtElement.Alignment = ElementAlignmentEnum.TopLeft;
                 clockDtElement.Midnight24 = Host.Settings.MidnightAs2400;
                 clockDtElement.Name = clockData.ClockIndex.ToString();
                 // The element is hidden because it is shown only through its embedded id in the
@@ -415,7 +415,7 @@ namespace NorleRio.Orion.MessageConverter
             // Defaults to 1 when no third parameter is given. An explicit 0 stays 0 and skips
             // conversion below.
             int lineSpace = 1;
-            ElementAlignmentEnum alignment = ElementAlignmentEnum.TopLeftXCenterY;
+            ElementAlignmentEnum alignment = ElementAlignmentEnum.TopLeft;
 
             if (cmd.ParameterCount > 0)
                 width = ZPLContext.ParamToInt(cmd.Parameters[0], 0);
@@ -433,11 +433,11 @@ namespace NorleRio.Orion.MessageConverter
                 // Any other value, including "L" or an empty parameter, keeps the top-left
                 // alignment.
                 if (cmd.Parameters[3] == "C")
-                    alignment = ElementAlignmentEnum.TopXCenterY;
+                    alignment = ElementAlignmentEnum.TopCenter;
                 else if (cmd.Parameters[3] == "R")
-                    alignment = ElementAlignmentEnum.TopRightXCenterY;
+                    alignment = ElementAlignmentEnum.TopRight;
                 else if (cmd.Parameters[3] == "J") //Justified
-                    alignment = ElementAlignmentEnum.TopJustifiedXCenterY;
+                    alignment = ElementAlignmentEnum.TopJustify;
             }
 
             if (lineSpace > 0)
@@ -518,7 +518,7 @@ namespace NorleRio.Orion.MessageConverter
                 staticText.BeginBatchSetProperties();
                 staticText.Data = data;
                 staticText.SetFontData(defFontData);
-                staticText.Alignment = ElementAlignmentEnum.Default;
+                staticText.Alignment = ElementAlignmentEnum.TopLeft;
                 staticText.WidthX = defFontWidthFactor;
                 staticText.Rotation = (int)_context.OrionRotation;
                 staticText.EndBatchSetProperties();
@@ -640,17 +640,17 @@ namespace NorleRio.Orion.MessageConverter
                     long cmdValue = 0;
                     long curValue = 0;
                     bool lowerCase = char.IsLower(maskList[i][0]);
-                    CounterElementDataFormatEnum dataFormat = CounterElementDataFormatEnum.Decimal;
+                    CounterElementDataFormatEnum dataFormat = CounterElementDataFormatEnum.Numeric;
                     switch (maskList[i][0])
                     {
                         case 'D':
                         case 'd':
-                            dataFormat = CounterElementDataFormatEnum.Decimal;
+                            dataFormat = CounterElementDataFormatEnum.Numeric;
                             defaultChar = '9';
                             break;
                         case 'H':
                         case 'h':
-                            dataFormat = CounterElementDataFormatEnum.Hexadecimal;
+                            dataFormat = CounterElementDataFormatEnum.Hex;
                             defaultChar = 'F';
                             break;
                         case 'O':
@@ -665,7 +665,7 @@ namespace NorleRio.Orion.MessageConverter
                             break;
                         case 'n':
                         case 'N':
-                            dataFormat = CounterElementDataFormatEnum.AlphaNumericExcludeVowel;
+                            dataFormat = CounterElementDataFormatEnum.AlphaNumeric;
                             defaultChar = 'Z';
                             break;
                         default:
@@ -698,7 +698,7 @@ namespace NorleRio.Orion.MessageConverter
                     newElement.Direction = direction;
                     newElement.Format = dataFormat;
                     newElement.LowerCase = lowerCase;
-                    newElement.Padding = PaddingEnum.Left0;
+                    newElement.Padding = PaddingEnum.Zero;
                     // A down counter runs from max to 0, and an up counter from 0 to max.
                     if (direction == CounterElementDirectionEnum.Up)
                     {
@@ -860,12 +860,12 @@ namespace NorleRio.Orion.MessageConverter
                 staticText.BeginBatchSetProperties();
                 staticText.SetFontData(fontData);
                 staticText.WidthX = fontWidthFactor;
-                staticText.ElementType = ElementTypeEnum.Sequential;
+                staticText.ElementType = ElementTypeEnum.AutoData;
                 staticText.AutoDataIndex = n;
                 staticText.AutoDataLength = Host.Settings.ZplAutoDataLength;
                 // "1234" is a placeholder that the automatic data source replaces at print time.
                 staticText.Data = "1234";
-                staticText.Alignment = ElementAlignmentEnum.Default;
+                staticText.Alignment = ElementAlignmentEnum.TopLeft;
                 staticText.Rotation = (int)_context.OrionRotation;
                 staticText.Name = name;
                 staticText.EndBatchSetProperties();
@@ -874,7 +874,7 @@ namespace NorleRio.Orion.MessageConverter
             else
             {
                 element.BeginBatchSetProperties();
-                element.ElementType = ElementTypeEnum.Sequential;
+                element.ElementType = ElementTypeEnum.AutoData;
                 // Applied to the existing element as well, so ^FN after ^FB or a barcode turns
                 // that element into a variable field.
                 element.AutoDataIndex = n;

@@ -220,7 +220,7 @@ namespace NorleRio.Orion.MessageConverter
                     {
                         // In aspect-ratio mode the graphic's rendered bitmap size replaces the
                         // zero width; KeepAspectRatio is turned off so that explicit size is kept.
-                        Size s = g.GetBitmapForDisplay(ElementDisplayFormatEnum.LeadNonInterlace, false).Size;
+                        Size s = g.GetBitmapForDisplay(ElementDisplayFormatEnum.RealData, false).Size;
                         g.KeepAspectRatio = false;
                         g.GraphicSize = _context.GetOrionMakeupSize(s);
                     }

@@ -338,19 +338,19 @@ namespace NorleRio.Orion.MessageConverter
                 switch (mask)
                 {
                     case 'D':
-                        maxWidth = CounterElementModel.GetMaxCounterWidth(CounterElementDataFormatEnum.NumericFormat);
+                        maxWidth = CounterElementModel.GetMaxCounterWidth(CounterElementDataFormatEnum.Numeric);
                         break;
                     case 'H':
-                        maxWidth = CounterElementModel.GetMaxCounterWidth(CounterElementDataFormatEnum.HexaFormat);
+                        maxWidth = CounterElementModel.GetMaxCounterWidth(CounterElementDataFormatEnum.Hex);
                         break;
                     case 'O':
-                        maxWidth = CounterElementModel.GetMaxCounterWidth(CounterElementDataFormatEnum.OctalFormat);
+                        maxWidth = CounterElementModel.GetMaxCounterWidth(CounterElementDataFormatEnum.Octal);
                         break;
                     case 'A':
-                        maxWidth = CounterElementModel.GetMaxCounterWidth(CounterElementDataFormatEnum.AlphaFormat);
+                        maxWidth = CounterElementModel.GetMaxCounterWidth(CounterElementDataFormatEnum.Alpha);
                         break;
                     case 'N':
-                        maxWidth = CounterElementModel.GetMaxCounterWidth(CounterElementDataFormatEnum.AlphaNumericFormat);
+                        maxWidth = CounterElementModel.GetMaxCounterWidth(CounterElementDataFormatEnum.AlphaNumeric);
                         break;
                     case '%':
                         // A '%' run is never split, because it is not a counter.
@@ -676,7 +676,7 @@ namespace NorleRio.Orion.MessageConverter
                 // saved and restored.
                 int autoDataIndex = element.AutoDataIndex;
                 printhead.AddElement(element, false);
-                if (autoDataIndex > 0 && element.ElementType == ElementTypeEnum.Counter)
+                if (autoDataIndex > 0 && element.ElementType == ElementTypeEnum.Variable)
                 {
                     element.AutoDataIndex = autoDataIndex;
                 }
@@ -924,7 +924,7 @@ namespace NorleRio.Orion.MessageConverter
                 {
                     // is Octal counter
                     dataType = 'O';
-                    maxWidth = CounterElementModel.GetMaxCounterWidth(CounterElementDataFormatEnum.OctalFormat);
+                    maxWidth = CounterElementModel.GetMaxCounterWidth(CounterElementDataFormatEnum.Octal);
                     // extend counter start & end
                     while (guessStart > checkStartPos && guessEnd - guessStart < maxWidth)
                     {
@@ -956,7 +956,7 @@ namespace NorleRio.Orion.MessageConverter
                 {
                     // is Numeric counter
                     dataType = 'D';
-                    maxWidth = CounterElementModel.GetMaxCounterWidth(CounterElementDataFormatEnum.NumericFormat);
+                    maxWidth = CounterElementModel.GetMaxCounterWidth(CounterElementDataFormatEnum.Numeric);
 
                     // extend counter start & end
                     while (guessStart > checkStartPos && guessEnd - guessStart < maxWidth)
@@ -987,7 +987,7 @@ namespace NorleRio.Orion.MessageConverter
                 {
                     // is Hexdecimal counter
                     dataType = 'H';
-                    maxWidth = CounterElementModel.GetMaxCounterWidth(CounterElementDataFormatEnum.HexaFormat);
+                    maxWidth = CounterElementModel.GetMaxCounterWidth(CounterElementDataFormatEnum.Hex);
                     // extend counter start & end
                     while (guessStart > checkStartPos && guessEnd - guessStart < maxWidth)
                     {
@@ -1017,7 +1017,7 @@ namespace NorleRio.Orion.MessageConverter
                 {
                     // is alphabetical counter
                     dataType = 'A';
-                    maxWidth = CounterElementModel.GetMaxCounterWidth(CounterElementDataFormatEnum.AlphaFormat);
+                    maxWidth = CounterElementModel.GetMaxCounterWidth(CounterElementDataFormatEnum.Alpha);
                     // extend counter start & end
                     while (guessStart > checkStartPos && guessEnd - guessStart < maxWidth)
                     {
@@ -1047,7 +1047,7 @@ namespace NorleRio.Orion.MessageConverter
                 {
                     // is alpha-numerical counter
                     dataType = 'N';
-                    maxWidth = CounterElementModel.GetMaxCounterWidth(CounterElementDataFormatEnum.AlphaNumericFormat);
+                    maxWidth = CounterElementModel.GetMaxCounterWidth(CounterElementDataFormatEnum.AlphaNumeric);
                     // extend counter start & end
                     while (guessStart > checkStartPos && guessEnd - guessStart < maxWidth)
                     {

@@ -770,7 +770,7 @@ namespace NorleRio.Orion.MessageConverter
                     }
                     //orion auto scale trueType font when have proper width,
                     //so need uniform it, like orion use 14, ZPL will calc width=16, so orion should be 16 to browse and printing by Orion
-                    if (font.FontType == FontTypeEnum.TTF)
+                    if (font.FontType == FontTypeEnum.TrueType)
                     {
                         // Only TTF fonts get the dpi aspect makeup.
                         widthX = this.GetOrionMakeupWidthX(widthX);

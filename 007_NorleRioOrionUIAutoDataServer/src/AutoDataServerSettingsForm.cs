@@ -734,7 +734,7 @@ namespace NorleRio.Orion.UIAutoDataServer
             excludedMessage = _message.MessageName;
          }
 
-         if (Host.PrintNodePanelInstance.SelectMessage(printNodeSource, ThisUtils.GetResourceString("AUTODATA_SERVER_SELECT_TEMPLATE_MESSAGE_TITLE"), false, false, excludedMessage, ref selectedPrintNodeId, ref messages)) {
+         if (Host.PrintNodePanelInstance.SelectMessage(printNodeSource, ThisUtils.GetResourceString("AUTODATA_SERVER_SELECT_TEMPLATE_MESSAGE_TITLE"), false, false, excludedMessage, out selectedPrintNodeId, out messages)) {
             string selectedMessageFullName = string.Empty;
 
             try {

@@ -970,7 +970,7 @@ namespace NorleRio.Orion.UI
                     {
                         // do nothing
                     }
-                    else if (configModifiedStatus == PrinterConfigurationModel.ModifiedStatusEnum.UnknownStatus)
+                    else if (configModifiedStatus == PrinterConfigurationModel.ModifiedStatusEnum.Unknown)
                     {
                         ApplyConfig(printer);
                         isConfigurationReloaded = true;

@@ -63,7 +63,7 @@ namespace NorleRio.Orion.UI
                     // For image elements only, the copy receives a new auto-data index from its
                     // new printer. The index is derived from the source's index, so serial
                     // numbering continues on that printer.
-                    if (_sourceElements[i].ElementType == ElementTypeEnum.Image && _sourceElements[i].PrintheadData.PrinterData != _duplicatedElements[i].PrintheadData.PrinterData)
+                    if (_sourceElements[i].ElementType == ElementTypeEnum.AutoData && _sourceElements[i].PrintheadData.PrinterData != _duplicatedElements[i].PrintheadData.PrinterData)
                     {
                         //This element has been moved to a different head. Maintain its serial number
                         _duplicatedElements[i].AutoDataIndex = _duplicatedElements[i].PrintheadData.PrinterData.GetNextAutoDataIndex(_sourceElements[i].AutoDataIndex);

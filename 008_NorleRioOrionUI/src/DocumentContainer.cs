@@ -448,7 +448,7 @@ namespace NorleRio.Orion.UI
                 if (page.Tag != null)
                 {
                     IDocument doc = page.Tag as IDocument;
-                    if (doc.GetDocumentType() == docType) list.Add(doc);
+                    if (docType == DocumentTypeEnum.All || doc.GetDocumentType() == docType) list.Add(doc);
                 }
             }
             return list;

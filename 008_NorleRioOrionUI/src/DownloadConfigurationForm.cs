@@ -364,7 +364,7 @@ namespace NorleRio.Orion.UI
                             }
 
                             // clear changed status
-                            if (!PrinterConfigurationModel.SetConfigFileModifiedStatus(fi.FullName, PrinterConfigurationModel.ModifiedStatusEnum.UpToDate))
+                            if (!PrinterConfigurationModel.SetConfigFileModifiedStatus(fi.FullName, PrinterConfigurationModel.ModifiedStatusEnum.Synchronized))
                             {
                                 throw (new Exception("Failed to update sync flag for printer configuration file."));
                             }

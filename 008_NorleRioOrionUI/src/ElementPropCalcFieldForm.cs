@@ -220,7 +220,7 @@ namespace NorleRio.Orion.UI
                 else this._groupSeparator = this.groupSepComboBox.Text;
                 this._groupSeparator = String.Empty;
 
-                String _input = this._element.GetDisplayData(this._formula, ElementDisplayFormatEnum.Print);
+                String _input = this._element.GetDisplayData(this._formula, ElementDisplayFormatEnum.RealData);
                 if (String.IsNullOrEmpty(_input)) _input = @"1234.56789";
                 Exception _ex = null;
                 this.previewTextBox.Text = this.EvaluateAndOutput(_input, out _ex);
@@ -263,7 +263,7 @@ namespace NorleRio.Orion.UI
         private void UpdatePreviewData()
         {
             if (this._setUIData || this._element == null) return;
-            String _input = this._element.GetDisplayData(this.formulaTextBox.Text, ElementDisplayFormatEnum.Print);
+            String _input = this._element.GetDisplayData(this.formulaTextBox.Text, ElementDisplayFormatEnum.RealData);
             if (String.IsNullOrEmpty(_input)) _input = "12345.6789";
             this.GetUIData(false);
         }

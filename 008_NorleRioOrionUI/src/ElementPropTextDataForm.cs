@@ -165,7 +165,7 @@ namespace NorleRio.Orion.UI
 
             if (_textElement != null)
             {
-                string realData = _textElement.GetDisplayData(textData, ElementDisplayFormatEnum.WithoutMaskFormat, null);
+                string realData = _textElement.GetDisplayData(textData, ElementDisplayFormatEnum.RealData, null);
 
                 originalDataTextBox.Text = FormatRealData(realData);
 
@@ -188,7 +188,7 @@ namespace NorleRio.Orion.UI
             string rawText = GetTextData();
             if (_textElement != null)
             {
-                string realData = _textElement.GetDisplayData(rawText, ElementDisplayFormatEnum.WithoutMaskFormat);
+                string realData = _textElement.GetDisplayData(rawText, ElementDisplayFormatEnum.RealData);
 
                 //Check whether the element contain too many newline charaters
                 bool tooManyNewLine = IsTooManyNewLineCharacter(realData);
@@ -238,7 +238,7 @@ namespace NorleRio.Orion.UI
 
                         if (elementHeight > 0)
                         {
-                            string realData = _textElement.GetDisplayData(rawText, ElementDisplayFormatEnum.WithoutMaskFormat);
+                            string realData = _textElement.GetDisplayData(rawText, ElementDisplayFormatEnum.RealData);
 
                             // One is added on top of the counted line breaks, so this counts lines
                             // rather than breaks. Two or fewer lines are never rejected.
@@ -322,11 +322,11 @@ namespace NorleRio.Orion.UI
 
             if (textElement != null)
             {
-                multilineElementType = !((textElement.ElementType != ElementTypeEnum.Parameter
+                multilineElementType = !((textElement.ElementType != ElementTypeEnum.Static
                                         || textElement is DatetimeElementModel) &&
-                                        (textElement.ElementType != ElementTypeEnum.Datetime_MachineScan &&
-                                        textElement.ElementType != ElementTypeEnum.Datetime_MachineSystem &&
-                                        textElement.ElementType != ElementTypeEnum.Parameter_Subtype5)) || textElement is ParaTextElementModel;
+                                        (textElement.ElementType != ElementTypeEnum.UserData &&
+                                        textElement.ElementType != ElementTypeEnum.AutoData &&
+                                        textElement.ElementType != ElementTypeEnum.DatabaseField)) || textElement is ParaTextElementModel;
             }
 
             return multilineElementType;
@@ -420,7 +420,7 @@ namespace NorleRio.Orion.UI
                 //Check whether the element contain too many newline charaters
                 if (_textElement != null )
                 {
-                    string realData = _textElement.GetDisplayData(_data, ElementDisplayFormatEnum.WithoutMaskFormat, null);
+                    string realData = _textElement.GetDisplayData(_data, ElementDisplayFormatEnum.RealData, null);
                     if (IsTooManyNewLineCharacter(realData))
                     {
                         errorMessage = ThisUtils.GetResourceString("ELEMPROP_TEXTDATA_ERROR_TOOMANYNEWLINES");
@@ -474,7 +474,7 @@ namespace NorleRio.Orion.UI
 
                 //The text data before masking
                 string textData = GetTextData();
-                string realData = _textElement.GetDisplayData(textData, ElementDisplayFormatEnum.WithoutMaskFormat, null);
+                string realData = _textElement.GetDisplayData(textData, ElementDisplayFormatEnum.RealData, null);
 
                 //Excluding {r},{R},{c},{C},{d:code}, etc.
                 if (!_textElement.ValidateMaskFormat(realData, maskFormat, warnings))
@@ -609,21 +609,21 @@ namespace NorleRio.Orion.UI
         /// </summary>
         private ElementAlignmentEnum GetTextJustification()
         {
-            ElementAlignmentEnum elementAlignment = ElementAlignmentEnum.Left;
+            ElementAlignmentEnum elementAlignment = ElementAlignmentEnum.TopLeft;
 
-            if (leftJustifiedRadioButton.Checked) elementAlignment = ElementAlignmentEnum.Left;
-            else if (centerJustifiedRadioButton.Checked) elementAlignment = ElementAlignmentEnum.Center;
-            else if (rightJustifiedRadioButton.Checked) elementAlignment = ElementAlignmentEnum.Right;
-            else if (textJustifyRadioButton.Checked) elementAlignment = ElementAlignmentEnum.TextJustify;
+            if (leftJustifiedRadioButton.Checked) elementAlignment = ElementAlignmentEnum.TopLeft;
+            else if (centerJustifiedRadioButton.Checked) elementAlignment = ElementAlignmentEnum.TopCenter;
+            else if (rightJustifiedRadioButton.Checked) elementAlignment = ElementAlignmentEnum.TopRight;
+            else if (textJustifyRadioButton.Checked) elementAlignment = ElementAlignmentEnum.TopJustify;
 
             if (!textJustifyGroupBox.Enabled)
             {
-                elementAlignment = ElementAlignmentEnum.NoNeedToFormat;
+                elementAlignment = ElementAlignmentEnum.TopLeft;
             }
 
-            if (elementAlignment == ElementAlignmentEnum.Left)
+            if (elementAlignment == ElementAlignmentEnum.TopLeft)
             {
-                elementAlignment = ElementAlignmentEnum.NoNeedToFormat;
+                elementAlignment = ElementAlignmentEnum.TopLeft;
             }
 
             return elementAlignment;
@@ -635,18 +635,18 @@ namespace NorleRio.Orion.UI
         /// </summary>
         private void SetTextJustification(ElementAlignmentEnum alignemnt)
         {
-            if (alignemnt == ElementAlignmentEnum.Left
-                    || alignemnt == ElementAlignmentEnum.ForceJustifyLeft
-                    || alignemnt == ElementAlignmentEnum.DefaultJustifyLeft) leftJustifiedRadioButton.Checked = true;
-            else if (alignemnt == ElementAlignmentEnum.Right
-                    || alignemnt == ElementAlignmentEnum.ForceJustifyRight
-                    || alignemnt == ElementAlignmentEnum.DefaultJustifyRight) rightJustifiedRadioButton.Checked = true;
-            else if (alignemnt == ElementAlignmentEnum.Center
-                    || alignemnt == ElementAlignmentEnum.ForceJustifyCenter
-                    || alignemnt == ElementAlignmentEnum.DefaultJustifyCenter) centerJustifiedRadioButton.Checked = true;
-            else if (alignemnt == ElementAlignmentEnum.TextJustify
-                    || alignemnt == ElementAlignmentEnum.ForceTextJustify
-                    || alignemnt == ElementAlignmentEnum.DefaultTextJustify) textJustifyRadioButton.Checked = true;
+            if (alignemnt == ElementAlignmentEnum.TopLeft
+                    || alignemnt == ElementAlignmentEnum.MiddleLeft
+                    || alignemnt == ElementAlignmentEnum.BottomLeft) leftJustifiedRadioButton.Checked = true;
+            else if (alignemnt == ElementAlignmentEnum.TopRight
+                    || alignemnt == ElementAlignmentEnum.MiddleRight
+                    || alignemnt == ElementAlignmentEnum.BottomRight) rightJustifiedRadioButton.Checked = true;
+            else if (alignemnt == ElementAlignmentEnum.TopCenter
+                    || alignemnt == ElementAlignmentEnum.MiddleCenter
+                    || alignemnt == ElementAlignmentEnum.BottomCenter) centerJustifiedRadioButton.Checked = true;
+            else if (alignemnt == ElementAlignmentEnum.TopJustify
+                    || alignemnt == ElementAlignmentEnum.MiddleJustify
+                    || alignemnt == ElementAlignmentEnum.BottomJustify) textJustifyRadioButton.Checked = true;
             else leftJustifiedRadioButton.Checked = true;
         }
 

@@ -160,7 +160,7 @@ namespace NorleRio.Orion.UI
 		{
 			fontTypeComboBox.Items.Clear();
 
-			List<IFont> fontList = Host.FontManagerInstance.GetFontList(FontTypeEnum.FONT_TYPE_TRUETYPE);
+			List<IFont> fontList = Host.FontManagerInstance.GetFontList(FontTypeEnum.TrueType);
 			for (int i = 0; i < fontList.Count; i++)
 			{
 				fontTypeComboBox.Items.Add(fontList[i].FontFaceName);
@@ -268,7 +268,7 @@ namespace NorleRio.Orion.UI
 			if (fontTypeComboBox.SelectedIndex >= 0)
 			{
 				string fontFaceName = fontTypeComboBox.SelectedItem.ToString();
-				selectedFont = Host.FontManagerInstance.GetFont(fontFaceName, 0, FontTypeEnum.FONT_TYPE_TRUETYPE);
+				selectedFont = Host.FontManagerInstance.GetFont(fontFaceName, 0, FontTypeEnum.TrueType);
 			}
 
 			return selectedFont;

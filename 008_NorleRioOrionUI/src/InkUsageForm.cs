@@ -254,7 +254,7 @@ namespace NorleRio.Orion.UI
                             if (bmp != null)
                             {
                                 int maxRowCount = 0;
-                                count = MonoBitmapDotMatrixHelper.GetMonoBitmapBlackPixelCount(bmp,(byte)0,true,ref maxRowCount);
+                                count = MonoBitmapDotMatrixHelper.GetMonoBitmapBlackPixelCount(bmp,(byte)0,true,out maxRowCount);
                                 // Each dot is fired MultipleHits times, so both counts are scaled
                                 // by it.
                                 bmpDotCounts[0] = multipleHit * count;
@@ -273,7 +273,7 @@ namespace NorleRio.Orion.UI
                                     {
                                         b = (byte)~b;
                                     }
-                                    count = MonoBitmapDotMatrixHelper.GetMonoBitmapBlackPixelCount(bmp,b,true,ref maxRowCount);
+                                    count = MonoBitmapDotMatrixHelper.GetMonoBitmapBlackPixelCount(bmp,b,true,out maxRowCount);
                                     bmpDotCounts[1] = multipleHit * count;
                                     bmpDotMaxRowCounts[1] = multipleHit * maxRowCount;
                                 }

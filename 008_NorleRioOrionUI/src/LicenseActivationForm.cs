@@ -442,7 +442,7 @@ namespace NorleRio.Orion.UI
             else
             {
                 bool skipDeactivation;
-                switch (NLSV10LicenseHelper.GetActivationMethod())
+                switch ((NLSActivationMethodEnum)NLSV10LicenseHelper.GetActivationMethod())
                 {
                     case NLSActivationMethodEnum.Online:
                     case NLSActivationMethodEnum.Offline:

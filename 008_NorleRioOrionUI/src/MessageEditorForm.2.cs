@@ -493,7 +493,7 @@ namespace NorleRio.Orion.UI
 
                 SetDefaultFont(element);
 
-                element.Format = CounterElementDataFormatEnum.Integer;
+                element.Format = CounterElementDataFormatEnum.Numeric;
                 element.Alignment = ElementAlignmentEnum.TopLeft;
                 element.Start = start;
                 element.Current = start;
@@ -541,7 +541,7 @@ namespace NorleRio.Orion.UI
                 // used. An empty list leaves the font null and ends in the exception below.
                 if (type.IsDODPrinthead())
                 {
-                    var fonts = Host.FontManagerInstance.GetBitmapFontListForPrinterType(FontPrinterTypeEnum.DOD, phr.NativeDynamicFontOnly, phr.FixedWidthDynamicFontOnly, ph.Printhead.Jets);
+                    var fonts = Host.FontManagerInstance.GetBitmapFontListForPrinterType(FontPrinterTypeEnum.DODFont, phr.NativeDynamicFontOnly, phr.FixedWidthDynamicFontOnly, ph.Printhead.Jets);
                     if (type.IsCIJPrinthead())
                     {
                         fileName = Host.Settings.CIJFontFile;
@@ -588,13 +588,13 @@ namespace NorleRio.Orion.UI
                         {
                             fileName = fileName.Substring(2);
 
-                            font = Host.FontManagerInstance.GetFont(fileName, height, FontTypeEnum.Outline);
+                            font = Host.FontManagerInstance.GetFont(fileName, height, FontTypeEnum.Native);
 
                             if (font == null)
-                                font = Host.FontManagerInstance.GetFont(fileName, height, FontTypeEnum.TTFMonochrome);
+                                font = Host.FontManagerInstance.GetFont(fileName, height, FontTypeEnum.Custom);
 
                             if (font == null)
-                                font = Host.FontManagerInstance.GetFont(fileName, height, FontTypeEnum.Vector14SegmentsBlock);
+                                font = Host.FontManagerInstance.GetFont(fileName, height, FontTypeEnum.UserDefined);
 
                             if (font != null)
                             {

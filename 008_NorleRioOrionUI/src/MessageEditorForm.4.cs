@@ -408,7 +408,7 @@ namespace NorleRio.Orion.UI
                                 // Scaling applies only when the source head type is known and
                                 // differs from the target type, compared ignoring case. Otherwise
                                 // the element is only moved.
-                                if (scaleMode != MessageAutoScaleModeEnum.None &&  pt != null && 
+                                if (scaleMode != MessageAutoScaleModeEnum.AutoScaleOff &&  pt != null && 
                                     !phType.Equals(targetPrintheadData.Printhead.PrintheadTypeId, StringComparison.InvariantCultureIgnoreCase))
                                 {
                                     float dpiX = phProp.GetFloatProperty("DpiX", pt.DpiX);

@@ -43,7 +43,7 @@ namespace NorleRio.Orion.UI
                 // Turning verification on clears every existing external verification and squid
                 // check element on the same printer first. This leaves the chosen element as the
                 // only one of its kind on that printer.
-                if (selection != ElementModel.ExternalVerificationEnum.ExternalVerificationNone)
+                if (selection != ElementModel.ExternalVerificationEnum.None)
                 {
                     PrinterModel printer = element.PrintheadData.PrinterData.Printer;
                     MessageModel.PrintheadData printheadData = element.PrintheadData;
@@ -60,7 +60,7 @@ namespace NorleRio.Orion.UI
 
                         //The element type will be changed from SM to EV
                         foreach (ElementModel element1 in externVerifyEleList)
-                            element1.ExternalVerification = ElementModel.ExternalVerificationEnum.ExternalVerificationNone;
+                            element1.ExternalVerification = ElementModel.ExternalVerificationEnum.None;
 
                         //This is just used for log, but actual property will not changed
                         foreach (ElementModel element1 in squidCheckEleList)
@@ -79,7 +79,7 @@ namespace NorleRio.Orion.UI
                 else
                 {
                     // Turning verification off touches no other element and records no batch.
-                    element.ExternalVerification = ElementModel.ExternalVerificationEnum.ExternalVerificationNone;
+                    element.ExternalVerification = ElementModel.ExternalVerificationEnum.None;
                 }
             }
         }
@@ -205,7 +205,7 @@ namespace NorleRio.Orion.UI
                     // non-barcode element, must not have an unsupported symbology and must not be
                     // an Orion graphic.
                     bRet = element is DatetimeElementModel && !((DatetimeElementModel)element).IsTimeOnly() ||
-                           element.ElementType != ElementTypeEnum.BARCODE_ELEMENT &&                      
+                           !(element is BarcodeElementModel) &&                      
                            !isBarcodeNotSupportedByPrinter && !isOrionGraphic;
 
                     PrinterModel printerOfElement = element.PrintheadData.Printhead.Printer;
@@ -265,7 +265,7 @@ namespace NorleRio.Orion.UI
                 }
    
                 // A bound element always becomes variable text, whatever its type was before.
-                element.ElementType = ElementTypeEnum.VARIABLE_TEXT_ELEMENT;
+                element.ElementType = ElementTypeEnum.DatabaseField;
 
                 element.EndBatchSetProperties();
             }
@@ -471,9 +471,9 @@ namespace NorleRio.Orion.UI
 
             bool visibleColumnBased = false;
 
-			if ((Host.Settings.MessageViewMode == MessageViewModeEnum.ColumnMode && 
+			if ((Host.Settings.MessageViewMode == MessageViewModeEnum.SplitView && 
                 messageViewsLen >= 2 && messageViewsLen <=6) ||
-                (Host.Settings.MessageViewMode == MessageViewModeEnum.AutoMode && 
+                (Host.Settings.MessageViewMode == MessageViewModeEnum.Auto && 
                  messageViewsLen == 2))
 			{
 				visibleColumnBased = true;

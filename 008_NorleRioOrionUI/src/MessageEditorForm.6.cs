@@ -111,7 +111,7 @@ namespace NorleRio.Orion.UI
                     // their source's barcodes and would always look like duplicates.
                     if (headData.CopyOfHead == 0)
                     {
-                        tempList.AddRange(headData.GetElementListWithType(ElementTypeEnum.Barcode));
+                        tempList.AddRange(headData.GetElementListWithType(ElementTypeEnum.AutoData));
                     }
                 }
 
@@ -359,7 +359,7 @@ namespace NorleRio.Orion.UI
                                 // GS1-128 variants.
                                 if (!barcode.GS1128ConsSmalls && !barcode.GS1128PIATS && !barcode.GS1128UCC128)
                                 {
-                                    string data = barcode.GetDisplayData(ElementDisplayFormatEnum.Raw);
+                                    string data = barcode.GetDisplayData(ElementDisplayFormatEnum.PrinterCode);
                                     // Data counts as carrying AI markers if it contains "^!", or
                                     // if it contains both "(" and ")". Otherwise the barcode is
                                     // listed for confirmation.
@@ -582,7 +582,7 @@ namespace NorleRio.Orion.UI
                 // If the printer configuration has no max_fonts value, a limit of 20 fonts is
                 // used.
                 int maxFonts = printerInfo.GetIntProperty(PrinterConfigurationModel.FONT_INFORMATION_SECTION, "max_fonts", 20);
-                List<FontData> fonts = printerData.GetInUseFontList(FontTypeEnum.All, Host.Settings.SaveStaticElementsBitmap);
+                List<FontData> fonts = printerData.GetInUseFontList(FontTypeEnum.Unknown, Host.Settings.SaveStaticElementsBitmap);
                 // Fonts are counted per printer, not per head.
                 if (maxFonts > 0 && fonts.Count > maxFonts)
                 {

@@ -1050,7 +1050,7 @@ namespace NorleRio.Orion.UI
                 List<TextElementModel> list = printerData.GetElementListWithFont(fontData, false, false);
                 if (list.Count > 0)
                 {
-                    if (fontData.FontType != FontTypeEnum.Barcode1D2D)
+                    if (fontData.FontType != FontTypeEnum.TrueType)
                     {
                         txtFontList.Add(fontData);
                     }

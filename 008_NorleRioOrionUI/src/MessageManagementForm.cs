@@ -32,7 +32,7 @@ namespace NorleRio.Orion.UI
         private PrintNodeModel _cachedTargetPrintNode = null;
         private IDictionary<string, PrintNodeMappingData> _cachedPrintNodeMappingData = null;
         private string _previewMessageFolder = null;
-        private MessageAutoScaleModeEnum _lastAutoScaleMode = MessageAutoScaleModeEnum.ExtendInterpolation;
+        private MessageAutoScaleModeEnum _lastAutoScaleMode = MessageAutoScaleModeEnum.AutoScaleFit;
         private bool _applyMappingToAllSameStructure = false;
 
         /// <summary>
@@ -632,7 +632,7 @@ namespace NorleRio.Orion.UI
             String ProductsListfileName = @"D:\test.zpl";
             String OrionMessageFile = @"D:\test.orion";
             PrintNodeModel printnode = _printNodeManager.GetItem(_printNodeId);
-            converter.ConvertToFile(ProductsListfileName, 300, 300, 0, false, false, 0, 0, -1, 100, printnode, true, false, MessageModel.LabelAlignmentEnum.TopLeft, OrionMessageFile, null, string.Empty, false);
+            converter.ConvertToFile(ProductsListfileName, 300, 300, 0, false, false, 0, 0, -1, 100, printnode, true, false, MessageModel.LabelAlignmentEnum.Top, OrionMessageFile, null, string.Empty, false);
 
         }
 
@@ -1020,7 +1020,7 @@ namespace NorleRio.Orion.UI
                     sourceMessageFile = PrintNodeManager.StorageAgent.GetMessage(sourcePrintNodeId, fileNames[index]);
                     // Copied files are always Orion messages (file type 1), so the ZPL arguments
                     // are unused here.
-                    if (ImportMessageFile(sourceMessageFile, 1, 0, 0, false, false, 0, 0, MessageModel.LabelAlignmentEnum.TopLeft , out canceled, out lastMessageName, out convertLogFile))
+                    if (ImportMessageFile(sourceMessageFile, 1, 0, 0, false, false, 0, 0, MessageModel.LabelAlignmentEnum.Top , out canceled, out lastMessageName, out convertLogFile))
                     { // success
                         importSuccessCount++;
                         targetPrintNode = printNodeComboBox.SelectedItem as PrintNodeModel;

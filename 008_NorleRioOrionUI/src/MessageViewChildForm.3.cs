@@ -340,19 +340,19 @@ namespace NorleRio.Orion.UI
         
         public void ZoomTo(MessageViewZoomEnum view)
         {
-            if (view == MessageViewZoomEnum.Zoom50Percent)
+            if (view == MessageViewZoomEnum.Scale50)
             {
                 ZoomFactor = 50;
             }
-            else if (view == MessageViewZoomEnum.Zoom100Percent)
+            else if (view == MessageViewZoomEnum.Scale100)
             {
                 ZoomFactor = 100;
             }
-            else if (view == MessageViewZoomEnum.Zoom200Percent)
+            else if (view == MessageViewZoomEnum.Scale200)
             {
                 ZoomFactor = 200;
             }
-            else if (view == MessageViewZoomEnum.Default)
+            else if (view == MessageViewZoomEnum.SubstrateTopLeftScale100)
             {
                 ZoomFactor = 100;
                 // Default both resets the zoom and brings the substrate's top-left corner to the
@@ -364,7 +364,7 @@ namespace NorleRio.Orion.UI
                 RectangleF boundsOfContentToZoom = RectangleF.Empty;
                 DiagramNode node;
 
-                if (view == MessageViewZoomEnum.FitToElements)
+                if (view == MessageViewZoomEnum.MessageView)
                 {
                     foreach (DiagramNode tempNode in diagram.Nodes)
                     {
@@ -379,11 +379,11 @@ namespace NorleRio.Orion.UI
                     if (boundsOfContentToZoom.IsEmpty)
                         boundsOfContentToZoom = _substrateNode.Bounds;
                 }
-                else if (view == MessageViewZoomEnum.FitToPhotocell)
+                else if (view == MessageViewZoomEnum.SubstrateView)
                 {
                     boundsOfContentToZoom = _substrateNode.Bounds;
                 }
-                else if (view == MessageViewZoomEnum.FitToSelectedElements)
+                else if (view == MessageViewZoomEnum.SelectionView)
                 {
                     List<OrionElementNode> elementNodes = GetSelectedElementNodes(true);
                     if (elementNodes.Count > 0)
@@ -404,7 +404,7 @@ namespace NorleRio.Orion.UI
                         boundsOfContentToZoom = _substrateNode.Bounds;
                     }
                 }
-                else if (view == MessageViewZoomEnum.FitToSubstrateAndPrinthead)
+                else if (view == MessageViewZoomEnum.PrintheadView)
                 {
                     boundsOfContentToZoom = _substrateNode.Bounds;
                     foreach ( OrionPrintheadNode node0 in _printheadNodes)
@@ -413,7 +413,7 @@ namespace NorleRio.Orion.UI
                         boundsOfContentToZoom = RectangleF.Union(boundsOfContentToZoom, node.Bounds);
                     }
                 }
-                else if (view == MessageViewZoomEnum.FitInWindow)
+                else if (view == MessageViewZoomEnum.WholeLayoutView)
                 {
                     List<DiagramNode> nodesToZoom = new List<DiagramNode>();
                     // Printheads, the photocell and every element are included, so that nothing
@@ -436,7 +436,7 @@ namespace NorleRio.Orion.UI
                 }
 
                 // inflate the bound with a little extra room
-                if (view != MessageViewZoomEnum.FitToElements)
+                if (view != MessageViewZoomEnum.MessageView)
                 {
                     // Each side grows by a quarter of the photocell's size as margin.
                     // FitToElements is the only fit mode that is not padded.

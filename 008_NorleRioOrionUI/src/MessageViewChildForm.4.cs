@@ -90,9 +90,9 @@ namespace NorleRio.Orion.UI
 
                         ElementModel element = node.Element;
                         ElementTypeEnum elementType = element.ElementType;
-                        if (elementType == ElementTypeEnum.Database)
+                        if (elementType == ElementTypeEnum.DatabaseField)
                             fieldText = element.DatabaseField;
-                        else if (elementType == ElementTypeEnum.Keypad)
+                        else if (elementType == ElementTypeEnum.UserData)
                             fieldText = element.UserDataPrompt;
                         else if (elementType == ElementTypeEnum.AutoData)
                             fieldText = ThisUtils.GetResourceString("MESSAGEEXPLORER_NODE_AUTODATA")
@@ -159,13 +159,13 @@ namespace NorleRio.Orion.UI
         {
             string _measureUnit = String.Empty;
             MeasureUnitEnum measureUnit = Host.Settings.MeasureUnit;
-            if( measureUnit == MeasureUnitEnum.CENTIMETER ) {
+            if( measureUnit == MeasureUnitEnum.Centimeters ) {
                 // The offset is stored in inches. It is shown as 2.54 times the value in cm, or
                 // 25.4 times in mm.
                 _measureUnit = ThisUtils.GetResourceString( "MEASUREMENT_VALUE_CM" 
                                                             , Math.Round(printheadData.CopyOffset * 2.54f, 2) 
                                                             );
-            } else if( measureUnit == MeasureUnitEnum.MILLIMETER ) {
+            } else if( measureUnit == MeasureUnitEnum.Millimeters ) {
                 _measureUnit = ThisUtils.GetResourceString( "MEASUREMENT_VALUE_MM" 
                                                             , Math.Round(printheadData.CopyOffset * 25.4f, 1) 
                                                             );

@@ -52,15 +52,15 @@ namespace NorleRio.Orion.UI
         {
             switch (unit)
             {
-                case MeasureUnitEnum.Millimeter:
+                case MeasureUnitEnum.Millimeters:
                     this.ruler.Unit = MessageViewChildForm.MillimeterMeasureUnit;
                     this.ruler.Text = "M";
                     break;
-                case MeasureUnitEnum.Centimeter:
+                case MeasureUnitEnum.Centimeters:
                     this.ruler.Unit = MessageViewChildForm.CentimeterMeasureUnit;
                     this.ruler.Text = "C";
                     break;
-                case MeasureUnitEnum.Inch:
+                case MeasureUnitEnum.Inches:
                 default:
                     this.ruler.Unit = MessageViewChildForm.InchMeasureUnit;
                     this.ruler.Text = "I";
@@ -147,7 +147,7 @@ namespace NorleRio.Orion.UI
                 elementNode.EnabledHandles = AdjustmentHandles.None;
                 elementNode.CustomDraw = CustomDraw.NoHandlesAndLines;
             }
-            else if(element.SquidCheck || element.ExternalVerification!= ElementModel.ExternalVerificationEnum.Notnecessary)
+            else if(element.SquidCheck || element.ExternalVerification!= ElementModel.ExternalVerificationEnum.None)
             {
                 elementNode.CustomDraw = CustomDraw.NoHandlesAndLines;
             }
@@ -194,7 +194,7 @@ namespace NorleRio.Orion.UI
                     ah |= AdjustmentHandles.ResizeMiddleLeft | AdjustmentHandles.ResizeMiddleRight;
                     // Height handles are offered only when the font can scale (file font) or comes
                     // in more than one size.
-                    if (font.FontType == FontTypeEnum.FileFont || sizes.Length > 1)
+                    if (font.FontType == FontTypeEnum.TrueType || sizes.Length > 1)
                     {
                         ah |= AdjustmentHandles.ResizeTopCenter | AdjustmentHandles.ResizeBottomCenter;
                     }
@@ -403,7 +403,7 @@ namespace NorleRio.Orion.UI
                 icon = @"SquidCheckIcon";
             }
             else if (!skipExternalVerification &&
-                element.ExternalVerification != ElementModel.ExternalVerificationEnum.Notnecessary)
+                element.ExternalVerification != ElementModel.ExternalVerificationEnum.None)
             {
                 icon = @"SquidCheckIconBlue";
             }
@@ -749,7 +749,7 @@ namespace NorleRio.Orion.UI
                     ElementModel element = node.Element;
                     // Database elements and elements with a do-not-print condition are refreshed,
                     // plus every element that references them, each once.
-                    if (element.ElementType == ElementTypeEnum.Database ||
+                    if (element.ElementType == ElementTypeEnum.DatabaseField ||
                         !string.IsNullOrEmpty(element.DoNotPrintCondition)) elements.Add(element);
                 }
             }

@@ -841,7 +841,7 @@ namespace NorleRio.Orion.UI {
                 {
                     if (_substrate.IsBitmapSubstrate())
                     {
-                        ZoomTo(MessageViewZoomEnum.FIT_SUBSTRATE);
+                        ZoomTo(MessageViewZoomEnum.SubstrateView);
                     }
                 }
                 else

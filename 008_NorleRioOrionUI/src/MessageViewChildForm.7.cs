@@ -349,19 +349,19 @@ namespace NorleRio.Orion.UI
             double printDelay = data.PrintDelay / GetPrintheadDpiXWithoutDotScale(data);
             string showDelay = string.Empty;
 
-            if (Host.Settings.MeasureUnit == MeasureUnitEnum.Inch)
+            if (Host.Settings.MeasureUnit == MeasureUnitEnum.Inches)
             {
                 printDelay = Math.Round(printDelay, 3);
                 showDelay = ThisUtils.GetResourceString("MEASUREMENT_VALUE_INCH", printDelay.ToString());
             }
-            else if (Host.Settings.MeasureUnit == MeasureUnitEnum.Metric)
+            else if (Host.Settings.MeasureUnit == MeasureUnitEnum.Millimeters)
             {
                 // Millimetres are inches times 25.4, rounded to two places; centimetres use 2.54
                 // with three places. Any other unit leaves showDelay empty.
                 printDelay = Math.Round(printDelay * 25.4, 2);
                 showDelay = ThisUtils.GetResourceString("MEASUREMENT_VALUE_MM", printDelay.ToString());
             }
-            else if (Host.Settings.MeasureUnit == MeasureUnitEnum.Centimeter)
+            else if (Host.Settings.MeasureUnit == MeasureUnitEnum.Centimeters)
             {
                 printDelay = Math.Round(printDelay * 2.54, 3);
                 showDelay = ThisUtils.GetResourceString("MEASUREMENT_VALUE_CM", printDelay.ToString());
@@ -567,15 +567,15 @@ namespace NorleRio.Orion.UI
                 int oriWidthPx = PhysicalSizeToPrintheadJetSize(element.PrintheadData, new SizeF(oldWidth, 1)).Width;
                 int offsetxPx = PhysicalSizeToPrintheadJetSize(element.PrintheadData, new SizeF(deltaWidth, 1)).Width;
 
-                if (element.Reposition == ElementRepositionEnum.ByOffset)
+                if (element.Reposition == ElementRepositionEnum.RightAligned)
                 {
                     loc.X += offsetxPx;
                 }
-                else if (element.Reposition == ElementRepositionEnum.ByHalfOffset)
+                else if (element.Reposition == ElementRepositionEnum.CenterAligned)
                 {
                     loc.X += offsetxPx / 2;
                 }
-                else if (element.Reposition == ElementRepositionEnum.ByBackEdge)
+                else if (element.Reposition == ElementRepositionEnum.ScaleRatio)
                 {
                     // ByBackEdge shares the width change by the element's position: the share is
                     // the left gap over the sum of both gaps. For example, with a left gap of 30,

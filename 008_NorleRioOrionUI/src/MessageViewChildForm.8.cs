@@ -219,7 +219,7 @@ namespace NorleRio.Orion.UI
                                 // The && binds before ||, so SerialNumber and Datetime elements
                                 // always repaint their info strip, while DynaText repaints only
                                 // when ShowDynaElementInfo is set.
-                                if (Host.Settings.ShowDynaElementInfo && element.ElementType == ElementTypeEnum.DynaText || element.ElementType == ElementTypeEnum.SerialNumber || element.ElementType == ElementTypeEnum.Datetime)
+                                if (Host.Settings.ShowDynaElementInfo && element.ElementType == ElementTypeEnum.UserData || element.ElementType == ElementTypeEnum.AutoData || element.ElementType == ElementTypeEnum.DatabaseField)
                                 {
                                     SizeF infoSizeDoc = PrintheadJetSizeToDocumentSize(elementNode.Element.PrintheadData, elementNode.Element.Bound.Size);
                                     // The info strip is a 40-unit band just under the element;

@@ -588,7 +588,7 @@ namespace NorleRio.Orion.UI
 			string unitString = "MEASUREUNIT_INCHES";
 			switch (Model.Host.Settings.MeasureUnit)
 			{
-				case MeasureUnitEnum.CM:
+				case MeasureUnitEnum.Centimeters:
 					unitString = "MEASUREUNIT_CM";
 					break;
 				case MeasureUnitEnum.Millimeters:
@@ -616,7 +616,7 @@ namespace NorleRio.Orion.UI
 			}
 			else if (ruler.Unit == MillimeterMeasureUnit)
 			{
-				Model.Host.Settings.MeasureUnit = MeasureUnitEnum.CM;
+				Model.Host.Settings.MeasureUnit = MeasureUnitEnum.Centimeters;
 			}
 			else
 			{

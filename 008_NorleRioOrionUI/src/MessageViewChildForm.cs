@@ -351,7 +351,7 @@ namespace NorleRio.Orion.UI
             // create printheads and elements
             CreateMessageObjects();
 
-            ZoomTo(MessageViewZoomEnum.ToActual);
+            ZoomTo(MessageViewZoomEnum.SubstrateTopLeftScale100);
             this.diagramView.ScrollY = 0;
             this.diagramView.ResumeLayout();
 

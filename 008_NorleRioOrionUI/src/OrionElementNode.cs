@@ -147,7 +147,7 @@ namespace NorleRio.Orion.UI
     {
       // Only plain fixed elements are cached. Inverse-background, dynamic and head-spanning
       // elements are always regenerated.
-      if (!_element.InverseBg && _element.ElementType == ElementTypeEnum.Fixed && !_element.PrintheadSpan)
+      if (!_element.InverseBg && _element.ElementType == ElementTypeEnum.Static && !_element.PrintheadSpan)
       {
         if (newImage == null)
         {

@@ -283,7 +283,7 @@ namespace NorleRio.Orion.UI
                     int newFontSize = fontSize;
                     FontData fontData = null;
 
-                    if (font.FontType == FontTypeEnum.TtfFont)
+                    if (font.FontType == FontTypeEnum.TrueType)
                     {
                         // ttf font, it can be zoom in\out with its size.
                         int maxFontSize = textElement.GetAllowedMaxElementHeight(textElement.PrintheadData.Printhead.Jets);
@@ -363,7 +363,7 @@ namespace NorleRio.Orion.UI
                     // A WidthX of 0 is treated as 0.5 so the division below has a nonzero divisor.
                     if (widthX == 0) widthX = 0.5;
 
-                    if (!Host.Settings.TtfFlexibleWidthX || textElement.FontData.FontType != FontTypeEnum.TtfFont
+                    if (!Host.Settings.TtfFlexibleWidthX || textElement.FontData.FontType != FontTypeEnum.TrueType
                         || TextBitmapGenerator.IsSpecialText(textElement.Data))
                     {
                         // Fixed WidthX path: only whole WidthX values are stored.

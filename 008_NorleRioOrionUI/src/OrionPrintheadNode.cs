@@ -166,7 +166,7 @@ namespace NorleRio.Orion.UI
       }
 
       float fontSize = 9f;
-      if (_printerCategory == PrinterCategoryEnum.Thermal || _printerCategory == PrinterCategoryEnum.SprayHead)
+      if (_printerCategory == PrinterCategoryEnum.DOD || _printerCategory == PrinterCategoryEnum.CIJ)
         fontSize = 11f;
       else
       {
@@ -192,7 +192,7 @@ namespace NorleRio.Orion.UI
       // draw the physical orifice position.
       System.Drawing.Pen dotPen = new System.Drawing.Pen(dotsColor, 1);
       SizeF orificeSize = new SizeF(6, _orificeHeight * Host.ScreenDpiY);
-      if (_printerCategory == PrinterCategoryEnum.Thermal || _printerCategory == PrinterCategoryEnum.SprayHead) orificeSize.Width = 14;
+      if (_printerCategory == PrinterCategoryEnum.DOD || _printerCategory == PrinterCategoryEnum.CIJ) orificeSize.Width = 14;
 
       // The orifice box height is split evenly among the orifices, and each orifice is drawn one
       // step lower than the previous one.
@@ -218,7 +218,7 @@ namespace NorleRio.Orion.UI
 
         // draw the physical jet position
         float x = (ovalRect.Left + ovalRect.Right) / 2;
-        if (_printerCategory == PrinterCategoryEnum.Thermal || _printerCategory == PrinterCategoryEnum.SprayHead)
+        if (_printerCategory == PrinterCategoryEnum.DOD || _printerCategory == PrinterCategoryEnum.CIJ)
         {
           // Dot size follows the jet spacing, with jets minus one gaps, and is capped at 3 px. The
           // divisor is zero when jets is 1.

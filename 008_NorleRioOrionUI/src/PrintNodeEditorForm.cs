@@ -115,7 +115,7 @@ namespace NorleRio.Orion.UI
             bool depthEnabled = false;
             // With no type selected, only the front checkbox stays visible and all dimension
             // fields are hidden.
-            SubstrateSurfaceEnum allowedSurfaces = SubstrateSurfaceEnum.Surface1;
+            SubstrateSurfaceEnum allowedSurfaces = SubstrateSurfaceEnum.Front;
 
             if (substrateTypeComboBox.SelectedItem != null)
             {
@@ -170,12 +170,12 @@ namespace NorleRio.Orion.UI
             widthLabel.Visible = widthEnabled;
             heightLabel.Visible = heightEnabled;
             depthLabel.Visible = depthEnabled;
-            frontCheckBox.Visible = allowedSurfaces.HasFlag(SubstrateSurfaceEnum.Surface1);
-            backCheckBox.Visible = allowedSurfaces.HasFlag(SubstrateSurfaceEnum.Surface2);
-            topCheckBox.Visible = allowedSurfaces.HasFlag(SubstrateSurfaceEnum.Surface3);
-            bottomCheckBox.Visible = allowedSurfaces.HasFlag(SubstrateSurfaceEnum.Surface4);
-            leftCheckBox.Visible = allowedSurfaces.HasFlag(SubstrateSurfaceEnum.Surface5);
-            rightCheckBox.Visible = allowedSurfaces.HasFlag(SubstrateSurfaceEnum.Surface6);
+            frontCheckBox.Visible = allowedSurfaces.HasFlag(SubstrateSurfaceEnum.Front);
+            backCheckBox.Visible = allowedSurfaces.HasFlag(SubstrateSurfaceEnum.Back);
+            topCheckBox.Visible = allowedSurfaces.HasFlag(SubstrateSurfaceEnum.Top);
+            bottomCheckBox.Visible = allowedSurfaces.HasFlag(SubstrateSurfaceEnum.Bottom);
+            leftCheckBox.Visible = allowedSurfaces.HasFlag(SubstrateSurfaceEnum.Left);
+            rightCheckBox.Visible = allowedSurfaces.HasFlag(SubstrateSurfaceEnum.Right);
             surface7CheckBox.Visible = allowedSurfaces.HasFlag(SubstrateSurfaceEnum.Surface7);
             surface8CheckBox.Visible = allowedSurfaces.HasFlag(SubstrateSurfaceEnum.Surface8);
             surface9CheckBox.Visible = allowedSurfaces.HasFlag(SubstrateSurfaceEnum.Surface9);
@@ -187,7 +187,7 @@ namespace NorleRio.Orion.UI
             {
                 SubstrateSurfaceEnum surfaces = GetSelectedSubstrateSurfaces();
                 // update the default width and height of print node if substrate is a template.
-                if (substrateType.IsTemplate && surfaces == SubstrateSurfaceEnum.Surface1)
+                if (substrateType.IsTemplate && surfaces == SubstrateSurfaceEnum.Front)
                 {
                     TemplateModel template = TemplateManager.GetItem(substrateType.Id);
                     if (template != null)
@@ -210,8 +210,8 @@ namespace NorleRio.Orion.UI
                     surfaces = surfaces | _oldData.GetReferencedSurface();
                 // The selection is the union of the checked surfaces, the surfaces other data
                 // still references and the type's default surfaces, masked to what the type
-                // allows. Example: checked Surface1, referenced Surface3, default Surface2,
-                // allowed Surface1|Surface2 gives Surface1|Surface2.
+                // allows. Example: checked Front, referenced Top, default Back,
+                // allowed Front|Back gives Front|Back.
                 SubstrateSurfaceEnum selectingSurfaces = (surfaces | substrateType.DefaultSurfaces) & allowedSurfaces;
                 SetSelectedSubstrateSurfaces(selectingSurfaces);
             }
@@ -236,7 +236,7 @@ namespace NorleRio.Orion.UI
             _oldData = null;
             _data = new PrintNodeModel();
             _data.Name = ThisUtils.GetResourceString("PRINTNODEEDITOR_DEFAULTNODENAME");
-            _data.Surfaces = SubstrateSurfaceEnum.Surface1;
+            _data.Surfaces = SubstrateSurfaceEnum.Front;
         }
 
         private void InitializeUI()
@@ -294,7 +294,7 @@ namespace NorleRio.Orion.UI
             // Surfaces that are selected for the node.
             SubstrateSurfaceEnum allowedSurfaces = _data.Surfaces;
             // If the stored surfaces are not all offered by the node's substrate type (for example
-            // the node has Surface7 but the type only allows Surface1 and Surface2), the default
+            // the node has Surface7 but the type only allows Front and Back), the default
             // type is used instead so the selected surfaces are not silently dropped by hidden
             // checkboxes.
             if (_data.SubstrateType == null || ((allowedSurfaces & _data.SubstrateType.Surfaces) != allowedSurfaces))
@@ -327,12 +327,12 @@ namespace NorleRio.Orion.UI
         private void SetSelectedSubstrateSurfaces(SubstrateSurfaceEnum surfaces)
         {
             // Set Substrate Surfaces
-            frontCheckBox.Checked = surfaces.HasFlag(SubstrateSurfaceEnum.Surface1) && frontCheckBox.Visible;
-            backCheckBox.Checked = surfaces.HasFlag(SubstrateSurfaceEnum.Surface2) && backCheckBox.Visible;
-            topCheckBox.Checked = surfaces.HasFlag(SubstrateSurfaceEnum.Surface3) && topCheckBox.Visible;
-            bottomCheckBox.Checked = surfaces.HasFlag(SubstrateSurfaceEnum.Surface4) && bottomCheckBox.Visible;
-            leftCheckBox.Checked = surfaces.HasFlag(SubstrateSurfaceEnum.Surface5) && leftCheckBox.Visible;
-            rightCheckBox.Checked = surfaces.HasFlag(SubstrateSurfaceEnum.Surface6) && rightCheckBox.Visible;
+            frontCheckBox.Checked = surfaces.HasFlag(SubstrateSurfaceEnum.Front) && frontCheckBox.Visible;
+            backCheckBox.Checked = surfaces.HasFlag(SubstrateSurfaceEnum.Back) && backCheckBox.Visible;
+            topCheckBox.Checked = surfaces.HasFlag(SubstrateSurfaceEnum.Top) && topCheckBox.Visible;
+            bottomCheckBox.Checked = surfaces.HasFlag(SubstrateSurfaceEnum.Bottom) && bottomCheckBox.Visible;
+            leftCheckBox.Checked = surfaces.HasFlag(SubstrateSurfaceEnum.Left) && leftCheckBox.Visible;
+            rightCheckBox.Checked = surfaces.HasFlag(SubstrateSurfaceEnum.Right) && rightCheckBox.Visible;
             surface7CheckBox.Checked = surfaces.HasFlag(SubstrateSurfaceEnum.Surface7) && surface7CheckBox.Visible;
             surface8CheckBox.Checked = surfaces.HasFlag(SubstrateSurfaceEnum.Surface8) && surface8CheckBox.Visible;
             surface9CheckBox.Checked = surfaces.HasFlag(SubstrateSurfaceEnum.Surface9) && surface9CheckBox.Visible;
@@ -348,17 +348,17 @@ namespace NorleRio.Orion.UI
             SubstrateSurfaceEnum surfaces = 0;
 
             if (frontCheckBox.Checked && frontCheckBox.Visible)
-                surfaces |= SubstrateSurfaceEnum.Surface1;
+                surfaces |= SubstrateSurfaceEnum.Front;
             if (backCheckBox.Checked && backCheckBox.Visible)
-                surfaces |= SubstrateSurfaceEnum.Surface2;
+                surfaces |= SubstrateSurfaceEnum.Back;
             if (topCheckBox.Checked && topCheckBox.Visible)
-                surfaces |= SubstrateSurfaceEnum.Surface3;
+                surfaces |= SubstrateSurfaceEnum.Top;
             if (bottomCheckBox.Checked && bottomCheckBox.Visible)
-                surfaces |= SubstrateSurfaceEnum.Surface4;
+                surfaces |= SubstrateSurfaceEnum.Bottom;
             if (leftCheckBox.Checked && leftCheckBox.Visible)
-                surfaces |= SubstrateSurfaceEnum.Surface5;
+                surfaces |= SubstrateSurfaceEnum.Left;
             if (rightCheckBox.Checked && rightCheckBox.Visible)
-                surfaces |= SubstrateSurfaceEnum.Surface6;
+                surfaces |= SubstrateSurfaceEnum.Right;
             if (surface7CheckBox.Checked && surface7CheckBox.Visible)
                 surfaces |= SubstrateSurfaceEnum.Surface7;
             if (surface8CheckBox.Checked && surface8CheckBox.Visible)
@@ -410,34 +410,34 @@ namespace NorleRio.Orion.UI
                     // the last one found.
                     SubstrateSurfaceEnum deletedSurfaces = oldSurfaces & (~surfaces);
                     StringBuilder surfaceNames = new StringBuilder();
-                    if (deletedSurfaces.HasFlag(SubstrateSurfaceEnum.Surface1))
+                    if (deletedSurfaces.HasFlag(SubstrateSurfaceEnum.Front))
                     {
                         invalidCtrl = frontCheckBox;
                         // The '&' mnemonic markers are stripped so the checkbox captions read
                         // cleanly in the message box.
                         surfaceNames.Append("\n* " + frontCheckBox.Text.Replace("&", ""));
                     }
-                    if (deletedSurfaces.HasFlag(SubstrateSurfaceEnum.Surface2))
+                    if (deletedSurfaces.HasFlag(SubstrateSurfaceEnum.Back))
                     {
                         invalidCtrl = backCheckBox;
                         surfaceNames.Append("\n* " + backCheckBox.Text.Replace("&", ""));
                     }
-                    if (deletedSurfaces.HasFlag(SubstrateSurfaceEnum.Surface3))
+                    if (deletedSurfaces.HasFlag(SubstrateSurfaceEnum.Top))
                     {
                         invalidCtrl = topCheckBox;
                         surfaceNames.Append("\n* " + topCheckBox.Text.Replace("&", ""));
                     }
-                    if (deletedSurfaces.HasFlag(SubstrateSurfaceEnum.Surface4))
+                    if (deletedSurfaces.HasFlag(SubstrateSurfaceEnum.Bottom))
                     {
                         invalidCtrl = bottomCheckBox;
                         surfaceNames.Append("\n* " + bottomCheckBox.Text.Replace("&", ""));
                     }
-                    if (deletedSurfaces.HasFlag(SubstrateSurfaceEnum.Surface5))
+                    if (deletedSurfaces.HasFlag(SubstrateSurfaceEnum.Left))
                     {
                         invalidCtrl = leftCheckBox;
                         surfaceNames.Append("\n* " + leftCheckBox.Text.Replace("&", ""));
                     }
-                    if (deletedSurfaces.HasFlag(SubstrateSurfaceEnum.Surface6))
+                    if (deletedSurfaces.HasFlag(SubstrateSurfaceEnum.Right))
                     {
                         invalidCtrl = rightCheckBox;
                         surfaceNames.Append("\n* " + rightCheckBox.Text.Replace("&", ""));
@@ -513,23 +513,23 @@ namespace NorleRio.Orion.UI
                 _data.SubstrateType = substrateTypeComboBox.SelectedItem as SubstrateTypeModel;
                 // Width
                 _data.Width = widthMeasureUnit.InchesValue;
-                // Width is required only when a surface using it is checked (Surface1 to
-                // Surface4). Height needs Surface1, Surface2, Surface5 or Surface6. Depth needs
-                // Surface3 to Surface6.
-                if (_data.Width == 0 && (_data.Surfaces.HasFlag(SubstrateSurfaceEnum.Surface1) ||
-                    _data.Surfaces.HasFlag(SubstrateSurfaceEnum.Surface2) ||
-                    _data.Surfaces.HasFlag(SubstrateSurfaceEnum.Surface3) ||
-                    _data.Surfaces.HasFlag(SubstrateSurfaceEnum.Surface4)))
+                // Width is required only when a surface using it is checked (Front, Back, Top,
+                // Bottom). Height needs Front, Back, Left or Right. Depth needs Top, Bottom, Left
+                // or Right.
+                if (_data.Width == 0 && (_data.Surfaces.HasFlag(SubstrateSurfaceEnum.Front) ||
+                    _data.Surfaces.HasFlag(SubstrateSurfaceEnum.Back) ||
+                    _data.Surfaces.HasFlag(SubstrateSurfaceEnum.Top) ||
+                    _data.Surfaces.HasFlag(SubstrateSurfaceEnum.Bottom)))
                 {
                     invalidCtrl = widthMeasureUnit;
                     throw new Exception(ThisUtils.GetResourceString("PRINTNODEEDITOR_ERROR_WIDTHEMPTY"));
                 }
                 // Height
                 _data.Height = heightMeasureUnit.InchesValue;
-                if (_data.Height == 0 && (_data.Surfaces.HasFlag(SubstrateSurfaceEnum.Surface1) ||
-                    _data.Surfaces.HasFlag(SubstrateSurfaceEnum.Surface2) ||
-                    _data.Surfaces.HasFlag(SubstrateSurfaceEnum.Surface5) ||
-                    _data.Surfaces.HasFlag(SubstrateSurfaceEnum.Surface6)))
+                if (_data.Height == 0 && (_data.Surfaces.HasFlag(SubstrateSurfaceEnum.Front) ||
+                    _data.Surfaces.HasFlag(SubstrateSurfaceEnum.Back) ||
+                    _data.Surfaces.HasFlag(SubstrateSurfaceEnum.Left) ||
+                    _data.Surfaces.HasFlag(SubstrateSurfaceEnum.Right)))
                 {
                     invalidCtrl = heightMeasureUnit;
                     throw new Exception(ThisUtils.GetResourceString("PRINTNODEEDITOR_ERROR_HEIGHTEMPTY"));
@@ -550,10 +550,10 @@ namespace NorleRio.Orion.UI
                     default:
                         break;
                 }
-                if (_data.Depth == 0 && (_data.Surfaces.HasFlag(SubstrateSurfaceEnum.Surface5) ||
-                    _data.Surfaces.HasFlag(SubstrateSurfaceEnum.Surface6) ||
-                    _data.Surfaces.HasFlag(SubstrateSurfaceEnum.Surface3) ||
-                    _data.Surfaces.HasFlag(SubstrateSurfaceEnum.Surface4)))
+                if (_data.Depth == 0 && (_data.Surfaces.HasFlag(SubstrateSurfaceEnum.Left) ||
+                    _data.Surfaces.HasFlag(SubstrateSurfaceEnum.Right) ||
+                    _data.Surfaces.HasFlag(SubstrateSurfaceEnum.Top) ||
+                    _data.Surfaces.HasFlag(SubstrateSurfaceEnum.Bottom)))
                 {
                     invalidCtrl = depthMeasureUnit;
                     throw new Exception(ThisUtils.GetResourceString("PRINTNODEEDITOR_ERROR_DEPTHEMPTY"));

@@ -1373,7 +1373,7 @@ namespace NorleRio.Orion.UI
             if (printNode != null)
             {
                 // Adding stops when the print node has no free surface left.
-                if (printNode.GetAvailableSurfaces(null) == SubstrateSurfaceEnum.NONE)
+                if (printNode.GetAvailableSurfaces(null) == SubstrateSurfaceEnum.None)
                 {
                     GeneralUtility.ShowError(this, ThisUtils.GetResourceString("PRINTNODEPANEL_NOSUBSTRATESURFACEAVAILABLE"));
                 }
@@ -1663,7 +1663,7 @@ namespace NorleRio.Orion.UI
                         }
 
                         string warning = null;
-                        string printerModelID = PrinterModel.GetDocumentId(printer);
+                        string printerModelID = printer.GetDocumentId();
 
                         // An open configurator tab for this printer would hold cached values, so
                         // it must close first. Its modified flag is cleared so closing does not
@@ -2028,7 +2028,7 @@ namespace NorleRio.Orion.UI
             {
                 string warning = null;
 
-                string id = PrinterModel.GetDocumentId(printer);
+                string id = printer.GetDocumentId();
                 IDocument document = this._mdiContainer.GetDocument(DocumentTypeEnum.Printer, id);
 
                 if (document != null)
@@ -3438,7 +3438,7 @@ namespace NorleRio.Orion.UI
         {
             bool running = false;
             List<PrintheadModel> newPrintheads = message.GenerateAutoMappingList(printNode, out running);
-            MessageAutoScaleModeEnum autoScaleMode = MessageAutoScaleModeEnum.NoScale;
+            MessageAutoScaleModeEnum autoScaleMode = MessageAutoScaleModeEnum.AutoScaleOff;
             // necessary to Sync ?
             if (!running && newPrintheads.Count > 0) // no running printheads, need to sync
             {
@@ -3484,11 +3484,11 @@ namespace NorleRio.Orion.UI
                 DialogResult dr = DialogResult.Yes;
                 if (!forceSync)
                 {
-                    if (Host.Settings.AlwaysSkipMessageSyncWhenOpen == AppSettings.SyncOperation.SkipByDefault)
+                    if (Host.Settings.AlwaysSkipMessageSyncWhenOpen == AppSettings.SyncOperation.SkipSync)
                     {
                         dr = DialogResult.No;
                     }
-                    else if (Host.Settings.AlwaysSkipMessageSyncWhenOpen == AppSettings.SyncOperation.SyncByDefault)
+                    else if (Host.Settings.AlwaysSkipMessageSyncWhenOpen == AppSettings.SyncOperation.AlwaysSync)
                     {
                         dr = DialogResult.Yes;
                     }
@@ -4150,17 +4150,17 @@ namespace NorleRio.Orion.UI
                 // leaves the bracket part empty.
                 if (offset > 0)
                 {
-                    if (Host.Settings.MeasureUnit == MeasureUnitEnum.cm)
+                    if (Host.Settings.MeasureUnit == MeasureUnitEnum.Centimeters)
                     {
                         offsetText = string.Format(
                             "[{0}cm]",
-                            UcMeasureUnit.ConvertInchesToMeasureUnit(offset, MeasureUnitEnum.cm).ToString("#0.0##"));
+                            UcMeasureUnit.ConvertInchesToMeasureUnit(offset, MeasureUnitEnum.Centimeters).ToString("#0.0##"));
                     }
-                    else if (Host.Settings.MeasureUnit == MeasureUnitEnum.mm)
+                    else if (Host.Settings.MeasureUnit == MeasureUnitEnum.Millimeters)
                     {
                         offsetText = string.Format(
                             "[{0}mm]",
-                            UcMeasureUnit.ConvertInchesToMeasureUnit(offset, MeasureUnitEnum.mm).ToString("#0.0#"));
+                            UcMeasureUnit.ConvertInchesToMeasureUnit(offset, MeasureUnitEnum.Millimeters).ToString("#0.0#"));
                     }
                     else
                     {

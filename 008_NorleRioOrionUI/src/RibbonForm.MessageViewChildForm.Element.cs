@@ -578,7 +578,7 @@ namespace NorleRio.Orion.UI
             elementRepositionNoChangeToolStripMenuItem.CheckState = repositions.Contains(ElementRepositionEnum.NoChange) ? checkState : CheckState.Unchecked;
             elementRepositionRightAlignedMarginToolStripMenuItem.CheckState = repositions.Contains(ElementRepositionEnum.RightAligned) ? checkState : CheckState.Unchecked;
             elementRepositionCenterAlignedToolStripMenuItem.CheckState = repositions.Contains(ElementRepositionEnum.CenterAligned) ? checkState : CheckState.Unchecked;
-            elementRepositionScaleToolStripMenuItem.CheckState = repositions.Contains(ElementRepositionEnum.Scale) ? checkState : CheckState.Unchecked;
+            elementRepositionScaleToolStripMenuItem.CheckState = repositions.Contains(ElementRepositionEnum.ScaleRatio) ? checkState : CheckState.Unchecked;
         }
 
         private void elementRepositionNoChangeToolStripMenuItem_Click(object sender, EventArgs e)
@@ -598,7 +598,7 @@ namespace NorleRio.Orion.UI
 
         private void elementRepositionScaleToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ChangeElementRepositionWay(ElementRepositionEnum.Scale);
+            ChangeElementRepositionWay(ElementRepositionEnum.ScaleRatio);
         }
 
         private void ChangeElementRepositionWay(ElementRepositionEnum reposition)
@@ -770,47 +770,47 @@ namespace NorleRio.Orion.UI
         {
             // Holding Shift during a plain paste places the items by jets.
             bool byJets = Host.IsShiftKeyPressed();
-            PasteElements(MessageAutoScaleModeEnum.NoScale, byJets);
+            PasteElements(MessageAutoScaleModeEnum.AutoScaleOff, byJets);
         }
 
         private void substratePasteAndScaleToolStripMenuItem_DropDownOpening(object sender, EventArgs e)
         {
             MessageAutoScaleModeEnum scaleMode = Host.Settings.PasteScaleMode;
-            substratePasteScaleFitPrintheadToolStripMenuItem.Checked = scaleMode == MessageAutoScaleModeEnum.FitThePrintHead;
-            substratePasteScaleSameWidthToolStripMenuItem.Checked = scaleMode == MessageAutoScaleModeEnum.SameWidth;
-            substratePasteScaleSameHeightToolStripMenuItem.Checked = scaleMode == MessageAutoScaleModeEnum.SameHeight;
-            substratePasteScaleSameWidthHeightToolStripMenuItem.Checked = scaleMode == MessageAutoScaleModeEnum.SameWidthHeight;
+            substratePasteScaleFitPrintheadToolStripMenuItem.Checked = scaleMode == MessageAutoScaleModeEnum.AutoScaleFit;
+            substratePasteScaleSameWidthToolStripMenuItem.Checked = scaleMode == MessageAutoScaleModeEnum.AutoScaleSameWidth;
+            substratePasteScaleSameHeightToolStripMenuItem.Checked = scaleMode == MessageAutoScaleModeEnum.AutoScaleSameHeight;
+            substratePasteScaleSameWidthHeightToolStripMenuItem.Checked = scaleMode == MessageAutoScaleModeEnum.AutoScaleSameWidthHeight;
         }
 
         private void substratePasteByJetsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            PasteElements(MessageAutoScaleModeEnum.NoScale, true);
+            PasteElements(MessageAutoScaleModeEnum.AutoScaleOff, true);
         }
 
         private void substratePasteScaleFitTheTargetPrintheadToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // The chosen scale mode is saved so the paste-and-scale submenu shows it checked next
             // time.
-            Host.Settings.PasteScaleMode = MessageAutoScaleModeEnum.FitThePrintHead;
-            PasteElements(MessageAutoScaleModeEnum.FitThePrintHead, false);
+            Host.Settings.PasteScaleMode = MessageAutoScaleModeEnum.AutoScaleFit;
+            PasteElements(MessageAutoScaleModeEnum.AutoScaleFit, false);
         }
 
         private void substratePasteScaleSameWidthToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Host.Settings.PasteScaleMode = MessageAutoScaleModeEnum.SameWidth;
-            PasteElements(MessageAutoScaleModeEnum.SameWidth, false);
+            Host.Settings.PasteScaleMode = MessageAutoScaleModeEnum.AutoScaleSameWidth;
+            PasteElements(MessageAutoScaleModeEnum.AutoScaleSameWidth, false);
         }
 
         private void substratePasteScaleSameHeightToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Host.Settings.PasteScaleMode = MessageAutoScaleModeEnum.SameHeight;
-            PasteElements(MessageAutoScaleModeEnum.SameHeight, false);
+            Host.Settings.PasteScaleMode = MessageAutoScaleModeEnum.AutoScaleSameHeight;
+            PasteElements(MessageAutoScaleModeEnum.AutoScaleSameHeight, false);
         }
 
         private void substratePasteScaleSameWidthAndHeightToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Host.Settings.PasteScaleMode = MessageAutoScaleModeEnum.SameWidthHeight;
-            PasteElements(MessageAutoScaleModeEnum.SameWidthHeight, false);
+            Host.Settings.PasteScaleMode = MessageAutoScaleModeEnum.AutoScaleSameWidthHeight;
+            PasteElements(MessageAutoScaleModeEnum.AutoScaleSameWidthHeight, false);
         }
 
         void PasteElements(MessageAutoScaleModeEnum scaleMode, bool byJets)

@@ -375,7 +375,7 @@ namespace NorleRio.Orion.UI
     private List<List<PrinterModel>> _targetPrinterLists; // The final result of this dialog
 
     private PrintNodeShadowPrintersSetting _shadowPrintersSetting;
-    private PrinterMessagesOperationEnum _printerMessagesOperation = PrinterMessagesOperationEnum.Send;
+    private PrinterMessagesOperationEnum _printerMessagesOperation = PrinterMessagesOperationEnum.KeepAndOverwrite;
     private MessageModel _messageToPrintNow = null;
     /// <summary>
     /// When true and sending, the dialog confirms itself as soon as it is shown.
@@ -1289,7 +1289,7 @@ namespace NorleRio.Orion.UI
           else
           {
             // Falls back to Send when nothing is selected in the combo box.
-            _printerMessagesOperation = PrinterMessagesOperationEnum.Send;
+            _printerMessagesOperation = PrinterMessagesOperationEnum.KeepAndOverwrite;
           }
         }
 

@@ -54,8 +54,8 @@ namespace NorleRio.Orion.UI
 			InitializeComponent();
 			_oldData = null;
 			_data = new SubstrateModel();
-			_data.Surface = SubstrateSurfaceEnum.FrontHold;
-			_data.PrintheadSide = PrintheadSideEnum.RightToLeft;
+			_data.Surface = SubstrateSurfaceEnum.Front;
+			_data.PrintheadSide = PrintheadSideEnum.Right;
 			_data.Name = String.Empty;
 			_surfaceList = new List<SubstrateSurfaceItem>();
 			for (int i = 0; i < surfaceComboBox.Items.Count; i++)
@@ -474,18 +474,18 @@ namespace NorleRio.Orion.UI
 				// Width and height defaults come from the print node's Width, Height or Depth,
 				// depending on which face is picked. Surfaces not listed keep their current
 				// values.
-				case SubstrateSurfaceEnum.FrontHold:
-				case SubstrateSurfaceEnum.FrontBack:
+				case SubstrateSurfaceEnum.Front:
+				case SubstrateSurfaceEnum.Back:
 					widthMeasureUnit.InchesValue = _printNodeData.Width;
 					heightMeasureUnit.InchesValue = _printNodeData.Height;
 					break;
-				case SubstrateSurfaceEnum.LeftRight:
-				case SubstrateSurfaceEnum.Roll:
+				case SubstrateSurfaceEnum.Top:
+				case SubstrateSurfaceEnum.Bottom:
 					widthMeasureUnit.InchesValue = _printNodeData.Width;
 					heightMeasureUnit.InchesValue = _printNodeData.Depth;
 					break;
-				case SubstrateSurfaceEnum.FrontRear:
-				case SubstrateSurfaceEnum.LeftRightRoll:
+				case SubstrateSurfaceEnum.Left:
+				case SubstrateSurfaceEnum.Right:
 					widthMeasureUnit.InchesValue = _printNodeData.Depth;
 					heightMeasureUnit.InchesValue = _printNodeData.Height;
 					break;

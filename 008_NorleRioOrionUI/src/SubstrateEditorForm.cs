@@ -48,7 +48,7 @@ namespace NorleRio.Orion.UI
 
 			// set the default value
 			_data.Surface = SubstrateSurfaceEnum.Top;
-			_data.PrintheadSide = PrintheadSideEnum.SpitwedgeSide;
+			_data.PrintheadSide = PrintheadSideEnum.Left;
 			_data.Name = string.Empty;
 
 			_surfaceList = new List<SubstrateSurfaceItem>();
@@ -256,7 +256,7 @@ namespace NorleRio.Orion.UI
 				break;
 			// front/rear surface
 			case SubstrateSurfaceEnum.Front:
-			case SubstrateSurfaceEnum.Rear:
+			case SubstrateSurfaceEnum.Back:
 				this.widthMeasureUnit.InchesValue = this._printNodeData.Depth;
 				this.heightMeasureUnit.InchesValue = this._printNodeData.Height;
 				break;

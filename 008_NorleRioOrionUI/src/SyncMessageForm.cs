@@ -19,7 +19,7 @@ namespace NorleRio.Orion.UI
         private List<PrintheadModel> _messagePrintheads = new List<PrintheadModel>();
         private int[] _printheadRowIndexes;
         public static bool AlreadyShowWarning = false;
-        MessageAutoScaleModeEnum _autoScaleMode = MessageAutoScaleModeEnum.None;
+        MessageAutoScaleModeEnum _autoScaleMode = MessageAutoScaleModeEnum.AutoScaleOff;
         private bool _loading = true;
         public SyncMessageForm()
         {
@@ -325,7 +325,7 @@ namespace NorleRio.Orion.UI
                 if (autoScaleComboBox.SelectedIndex >= 0)
                     _autoScaleMode = (MessageAutoScaleModeEnum)autoScaleComboBox.SelectedIndex;
                 else
-                    _autoScaleMode = MessageAutoScaleModeEnum.None;
+                    _autoScaleMode = MessageAutoScaleModeEnum.AutoScaleOff;
                 return true;
             }
             catch (Exception ex)

@@ -216,11 +216,11 @@ namespace NorleRio.Orion.UI
                     valueUpDown.DecimalPlaces = _decimalPlaces;
                     valueUpDown.Increment = (decimal)0.1;
                     break;
-                case MeasureUnitEnum.CM:
+                case MeasureUnitEnum.Centimeters:
                     valueUpDown.DecimalPlaces = _decimalPlaces;
                     valueUpDown.Increment = (decimal)0.1;
                     break;
-                case MeasureUnitEnum.MM:
+                case MeasureUnitEnum.Millimeters:
                     // Millimetres show one decimal place fewer than the other units, because 1 mm
                     // is a tenth of 1 cm. For example, 3 places becomes 2, and 0 stays 0.
                     valueUpDown.DecimalPlaces = _decimalPlaces > 0 ? _decimalPlaces - 1 : 0;
@@ -473,10 +473,10 @@ namespace NorleRio.Orion.UI
             double valueInInches = value;
             switch (unit)
             {
-                case MeasureUnitEnum.CM:
+                case MeasureUnitEnum.Centimeters:
                     valueInInches = value / 2.54;
                     break;
-                case MeasureUnitEnum.MM:
+                case MeasureUnitEnum.Millimeters:
                     valueInInches = value / 25.4;
                     break;
                 case MeasureUnitEnum.Inches:
@@ -493,10 +493,10 @@ namespace NorleRio.Orion.UI
             double value = inches;
             switch (unit)
             {
-                case MeasureUnitEnum.CM:
+                case MeasureUnitEnum.Centimeters:
                     value = inches * 2.54;
                     break;
-                case MeasureUnitEnum.MM:
+                case MeasureUnitEnum.Millimeters:
                     value = inches * 25.4;
                     break;
                 case MeasureUnitEnum.Inches:

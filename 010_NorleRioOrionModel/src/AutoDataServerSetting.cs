@@ -14,6 +14,12 @@ namespace NorleRio.Orion.Model
     /// </summary>
     public class AutoDataServerSetting
     {
+        /// <summary>PrintQuantityOption values: one print, the user's quantity, or a quantity column.</summary>
+        public enum PrintQuantityOptions { Once = 1, Multiple = 2, Field = 3 }
+
+        /// <summary>PrintModeOption values (print modes 1 to 3); mode 3 starts the selection again when it ends.</summary>
+        public enum PrintModeOptions { SingleRecordRepeat = 1, Loop = 2, SequentialRepeat = 3 }
+
         private string _serverFolder = null;
         private string _defaultMessage = null;
         private string _serverId = null;

@@ -47,7 +47,10 @@ namespace NorleRio.Orion.Model
         /// </summary>
         Unknown = -1,
         MessageDocument = 0,
-        PrinterConfigurationDocument = 1
+        PrinterConfigurationDocument = 1,
+        All = 2,
+        Message = MessageDocument,
+        Printer = PrinterConfigurationDocument
     }
 
     /// <summary>
@@ -61,7 +64,12 @@ namespace NorleRio.Orion.Model
         StructureDifferent = 0x1,
         PropertyDifferent = 0x2,
         SubstrateSizeDifferent = 0x4,
-        TotalDifferent = StructureDifferent | PropertyDifferent | SubstrateSizeDifferent
+        TotalDifferent = StructureDifferent | PropertyDifferent | SubstrateSizeDifferent,
+        Header = StructureDifferent,
+        STRUCTURE = StructureDifferent,
+        PROPERTIES = PropertyDifferent,
+        PrintNodeProperty = PropertyDifferent,
+        Substrate = SubstrateSizeDifferent
     }
 
     public interface IDocumentView

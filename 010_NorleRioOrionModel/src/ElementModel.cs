@@ -658,10 +658,18 @@ namespace NorleRio.Orion.Model
         /// </summary>
         public string[] GetUserDataValueList(bool includeEmpty)
         {
+            return GetUserDataValueList(_properties, includeEmpty);
+        }
+
+        /// <summary>
+        /// The value list in an element's properties (015 UserDataForm reads a message's user data this way).
+        /// </summary>
+        public static string[] GetUserDataValueList(PropertyList properties, bool includeEmpty)
+        {
             List<string> list = new List<string>();
-            for (int i = 1; _properties.Exists(PROP_USERDATA_VALUE_BASE + i); i++)
+            for (int i = 1; properties.Exists(PROP_USERDATA_VALUE_BASE + i); i++)
             {
-                string value = _properties.GetProperty(PROP_USERDATA_VALUE_BASE + i);
+                string value = properties.GetProperty(PROP_USERDATA_VALUE_BASE + i);
                 if (includeEmpty || !string.IsNullOrEmpty(value)) list.Add(value);
             }
             return list.ToArray();

@@ -1013,6 +1013,7 @@ namespace NorleRio.Orion.Model
 
             // 从Windows Registry字体名称列表获得的字体名称为key，字体文件名为value
             Microsoft.Win32.RegistryKey fonts = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(fontKey);
+            if (fonts == null) return; // no such key outside Windows (Mono): no registered fonts
             string[] valueNames = fonts.GetValueNames();
             string faceName, fileName;
             foreach (string item in valueNames)

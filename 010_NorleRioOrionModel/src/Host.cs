@@ -929,6 +929,13 @@ namespace NorleRio.Orion.Model
             return list;
         }
 
+        public static List<string> GetFilesListFromFileDropData(IDataObject data, bool includeSubFolders, string[] extensions)
+        {
+            List<string> list = new List<string>();
+            foreach (string extension in extensions) list.AddRange(GetFilesListFromFileDropData(data, includeSubFolders, extension));
+            return list;
+        }
+
         public static void NotifyMessageFilesDropped(object sender, List<string> files)
         {
             if (MessageFilesDroppedEventHandler != null)

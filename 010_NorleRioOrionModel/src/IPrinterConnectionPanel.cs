@@ -82,7 +82,7 @@ namespace NorleRio.Orion.Model
         /// </summary>
         bool ExecuteSimplePrinterJobs(IWin32Window owner, PrinterModel printer, string title, string description, IList<PrinterConnectionModel.PrinterJob> jobList);
 
-        bool ExecuteSimplePrinterJob(IWin32Window owner, PrinterModel printer, string title, string description, PrinterConnectionModel.PrinterJobTypeEnum jobType, object input);
+        bool ExecuteSimplePrinterJob(IWin32Window owner, PrinterModel printer, string title, string description, PrinterConnectionModel.PrinterJobTypeEnum jobType, object input = null);
 
         bool ExecuteCancellableSimplePrinterJobs(IWin32Window owner, PrinterModel printer, string title, string description, IList<PrinterConnectionModel.PrinterJob> jobList);
 

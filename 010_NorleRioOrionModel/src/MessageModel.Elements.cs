@@ -188,7 +188,7 @@ namespace NorleRio.Orion.Model
             /// <summary>
             /// The elements embedded in an element's data (004 ZPL converter, 008 editor).
             /// </summary>
-            public List<ElementModel> GetEmbeddedElementList(ElementModel element, ElementModel exclude)
+            public List<ElementModel> GetEmbeddedElementList(ElementModel element, ElementModel exclude = null)
             {
                 if (element == null) return new List<ElementModel>();
                 return GetEmbeddedElementList(element.Data, exclude);

@@ -283,6 +283,7 @@ namespace NorleRio.Orion.Model
 		public enum LabelAlignmentEnum
 		{
 			None,
+			Left = None,
 			Top,
 			Middle,
 			Bottom,

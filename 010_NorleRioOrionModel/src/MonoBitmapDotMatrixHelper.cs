@@ -1831,7 +1831,7 @@ namespace NorleRio.Orion.Model
         /// <param name="bmp"></param>
         /// <param name="rectContent">Outputs where the bmp data region is actually contained.</param>
         /// <returns></returns>
-        public static Bitmap TrimBitmap(Bitmap bmp, out Rectangle rectContent, bool disposeOldBmp)
+        public static Bitmap TrimBitmap(Bitmap bmp, out Rectangle rectContent, bool disposeOldBmp = true)
         {
             rectContent = GetBitmapContentRect(bmp);
             Bitmap newBmp = bmp;

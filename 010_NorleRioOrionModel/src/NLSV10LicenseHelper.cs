@@ -669,4 +669,13 @@ namespace NorleRio.Orion.Model
 		private static NLSV10License _nls = null;
 
     }
+
+    /// <summary>
+    /// What NLSV10LicenseHelper.GetActivationMethod returns (-1: none or unknown).
+    /// </summary>
+    public enum NLSActivationMethodEnum
+    {
+        Online = 0,
+        Offline = 1
+    }
 }

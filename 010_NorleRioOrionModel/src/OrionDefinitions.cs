@@ -24,7 +24,7 @@ namespace NorleRio.Orion.Model
         UCC128 = 3
     }
 
-    public interface IDataEditorUI
+    public interface IDataEditorUI : System.IDisposable
     {
         void SetData(object data);
 
@@ -39,7 +39,7 @@ namespace NorleRio.Orion.Model
         bool EditDataUI(IWin32Window parent, params object[] args);
     }
 
-    public interface IDataSelectorUI
+    public interface IDataSelectorUI : System.IDisposable
     {
         void SetData(object args);
 

@@ -54,6 +54,7 @@ namespace NorleRio.Orion.Model
     public enum ElementTypeEnum
     {
         Static = 0,
+        Constant = Static,
         AutoData = 1,
         UserData = 2,
         DatabaseField = 3,

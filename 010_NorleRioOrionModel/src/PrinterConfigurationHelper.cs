@@ -941,6 +941,17 @@ namespace NorleRio.Orion.Model
         public static string[] ScanFailValues = { "", "Blank", "Stop" };
         public static string[] USBDisableValues = { "OFF", "MESSAGES", "INPUT", "ALL" };
         public static string[] LedLightProfileValues = { "Default", "Print Enable" };
+
+        // Indexes into the *Values arrays above (PrinterConfiguratorCoPilotChildForm).
+        public enum CoPilotSpeedDetectionEnum { Static }
+        public enum CoPilotTrackEncoderDirectionEnum { Forward }
+        public enum CoPilotEncoderRotationDirectionEnum { CW }
+        public enum CoPilotPrintheadRotationEnum { Up }
+        public enum CoPilotSpitModeEnum { Disabled, ColumnDrop, Continuous, Auto, Shake }
+        public enum CoPilotSpitTriggerEnum { Tracking }
+        public enum ScanFailEnum { Disabled }
+        public enum USBDisableEnum { Disable }
+        public enum LedLightProfileEnum { Normal }
         public static string[] SquidConnectPrintEnabledValues = { "False", "True" };
         public static string[] AutoDataRamDiskValues = { "False", "True" };
 

@@ -165,6 +165,9 @@ namespace NorleRio.Orion.Model
                 // would keep returning text buffered from the old position.
                 _reader.BaseStream.Position = 0;
                 _reader.DiscardBufferedData();
+                // After the seek a byte order mark (Unicode files, such as the random code files)
+                // is decoded as a character, so it is skipped.
+                if (_reader.Peek() == 0xFEFF) _reader.Read();
             }
 
             if (_reader == null)

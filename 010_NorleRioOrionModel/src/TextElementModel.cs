@@ -1374,7 +1374,9 @@ namespace NorleRio.Orion.Model
         protected override void ValidateElementProperties(PropertyList properties)
         {
             base.ValidateElementProperties(properties);
-            if (properties.Exists(PROP_TEXT_FONTINDEX))
+            // The set holds all the element's values; only a font index being set is checked (a
+            // new element has index 0 until it gets its font, and other values may come first).
+            if (properties.GetProperty(PROP_TEXT_FONTINDEX) != _properties.GetProperty(PROP_TEXT_FONTINDEX))
             {
                 int fontIndex = properties.GetIntProperty(PROP_TEXT_FONTINDEX, -1);
                 // Font indices are 1-based, from 1 to the FontList count.

@@ -163,7 +163,7 @@ namespace NorleRio.Orion.Model
 
         #region Recording
 
-        public ActionItem BeginBatchRecord(ActionTypeEnum actionType)
+        public ActionItem BeginBatchRecord(ActionTypeEnum actionType = ActionTypeEnum.Composite)
         {
             return BeginBatchRecord(actionType, null, null, null);
         }

@@ -81,7 +81,7 @@ namespace NorleRio.PrintMonitor
                     Host.RunningStatusLogEnabled = true;
                     Host.MainWindow = mainWindow;
 
-                    _orionHost.LoadRootAndLanguageSettings(appFolder, string.Empty, string.Empty, true);
+                    _orionHost.LoadRootAndLanguageSettings();
 
                     _orionHost.LoadAppSettings();
                     Host.Settings.EnableSecurityMode = false;
@@ -128,7 +128,7 @@ namespace NorleRio.PrintMonitor
                 {
                     FreeTypeAPI.CloseFreeType();
 
-                    _orionHost.RemoveTemporaryData();
+                    _orionHost.Cleanup();
 
                     string printerDefinitionFile = Host.PrintNodeStorageAgentInstance.GetPrinterDefinitionFile();
                     FileIOUtility.TryDeleteFile(printerDefinitionFile);

@@ -38,6 +38,13 @@ namespace NorleRio.PrintMonitor
 
 		private void PrinterInfoChildForm_Shown( object sender, EventArgs e )
 		{
+			if( _printer == null )
+			{
+				// Mono raises Shown inside Visible = true, before SetUIData and before this form
+				// has a handle; it runs again from the main window's queue, as .NET raises it.
+				NorleRio.PrintMonitor.Model.Host.MainWindow.BeginInvoke( new EventHandler( PrinterInfoChildForm_Shown ), sender, e );
+				return;
+			}
 			printerIPAddressControl.Width = printerNameTextBox.Width;
 
 			// The vertical-space range is symmetric around zero. If GetOverlayDisplay(1) returns

@@ -213,12 +213,12 @@ namespace NorleRio.Orion.UIOperatorTablet
 
         /// <summary>
         /// Any failure to read the option file, including a missing file, falls back to
-        /// KEEP_AND_OVERWRITE, and the clear option is then unticked. Only
-        /// KEEP_AND_CLEAR_ALL_BEFORE_OVERWRITE returns true.
+        /// KeepAndOverwrite, and the clear option is then unticked. Only
+        /// RemoveAll returns true.
         /// </summary>
         private bool GetClearPrinterMessageOption(string usbPrinterMessageFolder)
         {
-            var clearOption = PrinterMessagesOperationEnum.KEEP_AND_OVERWRITE;
+            var clearOption = PrinterMessagesOperationEnum.KeepAndOverwrite;
             try
             {
                 PropertyList option = new PropertyList();
@@ -229,13 +229,13 @@ namespace NorleRio.Orion.UIOperatorTablet
                 string clearProp = option.GetProperty("Printer Messages Operation", "KeepAndOverwrite");
                 if (!Enum.TryParse<PrinterMessagesOperationEnum>(clearProp, true, out clearOption))
                 {
-                    clearOption = PrinterMessagesOperationEnum.KEEP_AND_OVERWRITE;
+                    clearOption = PrinterMessagesOperationEnum.KeepAndOverwrite;
                 }
             }
             catch
             {
             }
-            return clearOption == PrinterMessagesOperationEnum.KEEP_AND_CLEAR_ALL_BEFORE_OVERWRITE;
+            return clearOption == PrinterMessagesOperationEnum.RemoveAll;
         }
 
         private void LoadMessageFilesToListView(string usbPrinterMessageFolder)

@@ -620,7 +620,7 @@ namespace NorleRio.Orion.UIOperatorTablet
             Stop = null;
             Current = null;
             Direction = CounterElementDirectionEnum.Up;
-            DataType = CounterElementDataFormatEnum.Number;
+            DataType = CounterElementDataFormatEnum.Numeric;
         }
 
         public override string ToString()

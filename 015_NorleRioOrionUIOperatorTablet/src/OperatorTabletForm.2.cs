@@ -219,7 +219,7 @@ namespace NorleRio.Orion.UIOperatorTablet
 
             string printingMessageFile = GetPrinterInfo(PROP_LOCAL_MESSAGE_FILE);
             if (string.IsNullOrEmpty(printingMessageFile)) return;
-            if (_printer.PrinterType.ReloadConfigFromMessage != PrinterTypeModel.ReloadConfigFromMessageEnum.FromCIJMessageProerties)
+            if (_printer.PrinterType.ReloadConfigFromMessage != PrinterTypeModel.ReloadConfigFromMessageEnum.Always)
             {
                 //Download file again
                 FileIOUtility.TryDeleteFile(printingMessageFile);
@@ -336,16 +336,16 @@ namespace NorleRio.Orion.UIOperatorTablet
             switch (_userLogoutSelection)
             {
                 case LogOutForm.LogOutUserSelectEnum.Cancel: break;
-                case LogOutForm.LogOutUserSelectEnum.LogOut:
+                case LogOutForm.LogOutUserSelectEnum.DesignMode:
                     CloseForm();
                     break;
-                case LogOutForm.LogOutUserSelectEnum.ExitApplication:
+                case LogOutForm.LogOutUserSelectEnum.Exit:
                     if (OperatorModeSetup.CheckAndExitOrion(this))
                     {
                         CloseForm();
                     }
                     break;
-                case LogOutForm.LogOutUserSelectEnum.ChangeOperator:
+                case LogOutForm.LogOutUserSelectEnum.Logout:
                     {
                         bool wasConnected = _printer != null;
                         DisconnectCurrentPrinterConnection(true);
@@ -381,7 +381,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                 {
                     if (Host.IsUserFeatureEnabled(UserFeatureEnum.CancelCloseApplication))
                     {
-                        userSelection = LogOutForm.LogOutUserSelectEnum.ExitApplication;
+                        userSelection = LogOutForm.LogOutUserSelectEnum.Exit;
                         CloseForm();
                     }
                 }

@@ -270,7 +270,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                 {
                     // The downloaded config must be marked and reloaded before the message is
                     // updated. Otherwise the message would take on the previous configuration.
-                    if (PrinterConfigurationModel.SetConfigFileModifiedStatus(localPrinterConfigFile, PrinterConfigurationModel.ModifiedStatusEnum.HeadCalibrated))
+                    if (PrinterConfigurationModel.SetConfigFileModifiedStatus(localPrinterConfigFile, PrinterConfigurationModel.ModifiedStatusEnum.Synchronized))
                     {
                         if (FileIOUtility.TrySafeCopyFile(localPrinterConfigFile, localPrinterConfigFileOld))
                         {
@@ -361,7 +361,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                 }
                 else
                 {
-                    usbRootFolder = UIFactory.SelectUSBDrive(this, title, null, false, out clearPrinterMessages);
+                    usbRootFolder = UIFactory.SelectUSBDrive(this, title, null, false, ref clearPrinterMessages);
                 }
                 // A null folder means the operator cancelled. An empty exception message ends the
                 // action without an error box.

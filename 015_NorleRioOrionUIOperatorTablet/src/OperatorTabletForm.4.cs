@@ -542,13 +542,13 @@ namespace NorleRio.Orion.UIOperatorTablet
                 string currentProductID = _printer.PrinterType.ProductId;
                 string currentSerialNo = _printer.SerialNo;
 
-                if (!_connectionPanel.ConnectToPrinter(_printer, false, ref _syncDatetime, ref systemInfo))
+                if (!_connectionPanel.ConnectToPrinter(_printer, false, out _syncDatetime, out systemInfo))
                 {
                     // An empty message means the catch shows no dialog and the method simply
                     // returns false.
                     throw new Exception(string.Empty);
                 }
-                if (!TcpProtocolBase.ParseSystemInformation(systemInfo, ref currentProductID, ref currentSerialNo, ref _connectedHeadCount))
+                if (!TcpProtocolBase.ParseSystemInformation(systemInfo, out currentProductID, out currentSerialNo, out _connectedHeadCount))
                 {
                     // The head count falls back to the configured head count before throwing, so
                     // it still holds a usable value after a failed parse.

@@ -251,7 +251,7 @@ namespace NorleRio.Orion.UIOperatorTablet
 
             messageRadioButton.Enabled = Host.IsUserFeatureEnabled(UserFeatureEnum.Tablet_MessageTab);
 
-            counterInfoButton.Visible = Host.Settings.OpModeTrackCounter != OpModeTrackCounterEnum.NoTrackCounter 
+            counterInfoButton.Visible = Host.Settings.OpModeTrackCounter != OpModeTrackCounterEnum.None 
                                         && Host.IsUserFeatureEnabled(UserFeatureEnum.Tablet_CounterInfoButton);
 
             // visible editing message buttons

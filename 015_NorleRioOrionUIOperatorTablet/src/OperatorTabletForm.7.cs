@@ -558,7 +558,7 @@ namespace NorleRio.Orion.UIOperatorTablet
 			deleteMessageButton.Enabled = _messageFileList.Count > 0;
 			printMessageButton.Enabled = messageListView.SelectedItems.Count > 0;
 			previewMessageButton.Enabled = messageListView.SelectedItems.Count > 0;
-            counterInfoButton.Enabled = Host.Settings.OpModeTrackCounter != OpModeTrackCounterEnum.NoTrack
+            counterInfoButton.Enabled = Host.Settings.OpModeTrackCounter != OpModeTrackCounterEnum.None
                                       && messageListView.SelectedItems.Count > 0;
 		}
 		#region Write messages

@@ -66,7 +66,7 @@ namespace NorleRio.Orion.UIOperatorTablet
         PrinterModel _printer = null;
         String _tempFolder = null;
 
-        LogOutForm.LogOutUserSelectEnum _userLogoutSelection = LogOutForm.LogOutUserSelectEnum.Default;
+        LogOutForm.LogOutUserSelectEnum _userLogoutSelection = LogOutForm.LogOutUserSelectEnum.Cancel;
         public LogOutForm.LogOutUserSelectEnum UserLogoutSelection
         {
             get { return _userLogoutSelection; }
@@ -428,7 +428,7 @@ namespace NorleRio.Orion.UIOperatorTablet
             _connectionPanel = Host.PrinterConnectionPanelInstance;
             _printNodePanel = Host.PrintNodePanelInstance;
             _tempFolder = Host.GetTempFolder();
-            if (Host.Settings.OpModeTrackCounter != OpModeTrackCounterEnum.Disabled)
+            if (Host.Settings.OpModeTrackCounter != OpModeTrackCounterEnum.None)
             {
                 _counterInfoTracking = new OpModeCounterInfoModel(this, _printerInfo);
             }

@@ -659,7 +659,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                 // <name>.orion.
                 string pathName = _tempFolder + GetPrintingMessage() + ".orion";
                 string printerType = string.Empty;
-                MessageModel.QuickGetMessageAutoDataList(pathName, ref printerType, autoDataList);
+                MessageModel.QuickGetMessageAutoDataList(pathName, out printerType, autoDataList);
                 // The cursor is restored before any dialog, on both the success path and the
                 // exception path.
                 this.Cursor = Cursors.Default;
@@ -688,7 +688,7 @@ namespace NorleRio.Orion.UIOperatorTablet
         private bool GetMessageInformation(string messageFile, out string printerId, out bool repeatMode, out bool containsUserData, out MessageModel.PrinterData.RasterModeEnum rasterMode, ref int[] substrateWidths, ref int[] printheadMargins, ref int[] printheadJets, IList<PropertyList> userDataList, IList<PropertyList> elementNameList)
         {
             repeatMode = false;
-            rasterMode = MessageModel.PrinterData.RasterModeEnum.Unknown;
+            rasterMode = MessageModel.PrinterData.RasterModeEnum.None;
             PropertyList props = new PropertyList();
             List<PropertyList> autoDataList = new List<PropertyList>();
 

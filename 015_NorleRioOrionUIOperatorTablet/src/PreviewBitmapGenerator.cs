@@ -169,7 +169,7 @@ namespace NorleRio.Orion.UIOperatorTablet
 
             bmpReturn = new Bitmap(bmpWidth, totalJets * imageFiles.Length, PixelFormat.Format1bppIndexed);
             int dataOffset = 0, stride = 0;
-            byte[] data = MonoBitmapDotMatrixHelper.GetBitmapDataInBytes(bmpReturn, ref dataOffset, ref stride, 255);
+            byte[] data = MonoBitmapDotMatrixHelper.GetBitmapDataInBytes(bmpReturn, out dataOffset, out stride, 255);
 
             for (i = 0; i < bmps.Length; i++)
             {
@@ -196,7 +196,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                 // coordinates.
                 bmpReturn = MonoBitmapDotMatrixHelper.ApplyDotPattern(bmpForResult, dotPatternToDraw, printer.Configuration.CharacterWidthPercentage);
                 bmpForResult.Dispose();
-                data = MonoBitmapDotMatrixHelper.GetBitmapDataInBytes(bmpReturn, ref dataOffset, ref stride, -1);
+                data = MonoBitmapDotMatrixHelper.GetBitmapDataInBytes(bmpReturn, out dataOffset, out stride, -1);
             }
 
             
@@ -242,7 +242,7 @@ namespace NorleRio.Orion.UIOperatorTablet
             int dataOffset = 0;
             int stride = 0;
             if (bmp != null && (rasterModeData != null || bmp.Height >maxHeight)) {
-                byte[] data = MonoBitmapDotMatrixHelper.GetBitmapDataInBytes(bmp, ref dataOffset, ref stride, -1);
+                byte[] data = MonoBitmapDotMatrixHelper.GetBitmapDataInBytes(bmp, out dataOffset, out stride, -1);
                 if (bmp.Height > maxHeight) {
                     // Keeps the vertically centred maxHeight rows by moving them to the top; 100
                     // rows with maxHeight 60 start copying at row 20.

@@ -920,7 +920,7 @@ namespace NorleRio.Orion.UIOperatorTablet
 
         #region Fields and Form UI Components
 
-        private NorleRio.Orion.UI.LogOutForm.LogOutUserSelectEnum _userLogoutSelection = NorleRio.Orion.UI.LogOutForm.LogOutUserSelectEnum.None;
+        private NorleRio.Orion.UI.LogOutForm.LogOutUserSelectEnum _userLogoutSelection = NorleRio.Orion.UI.LogOutForm.LogOutUserSelectEnum.Cancel;
 
         private System.ComponentModel.IContainer components = null;
 
@@ -1622,7 +1622,7 @@ namespace NorleRio.Orion.UIOperatorTablet
             e.Cancel = true;
             switch (this._userLogoutSelection)
             {
-                case NorleRio.Orion.UI.LogOutForm.LogOutUserSelectEnum.StayHere:
+                case NorleRio.Orion.UI.LogOutForm.LogOutUserSelectEnum.Cancel:
                     break;
                 case NorleRio.Orion.UI.LogOutForm.LogOutUserSelectEnum.Exit:
                     if (OperatorModeSetup.CheckAndExitOrion(this))
@@ -1630,7 +1630,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                          e.Cancel = false;
                     }
                     break;
-                case NorleRio.Orion.UI.LogOutForm.LogOutUserSelectEnum.NewLogin:
+                case NorleRio.Orion.UI.LogOutForm.LogOutUserSelectEnum.Logout:
                     // The user stays in the login dialog until a login succeeds. The form is never
                     // left without a user.
                     while (true)
@@ -1639,7 +1639,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                             break;
                     }
                     break;
-                case NorleRio.Orion.UI.LogOutForm.LogOutUserSelectEnum.ApplicationClose:
+                case NorleRio.Orion.UI.LogOutForm.LogOutUserSelectEnum.DesignMode:
                     e.Cancel = false;
                     break;
                 default:

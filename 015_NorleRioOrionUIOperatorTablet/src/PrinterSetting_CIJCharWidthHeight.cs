@@ -161,13 +161,13 @@ namespace NorleRio.Orion.UIOperatorTablet
             Array.Sort(values);
             foreach (MessageModel.PrinterData.RasterModeEnum v in values)
             {
-                if (v == MessageModel.PrinterData.RasterModeEnum.Unknown)
+                if (v == MessageModel.PrinterData.RasterModeEnum.None)
                 {
                     continue;
                 }
                 // This mode is listed only when the host settings allow it; when it is left out,
                 // every later mode moves up by one index.
-                if ((v == MessageModel.PrinterData.RasterModeEnum.PortraitMode_9x7C) && !Host.Settings.AllowRasterMode9x7C)
+                if ((v == MessageModel.PrinterData.RasterModeEnum.CIJ_9x7C) && !Host.Settings.AllowRasterMode9x7C)
                 {
                     continue;
                 }

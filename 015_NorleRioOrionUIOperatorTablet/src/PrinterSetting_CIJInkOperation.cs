@@ -354,7 +354,7 @@ namespace NorleRio.Orion.UIOperatorTablet
         private void InitializeUI()
         {
             _statusDataForm = new PrinterSetting_CIJStatusDataChildForm(_printer);
-            ApplyRightToLeftLayoutForForm(_statusDataForm);
+            OrionFormBase.ApplyRightToLeftLayoutForForm(_statusDataForm);
             _statusDataForm.PlugIn(statusPanel.Controls);
             UpdateUI();
             UpdateControlStatus();
@@ -440,7 +440,7 @@ namespace NorleRio.Orion.UIOperatorTablet
 
         public static ProcessCompleteTypeEnum WaitInkOperationStatus(Form ownerForm, PrinterModel printer, string title, string description,
             InkOperationStatus[] intermediateStatusList, InkOperationStatus[] completedStatusList, InkOperationStatus[] failureStatusList,
-            int timeout, int checkInterval, bool checkPressureState, bool checkPrintheadHeaterState)
+            int timeout, int checkInterval, bool checkPressureState = false, bool checkPrintheadHeaterState = false)
         {
             InkOperationStatus inkOperationStatus;
             return WaitInkOperationStatus(ownerForm, printer, title, description,

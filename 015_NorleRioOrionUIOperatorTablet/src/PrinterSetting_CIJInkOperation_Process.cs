@@ -551,7 +551,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                 progressBar.Value = progressBar.Maximum;
             }
                 // if jetting fails, change label and stop process
-            else if (_jettingStatus != OperatorTabletForm.JettingStatusEnum.Jetting
+            else if (_jettingStatus != OperatorTabletForm.JettingStatusEnum.IsJetting
                 && _jettingStatus != OperatorTabletForm.JettingStatusEnum.Unknown)
             {
                 _okToClose = true;

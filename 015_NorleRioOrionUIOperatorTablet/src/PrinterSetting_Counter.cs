@@ -157,7 +157,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                 }
 
                 focusedControl = valueNumericUpDown;
-                if (_counterInfo.DataType == CounterElementDataFormatEnum.Decimal)
+                if (_counterInfo.DataType == CounterElementDataFormatEnum.Numeric)
                 {
                     if (string.IsNullOrWhiteSpace(valueNumericUpDown.Text))
                     {
@@ -379,9 +379,9 @@ namespace NorleRio.Orion.UIOperatorTablet
                 }
                 valueRangeLabel.Text = string.Format("{0} ~ {1}", start, stop);
                 currentValueLabel.Text = _counterInfo.Current;
-                valueNumericUpDown.Visible = (_counterInfo.DataType == CounterElementDataFormatEnum.Decimal);
-                valueTextBox.Visible = (_counterInfo.DataType != CounterElementDataFormatEnum.Decimal);
-                if (_counterInfo.DataType == CounterElementDataFormatEnum.Decimal)
+                valueNumericUpDown.Visible = (_counterInfo.DataType == CounterElementDataFormatEnum.Numeric);
+                valueTextBox.Visible = (_counterInfo.DataType != CounterElementDataFormatEnum.Numeric);
+                if (_counterInfo.DataType == CounterElementDataFormatEnum.Numeric)
                 {
                     // After the swap, start is the lower bound for both directions, so Minimum
                     // never exceeds Maximum.

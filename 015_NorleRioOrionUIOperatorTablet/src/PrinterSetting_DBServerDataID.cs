@@ -697,8 +697,8 @@ namespace NorleRio.Orion.UIOperatorTablet
                     int length = 0;
                     // 5000 ms to connect. The send below waits up to 60000 ms for the server's
                     // reply.
-                    port.Connect(ref response, 5000);
-                    ret = port.SendTcpCommand(dataRequest, ref response, ref length, 60000);
+                    port.Connect(out response, 5000);
+                    ret = port.SendTcpCommand(dataRequest, out response, out length, 60000);
                     if (ret)
                     {
                         // Drops the ACK- prefix so the reply text can be tested and shown, for

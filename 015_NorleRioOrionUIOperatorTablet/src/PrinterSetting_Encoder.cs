@@ -109,7 +109,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                 job.JobCompletedEvent += new EventHandler(GetEncoderSpeedJob_JobCompletedEvent);
 
                 _printer.PrinterConnection.AddJob(job);
-                _printer.PrinterConnection.ExecutePrinterJob();
+                _printer.PrinterConnection.ExecutePrinterJob(null, false);
             }
         }
 

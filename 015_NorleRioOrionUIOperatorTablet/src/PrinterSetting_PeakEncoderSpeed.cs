@@ -60,7 +60,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                 jobList.AddRange(PrepareRetrieveDataJobList());
 
                 _printer.PrinterConnection.AddJobs(jobList);
-                _printer.PrinterConnection.ExecutePrinterJob();
+                _printer.PrinterConnection.ExecutePrinterJob(null, false);
             }
         }
         private void closeButton_Click(object sender, EventArgs e)
@@ -233,7 +233,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                 // while one is still pending.
                 if (_printer.PrinterConnection.AddJobsIfNotExists(jobList, true))
                 {
-                    _printer.PrinterConnection.ExecutePrinterJob();
+                    _printer.PrinterConnection.ExecutePrinterJob(null, false);
                 }
             }
         }

@@ -207,8 +207,8 @@ namespace NorleRio.Orion.UIOperatorTablet
 
 				// AddJobsIfNotExists keeps the 500 ms ticks from stacking duplicate build-time
 				// requests when the printer answers slowly.
-				_printer.PrinterConnection.AddJobsIfNotExists(jobList);
-				_printer.PrinterConnection.ExecutePrinterJob();
+				_printer.PrinterConnection.AddJobsIfNotExists(jobList, false);
+				_printer.PrinterConnection.ExecutePrinterJob(null, false);
 			}
 		}
 

@@ -1263,7 +1263,7 @@ namespace NorleRio.Orion.UIOperatorTablet
             out MessageModel.PrinterData.RasterModeEnum rasterMode, int[] substrateWidths, int[] printheadMargins, int[] printheadJets, IList<PropertyList> userDataList, IList<PropertyList> elementNameList)
         {
             repeatMode = false;
-            rasterMode = MessageModel.PrinterData.RasterModeEnum.Unknown;
+            rasterMode = MessageModel.PrinterData.RasterModeEnum.None;
             PropertyList masterPrintData = new PropertyList();
             List<PropertyList> printheads = new List<PropertyList>();
             if (MessageModel.QuickGetMessageInformation(messageFile, out printerId, out containsUserData, masterPrintData, printheads, userDataList, elementNameList))

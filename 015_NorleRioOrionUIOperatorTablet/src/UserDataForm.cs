@@ -232,7 +232,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                     userDataValue = String.Empty;
 
                 // valued mode
-                int totalValueCount = userDataProps.GetIntProperty("User Data Value Count", 0);
+                int totalValueCount = ElementModel.GetUserDataValueList(userDataProps, false).Length;
                 if (totalValueCount > 0)
                 {
                     comboBox = new ComboBox();

@@ -530,7 +530,7 @@ namespace NorleRio.Orion.UIRESTApiServer
                 float x = templateObj.Position.X * unitConvertFactor;
                 float y = templateObj.Position.Y * unitConvertFactor;
                 
-                printhead = substrate.GetPrintheadAndJetLocationFromPositionForLabelConvert(x, y, ref offsetX, ref offsetY);
+                printhead = substrate.GetPrintheadAndJetLocationFromPositionForLabelConvert(x, y, out offsetX, out offsetY);
                 
                 messagePrintheadData = message.GetPrintheadData(printhead);
                 if (printhead == null)
@@ -645,7 +645,7 @@ namespace NorleRio.Orion.UIRESTApiServer
             int fSize = ConvertOBFontPointToOrionFontSize(size, dpiY);
             // The size is clamped by the font manager's barcode text limits before the font is
             // built.
-            fSize = Host.FontManagerInstance.ValidateBarcodeHRHeight(fSize);
+            fSize = Host.FontManagerInstance.ValidateBarcodeHRHeight(fSize, false);
             return Host.FontManagerInstance.CreateFontData(defaultBarcodeHRFont, fSize);
         }
 
@@ -663,12 +663,12 @@ namespace NorleRio.Orion.UIRESTApiServer
                 if (string.IsNullOrEmpty(fName)) fName = faceName;
             }
 
-            IFont convertFont = Host.FontManagerInstance.GetFontByFaceName(fName, nativeFont ? FontTypeEnum.FixedWidthBitmap : FontTypeEnum.TrueType);
+            IFont convertFont = Host.FontManagerInstance.GetFontByFaceName(fName, nativeFont ? FontTypeEnum.Native : FontTypeEnum.TrueType);
             if (convertFont == null)
             {
                 // When no font is found, the fallback is a fixed-width bitmap font, even for text
                 // that asked for TrueType.
-                convertFont = Host.FontManagerInstance.GetFontByFaceName("Arial,Regular", FontTypeEnum.FixedWidthBitmap);
+                convertFont = Host.FontManagerInstance.GetFontByFaceName("Arial,Regular", FontTypeEnum.Native);
             }
 
             // The nearest available size is used, so the printed height may differ from the

@@ -424,7 +424,7 @@ namespace NorleRio.Orion.UIRESTApiServer
                         // The jobs are queued together so a failure handler can cancel the rest of
                         // the group, e.g. a failed font stops the message send and the build.
                         printer.PrinterConnection.AddJobs(jobs);
-                        printer.PrinterConnection.ExecutePrinterJob(null);
+                        printer.PrinterConnection.ExecutePrinterJob(null, false);
                     }
                     if (!IsRunning()) throw new Exception(RESTApiServer.STR_APISERVER_ERROR_SERVERSTOPPED);
                 }
@@ -647,7 +647,7 @@ namespace NorleRio.Orion.UIRESTApiServer
                     lastJobs[printerIds.IndexOf(printer.Id)] = lastJob;
                     printer.PrinterConnection.AddJob(lastJob);
 
-                    printer.PrinterConnection.ExecutePrinterJob(null);
+                    printer.PrinterConnection.ExecutePrinterJob(null, false);
 
                     if (!IsRunning()) throw new Exception(RESTApiServer.STR_APISERVER_ERROR_SERVERSTOPPED);
                 }
@@ -793,7 +793,7 @@ namespace NorleRio.Orion.UIRESTApiServer
                         int idx = printerIds.IndexOf(printer.Id);
                         lastJobs[idx] = jobList[jobList.Count - 1];
                         printer.PrinterConnection.AddJobs(jobList);
-                        printer.PrinterConnection.ExecutePrinterJob(null);
+                        printer.PrinterConnection.ExecutePrinterJob(null, false);
                     }
 
                     // wait for all the jobs completed

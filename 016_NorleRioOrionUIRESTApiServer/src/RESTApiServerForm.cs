@@ -77,6 +77,7 @@ namespace NorleRio.Orion.UIRESTApiServer
 
 
             this.serverLogRichTextBox.Clear();
+            mainTimer.Start();
         }
 
         /// <summary>

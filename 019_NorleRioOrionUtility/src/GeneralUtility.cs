@@ -1082,7 +1082,7 @@ namespace NorleRio.Orion.Utility
         /// <summary>
         /// The value is kept within the control's Minimum and Maximum.
         /// </summary>
-        public static void SetNumericUpDownValue(NumericUpDown numericUpDown, decimal value)
+        public static void SetNumericUpDownValue(this NumericUpDown numericUpDown, decimal value)
         {
             if (value < numericUpDown.Minimum)
                 value = numericUpDown.Minimum;
@@ -1158,7 +1158,7 @@ namespace NorleRio.Orion.Utility
             LoadComboBoxItems(comboBox, items, keepSelection, clearList, defaultIndex);
         }
 
-        public static void LoadComboBoxIntValueList(ComboBox comboBox, int[] values, bool keepSelection, bool clearList, int defaultIndex = -1)
+        public static void LoadComboBoxIntValueList(this ComboBox comboBox, int[] values, bool keepSelection, bool clearList, int defaultIndex = -1)
         {
             List<string> items = new List<string>();
             foreach (int value in values)
@@ -1183,7 +1183,7 @@ namespace NorleRio.Orion.Utility
         /// <summary>
         /// Loads StringValueComboBoxItem items: the combo box shows Desc, Value is read back.
         /// </summary>
-        public static void LoadComboBoxStringValueList(ComboBox comboBox, IEnumerable<StringValueComboBoxItem> items, bool keepSelection, bool clearList, int defaultIndex = -1)
+        public static void LoadComboBoxStringValueList(this ComboBox comboBox, IEnumerable<StringValueComboBoxItem> items, bool keepSelection, bool clearList, int defaultIndex = -1)
         {
             StringValueComboBoxItem selected = comboBox.SelectedItem as StringValueComboBoxItem;
             comboBox.BeginUpdate();
@@ -1258,7 +1258,7 @@ namespace NorleRio.Orion.Utility
         /// <summary>
         /// Reads the combo box's text, so a value typed into an editable box counts too.
         /// </summary>
-        public static int GetComboBoxSelectedIntValue(ComboBox comboBox, int defaultValue)
+        public static int GetComboBoxSelectedIntValue(this ComboBox comboBox, int defaultValue)
         {
             int value;
             if (TryParseStringToInt32(comboBox.Text.Trim(), out value))
@@ -1267,13 +1267,55 @@ namespace NorleRio.Orion.Utility
         }
 
         /// <param name="addIfNotFound">adds the value as a new item when no item has it</param>
-        public static void SetComboBoxSelectedIntValue(ComboBox comboBox, int value, bool addIfNotFound)
+        public static void SetComboBoxSelectedIntValue(this ComboBox comboBox, int value, bool addIfNotFound)
         {
             int index = comboBox.Items.IndexOf(value.ToString());
             if (index < 0 && addIfNotFound)
                 index = comboBox.Items.Add(value.ToString());
             if (index >= 0)
                 comboBox.SelectedIndex = index;
+        }
+
+        /// <summary>
+        /// Selects the item with the value; an editable box that has no such item shows the value as its text.
+        /// </summary>
+        public static void SetComboBoxSelectedIntValue(this ComboBox comboBox, int value)
+        {
+            SetComboBoxSelectedIntValue(comboBox, value, false);
+            if (comboBox.Items.IndexOf(value.ToString()) < 0 && comboBox.DropDownStyle != ComboBoxStyle.DropDownList)
+                comboBox.Text = value.ToString();
+        }
+
+        /// <summary>
+        /// Reads the combo box's text as a number (items hold doubles).
+        /// </summary>
+        public static double GetComboBoxSelectedDoubleValue(this ComboBox comboBox, double defaultValue)
+        {
+            double value;
+            if (Double.TryParse(comboBox.Text.Trim(), out value))
+                return value;
+            return defaultValue;
+        }
+
+        /// <param name="addIfNotFound">adds the value as a new item when no item has it</param>
+        public static void SetComboBoxSelectedDoubleValue(this ComboBox comboBox, double value, bool addIfNotFound)
+        {
+            int index = comboBox.Items.IndexOf(value);
+            if (index < 0 && addIfNotFound)
+                index = comboBox.Items.Add(value);
+            if (index >= 0)
+                comboBox.SelectedIndex = index;
+        }
+
+        /// <summary>
+        /// Selects the item with the value, or (an editable box) shows the value rounded to the decimals as its text.
+        /// </summary>
+        public static void SetComboBoxSelectedDoubleValue(this ComboBox comboBox, double value, int decimals)
+        {
+            value = Math.Round(value, decimals);
+            SetComboBoxSelectedDoubleValue(comboBox, value, false);
+            if (comboBox.Items.IndexOf(value) < 0)
+                comboBox.Text = value.ToString();
         }
 
         /// <returns>the largest item value, or 0 when no item is a number</returns>

@@ -154,7 +154,7 @@ namespace C1.Win.C1Command
 
         public new C1DockingTabPage SelectedTab
         {
-            get { return base.SelectedTab as C1DockingTabPage; }
+            get { return SelectedIndex < TabCount ? base.SelectedTab as C1DockingTabPage : null; }
             set { base.SelectedTab = value; }
         }
 
@@ -229,6 +229,8 @@ namespace C1.Win.C1Command
         internal static void ShowSelectedPage(TabControl tabs)
         {
             int selected = tabs.SelectedIndex;
+            // A SelectedIndex set before its pages exist (designer code) falls back to the last page.
+            if (selected >= tabs.TabPages.Count) tabs.SelectedIndex = selected = tabs.TabPages.Count - 1;
             for (int i = 0; i < tabs.TabPages.Count; i++) ((Control)tabs.TabPages[i]).Visible = i == selected;
         }
 

@@ -50,6 +50,16 @@ namespace C1.Win.C1Ribbon
 
         public void AddRange(IEnumerable<T> items) { foreach (T item in items.ToArray()) Add(item); }
 
+        /// <summary>The item with the name (case ignored), or null.</summary>
+        public T this[string name]
+        {
+            get
+            {
+                return this.FirstOrDefault(item => string.Equals(item is Control c ? c.Name : item is ToolStripItem t ? t.Name
+                    : item is RibbonContextualTabGroup g ? g.Name : null, name, StringComparison.OrdinalIgnoreCase));
+            }
+        }
+
         protected override void InsertItem(int index, T item)
         {
             base.InsertItem(index, item);

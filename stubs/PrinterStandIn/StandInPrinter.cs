@@ -319,7 +319,7 @@ namespace PrinterStandIn
             add("System Information", new[] { "version", Settings.SoftwareVersion, "serial_number", Settings.Serial, "heads", Settings.Heads.ToString() });
             add("Network Configuration", new[] { "version", "1", "address_assignment", "Static", "network_address", Settings.Address,
                 "subnet_mask", "255.0.0.0", "default_gateway", "0.0.0.0", "tcp_port", Settings.TcpPort.ToString(), "pretty_name", Settings.Name, "IfType", "ETH" });
-            add("Font Information", new string[0]);
+            add("Font Information", new[] { "true_type_support", "True" });
             add("Print Configuration", new[] { "version", "1" });
             add("Supported Features", new[] { "auto_data_size", "256" });
             add("Ink System Configuration", new[] { "count_drops", "True", "combine_bags", "False" });

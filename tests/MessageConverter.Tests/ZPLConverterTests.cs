@@ -28,11 +28,41 @@ namespace NorleRio.Orion.MessageConverter.Tests
                 foreach (string folder in new[] { "PrintNode", "Temp" })
                     if (Directory.Exists(Path.Combine(root, folder))) Directory.Delete(Path.Combine(root, folder), true);
 
+                // This machine has none of the TrueType faces the code and the installation name (Arial,
+                // Courier, Lucida Console): the test installation names the one it has (DejaVu Sans in
+                // ~/.fonts) for ZPL fonts without a mapping, default text and barcode text.
+                File.WriteAllText(Path.Combine(root, "Fonts", FontManager.SETTING_FILE),
+                    "<setting><section id=\"TrueType\"><prop name=\"folder\" value=\"TrueType\" /><prop name=\"file\" value=\"*.ttf|*.ttc\" /></section>" +
+                    "<section id=\"Native\"><prop name=\"folder\" value=\"Native\" /><prop name=\"file\" value=\"*.FNT\" /></section>" +
+                    "<section id=\"ZPLFontMapper-300\"><prop name=\"ttf\" value=\"DejaVu Sans\" /></section></setting>");
+                // The printer font whose sizes barcode text takes (the barcode settings' BCHROrionFontFile,
+                // LUC16.FNT): a 16-dot font of one blank character.
+                Directory.CreateDirectory(Path.Combine(root, "Fonts", "Native"));
+                NativeFont hrFont = new NativeFont();
+                hrFont.Initialize(null, 1, null);
+                hrFont.SetFontFaceName("Lucida Console");
+                using (Bitmap blank = MonoBitmapDotMatrixHelper.GenerateBlank1bppBitmap(8, 16, true))
+                {
+                    int scanWidth, scanHeight;
+                    byte[] bits = MonoBitmapDotMatrixHelper.GetBitmapDataInBytes(blank, out scanWidth, out scanHeight, -1);
+                    CharacterDotMatrix space = new CharacterDotMatrix();
+                    space.Character = ' ';
+                    space.Width = space.Advance = 8;
+                    space.Height = 16;
+                    space.DotMatrix = MonoBitmapDotMatrixHelper.GetDotMatrixFromBitmapBits(bits, scanWidth, scanHeight, new Rectangle(0, 0, 8, 16));
+                    hrFont.GetCharacterDotMatrixList(0).Add(space);
+                }
+                hrFont.SaveNativeFontToFile(Path.Combine(root, "Fonts", "Native", "LUC16.FNT"), 0);
+
                 Host host = Host.GetInstance();
                 host.LoadRootAndLanguageSettings();
                 host.LoadAppSettings();
+                Host.Settings.ZPLLabel = true;
+                Host.Settings.SetOption("User.DefaultText", "PZ Font File", "DejaVu Sans");
                 host.CheckAppFilesAndFolders(null);
                 host.LoadAppData(null, true);
+                BarcodeElementModel.InitializeBarcodeSettings(Host.BinFolder); // Host.LoadAppData does not start it yet (010 BUILD-NOTES)
+                BarcodeElementModel.BarcodeHRTextFontFaceName = "DejaVu Sans";
 
                 PrinterModel printer = new PrinterModel();
                 printer.Id = printer.SerialNo = "CP2401020";
@@ -104,7 +134,7 @@ namespace NorleRio.Orion.MessageConverter.Tests
             ZPLMessageConverter converter = new ZPLMessageConverter();
             string logFile;
             MessageModel message = Convert(converter,
-                "^XA^FO20,30^FDA^FS^QQ5^FOx,70^FDB^FS^XZ", out logFile);
+                "^XA^FO20,30^GB100,20,3^FS^QQ5^FOx,70^GB40,40,2^FS^XZ", out logFile);
 
             string[] errors = converter.ConvertErrors
                 .Where(e => e.ErrorType == ConvertErrorModel.ConvertErrorTypeEnum.Error)
@@ -116,7 +146,29 @@ namespace NorleRio.Orion.MessageConverter.Tests
 
             // the malformed origin falls back to x = 0; the label still converts
             Assert.Equal(new[] { new Point(20, 30), new Point(0, 70) },
-                Elements(message).OrderBy(e => e.Data).Select(e => e.Location).ToArray());
+                Elements(message).OrderBy(e => e.Location.Y).Select(e => e.Location).ToArray());
+            message.Close();
+        }
+
+        [Fact]
+        public void CompressedGraphicFieldDataIsDecodedRowByRow()
+        {
+            // ^GF ASCII hex, 2 bytes a row: "HF00" = FF00 ('H' repeats F twice), ':' repeats that
+            // row, '!' fills a row with 1s, ',' with 0s
+            ZPLMessageConverter converter = new ZPLMessageConverter();
+            string logFile;
+            MessageModel message = Convert(converter, "^XA^FO10,20^GFA,8,8,2,HF00:!,^FS^XZ", out logFile);
+
+            Assert.Empty(converter.ConvertErrors);
+            GraphicElementModel graphic = Assert.IsType<GraphicElementModel>(Elements(message).Single());
+            Assert.Equal(new Point(10, 20), graphic.Location);
+            Assert.Equal(new Size(16, 4), graphic.GraphicSize);
+            using (Bitmap bitmap = new Bitmap(graphic.SourceGraphicFileNameHint))
+            {
+                string[] rows = Enumerable.Range(0, 4).Select(y => new string(Enumerable.Range(0, 16)
+                    .Select(x => bitmap.GetPixel(x, y).GetBrightness() < 0.5f ? '#' : '.').ToArray())).ToArray();
+                Assert.Equal(new[] { "########........", "########........", "################", "................" }, rows);
+            }
             message.Close();
         }
     }

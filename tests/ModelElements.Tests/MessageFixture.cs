@@ -56,14 +56,16 @@ namespace NorleRio.Orion.Model.Tests
         }
 
         /// <summary>
-        /// A printer font as the installation has them: Fonts.Setting naming the Native folder, and the
+        /// A printer font as the installation has them: Fonts.Setting naming the Native folder (and the TrueType
+        /// section, the system's TrueType fonts through FreeType), and the
         /// font file (digits, capitals and a few signs drawn 16 dots high).
         /// </summary>
         private static void InstallFont(string fontsFolder)
         {
             Directory.CreateDirectory(Path.Combine(fontsFolder, "Native"));
             File.WriteAllText(Path.Combine(fontsFolder, FontManager.SETTING_FILE),
-                "<setting><section id=\"Native\"><prop name=\"folder\" value=\"Native\" /><prop name=\"file\" value=\"*.FNT\" /></section></setting>");
+                "<setting><section id=\"Native\"><prop name=\"folder\" value=\"Native\" /><prop name=\"file\" value=\"*.FNT\" /></section>" +
+                "<section id=\"TrueType\"><prop name=\"folder\" value=\"TrueType\" /><prop name=\"file\" value=\"*.ttf|*.ttc\" /></section></setting>");
 
             NativeFont font = new NativeFont();
             font.Initialize(null, 1, null);

@@ -11,6 +11,7 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using NorleRio.PrintMonitor.Model;
 using PrinterStandIn;
 using Xunit;
@@ -45,15 +46,25 @@ namespace NorleRio.PrintMonitor.Tests
             StandIn = new StandInHost(new[] { settings }, Root);
             StandIn.Start();
 
-            Host.MainWindow = new Form();
-            Host host = Host.GetInstance();
-            host.LoadAppSettings();
+            // PrintMonitor takes its installation folder from the registry value the installer
+            // writes (else from the running executable, here the test host): it points at the
+            // test output's layout for as long as Host reads it.
+            string install = Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'));
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\NorleRio\Print Monitor"))
+            {
+                object oldRoot = key.GetValue("root");
+                key.SetValue("root", install);
+                Host.MainWindow = new Form();
+                Host host = Host.GetInstance();
+                if (oldRoot != null) key.SetValue("root", oldRoot); else key.DeleteValue("root");
+                host.LoadAppSettings();
+            }
             Host.Settings.ScanIPMode = true;
             Host.Settings.StartIP = Host.Settings.EndIP = "127.0.0.1";
             Host.Settings.PrinterPort = settings.TcpPort;
-            string typeFolder = FindInstallFolder("PrinterType");
-            PrinterTypeManager.GetInstance().Load(Path.Combine(typeFolder, "PrinterTypes.Setting"));
-            PrintheadTypeManager.GetInstance().Load(Path.Combine(typeFolder, "PrintheadTypes.Setting"));
+            PrinterTypeManager.GetInstance().Load(Host.PrinterTypeFolder + "PrinterTypes.Setting");
+            PrintheadTypeManager.GetInstance().Load(Host.PrinterTypeFolder + "PrintheadTypes.Setting");
+            App.GetType("NorleRio.PrintMonitor.OrionLib").GetMethod("Initialize").Invoke(null, new object[] { Host.MainWindow, Host.AppFolder, Host.Language });
 
             PrinterModel printer = new PrinterModel();
             printer.SerialNo = settings.Serial;
@@ -74,17 +85,6 @@ namespace NorleRio.PrintMonitor.Tests
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             return port;
-        }
-
-        /// <summary>The build's installation folder (build/X) above the test output.</summary>
-        static string FindInstallFolder(string name)
-        {
-            for (DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
-            {
-                string folder = Path.Combine(dir.FullName, "build", name);
-                if (Directory.Exists(folder)) return folder;
-            }
-            throw new DirectoryNotFoundException("build/" + name);
         }
 
         /// <summary>
@@ -192,7 +192,7 @@ namespace NorleRio.PrintMonitor.Tests
             PrintMonitorFixture.Call(manager, "AddItem_ZplFile", zpl, _f.Station);
             object doc = PrintMonitorFixture.Docs(manager)[0];
             Assert.True(PrintMonitorFixture.WaitFor(() => StatusOf(doc) == "Complete" || StatusOf(doc) == "Error", 60000));
-            Assert.Equal("Complete", StatusOf(doc));
+            Assert.True(StatusOf(doc) == "Complete", (string)PrintMonitorFixture.Get(doc, "ErrorMessage"));
             Assert.Equal("SHIP1", _f.Printer.LastBuiltMessage);
 
             long prints = _f.Printer.TotalPrints;
