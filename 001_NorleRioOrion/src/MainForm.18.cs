@@ -650,9 +650,7 @@ namespace NorleRio.Orion
                 //语言资源加载完成后，再判断RTL系统的问题。因为若当前启动的语言不是当前Window，需要强制修改启动语言。
                 OrionFormBase.EnableRightToLeftLayout = Host.Settings.EnableRightToLeftLayout;
                 //设置主窗口左对齐右对齐
-                // Mono raises Shown at once when the form is hidden and shown inside Load, so the flip runs only when it changes the layout.
-                if (Application.CurrentCulture.TextInfo.IsRightToLeft || this.RightToLeftLayout)
-                    OrionFormBase.ApplyRightToLeftLayoutForForm(this);
+                OrionFormBase.ApplyRightToLeftLayoutForForm(this);
 
                 Host.LogRunningStatus("  UpdateVisualStyle...");
 

@@ -133,6 +133,8 @@ namespace NorleRio.Orion
 
 		private void _timer_Tick(object myObject, System.EventArgs myEventArgs)
 		{
+			// Mono ignores Close on a form that an open modal dialog has disabled: wait for the next tick.
+			if (!this.Enabled) return;
 			// Stop first so a late tick cannot try to close the form again.
 			_timer.Stop();
 			this.Close();

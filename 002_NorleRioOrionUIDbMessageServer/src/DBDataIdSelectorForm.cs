@@ -20,10 +20,10 @@ namespace NorleRio.Orion.UIDbMessageServer
         #region Instance Members
         private DatabaseServerSetting _serverSetting;
         private bool _exportToUSB = false;  // is sending message to printer or export from database to other application
-        private MessageExportModeEnum _exportMode = MessageExportModeEnum.UsbPort;  // export to USB port or share folder
+        private MessageExportModeEnum _exportMode = MessageExportModeEnum.USBStickMode;  // export to USB port or share folder
         private List<string> _selectedDataIdList = new List<string>();  // Selected data id used to generate message
         private string _dataIdToPrint = string.Empty;  // For printer GPI to print
-        private PrinterMessagesOperationEnum _printerMessagesOperation = PrinterMessagesOperationEnum.RewriteMessages;
+        private PrinterMessagesOperationEnum _printerMessagesOperation = PrinterMessagesOperationEnum.KeepAndOverwrite;
         private PropertyList _dataIdMessageMapper = null;  // Key is the DataId, value is the message name
         private IList<PrinterModel> _targetPrinters = null;
         /// <summary>
@@ -187,7 +187,7 @@ namespace NorleRio.Orion.UIDbMessageServer
             filterColumnComboBox.SelectedIndex = Host.Settings.GetFormListViewSortColumn(Name, filterColumnComboBox.Name);
 
             if (_exportToUSB) {
-                if (_exportMode == MessageExportModeEnum.UsbPort)
+                if (_exportMode == MessageExportModeEnum.USBStickMode)
                 {
                     Text = ThisUtils.GetResourceString("SELECTDATAID_TITLE_EXPORTTOUSB");
                     dataIdLabel.Text = ThisUtils.GetResourceString("SELECTDATAID_LABEL_DATAID_EXPORTTOUSB");
@@ -206,7 +206,7 @@ namespace NorleRio.Orion.UIDbMessageServer
             // selector shows only for USB-port export.
             printDataIDTableLayoutPanel.Visible = !_exportToUSB;
 
-            printerMessageOperationTableLayoutPanel.Visible = (_exportToUSB && _exportMode == MessageExportModeEnum.UsbPort);
+            printerMessageOperationTableLayoutPanel.Visible = (_exportToUSB && _exportMode == MessageExportModeEnum.USBStickMode);
             buttonTableLayoutPanel.ColumnStyles[0].Width = 90.0f;
             buttonTableLayoutPanel.ColumnStyles[1].Width = 10.0f;
 
@@ -416,13 +416,13 @@ namespace NorleRio.Orion.UIDbMessageServer
                     if (printerMessageOperationComboBox.SelectedIndex >= 0)
                     {
                         // The combo index is cast straight back to the enum. This is read only
-                        // when exporting, and it falls back to RewriteMessages when nothing is
+                        // when exporting, and it falls back to KeepAndOverwrite when nothing is
                         // selected.
                         _printerMessagesOperation = (PrinterMessagesOperationEnum)printerMessageOperationComboBox.SelectedIndex;
                     }
                     else
                     {
-                        _printerMessagesOperation = PrinterMessagesOperationEnum.RewriteMessages;
+                        _printerMessagesOperation = PrinterMessagesOperationEnum.KeepAndOverwrite;
                     }
                 }
 

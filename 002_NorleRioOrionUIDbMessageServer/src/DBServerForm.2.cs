@@ -140,7 +140,7 @@ namespace NorleRio.Orion.UIDbMessageServer
         {
             PrinterModel printer = GetTabPagePrinter(_contextTabPageIndex);
             if (printer != null)
-                ExportMessages(printer, MessageExportModeEnum.UsbStick);
+                ExportMessages(printer, MessageExportModeEnum.USBStickMode);
         }
 
         /// <summary>
@@ -149,14 +149,14 @@ namespace NorleRio.Orion.UIDbMessageServer
         /// </summary>
         private void exportToUSBStickToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Host.Settings.MessageExportMode = MessageExportModeEnum.UsbStick;
+            Host.Settings.MessageExportMode = MessageExportModeEnum.USBStickMode;
             UpdateMessageExportModeContextMenu();
             exportMessageButton_Click(sender, null);
         }
 
         private void exportToShareFolderToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Host.Settings.MessageExportMode = MessageExportModeEnum.ShareFolder;
+            Host.Settings.MessageExportMode = MessageExportModeEnum.ShareFolderMode;
             UpdateMessageExportModeContextMenu();
             exportMessageButton_Click(sender, null);
         }

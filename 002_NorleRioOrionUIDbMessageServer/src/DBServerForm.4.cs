@@ -274,10 +274,10 @@ namespace NorleRio.Orion.UIDbMessageServer
                     if (flag)
                     {
                         PrinterConnectionModel.PrinterJob job = e.Data as PrinterConnectionModel.PrinterJob;
-                        // A finished job is reported only when its type is not NoReport and it
-                        // either did not fail or its command result is -1; a failure with any
-                        // other result stays silent and keeps the monitor.
-                        flag = ((job != null) && (job.CompleteType != ProcessCompleteTypeEnum.NoReport)) && (((int) job.CommandResult == -1) || (job.CompleteType != ProcessCompleteTypeEnum.Failure));
+                        // A job that did not succeed is reported when it did not fail or its
+                        // command result is -1; a failure with any other result stays silent and
+                        // keeps the monitor.
+                        flag = ((job != null) && (job.CompleteType != ProcessCompleteTypeEnum.Success)) && (((int) job.CommandResult == -1) || (job.CompleteType != ProcessCompleteTypeEnum.Failure));
                         if (flag)
                         {
                             flag = !string.IsNullOrWhiteSpace(job.CommandResultUIMessage);
@@ -331,7 +331,7 @@ namespace NorleRio.Orion.UIDbMessageServer
         {
             // The export mode is ignored when exportToUSB is false; CopyToUSBDrive only fills the
             // parameter.
-            return this.SendOrExportMessages(printer, false, MessageExportModeEnum.CopyToUSBDrive);
+            return this.SendOrExportMessages(printer, false, MessageExportModeEnum.USBStickMode);
         }
 
         private bool SendOrExportMessages(PrinterModel printer, bool exportToUSB, MessageExportModeEnum exportMode)
@@ -435,7 +435,7 @@ namespace NorleRio.Orion.UIDbMessageServer
                 serialNumbers.Append(model.SerialNo);
             }
             string action = exportToUSB ? "Exporting" : "Pushing";
-            string destination = exportToUSB ? ((exportMode == MessageExportModeEnum.CopyToUSBDrive) ? " (USB Stick)" : "(Share Folder)") : string.Empty;
+            string destination = exportToUSB ? ((exportMode == MessageExportModeEnum.USBStickMode) ? " (USB Stick)" : "(Share Folder)") : string.Empty;
             this.PushOperationLogData(string.Format("* {0} message {1} to {2} {3}", new object[] { action, dataIdText, serialNumbers.ToString(), destination }), true);
             List<PropertyList> dbDataList = new List<PropertyList>();
             List<string> blobFilesList = new List<string>();
@@ -453,7 +453,7 @@ namespace NorleRio.Orion.UIDbMessageServer
                 Cursor.Current = Cursors.Default;
                 if (exportToUSB)
                 {
-                    if (exportMode == MessageExportModeEnum.CopyToUSBDrive)
+                    if (exportMode == MessageExportModeEnum.USBStickMode)
                     {
                         this.ExportMessagesToUSB(messageFolder, messages, dbDataList, messageToPrint, operation, printers);
                     }

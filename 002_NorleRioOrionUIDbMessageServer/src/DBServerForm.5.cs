@@ -181,7 +181,7 @@ namespace NorleRio.Orion.UIDbMessageServer
 
     private void UpdateMessageExportModeContextMenu()
     {
-      if (Host.Settings.MessageExportMode == MessageExportModeEnum.USBFlashStick)
+      if (Host.Settings.MessageExportMode == MessageExportModeEnum.USBStickMode)
       {
         exportToUSBStickToolStripMenuItem.Checked = true;
         exportToShareFolderToolStripMenuItem.Checked = false;

@@ -41,7 +41,7 @@ namespace NorleRio.Orion.UIDbMessageServer
 
         IList<string> _lastSelectedDataIds = null;
         string _lastDataIdToPrint = string.Empty;
-        PrinterMessagesOperationEnum _lastPrinterMessageOperation = PrinterMessagesOperationEnum.Unknown;
+        PrinterMessagesOperationEnum _lastPrinterMessageOperation = PrinterMessagesOperationEnum.KeepAndOverwrite;
 
         object _printerMonitorDataLock = new object();
         #endregion

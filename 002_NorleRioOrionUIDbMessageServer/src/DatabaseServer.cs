@@ -617,7 +617,6 @@ namespace NorleRio.Orion.UIDbMessageServer
                 string messageName = DatabaseServerSetting.GetValidDataIDAsFileName(message.MessageName);
                 message.SaveMessage(messageFolder + messageName + PrintNodeManager.StorageAgent.GetMessageExtensionName(), true, false, properties);
                 PublishProgressInfo(2, string.Format("Message \"{0}\" created", message.MessageName));
-                File.AppendAllText("/tmp/dbg2.txt", "A " + message.PrintersData[0].RepeatMode + " q=" + _setting.QtyColumn + " id=" + _setting.IdColumn + " f=" + _setting.ServerFolder + " ds=" + _setting.DataSource.Table + "\n");
 
                 foreach (PrinterModel target in printers)
                 {
@@ -669,7 +668,6 @@ namespace NorleRio.Orion.UIDbMessageServer
                 message.Save();
             }
 
-            File.AppendAllText("/tmp/dbg2.txt", "B " + message.PrintersData[0].RepeatMode + " " + (sourceData != null) + "\n");
             string sourcePrinterId = GetMessageSourcePrinterIdForPrinter(message, printer.Id);
             PrinterCopyingFilesList copyingFiles = new PrinterCopyingFilesList(new List<MessageModel> { message }, printer);
             copyingFiles.GenerateSendingToPrinterFileList(new string[] { sourcePrinterId }, messageFolder);

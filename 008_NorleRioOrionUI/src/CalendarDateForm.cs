@@ -97,7 +97,7 @@ namespace NorleRio.Orion.UI
 		protected override void OnHandleCreated(EventArgs e){
 			// Empty strings for both theme arguments switch visual styles off for this one window
 			// only.
-			SetWindowTheme(Handle, String.Empty, String.Empty);
+			try { SetWindowTheme(Handle, String.Empty, String.Empty); } catch (DllNotFoundException) { } // no uxtheme under Mono
 			base.OnHandleCreated(e);
 		}
 	}

@@ -30,7 +30,8 @@ namespace NorleRio.Orion.UI
 
         private static bool IsUSBDiskReady()
         {
-            return FileIOUtility.GetAvailableExternalUSBDrives(null).Count > 0;
+            try { return FileIOUtility.GetAvailableExternalUSBDrives(null).Count > 0; }
+            catch (NotImplementedException) { return false; } // no WMI under Mono: no disk is found
         }
 
         private void checkTimer_Tick(object sender, EventArgs e)

@@ -890,7 +890,7 @@ namespace NorleRio.Orion.UI
             int printerPort = printer.Port;
 
             // Job order matters: results are read back by index below (1 = system info, 2 =
-            // printer time, 3 = serial number). Only the optional operator-mode job may be
+            // printer time). Only the optional operator-mode job may be
             // appended after them.
             List<PrinterConnectionModel.PrinterJob> jobList = new List<PrinterConnectionModel.PrinterJob>();
             PrinterConnectionModel.PrinterJob job = null;
@@ -927,7 +927,9 @@ namespace NorleRio.Orion.UI
                 // Indexes follow the add order above; reordering the jobs breaks these reads.
                 systemInfo = jobList[1].Output as string;
 
-                string printerSerialNo = jobList[3].Output as string;
+                // The serial number the printer reports is part of its system information.
+                string productId, printerSerialNo;
+                TcpProtocolBase.ParseSystemInformation(systemInfo, out productId, out printerSerialNo);
                 // A printer answering at the registered IP with another serial number is treated
                 // as the wrong device.
                 if (!printerSerialNo.Equals(printer.SerialNo, StringComparison.OrdinalIgnoreCase))
@@ -2162,7 +2164,7 @@ namespace NorleRio.Orion.UI
         {
             SimplePrinterJobMonitorForm monitorform = new SimplePrinterJobMonitorForm();
             monitorform.Initialize(title, description, printer, jobList);
-            IWin32Window showOwner = owner == null ? this : owner;
+            IWin32Window showOwner = owner == null ? (TopLevel ? this : null) : owner; // Mono: a child form as owner pops out as a window
             monitorform.ShowDialog(showOwner);
             ProcessCompleteTypeEnum result = monitorform.GetResult();
             monitorform.Close();
@@ -2217,7 +2219,7 @@ namespace NorleRio.Orion.UI
                 // A font size of 0 keeps the form's default font.
                 if (fontSize > 0) monitorform.Font = new Font(monitorform.Font.FontFamily, (float)fontSize);
                 monitorform.Initialize(title, description, printer, jobList);
-                IWin32Window showOwner = owner == null ? this : owner;
+                IWin32Window showOwner = owner == null ? (TopLevel ? this : null) : owner; // Mono: a child form as owner pops out as a window
                 monitorform.ShowDialog(showOwner);
                 result = monitorform.GetResult();
                 monitorform.Close();
@@ -2233,7 +2235,7 @@ namespace NorleRio.Orion.UI
             {
                 if (fontSize > 0) monitorform.Font = new Font(monitorform.Font.FontFamily, (float)fontSize);
                 monitorform.Initialize(title, description, printer, jobList);
-                IWin32Window showOwner = owner == null ? this : owner;
+                IWin32Window showOwner = owner == null ? (TopLevel ? this : null) : owner; // Mono: a child form as owner pops out as a window
                 monitorform.ShowDialog(showOwner);
                 result = monitorform.GetResult();
                 monitorform.Close();

@@ -198,7 +198,9 @@ namespace NorleRio.Orion.UI
 			// run directly to bring the credential fields' enabled state into line.
 			windowsAuthenticationCheckBox_CheckedChanged(windowsAuthenticationCheckBox, null);
 			//<4>新しい統合認証ドライブがインストールされているかどうかを確認:
-			bool bInstalled = DBMSDataSourceDBHelper.IsOleDBProviderInstalled("MSOLEDBSQL");
+			bool bInstalled;
+			try { bInstalled = DBMSDataSourceDBHelper.IsOleDBProviderInstalled("MSOLEDBSQL"); }
+			catch (NotImplementedException) { bInstalled = false; } // no OleDb under Mono
 			//<4-2>表示状態:
 			if (!newDriverCheckBox.Visible)
 				bInstalled = false;

@@ -816,6 +816,8 @@ namespace NorleRio.Orion.UI {
         #region UI & Miscellaneous
         private void MessageViewChildForm_Shown(object sender, EventArgs e)
         {
+            // Mono raises Shown while PlugIn shows the view, before LoadMessage; .NET posts it. Run it once loaded.
+            if (_substrateNode == null) { EventHandler later = null; later = (s, a) => { Application.Idle -= later; if (!IsDisposed) MessageViewChildForm_Shown(sender, e); }; Application.Idle += later; return; }
             #region graphic_gallery
             BackgrounInitialize();
             #endregion

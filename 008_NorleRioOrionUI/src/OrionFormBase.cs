@@ -196,8 +196,11 @@ namespace NorleRio.Orion.UI
                     // Hidden during the change so the flip is not drawn step by step; the previous
                     // visibility is restored even if the update throws.
                     bool visible = form.Visible;
+                    // Under Mono hiding and showing a form inside its Load raises Shown at once, so the
+                    // form is hidden only when its layout flips.
+                    bool flip = form.RightToLeftLayout != rightToLeftLayout;
                     // hide form before performing update for visual performance
-                    form.Visible = false;
+                    if (flip) form.Visible = false;
                     form.SuspendLayout();
                     try {
                         if (rightToLeftLayout) {
@@ -211,7 +214,7 @@ namespace NorleRio.Orion.UI
                     } finally {
                         form.ResumeLayout();
                         // restore visible status
-                        form.Visible = visible;
+                        if (flip) form.Visible = visible;
                     }
                 }
             }

@@ -560,6 +560,7 @@ namespace NorleRio.Orion.Model
 
                 FontManagerInstance.Initialize(_fontsFolder);
                 FontManagerInstance.Load();
+                BarcodeElementModel.InitializeBarcodeSettings(BinFolder);
 
                 string storageFolder = Settings.PrintNodeStorageLocation;
                 PrintNodeStorageAgent agent = PrintNodeStorageAgentInstance;
@@ -831,7 +832,7 @@ namespace NorleRio.Orion.Model
                         case SystemImageEnum.NorleRioLogo: file = ORION_GRAPHIC_LOGO_FILE; break;
                         default: file = ORION_GRAPHIC_NOTAVAILABLE_FILE; break;
                     }
-                    using (Image img = Image.FromFile(GraphicsFolder + file))
+                    using (Image img = Image.FromStream(new MemoryStream(File.ReadAllBytes(GraphicsFolder + file)))) // File.* maps the path under MONO_IOMAP, Image.FromFile does not
                     {
                         bmp = new Bitmap(img);
                     }

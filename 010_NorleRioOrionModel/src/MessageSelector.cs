@@ -13,10 +13,7 @@ namespace NorleRio.Orion.Model
     public enum MessageExportModeEnum
     {
         USBStickMode,
-        ShareFolderMode,
-        // Names the DB message server (002) uses.
-        UsbPort = USBStickMode, UsbStick = USBStickMode, USBFlashStick = USBStickMode, CopyToUSBDrive = USBStickMode,
-        ShareFolder = ShareFolderMode
+        ShareFolderMode
     }
 
     /// <summary>

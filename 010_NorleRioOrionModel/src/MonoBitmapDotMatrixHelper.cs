@@ -2428,7 +2428,7 @@ namespace NorleRio.Orion.Model
                 {
                     // Image.FromFile keeps the file locked until the image is disposed; true
                     // applies embedded color management.
-                    image = Image.FromFile(file, true);
+                    image = Image.FromFile(file.Replace('\\', '/'), true); // libgdiplus takes no backslash paths (MONO_IOMAP does not reach it)
                 }
             }
             return image;

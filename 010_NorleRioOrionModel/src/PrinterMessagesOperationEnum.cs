@@ -7,8 +7,5 @@ namespace NorleRio.Orion.Model
     {
         KeepAndOverwrite = 0,
         RemoveAll = 1,
-        // Names the DB message server (002) uses: nothing chosen yet, and overwrite.
-        Unknown = -1,
-        RewriteMessages = KeepAndOverwrite,
     }
 }

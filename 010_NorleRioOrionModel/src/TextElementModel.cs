@@ -272,7 +272,7 @@ namespace NorleRio.Orion.Model
         {
             get
             {
-                if (TextElementModel.ForceTrueTypeFontSupport) return true;
+                if (TextElementModel.ForceTrueTypeFontSupport || Host.Settings.ForceTrueTypeFontSupport) return true;
                 else if (ElementType == ElementTypeEnum.UserData) return true;
                 else return IsStaticElement(false);
             }

@@ -627,7 +627,7 @@ namespace NorleRio.Orion.Utility
                         foreach (var file in filesToKeep)
                         {
                             string fullPathFile = file;
-                            if (existingFiles[i].Equals(fullPathFile, StringComparison.OrdinalIgnoreCase))
+                            if (existingFiles[i].Replace('\\', '/').Replace("//", "/").Equals(fullPathFile.Replace('\\', '/').Replace("//", "/"), StringComparison.OrdinalIgnoreCase))
                             {
                                 existingFiles[i] = string.Empty;
                                 break;
@@ -872,8 +872,8 @@ namespace NorleRio.Orion.Utility
                             image = Image.FromStream(file);
                             // The copy separates the bitmap from the stream, which GDI+ needs to
                             // stay open for the life of a stream-loaded image. This lets the
-                            // stream be closed here.
-                            Bitmap copy = new Bitmap(image);
+                            // stream be closed here. A bitmap keeps its pixel format (1bpp dots).
+                            Image copy = (image is Bitmap) ? ((Bitmap)image).Clone(new Rectangle(Point.Empty, image.Size), image.PixelFormat) : new Bitmap(image);
                             image.Dispose();
                             file.Close();
                             image = copy;

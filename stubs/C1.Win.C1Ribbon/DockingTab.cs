@@ -154,8 +154,15 @@ namespace C1.Win.C1Command
 
         public new C1DockingTabPage SelectedTab
         {
-            get { return SelectedIndex < TabCount ? base.SelectedTab as C1DockingTabPage : null; }
+            get { return base.SelectedTab as C1DockingTabPage; }
             set { base.SelectedTab = value; }
+        }
+
+        /// <summary>An index past the last page (set before the pages exist) is ignored: Mono's TabControl would keep it and fail.</summary>
+        public new int SelectedIndex
+        {
+            get { return base.SelectedIndex; }
+            set { if (value < TabCount) base.SelectedIndex = value; }
         }
 
         /// <summary>Whether the docking tab was shown or hidden (Show/Hide/Visible), whatever its parent's state.</summary>
@@ -229,8 +236,6 @@ namespace C1.Win.C1Command
         internal static void ShowSelectedPage(TabControl tabs)
         {
             int selected = tabs.SelectedIndex;
-            // A SelectedIndex set before its pages exist (designer code) falls back to the last page.
-            if (selected >= tabs.TabPages.Count) tabs.SelectedIndex = selected = tabs.TabPages.Count - 1;
             for (int i = 0; i < tabs.TabPages.Count; i++) ((Control)tabs.TabPages[i]).Visible = i == selected;
         }
 

@@ -65,8 +65,6 @@ namespace PrinterStandIn
             new[] { "SET_LANGUAGE=", "LANGUAGE={0}", Print, "language", null },
             new[] { "SET_WRITE_DELAY=", "SET_WRITE_DELAY={0}", Print, "write_delay", null },
             new[] { "SET_BACKLIGHT ", "BACKLIGHT={0}", Print, "backlight", null },
-            new[] { "GET_STATIC_IP", "STATIC_IP={0}", Network, "network_address", "0.0.0.0" },
-            new[] { "SET_STATIC_IP=", "STATIC_IP={0}", Network, "network_address", null },
             new[] { "GET_IFTYPE", "IFTYPE={0}", Network, "IfType", "ETH" },
             new[] { "SET_IFTYPE=", "IFTYPE={0}", Network, "IfType", null },
             new[] { "GET_WIFI_SSID", "WIFI_SSID={0}", Network, "SSID", "" },
@@ -212,6 +210,10 @@ namespace PrinterStandIn
                     return string.Format("NETWORK_CONFIG={0},{1},{2}", GetConfig(Network, "network_address", s.Address),
                         GetConfig(Network, "subnet_mask", "255.0.0.0"), GetConfig(Network, "default_gateway", "0.0.0.0"));
                 case "GET_ALARM_DATA": return "ALARM " + AlarmData();
+                // The static address as 015 PrinterSetting_NetStaticIP reads and writes it: "ip,mask,gateway".
+                case "GET_STATIC_IP":
+                    return string.Format("STATIC_IP={0},{1},{2}", GetConfig(Network, "network_address", s.Address),
+                        GetConfig(Network, "subnet_mask", "255.0.0.0"), GetConfig(Network, "default_gateway", "0.0.0.0"));
 
                 case "FILE_CLEAN": _fileCleaned = CleanFiles(); return _fileCleaned ? "File clean initiated" : "File cleaning cannot be started";
                 case "FILE_CLEAN_STATUS": return _fileCleaned ? "File cleaning successful" : "File cleaning unsuccessful";
@@ -276,6 +278,13 @@ namespace PrinterStandIn
                 if (!int.TryParse(line.Substring("PRODUCTION_COUNTER=".Length), out count) || count < 0) return "PRODUCTION_COUNTER=ERROR";
                 ProductionCounter = count;
                 return "PRODUCTION_COUNTER=" + count;
+            }
+            if (line.StartsWith("SET_STATIC_IP="))
+            {
+                string[] p = line.Substring("SET_STATIC_IP=".Length).Split(',');
+                string[] keys = { "network_address", "subnet_mask", "default_gateway" };
+                for (int i = 0; i < keys.Length && i < p.Length; i++) SetConfig(Network, keys[i], p[i].Trim());
+                return "STATIC_IP=" + line.Substring("SET_STATIC_IP=".Length);
             }
             if (line.StartsWith("GET_PURGE_COUNT"))
                 return "PURGE_COUNT=0";

@@ -273,18 +273,37 @@ namespace PrinterStandIn
             return true;
         }
 
+        /// <summary>
+        /// A head preview as Orion reads it (002 MergePreviewImage, 015 PreviewBitmapGenerator): 1 bit per dot, set bits
+        /// are dots, one row per printed column (width = jets); Orion turns it a quarter turn clockwise to show it.
+        /// </summary>
         void WritePreviews(string name)
         {
             int height = Math.Max(8, Settings.Jets);
             for (int head = 0; head < Settings.Heads; head++)
             {
                 using (Bitmap bmp = new Bitmap(height * 2, height, PixelFormat.Format24bppRgb))
-                using (Graphics g = Graphics.FromImage(bmp))
-                using (Font font = new Font(FontFamily.GenericSansSerif, height / 3f, GraphicsUnit.Pixel))
+                using (Bitmap dots = new Bitmap(height, height * 2, PixelFormat.Format1bppIndexed))
                 {
-                    g.Clear(Color.White);
-                    g.DrawString(name, font, Brushes.Black, 2, height / 3f);
-                    bmp.Save(LocalPath(string.Format("RAM0/head{0}.bmp", head)), ImageFormat.Bmp);
+                    using (Graphics g = Graphics.FromImage(bmp))
+                    using (Font font = new Font(FontFamily.GenericSansSerif, height / 3f, GraphicsUnit.Pixel))
+                    {
+                        g.Clear(Color.White);
+                        g.DrawString(name, font, Brushes.Black, 2, height / 3f);
+                    }
+                    ColorPalette palette = dots.Palette;
+                    palette.Entries[0] = Color.White;
+                    palette.Entries[1] = Color.Black;
+                    dots.Palette = palette;
+                    BitmapData data = dots.LockBits(new Rectangle(0, 0, dots.Width, dots.Height), ImageLockMode.WriteOnly, dots.PixelFormat);
+                    byte[] bits = new byte[data.Stride * dots.Height];
+                    // Drawn column x, jet y is row (width - 1 - x), bit y: a quarter turn clockwise shows the text upright.
+                    for (int y = 0; y < bmp.Height; y++)
+                        for (int x = 0; x < bmp.Width; x++)
+                            if (bmp.GetPixel(x, y).GetBrightness() < 0.5f) bits[(bmp.Width - 1 - x) * data.Stride + y / 8] |= (byte)(0x80 >> (y % 8));
+                    System.Runtime.InteropServices.Marshal.Copy(bits, 0, data.Scan0, bits.Length);
+                    dots.UnlockBits(data);
+                    dots.Save(LocalPath(string.Format("RAM0/head{0}.bmp", head)), ImageFormat.Bmp);
                 }
             }
         }

@@ -22,7 +22,7 @@ namespace NorleRio.Orion.UIDbMessageServer.Tests
     /// with a main window and the print-station and connection panels; a printer stand-in (127.0.0.17) registered in
     /// a print station that holds the template message "Label" (a text bound to the column "code"); the table
     /// dbms_labels in the PostgreSQL database that .ci/run starts, reached through an ODBC DSN; and the DB message
-    /// server's setting (data source, ID and quantity columns, the template as default, free ports) in its folder.
+    /// server's setting (data source, ID column, the template as default, free ports) in its folder.
     /// The server form is created as MainForm.StartDBMessageServer creates it once the feature licence check passed.
     /// </summary>
     public class DbServerFixture : IDisposable
@@ -89,6 +89,9 @@ namespace NorleRio.Orion.UIDbMessageServer.Tests
             host.LoadAppSettings();
             host.CheckAppFilesAndFolders(null);
             host.LoadAppData(null, true);
+            // The licence as MainForm.CheckLicense reads it (the stand-in refuses: trial state).
+            NLSV10LicenseHelper.Initialize(Host.LogFolder, Host.BinFolder);
+            NLSV10LicenseHelper.CheckLicenseStatus();
 
             _main = new Form { Icon = SystemIcons.Application, Text = "Orion", Size = new Size(900, 600) };
             Host.MainWindow = _main;
@@ -149,7 +152,6 @@ namespace NorleRio.Orion.UIDbMessageServer.Tests
             Setting.InitializeServer(DatabaseServer.GetDBServerLocation(Host.PrintNodeStorageAgentInstance.GetDBServerDefinitionFile()));
             Setting.DataSource = dataSource;
             Setting.IdColumn = "id";
-            Setting.QtyColumn = "qty";
             Setting.DefaultTemplateMessage = Station.Id + "\\" + Template;
             Setting.TcpPort = FreePort();
             Setting.MulticastGroupPort = 46818;

@@ -1,10 +1,18 @@
 using System;
 using System.IO;
+using System.IO.Compression;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
 namespace NorleRio.Orion.UIDbMessageServer.Tests
 {
+    /// <summary>
+    /// The DB message server as the user runs it: the form opened behind the feature licence check, its Start
+    /// button pressed, the data ID entered on the printer (the stand-in asks the server with REMOTE_MESSAGE).
+    /// </summary>
     [Collection("DB server")]
     public class ServerTests
     {
@@ -15,19 +23,102 @@ namespace NorleRio.Orion.UIDbMessageServer.Tests
             _fx = fx;
         }
 
-        [Fact]
-        public void PrinterRequestGetsTheRowsMessage()
+        private DBServerForm StartServer()
         {
             DBServerForm form = _fx.OpenServerForm();
+            _fx.Run(() => DbServerFixture.Field<Button>(form, "startServerButton").PerformClick());
+            return form;
+        }
+
+        private void StopServer(DBServerForm form)
+        {
+            _fx.Run(() => { DbServerFixture.Field<Button>(form, "stopServerButton").PerformClick(); form.Close(); });
+        }
+
+        private string PrinterFile(string name)
+        {
+            return Path.Combine(_fx.Printer.Folder, "messages", name + ".orion");
+        }
+
+        /// <summary>The message XML of a message file on the printer (a zip holding message.xml).</summary>
+        private string MessageXml(string name)
+        {
+            using (ZipArchive zip = ZipFile.OpenRead(PrinterFile(name)))
+            using (StreamReader reader = new StreamReader(zip.GetEntry("message.xml").Open(), true))
+                return reader.ReadToEnd();
+        }
+
+        [Fact]
+        public void DataIdEnteredOnThePrinterBringsTheRowsMessageBuiltOnThePrinter()
+        {
+            DBServerForm form = StartServer();
             try
             {
-                _fx.Run(() => DbServerFixture.Field<Button>(form, "startServerButton").PerformClick());
-                string reply = _fx.PrinterCommands("READ_REMOTE_MESSAGE 1 1001")[0];
-                Assert.True(reply.EndsWith(" sent"), reply + " | " + string.Join(";", _fx.Prompts));
+                Assert.Equal(new[] { "ACK-1001 sent" }, _fx.PrinterCommands("READ_REMOTE_MESSAGE 1 1001"));
+                Assert.Contains("value=\"LOT1001\"", MessageXml("1001"));
+                Assert.Equal("1001", _fx.Printer.LastBuiltMessage);
             }
             finally
             {
-                _fx.Run(() => { DbServerFixture.Field<Button>(form, "stopServerButton").PerformClick(); form.Close(); });
+                StopServer(form);
+            }
+        }
+
+        [Fact]
+        public void RequestsThatNameNoRowOrPrinterAreAnsweredWithTheError()
+        {
+            DBServerForm form = StartServer();
+            try
+            {
+                string[] replies = _fx.PrinterCommands("READ_REMOTE_MESSAGE 1 9999", "READ_REMOTE_MESSAGE 1 LOT-A");
+                Assert.Equal("ACK-ERROR: Data ID \"9999\" not found in the database.", replies[0]);
+                Assert.Equal("ACK-ERROR: Data ID \"LOT-A\" is not a valid value of column id.", replies[1]);
+                Assert.False(File.Exists(PrinterFile("9999")));
+
+                // A printer the station does not know.
+                using (TcpClient client = new TcpClient("127.0.0.1", _fx.Setting.TcpPort))
+                using (StreamReader reader = new StreamReader(client.GetStream()))
+                using (StreamWriter writer = new StreamWriter(client.GetStream()) { NewLine = "\n", AutoFlush = true })
+                {
+                    Assert.StartsWith("Connected to Orion DB Server", reader.ReadLine());
+                    writer.WriteLine("REMOTE_MESSAGE CP2409999 1001");
+                    Assert.Equal("ACK-ERROR: Unknown printer - CP2409999", reader.ReadLine());
+                }
+            }
+            finally
+            {
+                StopServer(form);
+            }
+        }
+
+        [Fact]
+        public void JobFileInAWatchedFolderIsSentAndRemovedAndAFailedOneSetAside()
+        {
+            string folder = Path.Combine(_fx.Folder, "jobs");
+            Directory.CreateDirectory(folder);
+            DBServerJobFileWatcherManager manager = new DBServerJobFileWatcherManager();
+            manager.Initialize(_fx.Setting.GetJobFileWatcherSettingFile());
+            manager.JobFileWatchers.Add(new DBServerJobFileWatcher { Folder = folder, FileNamePattern = "*.job", PrinterSNs = DbServerFixture.Serial });
+            manager.Save();
+
+            DBServerForm form = StartServer();
+            try
+            {
+                foreach (string job in new[] { "good", "bad" })
+                {
+                    File.WriteAllText(Path.Combine(folder, job + ".tmp"), job == "good" ? "1003\r\n" : "9999\r\n");
+                    File.Move(Path.Combine(folder, job + ".tmp"), Path.Combine(folder, job + ".job"));
+                }
+                for (int i = 0; i < 300 && Directory.GetFiles(folder, "*.job").Length > 0; i++) Thread.Sleep(100);
+
+                Assert.Empty(Directory.GetFiles(folder, "*.job"));
+                Assert.Contains("value=\"LOT1003\"", MessageXml("1003"));
+                Assert.True(File.Exists(Path.Combine(folder, "Error", "bad.job")));
+            }
+            finally
+            {
+                StopServer(form);
+                File.Delete(_fx.Setting.GetJobFileWatcherSettingFile());
             }
         }
     }

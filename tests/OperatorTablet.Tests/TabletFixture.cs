@@ -84,7 +84,7 @@ namespace NorleRio.Orion.UIOperatorTablet.Tests
             host.CheckAppFilesAndFolders(null);
             host.LoadAppData(null, true);
 
-            _main = new Form { Icon = SystemIcons.Application, Text = "Orion", Size = new Size(900, 600) };
+            _main = new Form { Icon = SystemIcons.Application, Text = "Orion", Size = new Size(1200, 900) };
             Host.MainWindow = _main;
             C1.Win.C1Command.C1DockingTab mdiTab = new C1.Win.C1Command.C1DockingTab { Dock = DockStyle.Right, Width = 400 };
             _main.Controls.Add(mdiTab);

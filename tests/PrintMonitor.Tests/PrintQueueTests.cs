@@ -20,12 +20,14 @@ namespace NorleRio.PrintMonitor.Tests
 {
     /// <summary>
     /// PrintMonitor's host set up as MainForm_Load does (settings, printer types), with one printer
-    /// stand-in found by IP scan of 127.0.0.1 and registered as a printer and print station.
+    /// stand-in on 127.0.0.9 (the FTP port is always 21, so an address of its own keeps it apart from
+    /// stand-ins that tries run on 127.0.0.1 and 127.0.0.2) registered as a printer and print station.
     /// The print queue classes are internal to the program, so they are reached by name.
     /// </summary>
     public class PrintMonitorFixture : IDisposable
     {
         public static readonly Assembly App = typeof(Host).Assembly;
+        public const string Address = "127.0.0.9";
         public StandInHost StandIn { get; private set; }
         public StandInPrinter Printer { get { return StandIn.Printers[0]; } }
         public PrintStationModel Station { get; private set; }
@@ -37,7 +39,7 @@ namespace NorleRio.PrintMonitor.Tests
             Directory.CreateDirectory(Root);
             PrinterSettings settings = new PrinterSettings
             {
-                Address = "127.0.0.1",
+                Address = Address,
                 TcpPort = FreePort(),
                 UdpPort = FreePort(),
                 PrintInterval = 200,
@@ -59,8 +61,9 @@ namespace NorleRio.PrintMonitor.Tests
                 if (oldRoot != null) key.SetValue("root", oldRoot); else key.DeleteValue("root");
                 host.LoadAppSettings();
             }
+            // A printer is found again before each job by an IP scan (UDP multicast finds no adapter under Mono).
             Host.Settings.ScanIPMode = true;
-            Host.Settings.StartIP = Host.Settings.EndIP = "127.0.0.1";
+            Host.Settings.StartIP = Host.Settings.EndIP = Address;
             Host.Settings.PrinterPort = settings.TcpPort;
             PrinterTypeManager.GetInstance().Load(Host.PrinterTypeFolder + "PrinterTypes.Setting");
             PrintheadTypeManager.GetInstance().Load(Host.PrinterTypeFolder + "PrintheadTypes.Setting");
@@ -69,7 +72,7 @@ namespace NorleRio.PrintMonitor.Tests
             PrinterModel printer = new PrinterModel();
             printer.SerialNo = settings.Serial;
             printer.PrettyName = settings.Name;
-            printer.IP = "127.0.0.1";
+            printer.IP = Address;
             printer.Port = settings.TcpPort;
             printer.Heads = settings.Heads;
             printer.Initialize();
@@ -149,7 +152,7 @@ namespace NorleRio.PrintMonitor.Tests
         /// <summary>Sends one command line to the stand-in's command port and returns the reply.</summary>
         public string Command(string command)
         {
-            using (TcpClient client = new TcpClient("127.0.0.1", Printer.Settings.TcpPort))
+            using (TcpClient client = new TcpClient(Address, Printer.Settings.TcpPort))
             using (StreamReader reader = new StreamReader(client.GetStream(), Encoding.UTF8))
             {
                 reader.ReadLine();
@@ -187,7 +190,8 @@ namespace NorleRio.PrintMonitor.Tests
             string folder = Path.Combine(_f.Root, "zpl");
             Directory.CreateDirectory(folder);
             string zpl = Path.Combine(folder, "SHIP1.ZPL");
-            File.WriteAllText(zpl, "^XA^FO50,50^A0N,40,40^FDSHIP 1^FS^XZ");
+            // A box: ZPL text needs TrueType fonts, which the installation does not ship.
+            File.WriteAllText(zpl, "^XA^FO50,50^GB200,60,4^FS^XZ");
 
             PrintMonitorFixture.Call(manager, "AddItem_ZplFile", zpl, _f.Station);
             object doc = PrintMonitorFixture.Docs(manager)[0];
@@ -266,6 +270,42 @@ namespace NorleRio.PrintMonitor.Tests
             finally
             {
                 PrintMonitorFixture.Call(watchers, "Clear");
+            }
+        }
+
+        [Fact]
+        public void TcpPrintServerQueuesAJobFromAClientThatClosesTheConnection()
+        {
+            object manager = _f.NewDocManager(true);
+            int port = PrintMonitorFixture.FreePort();
+            _f.Station.EnableTcpPrint = true;
+            _f.Station.TcpPrintPort = port;
+            PrintStationManager stations = PrintStationManager.GetInstance();
+            if (stations.GetItem(_f.Station.Id) == null) stations.AddItem(_f.Station);
+            object servers = Activator.CreateInstance(PrintMonitorFixture.App.GetType("NorleRio.PrintMonitor.Model.TcpPrintServerManager"),
+                BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { PrinterManager.GetInstance(), stations, manager }, null);
+            PrintMonitorFixture.Call(servers, "UpdateTcpPrintServerList", new List<int> { port });
+            try
+            {
+                TcpClient client = null;
+                Assert.True(PrintMonitorFixture.WaitFor(() => { try { client = new TcpClient("127.0.0.1", port); return true; } catch (SocketException) { return false; } }, 5000));
+                using (client)
+                {
+                    byte[] zpl = Encoding.ASCII.GetBytes("^XA^FO20,20^GB100,40,3^FS^XZ");
+                    client.GetStream().Write(zpl, 0, zpl.Length);
+                }
+
+                // The job is queued once the client has closed, well before the 120 s receive timeout.
+                Assert.True(PrintMonitorFixture.WaitFor(() => PrintMonitorFixture.Docs(manager).Count > 0, 10000));
+                object doc = PrintMonitorFixture.Docs(manager)[0];
+                Assert.Equal("Waiting", StatusOf(doc));
+                string file = (string)PrintMonitorFixture.Get(doc, "DocInfoFile");
+                Assert.Equal("^XA^FO20,20^GB100,40,3^FS^XZ", File.ReadAllText(file));
+            }
+            finally
+            {
+                PrintMonitorFixture.Call(servers, "ClearAllServers");
+                _f.Station.EnableTcpPrint = false;
             }
         }
 

@@ -80,7 +80,6 @@ namespace NorleRio.Orion.UI.Tests
         public void SubstrateIsAddedOnlyOnAFreeSurfaceUnderAFreeName()
         {
             PrintNodeModel node = AddStation("Substrates", SubstrateSurfaceEnum.Front);
-            node.Surfaces = SubstrateSurfaceEnum.Front | SubstrateSurfaceEnum.Back;
             string missing = Path.Combine(Host.TempFolder, "no such.bmp");
             _ui.WhenShown<SubstrateEditorForm>(f =>
             {
@@ -105,7 +104,10 @@ namespace NorleRio.Orion.UI.Tests
             Assert.Equal("Back side", added.Name);
             Assert.Equal(SubstrateSurfaceEnum.Back, added.Surface);
 
-            Assert.False(_ui.Run(() => { _ui.PrintNodes.SetCurrentPrintNode(node.Id); return _ui.PrintNodes.AddSubstrate(); }));
+            // The editor offers the first surface the box type has free; with all six taken nothing opens.
+            PrintNodeModel full = AddStation("Full box", SubstrateSurfaceEnum.Front | SubstrateSurfaceEnum.Back | SubstrateSurfaceEnum.Top |
+                SubstrateSurfaceEnum.Bottom | SubstrateSurfaceEnum.Left | SubstrateSurfaceEnum.Right);
+            Assert.False(_ui.Run(() => { _ui.PrintNodes.SetCurrentPrintNode(full.Id); return _ui.PrintNodes.AddSubstrate(); }));
             Assert.Equal(new[] { ThisUtilsText.Get("PRINTNODEPANEL_NOSUBSTRATESURFACEAVAILABLE") }, _ui.Prompts);
         }
     }

@@ -21,6 +21,7 @@ namespace NorleRio.Orion.UI.Tests
     public class UiFixture
     {
         private Form _main;
+        private readonly Dictionary<Form, DateTime> _seen = new Dictionary<Form, DateTime>();
         private readonly List<KeyValuePair<Type, Action<Form>>> _drivers = new List<KeyValuePair<Type, Action<Form>>>();
 
         public List<string> Prompts { get; } = new List<string>();
@@ -45,6 +46,9 @@ namespace NorleRio.Orion.UI.Tests
                     host.LoadAppSettings();
                     host.CheckAppFilesAndFolders(null);
                     host.LoadAppData(null, true);
+                    // The licence as MainForm.CheckLicense reads it (the stand-in refuses: trial state).
+                    NLSV10LicenseHelper.Initialize(Host.LogFolder, Host.BinFolder);
+                    NLSV10LicenseHelper.CheckLicenseStatus();
 
                     // The main window as 001 MainForm_Load builds it: document container, connection
                     // panel, print-station panel.
@@ -131,7 +135,15 @@ namespace NorleRio.Orion.UI.Tests
         {
             foreach (Form form in OpenForms())
             {
-                if (!form.Visible) continue;
+                if (!form.Visible || form == _main || form.GetType().Name == "MessageBoxForm") continue;
+                // A dialog no driver takes is noted and cancelled after a while, so a step never hangs.
+                if (!_seen.ContainsKey(form)) _seen[form] = DateTime.Now;
+                else if ((DateTime.Now - _seen[form]).TotalSeconds > 10 && form.Modal)
+                {
+                    Prompts.Add("[unexpected " + form.GetType().Name + "]");
+                    form.DialogResult = DialogResult.Cancel;
+                    continue;
+                }
                 for (int i = 0; i < _drivers.Count; i++)
                 {
                     if (_drivers[i].Key.IsInstanceOfType(form))

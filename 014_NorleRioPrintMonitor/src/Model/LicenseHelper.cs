@@ -33,8 +33,10 @@ namespace NorleRio.PrintMonitor.Model
         #region Constructors
         private LicenseHelper()
         {
-            // The hardware id is computed once, when the instance is first created.
-            _hwid = UniqueHWID.GetValue(Application.ProductName);
+            // The hardware id is computed once, when the instance is first created. Without WMI
+            // (Mono) there is none, and the installation id is the software id.
+            try { _hwid = UniqueHWID.GetValue(Application.ProductName); }
+            catch (NotImplementedException) { _hwid = string.Empty; }
         }
         #endregion //Constructors
 

@@ -274,9 +274,10 @@ namespace NorleRio.PrintMonitor.Model
                                 fs.Write(buffer, 0, data);
                             }
 
-                            // The loop ends when the wrapper returns true. Otherwise it sleeps 250
-                            // ms and retries until TcpPrintTimeout has passed.
-                            if (TcpClientWrapper.IsConnected(client, true))
+                            // The loop ends when the client has closed the connection (all data
+                            // sent). Otherwise it sleeps 250 ms and retries until TcpPrintTimeout
+                            // has passed.
+                            if (!TcpClientWrapper.IsConnected(client, true))
                             {
                                 break;
                             }
