@@ -352,12 +352,11 @@ namespace NorleRio.TcpUtility.Communication
 			NetworkInterface[] adapters = NetworkInterface.GetAllNetworkInterfaces();
 			foreach (NetworkInterface adapter in adapters)
 			{
-				// An adapter must report multicast addresses, support multicast, be up, have IPv4
-				// properties, not be a VMware virtual adapter and own a non-loopback IPv4 address.
-				// An empty or null description selects every such adapter; otherwise only the
-				// case-insensitive match is returned.
-				if (adapter.GetIPProperties().MulticastAddresses.Count > 0 && // Returns 0 for Virtual PC/ VMWare ("VMWare Virtual Ethernet Adapter for VMnet1").
-					adapter.SupportsMulticast &&
+				// An adapter must support multicast, be up, have IPv4 properties, not be a VMware
+				// virtual adapter and own a non-loopback IPv4 address (its joined groups are not
+				// asked: Mono reports none on Linux). An empty or null description selects every such
+				// adapter; otherwise only the case-insensitive match is returned.
+				if (adapter.SupportsMulticast &&
 					OperationalStatus.Up == adapter.OperationalStatus)
 				{
 					IPv4InterfaceProperties properties = adapter.GetIPProperties().GetIPv4Properties();
