@@ -104,7 +104,7 @@ namespace NorleRio.Orion
         // needs a paragraph, a static element, or a printer that supports spaced text.
         bool enabled =
           textElement != null &&
-          ((textElement.FontData.FontType != FontTypeEnum.Native || !isSpecialText)
+          ((textElement.FontData.FontType != FontTypeEnum.TrueType || !isSpecialText)
          && (textElement is ParaTextElementModel || ((ElementModel)textElement).IsStaticElement(false) || ((ElementModel)textElement).PrintheadData.Printhead.Printer.IsFeatureSupported(PrinterFeatureEnum.SpaceText))
           );
 
@@ -242,7 +242,7 @@ namespace NorleRio.Orion
           {
             // Non-internal fonts also need a height picked from the list. Internal fonts accept
             // any typed height.
-            if((fontType == FontTypeEnum.Native || ribbonComboBox_Font_Height.SelectedItem != null))
+            if((fontType == FontTypeEnum.TrueType || ribbonComboBox_Font_Height.SelectedItem != null))
             {
               string faceName = rawFont.FontFaceName;
               IFont theFont = Host.FontManagerInstance.GetFont(faceName, height, fontType);
@@ -254,7 +254,7 @@ namespace NorleRio.Orion
 
                 // Height and style flags are copied only for internal fonts. Other font types take
                 // them from the font returned by the manager.
-                if (fontType == FontTypeEnum.Native)
+                if (fontType == FontTypeEnum.TrueType)
                 {
 
                   fontData.Height = height;

@@ -156,7 +156,9 @@ namespace NorleRio.Orion.UI
         private void _backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // Any result other than OK means nothing should be trusted: Abort when the worker
-            // reported failure, Cancel when the user cancelled.
+            // reported failure, Cancel when the user cancelled. Mono closes a modal form as soon as
+            // DialogResult is set, so closing is allowed first.
+            _okToClose = true;
             this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             if (!e.Cancelled)
             {
@@ -169,7 +171,6 @@ namespace NorleRio.Orion.UI
             }
             // Closing is deferred through closeTimer rather than done here, so the last progress
             // update and any error box are handled before the form goes away.
-            _okToClose = true;
             closeTimer.Enabled = true;
         }
 

@@ -840,7 +840,8 @@ namespace NorleRio.Orion.UI
             _currencySymbol = currencySymbolTextBox.Text.Trim();
             if(string.IsNullOrEmpty(_currencySymbol))
             {
-                _currencySymbol = RegionInfo.CurrentRegion.CurrencySymbol;
+                try { _currencySymbol = RegionInfo.CurrentRegion.CurrencySymbol; }
+                catch (NotImplementedException) { _currencySymbol = new RegionInfo(CultureInfo.CreateSpecificCulture(CultureInfo.CurrentCulture.Name).Name).CurrencySymbol; } // Mono has no region for a neutral culture
             }
 
             printheadListGrid.Cols[InkUsageGrid_ContainerPriceColumn].Caption = ThisUtils.GetResourceString("INKUSAGE_COLUMN_CONTAINERPRICE", _currencySymbol);

@@ -88,11 +88,11 @@ namespace NorleRio.Orion.Model
         }
 
         /// <summary>
-        /// Least number of digits before the decimal point (0: as many as needed).
+        /// Least number of digits before the decimal point (4 until set, as both property editors start).
         /// </summary>
         public int Digits
         {
-            get { return _properties.GetIntProperty(PROP_CALCFIELD_DIGITS, 0); }
+            get { return _properties.GetIntProperty(PROP_CALCFIELD_DIGITS, 4); }
             set { SetProperty(PROP_CALCFIELD_DIGITS, value); }
         }
 

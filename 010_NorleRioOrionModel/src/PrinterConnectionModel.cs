@@ -2155,8 +2155,11 @@ namespace NorleRio.Orion.Model
                         break;
 
                     case PrinterJobTypeEnum.FtpDownloadFile:
-                        // Input is { local file, printer file } as string[] or object[].
+                        // Input is { local file, printer file } as string[] or object[]. DownloadFile's
+                        // callers also pass { local, printer, removeLocalFirst } and { local, printer, tries, delay }.
                         ta2 = job.Input as object[];
+                        if (ta2.Length == 3) goto case PrinterJobTypeEnum.FtpCheckAndDownloadFile;
+                        if (ta2.Length == 4) goto case PrinterJobTypeEnum.FtpDownloadFileWithRetry;
                         _ftpConnection.Connect();
                         if (job.Monitor != null)
                         {

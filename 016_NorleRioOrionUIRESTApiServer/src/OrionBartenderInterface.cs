@@ -645,7 +645,7 @@ namespace NorleRio.Orion.UIRESTApiServer
             int fSize = ConvertOBFontPointToOrionFontSize(size, dpiY);
             // The size is clamped by the font manager's barcode text limits before the font is
             // built.
-            fSize = Host.FontManagerInstance.ValidateBarcodeHRHeight(fSize, false);
+            fSize = Host.FontManagerInstance.ValidateBarcodeHRHeight(fSize, true);
             return Host.FontManagerInstance.CreateFontData(defaultBarcodeHRFont, fSize);
         }
 

@@ -90,7 +90,7 @@ namespace PrinterStandIn
         {
             lock (_lock)
             {
-                string reply = HandleFixedCommand(line, session);
+                string reply = HandleFixedCommand(line, session) ?? HandleCijCommand(line);
                 if (reply != null) return reply;
 
                 foreach (string[] c in SettingCommands)
@@ -270,6 +270,7 @@ namespace PrinterStandIn
                     return "Ink Level=Error";
                 for (int i = 0; i < _inkLevels.Length; i++)
                     if (head == 0 || head == i + 1) _inkLevels[i] = level;
+                CheckAlarms();
                 return InkLevels();
             }
             if (line.StartsWith("PRODUCTION_COUNTER="))
@@ -311,11 +312,7 @@ namespace PrinterStandIn
                 _updateStarted = StartUpdate();
                 return _updateStarted ? "PH Update Initiated" : "PH update not found!";
             }
-            // The message's counters are not read by this stand-in: it reports none.
-            if (line.StartsWith("GET_ACTIVE_COUNTERS ")) return "GET_ACTIVE_COUNTERS NONE ACTIVE";
-            if (line.StartsWith("GET_COUNTER_INFO ")) return "Error! No information for counter " + line.Split(' ').Last();
-            if (line.StartsWith("SET_COUNTER_INFO ")) return "Error! Unable to set counter " + line.Split(' ').Last();
-            return null;
+            return HandleCounterCommand(line);
         }
 
         /// <summary>"Ink Level=75% 80%": one level per head (PrinterStatusData.ParseInkLevelData).</summary>

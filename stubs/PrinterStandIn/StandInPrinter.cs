@@ -336,7 +336,8 @@ namespace PrinterStandIn
             };
             add("File Specification", new[] { "version", "1" });
             add("System Information", new[] { "version", Settings.SoftwareVersion, "serial_number", Settings.Serial, "heads", Settings.Heads.ToString() });
-            add("Network Configuration", new[] { "version", "1", "address_assignment", "Static", "network_address", Settings.Address,
+            // The address comes by DHCP: Orion's network page refuses a fixed loopback address (127.x) as a printer's own.
+            add("Network Configuration", new[] { "version", "1", "address_assignment", "DHCP", "network_address", Settings.Address,
                 "subnet_mask", "255.0.0.0", "default_gateway", "0.0.0.0", "tcp_port", Settings.TcpPort.ToString(), "pretty_name", Settings.Name, "IfType", "ETH" });
             add("Font Information", new[] { "true_type_support", "True" });
             add("Print Configuration", new[] { "version", "1" });

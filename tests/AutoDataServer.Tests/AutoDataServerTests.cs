@@ -76,7 +76,7 @@ namespace NorleRio.Orion.Server.Tests
         private AutoDataServerForm OpenServer()
         {
             _f.PrinterCommands("PRINT_TRIGGER=OFF");
-            AutoDataServerForm form = (AutoDataServerForm)_f.Show(new AutoDataServerForm());
+            AutoDataServerForm form = _f.Show<AutoDataServerForm>();
             _f.Run(() =>
             {
                 AutoDataServerSetting setting = ServerHostFixture.Field<AutoDataServerSetting>(form, "_setting");
@@ -110,7 +110,7 @@ namespace NorleRio.Orion.Server.Tests
             AutoDataServerForm form = OpenServer();
             int sent = _f.Received("D").Count;
             _f.Press(form, "button_StartServer");
-            Assert.True(ServerHostFixture.WaitFor(() => _f.Received("D").Count > sent), "no record sent" + _f.Run(() => ServerHostFixture.Field<RichTextBox>(form, "richTextBox_ServerLog").Text) + string.Join("|", _f.Prompts) + string.Join("\n", _f.PrinterLog));
+            Assert.True(ServerHostFixture.WaitFor(() => _f.Received("D").Count > sent), "no record sent: " + _f.Run(() => ServerHostFixture.Field<RichTextBox>(form, "richTextBox_ServerLog").Text));
             System.Threading.Thread.Sleep(2000);
             // The template went first and the printer has not printed: the next record waits.
             Assert.Equal(new[] { "DA1001~L7~" }, _f.Received("D").Skip(sent));

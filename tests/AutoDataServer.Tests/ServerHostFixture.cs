@@ -78,6 +78,7 @@ namespace NorleRio.Orion.Server.Tests
                 File.Delete(Path.Combine(bin, file));
             foreach (string folder in new[] { "PrintNode", "Temp", "Log" })
                 if (Directory.Exists(Path.Combine(root, folder))) Directory.Delete(Path.Combine(root, folder), true);
+            Install(root);
             Host host = Host.GetInstance();
             host.LoadRootAndLanguageSettings();
             host.LoadAppSettings();
@@ -128,6 +129,9 @@ namespace NorleRio.Orion.Server.Tests
             Prepare();
         }
 
+        /// <summary>Files the installation needs for this server, placed before the host loads them.</summary>
+        protected virtual void Install(string root) { }
+
         /// <summary>The server's own data, made on the UI thread once the host is up.</summary>
         protected abstract void Prepare();
 
@@ -173,9 +177,10 @@ namespace NorleRio.Orion.Server.Tests
             _main.BeginInvoke((Action)(() => Field<Button>(form, button).PerformClick()));
         }
 
-        public Form Show(Form form)
+        /// <summary>A server form made and shown on the UI thread, in the background as MainForm.8 shows it.</summary>
+        public T Show<T>() where T : Form, new()
         {
-            return Run(() => { form.MinimizeBox = true; form.Show(_main); return form; });
+            return Run(() => { T form = new T(); form.MinimizeBox = true; form.Show(_main); return form; });
         }
 
         /// <summary>A designer field or private member of a form.</summary>

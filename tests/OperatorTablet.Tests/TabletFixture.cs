@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -40,7 +41,7 @@ namespace NorleRio.Orion.UIOperatorTablet.Tests
                 new PrinterSettings { Address = "127.0.0.31", UdpPort = 46831, Serial = CoPilotSerial, Folder = Path.Combine(Folder, "cp") },
                 new PrinterSettings { Address = "127.0.0.32", UdpPort = 46832, Serial = CijSerial, PrinterType = "CIJ", PrintheadType = "CIJ32",
                     Jets = 32, Name = "CIJ Stand-in", Folder = Path.Combine(Folder, "cij") },
-            }, null);
+            }, null, Environment.GetEnvironmentVariable("SCRATCHLOG") != null ? (Action<string>)(x => Console.Error.WriteLine("SI " + x)) : null);
             StandIn.Start();
 
             Exception error = null;
@@ -118,7 +119,19 @@ namespace NorleRio.Orion.UIOperatorTablet.Tests
                 printer.Configuration.SetProperty(PrinterConfigurationModel.FONT_INFORMATION_SECTION, "true_type_support", true);
                 Host.PrinterManagerInstance.UpdateItem(printer, true);
             }
+
+            // A print station with the CoPilot's head, for the print-station monitor list.
+            SubstrateModel substrate = new SubstrateModel(SubstrateSurfaceEnum.Front, "Front", 4.0, 1.0);
+            substrate.AddPrinthead(Printer(CoPilotSerial).Printheads[0], 0.0, 0);
+            Station = new PrintNodeModel();
+            Station.Name = "Line 1";
+            Station.Substrates.Add(substrate);
+            Station.SyncDimensionsFromSubstrate(substrate);
+            Host.PrintNodeManagerInstance.AddItem(Station);
+            Host.PrintNodeManagerInstance.Save();
         }
+
+        public PrintNodeModel Station { get; private set; }
 
         private void AnswerMessageBoxes()
         {
@@ -143,6 +156,19 @@ namespace NorleRio.Orion.UIOperatorTablet.Tests
         public StandInPrinter StandInPrinter(string serial)
         {
             return StandIn.Printers.First(p => p.Settings.Serial == serial);
+        }
+
+        /// <summary>Commands typed at a printer (as TcpUtility sends them): one line each, the "ACK-" answers returned.</summary>
+        public string[] PrinterCommands(string serial, params string[] commands)
+        {
+            PrinterSettings printer = StandInPrinter(serial).Settings;
+            using (TcpClient client = new TcpClient(printer.Address, printer.TcpPort))
+            using (StreamReader reader = new StreamReader(client.GetStream()))
+            using (StreamWriter writer = new StreamWriter(client.GetStream()) { NewLine = "\n", AutoFlush = true })
+            {
+                reader.ReadLine();
+                return commands.Select(c => { writer.WriteLine(c); return reader.ReadLine(); }).ToArray();
+            }
         }
 
         /// <summary>Runs the step on the UI thread; exceptions come back to the test.</summary>

@@ -27,7 +27,7 @@ namespace NorleRio.Orion.UIOperatorTablet.Tests
         }
 
         /// <summary>A message made in Orion (text + a user-data text) saved and sent to the printer.</summary>
-        string MakeMessage(PrinterModel printer, string name)
+        string MakeMessage(PrinterModel printer, string name, bool counter = false)
         {
             return _f.Run(() =>
             {
@@ -52,6 +52,13 @@ namespace NorleRio.Orion.UIOperatorTablet.Tests
                 user.UserDataLength = 8;
                 user.Location = new Point(150, 10);
                 head.AddElement(user, false);
+                if (counter)
+                {
+                    CounterElementModel c = new CounterElementModel(head);
+                    c.SetFontData(Host.FontManagerInstance.CreateFontData(font, 40));
+                    c.Location = new Point(300, 10);
+                    head.AddElement(c, false);
+                }
                 string file = Host.GetTempFolder() + name + ".orion";
                 msg.SaveAsFile(file);
                 msg.Close();
@@ -144,6 +151,125 @@ namespace NorleRio.Orion.UIOperatorTablet.Tests
             Shot("m14-imported");
             Log("prompts " + string.Join(" | ", _f.Prompts));
 
+        }
+
+        [Fact]
+        public void TryCounters()
+        {
+            string sn = TabletFixture.CoPilotSerial;
+            OperatorTabletForm tablet = TryEditor.Open(_f, new C1.Win.C1Ribbon.C1Ribbon(), sn);
+            PrinterModel printer = TabletFixture.Field<PrinterModel>(tablet, "_printer");
+            string file = MakeMessage(printer, "Count", true);
+            _f.Run(() => Host.PrinterConnectionPanelInstance.ExecuteSimplePrinterJob(tablet, printer, "Upload", "Upload", PrinterConnectionModel.PrinterJobTypeEnum.UploadFile, new[] { file, Host.ORION_PRINTER_FTP_MESSAGE_FOLDER + "Count.orion" }));
+            _f.Run(() => TabletFixture.Call(tablet, "navigatorRadioButton_Clicked", TabletFixture.Field<RadioButton>(tablet, "messageRadioButton"), EventArgs.Empty));
+            ListView list = TabletFixture.Field<ListView>(tablet, "messageListView");
+            _f.WaitUntil(() => list.Items.Count > 0, "message list");
+            _f.Run(() => { list.Items[0].Selected = true; });
+            _f.Press(() => TabletFixture.Call(tablet, "printMessageButton_Click", null, EventArgs.Empty));
+            UserDataForm ud = _f.WaitForm<UserDataForm>();
+            _f.Run(() => TabletFixture.Call(ud, "okButton_Click", null, EventArgs.Empty));
+            _f.WaitUntil(() => _f.StandInPrinter(sn).LastBuiltMessage == "Count", "built");
+            _f.Run(() => TabletFixture.Call(tablet, "navigatorRadioButton_Clicked", TabletFixture.Field<RadioButton>(tablet, "homeRadioButton"), EventArgs.Empty));
+            Thread.Sleep(2000);
+            _f.Run(() => TabletFixture.Call(tablet, "startPrintButton_Click", null, EventArgs.Empty));
+            _f.WaitUntil(() => _f.StandInPrinter(sn).ProductionCounter >= 3, "3 prints");
+            _f.Run(() => TabletFixture.Call(tablet, "stopPrintButton_Click", null, EventArgs.Empty));
+            Log("printer: " + string.Join(" ; ", _f.PrinterCommands(sn, "GET_ACTIVE_COUNTERS 1", "GET_COUNTER_INFO 1 1")));
+            Thread.Sleep(3000);
+            // counters panel
+            _f.Prompts.Clear();
+            _f.Press(() => TabletFixture.Call(tablet, "PrinterSetting", "COUNTERS", new object[0]));
+            PrinterSettingContainerForm c = _f.WaitForm<PrinterSettingContainerForm>();
+            Thread.Sleep(2500);
+            Shot("k1-counters");
+            IPrinterSettingPanel panel = TabletFixture.Field<IPrinterSettingPanel>(c, "_settingPanel");
+            _f.Run(() => { TabletFixture.Field<NumericUpDown>(panel, "valueNumericUpDown").Value = 500; });
+            _f.Run(() => TabletFixture.Call(c, "okButton_Click", null, EventArgs.Empty));
+            Thread.Sleep(3000);
+            Log("prompts " + string.Join(" | ", _f.Prompts));
+            Log("printer: " + string.Join(" ; ", _f.PrinterCommands(sn, "GET_COUNTER_INFO 1 1")));
+            // counter info on the message tab
+            _f.Run(() => TabletFixture.Call(tablet, "navigatorRadioButton_Clicked", TabletFixture.Field<RadioButton>(tablet, "messageRadioButton"), EventArgs.Empty));
+            _f.Run(() => { list.Items[0].Selected = true; });
+            _f.Prompts.Clear();
+            _f.Answers.Enqueue(DialogResult.OK);
+            _f.Press(() => TabletFixture.Call(tablet, "counterInfoButton_Click", null, EventArgs.Empty));
+            Thread.Sleep(2000);
+            Log("counter info: " + string.Join(" | ", _f.Prompts));
+        }
+
+        [Fact]
+        public void TryCounterFile()
+        {
+            PrinterModel printer = _f.Printer(TabletFixture.CoPilotSerial);
+            string file = _f.Run(() =>
+            {
+                PrintNodeModel node = new PrintNodeModel();
+                node.SubstrateType = SubstrateTypeManager.SubstrateTypes[0];
+                node.AddSubstrate(SubstrateSurfaceEnum.Front, 15, 6);
+                node.Substrates[0].AddPrinthead(printer.Printheads[0], 0, 0);
+                MessageModel msg = new MessageModel();
+                msg.NewMessage(node, "Count");
+                MessageModel.PrintheadData head = msg.GetPrintheadData(printer.Printheads[0]);
+                IFont font = Host.FontManagerInstance.GetTrueTypeFont("DejaVu Sans");
+                CounterElementModel c = new CounterElementModel(head);
+                c.SetFontData(Host.FontManagerInstance.CreateFontData(font, 40));
+                c.Location = new Point(10, 10);
+                head.AddElement(c, false);
+                string f = Host.GetTempFolder() + "Count.orion";
+                msg.SaveAsFile(f);
+                msg.Close();
+                return f;
+            });
+            using (var z = System.IO.Compression.ZipFile.OpenRead(file))
+                foreach (var e in z.Entries) { Log("ENTRY " + e.FullName); if (e.FullName.EndsWith(".xml") || e.FullName.EndsWith(".msg") || !e.FullName.Contains(".")) using (var r = new StreamReader(e.Open())) Log(r.ReadToEnd()); }
+        }
+
+        [Fact]
+        public void TryCij()
+        {
+            string sn = TabletFixture.CijSerial;
+            OperatorTabletForm tablet = TryEditor.Open(_f, new C1.Win.C1Ribbon.C1Ribbon(), sn);
+            PrinterModel printer = TabletFixture.Field<PrinterModel>(tablet, "_printer");
+            string file = MakeMessage(printer, "Cij1");
+            _f.Run(() => Host.PrinterConnectionPanelInstance.ExecuteSimplePrinterJob(tablet, printer, "Upload", "Upload", PrinterConnectionModel.PrinterJobTypeEnum.UploadFile, new[] { file, Host.ORION_PRINTER_FTP_MESSAGE_FOLDER + "Cij1.orion" }));
+            _f.Run(() => TabletFixture.Call(tablet, "navigatorRadioButton_Clicked", TabletFixture.Field<RadioButton>(tablet, "messageRadioButton"), EventArgs.Empty));
+            ListView list = TabletFixture.Field<ListView>(tablet, "messageListView");
+            _f.WaitUntil(() => list.Items.Count > 0, "message list");
+            _f.Run(() => { list.Items[0].Selected = true; });
+            _f.Press(() => TabletFixture.Call(tablet, "printMessageButton_Click", null, EventArgs.Empty));
+            UserDataForm ud = _f.WaitForm<UserDataForm>();
+            _f.Run(() => { TabletFixture.Field<TextBox>(ud, "inputTextBox1").Text = "C77"; TabletFixture.Call(ud, "okButton_Click", null, EventArgs.Empty); });
+            _f.WaitUntil(() => _f.StandInPrinter(sn).LastBuiltMessage == "Cij1", "built");
+            _f.Run(() => TabletFixture.Call(tablet, "navigatorRadioButton_Clicked", TabletFixture.Field<RadioButton>(tablet, "homeRadioButton"), EventArgs.Empty));
+            Thread.Sleep(3000);
+            Shot("c1-home");
+            _f.Press(() => TabletFixture.Call(tablet, "startJettingButton_Click", null, EventArgs.Empty));
+            Thread.Sleep(1200);
+            Shot("c2-jetting");
+            _f.WaitUntil(() => _f.PrinterCommands(sn, "CIJ_INKJETTING_STATUS")[0].EndsWith(" 2"), "jetting");
+            Thread.Sleep(4000);
+            Shot("c3-jetting-done");
+            Log("prompts " + string.Join(" | ", _f.Prompts));
+            _f.Press(() => TabletFixture.Call(tablet, "startPrintButton_Click", null, EventArgs.Empty));
+            _f.WaitUntil(() => _f.StandInPrinter(sn).TriggerOn, "cij printing");
+            Thread.Sleep(3000);
+            Shot("c4-printing");
+            _f.Run(() => TabletFixture.Call(tablet, "stopPrintButton_Click", null, EventArgs.Empty));
+            _f.WaitUntil(() => !_f.StandInPrinter(sn).TriggerOn, "cij stopped");
+            _f.Press(() => TabletFixture.Call(tablet, "stopJettingButton_Click", null, EventArgs.Empty));
+            _f.WaitUntil(() => _f.PrinterCommands(sn, "CIJ_INKJETTING_STATUS")[0].EndsWith(" 3"), "jet stopped");
+            Thread.Sleep(4000);
+            Shot("c5-jet-stopped");
+            Log("prompts " + string.Join(" | ", _f.Prompts));
+            // ink low: alarm
+            _f.PrinterCommands(sn, "O5 0");
+            Thread.Sleep(6000);
+            Shot("c6-alarm");
+            _f.Press(() => TabletFixture.Call(tablet, "alarmLogButton_Click", null, EventArgs.Empty));
+            Thread.Sleep(4000);
+            Shot("c7-alarmlog");
+            Log("prompts " + string.Join(" | ", _f.Prompts));
         }
 
         void PickFolder(string path)

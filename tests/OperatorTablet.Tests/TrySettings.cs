@@ -20,6 +20,16 @@ namespace NorleRio.Orion.UIOperatorTablet.Tests
         void Log(string s) { _out.WriteLine(s); Console.Error.WriteLine(DateTime.Now.ToString("HH:mm:ss ") + s); }
         void Shot(string name) { Thread.Sleep(800); Process.Start("import", "-window root /tmp/tries/" + name + ".png").WaitForExit(); }
 
+        void OneKey(string serial, string key)
+        {
+            OperatorTabletForm tablet = TryEditor.Open(_f, new C1.Win.C1Ribbon.C1Ribbon(), serial);
+            Console.Error.WriteLine("=== open " + key);
+            _f.Press(() => TabletFixture.Call(tablet, "PrinterSetting", key, new object[0]));
+            Thread.Sleep(5000);
+            Shot("one-" + key);
+            Log(key + " prompts " + string.Join(" | ", _f.Prompts));
+        }
+
         void Sweep(string serial)
         {
             OperatorTabletForm tablet = TryEditor.Open(_f, new C1.Win.C1Ribbon.C1Ribbon(), serial);
@@ -55,6 +65,7 @@ namespace NorleRio.Orion.UIOperatorTablet.Tests
         }
 
         [Fact] public void TrySetCP() { Sweep(TabletFixture.CoPilotSerial); }
+        [Fact] public void TryOne() { OneKey(TabletFixture.CoPilotSerial, Environment.GetEnvironmentVariable("KEY")); }
         [Fact] public void TrySetCIJ() { Sweep(TabletFixture.CijSerial); }
     }
 }
