@@ -4696,7 +4696,7 @@ namespace NorleRio.Orion.Model
 
             // The file is also added to the Windows recent files list, for managed messages as
             // well.
-            User32Api.AddFileToSystemRecentFilesList(message.MessageFileFullName);
+            try { User32Api.AddFileToSystemRecentFilesList(message.MessageFileFullName); } catch (DllNotFoundException) { } // no shell32 under Mono
         }
 
         public void SetRecentDocumentPinned(string printNodeId, string messageName, bool pinned)

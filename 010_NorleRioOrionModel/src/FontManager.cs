@@ -319,8 +319,8 @@ namespace NorleRio.Orion.Model
 
         /// <summary>
         /// Looks up a TrueType font by the ZPL name itself, then the "ttf" entry of the DPI
-        /// mapping, then Arial. fontFound is true only when the returned face has the requested
-        /// name, ignoring case. The height is returned unchanged from zplHeight.
+        /// mapping, then Arial, then any TrueType font. fontFound is true only when the returned
+        /// face has the requested name, ignoring case. The height is returned unchanged from zplHeight.
         /// </summary>
         public IFont GetZPLTrueTypeFont(int dpi, String zplFontName, int zplHeight, int zplWidth, out bool fontFound, out int height, out float widthX)
         {
@@ -344,6 +344,8 @@ namespace NorleRio.Orion.Model
             {
                 retval = GetFontByFaceName("Arial", FontTypeEnum.TrueType);
             }
+            if (retval == null) // no Arial (not Windows): any installed TrueType font
+                retval = _fontList.Find(f => f.FontType == FontTypeEnum.TrueType);
             if (retval != null)
                 fontFound = retval.FontFaceName.Equals(zplFontName, StringComparison.InvariantCultureIgnoreCase);
             return retval;

@@ -2176,6 +2176,8 @@ namespace NorleRio.Orion.Model
                         string localConfigFile = _printer.GetConfigurationFile();
                         FileIOUtility.CreateFolder(FileIOUtility.GetPathNameFromFullPath(localConfigFile));
                         job.Output = success = ftpConnection.DownloadFile(localConfigFile, _printer.GetRemoteConfigurationFile());
+                        // The printer's own file is in step with it (as DownloadConfigurationForm marks it).
+                        if (success) PrinterConfigurationModel.SetConfigFileModifiedStatus(localConfigFile, PrinterConfigurationModel.ModifiedStatusEnum.Synchronized);
                         if (success) _printer.ReloadConfiguration();
                         break;
 

@@ -1818,7 +1818,7 @@ namespace NorleRio.Orion.Model
                     string printerName;
 
                     if (tcp.GetPrinterAndPrintheadInfo(out printerTypeIdFromPrinter, out printerTypeIdFromPrinthead,
-                        out printerSerialNo, out firmwareVersion, out softwareVersion,
+                        out printerSerialNo, out softwareVersion, out firmwareVersion,
                         out heads, out jets, out printerName))
                     {
                         PrinterTypeModel printerType = PrinterModel.RetrievePrinterType(printerSerialNo, printerTypeIdFromPrinter);
@@ -1936,7 +1936,7 @@ namespace NorleRio.Orion.Model
                     string printerName;
 
                     if (tcp.GetPrinterAndPrintheadInfo(out printerTypeIdFromPrinter, out printerTypeIdFromPrinthead,
-                        out printerSerialNo, out firmwareVersion, out softwareVersion,
+                        out printerSerialNo, out softwareVersion, out firmwareVersion,
                         out heads, out jets, out printerName))
                     {
                         // Success requires the device at this IP to report the stored serial.

@@ -1150,29 +1150,32 @@ namespace NorleRio.Orion.Utility
             LoadComboBoxItems(comboBox, Enum.GetNames(enumType), keepSelection, clearList, defaultIndex);
         }
 
+        /// <summary>
+        /// Loads the numbers as the items (boxed ints, as the callers read them back).
+        /// </summary>
         public static void LoadComboBoxIntValueList(ComboBox comboBox, int minValue, int maxValue, bool keepSelection, bool clearList, int defaultIndex = -1)
         {
-            List<string> items = new List<string>();
+            List<object> items = new List<object>();
             for (int i = minValue; i <= maxValue; i++)
-                items.Add(i.ToString());
+                items.Add(i);
             LoadComboBoxItems(comboBox, items, keepSelection, clearList, defaultIndex);
         }
 
         public static void LoadComboBoxIntValueList(this ComboBox comboBox, int[] values, bool keepSelection, bool clearList, int defaultIndex = -1)
         {
-            List<string> items = new List<string>();
+            List<object> items = new List<object>();
             foreach (int value in values)
-                items.Add(value.ToString());
+                items.Add(value);
             LoadComboBoxItems(comboBox, items, keepSelection, clearList, defaultIndex);
         }
 
-        private static void LoadComboBoxItems(ComboBox comboBox, IEnumerable<string> items, bool keepSelection, bool clearList, int defaultIndex)
+        private static void LoadComboBoxItems(ComboBox comboBox, IEnumerable<object> items, bool keepSelection, bool clearList, int defaultIndex)
         {
-            string selected = GetSelectedItemText(comboBox);
+            object selected = comboBox.SelectedItem;
             comboBox.BeginUpdate();
             if (clearList)
                 comboBox.Items.Clear();
-            foreach (string item in items)
+            foreach (object item in items)
                 comboBox.Items.Add(item);
             comboBox.EndUpdate();
 
@@ -1269,9 +1272,9 @@ namespace NorleRio.Orion.Utility
         /// <param name="addIfNotFound">adds the value as a new item when no item has it</param>
         public static void SetComboBoxSelectedIntValue(this ComboBox comboBox, int value, bool addIfNotFound)
         {
-            int index = comboBox.Items.IndexOf(value.ToString());
+            int index = comboBox.Items.IndexOf(value);
             if (index < 0 && addIfNotFound)
-                index = comboBox.Items.Add(value.ToString());
+                index = comboBox.Items.Add(value);
             if (index >= 0)
                 comboBox.SelectedIndex = index;
         }
@@ -1282,7 +1285,7 @@ namespace NorleRio.Orion.Utility
         public static void SetComboBoxSelectedIntValue(this ComboBox comboBox, int value)
         {
             SetComboBoxSelectedIntValue(comboBox, value, false);
-            if (comboBox.Items.IndexOf(value.ToString()) < 0 && comboBox.DropDownStyle != ComboBoxStyle.DropDownList)
+            if (comboBox.Items.IndexOf(value) < 0 && comboBox.DropDownStyle != ComboBoxStyle.DropDownList)
                 comboBox.Text = value.ToString();
         }
 

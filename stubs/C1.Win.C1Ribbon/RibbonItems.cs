@@ -766,16 +766,17 @@ namespace C1.Win.C1Ribbon
             set { ComboBox.DropDownStyle = value == RibbonComboBoxStyle.DropDownList ? ComboBoxStyle.DropDownList : ComboBoxStyle.DropDown; }
         }
 
+        /// <summary>A selection set by the code is committed too (MainForm's grow/shrink font relies on it).</summary>
         public RibbonItem SelectedItem
         {
             get { return ComboBox.SelectedItem as RibbonItem; }
-            set { ComboBox.SelectedItem = value; }
+            set { SelectedIndex = value == null ? -1 : ComboBox.Items.IndexOf(value); }
         }
 
         public int SelectedIndex
         {
             get { return ComboBox.SelectedIndex; }
-            set { ComboBox.SelectedIndex = value; }
+            set { if (value == ComboBox.SelectedIndex) return; ComboBox.SelectedIndex = value; RaiseChangeCommitted(); }
         }
 
         public int MaxDropDownItems { get { return ComboBox.MaxDropDownItems; } set { ComboBox.MaxDropDownItems = value; } }

@@ -78,13 +78,11 @@ namespace NorleRio.Orion.Server.Tests
                 File.Delete(Path.Combine(bin, file));
             foreach (string folder in new[] { "PrintNode", "Temp", "Log" })
                 if (Directory.Exists(Path.Combine(root, folder))) Directory.Delete(Path.Combine(root, folder), true);
-            Install(root);
             Host host = Host.GetInstance();
             host.LoadRootAndLanguageSettings();
             host.LoadAppSettings();
             host.CheckAppFilesAndFolders(null);
             host.LoadAppData(null, true);
-            BarcodeElementModel.InitializeBarcodeSettings(Host.BinFolder); // not yet started by Host.LoadAppData (010 BUILD-NOTES)
 
             _main = new Form { Icon = SystemIcons.Application, Text = "Orion", Size = new Size(900, 600) };
             Host.MainWindow = _main;
@@ -128,9 +126,6 @@ namespace NorleRio.Orion.Server.Tests
             Host.PrintNodeManagerInstance.Save();
             Prepare();
         }
-
-        /// <summary>Files the installation needs for this server, placed before the host loads them.</summary>
-        protected virtual void Install(string root) { }
 
         /// <summary>The server's own data, made on the UI thread once the host is up.</summary>
         protected abstract void Prepare();

@@ -28,41 +28,12 @@ namespace NorleRio.Orion.MessageConverter.Tests
                 foreach (string folder in new[] { "PrintNode", "Temp" })
                     if (Directory.Exists(Path.Combine(root, folder))) Directory.Delete(Path.Combine(root, folder), true);
 
-                // This machine has none of the TrueType faces the code and the installation name (Arial,
-                // Courier, Lucida Console): the test installation names the one it has (DejaVu Sans in
-                // ~/.fonts) for ZPL fonts without a mapping, default text and barcode text.
-                File.WriteAllText(Path.Combine(root, "Fonts", FontManager.SETTING_FILE),
-                    "<setting><section id=\"TrueType\"><prop name=\"folder\" value=\"TrueType\" /><prop name=\"file\" value=\"*.ttf|*.ttc\" /></section>" +
-                    "<section id=\"Native\"><prop name=\"folder\" value=\"Native\" /><prop name=\"file\" value=\"*.FNT\" /></section>" +
-                    "<section id=\"ZPLFontMapper-300\"><prop name=\"ttf\" value=\"DejaVu Sans\" /></section></setting>");
-                // The printer font whose sizes barcode text takes (the barcode settings' BCHROrionFontFile,
-                // LUC16.FNT): a 16-dot font of one blank character.
-                Directory.CreateDirectory(Path.Combine(root, "Fonts", "Native"));
-                NativeFont hrFont = new NativeFont();
-                hrFont.Initialize(null, 1, null);
-                hrFont.SetFontFaceName("Lucida Console");
-                using (Bitmap blank = MonoBitmapDotMatrixHelper.GenerateBlank1bppBitmap(8, 16, true))
-                {
-                    int scanWidth, scanHeight;
-                    byte[] bits = MonoBitmapDotMatrixHelper.GetBitmapDataInBytes(blank, out scanWidth, out scanHeight, -1);
-                    CharacterDotMatrix space = new CharacterDotMatrix();
-                    space.Character = ' ';
-                    space.Width = space.Advance = 8;
-                    space.Height = 16;
-                    space.DotMatrix = MonoBitmapDotMatrixHelper.GetDotMatrixFromBitmapBits(bits, scanWidth, scanHeight, new Rectangle(0, 0, 8, 16));
-                    hrFont.GetCharacterDotMatrixList(0).Add(space);
-                }
-                hrFont.SaveNativeFontToFile(Path.Combine(root, "Fonts", "Native", "LUC16.FNT"), 0);
-
                 Host host = Host.GetInstance();
                 host.LoadRootAndLanguageSettings();
                 host.LoadAppSettings();
                 Host.Settings.ZPLLabel = true;
-                Host.Settings.SetOption("User.DefaultText", "PZ Font File", "DejaVu Sans");
                 host.CheckAppFilesAndFolders(null);
                 host.LoadAppData(null, true);
-                BarcodeElementModel.InitializeBarcodeSettings(Host.BinFolder); // Host.LoadAppData does not start it yet (010 BUILD-NOTES)
-                BarcodeElementModel.BarcodeHRTextFontFaceName = "DejaVu Sans";
 
                 PrinterModel printer = new PrinterModel();
                 printer.Id = printer.SerialNo = "CP2401020";

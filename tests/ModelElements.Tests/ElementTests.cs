@@ -52,7 +52,7 @@ namespace NorleRio.Orion.Model.Tests
             BarcodeElementModel barcode = new BarcodeElementModel(head);
             barcode.SetFontData(_fixture.TestFont());
             barcode.BarcodeSymbology = BarcodeSymbologyEnum.Code128;
-            barcode.BarcodeTextPosition = BarcodeTextPositionEnum.None;
+            barcode.BarcodeTextPosition = BarcodeTextPositionEnum.BelowCenter;
             barcode.Data = "ABC123";
             barcode.Location = new Point(10, 82);
             head.AddElement(barcode, false);
@@ -87,6 +87,8 @@ namespace NorleRio.Orion.Model.Tests
             Rectangle content;
             loaded.GeneratePrintheadBitmap(printhead, false, false, false, out content).Dispose();
             Dictionary<string, string> read = SavedElements(loaded.GetPrintheadData(printhead));
+            // The barcode keeps its human-readable text (a position the barcode settings list).
+            Assert.Equal(BarcodeTextPositionEnum.BelowCenter, ((BarcodeElementModel)loaded.GetPrintheadData(printhead).GetElementById("Barcode 1")).BarcodeTextPosition);
             loaded.Close();
 
             Assert.Equal(new[] { "Barcode 1", "Counter 1", "Datetime 1", "Graphic 1", "Text 1" }, read.Keys.OrderBy(k => k).ToArray());

@@ -44,7 +44,39 @@ namespace NorleRio.Orion.UIOperatorTablet.Tests
             _f.Press(() => TabletFixture.Call(tablet, "newMessageToolStripMenuItem_Click", null, EventArgs.Empty));
             MessageNameEditorForm name = _f.WaitForm<MessageNameEditorForm>();
             Shot("e1-name");
-            _f.Run(() => { foreach (var fi in name.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)) _out.WriteLine("field " + fi.Name + " " + fi.FieldType.Name); });
+            _f.Run(() => { TabletFixture.Field<TextBox>(name, "messageNameTextBox").Text = "Fresh"; TabletFixture.Call(name, "okButton_Click", null, EventArgs.Empty); });
+            MessageEditorContainerForm ed = _f.WaitForm<MessageEditorContainerForm>();
+            Thread.Sleep(3000);
+            Shot("e2-editor");
+            var editor = TabletFixture.Field<NorleRio.Orion.UI.MessageEditorForm>(ed, "_editor");
+            _f.Run(() => TabletFixture.Call(ed, "ribbonButton_Element_Text_Click", null, EventArgs.Empty));
+            Thread.Sleep(2000);
+            _f.Run(() => { var t = editor.GetActiveElement() as TextElementModel; _out.WriteLine("active " + (t == null ? "none" : t.GetType().Name + " " + t.Data)); if (t != null) t.Data = "HELLO 123"; });
+            Thread.Sleep(1500);
+            Shot("e3-text");
+            _f.Run(() => TabletFixture.Call(ed, "ribbonButton_File_Save_Click", null, EventArgs.Empty));
+            Thread.Sleep(3000);
+            _out.WriteLine("prompts " + string.Join(" | ", _f.Prompts));
+            string onPrinter = System.IO.Path.Combine(_f.StandInPrinter(TabletFixture.CoPilotSerial).Folder, "messages", "Fresh.orion");
+            _out.WriteLine("on printer: " + System.IO.File.Exists(onPrinter));
+            _f.Run(() => ed.Close());
+            _f.WaitUntil(() => !ed.Visible, "editor closed");
+            // edit it
+            _f.Run(() => TabletFixture.Call(tablet, "navigatorRadioButton_Clicked", TabletFixture.Field<RadioButton>(tablet, "messageRadioButton"), EventArgs.Empty));
+            ListView list = TabletFixture.Field<ListView>(tablet, "messageListView");
+            _f.WaitUntil(() => list.Items.Count > 0, "list");
+            _f.Run(() => list.Items[0].Selected = true);
+            _f.Press(() => TabletFixture.Call(tablet, "editMesageToolStripMenuItem_Click", null, EventArgs.Empty));
+            MessageEditorContainerForm ed2 = _f.WaitForm<MessageEditorContainerForm>();
+            Thread.Sleep(3000);
+            Shot("e4-edit");
+            var editor2 = TabletFixture.Field<NorleRio.Orion.UI.MessageEditorForm>(ed2, "_editor");
+            _f.Run(() => { var doc = editor2.GetDocument(); foreach (var p in doc.PrintersData) foreach (var h in p.PrintheadData) foreach (var el in h.GetElementList()) { _out.WriteLine("element " + el.GetType().Name + " " + el.Data); if (el is TextElementModel) el.Data = "EDITED 456"; } });
+            _f.Run(() => TabletFixture.Call(ed2, "ribbonButton_File_Save_Click", null, EventArgs.Empty));
+            Thread.Sleep(3000);
+            _f.Run(() => ed2.Close());
+            _out.WriteLine("prompts " + string.Join(" | ", _f.Prompts));
+            using (var z = System.IO.Compression.ZipFile.OpenRead(onPrinter)) using (var r = new System.IO.StreamReader(z.GetEntry("message.xml").Open())) _out.WriteLine("printer copy has EDITED: " + r.ReadToEnd().Contains("EDITED 456"));
         }
     }
 }

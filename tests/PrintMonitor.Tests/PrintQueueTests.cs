@@ -190,8 +190,8 @@ namespace NorleRio.PrintMonitor.Tests
             string folder = Path.Combine(_f.Root, "zpl");
             Directory.CreateDirectory(folder);
             string zpl = Path.Combine(folder, "SHIP1.ZPL");
-            // A box: ZPL text needs TrueType fonts, which the installation does not ship.
-            File.WriteAllText(zpl, "^XA^FO50,50^GB200,60,4^FS^XZ");
+            // A text field: drawn in the installed TrueType face, printed in the shipped printer font.
+            File.WriteAllText(zpl, "^XA^FO50,50^A0N,40,40^FDSHIP 42^FS^XZ");
 
             PrintMonitorFixture.Call(manager, "AddItem_ZplFile", zpl, _f.Station);
             object doc = PrintMonitorFixture.Docs(manager)[0];

@@ -1,7 +1,4 @@
 using System;
-using System.Drawing;
-using System.Drawing.Imaging;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -32,39 +29,6 @@ namespace NorleRio.Orion.Server.Tests
         protected override void Prepare()
         {
             Host.Settings.APIServerPort = FreePort();
-        }
-
-        /// <summary>
-        /// A printer font for the variable texts (dynamic texts take the printer's own fonts; the installation's
-        /// Fonts folder holds none): "Arial,Regular", 16 dots, capitals and digits drawn by GDI+.
-        /// </summary>
-        protected override void Install(string root)
-        {
-            string fonts = Path.Combine(root, "Fonts");
-            Directory.CreateDirectory(Path.Combine(fonts, "Native"));
-            File.WriteAllText(Path.Combine(fonts, FontManager.SETTING_FILE), "<setting><section id=\"Native\"><prop name=\"folder\" value=\"Native\" />" +
-                "<prop name=\"file\" value=\"*.FNT\" /></section><section id=\"TrueType\"><prop name=\"folder\" value=\"TrueType\" /><prop name=\"file\" value=\"*.ttf|*.ttc\" /></section></setting>");
-            NativeFont font = new NativeFont();
-            font.Initialize(null, 1, null);
-            font.SetFontFaceName("Arial,Regular");
-            using (Font gdiFont = new Font(FontFamily.GenericMonospace, 13, GraphicsUnit.Pixel))
-                foreach (char ch in "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ")
-                    using (Bitmap rgb = new Bitmap(10, 16, PixelFormat.Format24bppRgb))
-                    {
-                        using (Graphics g = Graphics.FromImage(rgb))
-                        {
-                            g.Clear(Color.White);
-                            g.DrawString(ch.ToString(), gdiFont, Brushes.Black, -1, 0);
-                        }
-                        using (Bitmap mono = MonoBitmapDotMatrixHelper.ConvertGrayscaleBitmapToBitmap1bpp(rgb, 128))
-                        {
-                            int w, h;
-                            byte[] bits = MonoBitmapDotMatrixHelper.GetBitmapDataInBytes(mono, out w, out h, -1);
-                            font.GetCharacterDotMatrixList(0).Add(new CharacterDotMatrix { Character = ch, Width = 10, Height = 16, Advance = 10,
-                                DotMatrix = MonoBitmapDotMatrixHelper.GetDotMatrixFromBitmapBits(bits, w, h, new Rectangle(0, 0, 10, 16)) });
-                        }
-                    }
-            font.SaveNativeFontToFile(Path.Combine(fonts, "Native", "ARIAL16.FNT"), 0);
         }
 
         public static int FreePort()
@@ -109,7 +73,9 @@ namespace NorleRio.Orion.Server.Tests
                 new JObject(new JProperty("name", "Front"), new JProperty("unitOfMeasure", "inches"), new JProperty("size", new JObject(new JProperty("width", 4), new JProperty("height", 0.8))),
                     new JProperty("objects", new JArray(
                         JObject.Parse("{objectType:'text', id:'title', position:{x:0.05, y:0.05}, font:'DejaVu Sans,Book', size:8, defaultValue:'LOT', valueType:'Constant'}"),
-                        JObject.Parse("{objectType:'text', id:'code', position:{x:1, y:0.05}, font:'Arial,Regular', size:4, defaultValue:'A0000', valueType:'Dynamic', variableName:'Code'}"))))))).ToString();
+                        JObject.Parse("{objectType:'text', id:'code', position:{x:1, y:0.05}, font:'DejaVu Sans Mono', size:4, defaultValue:'A0000', valueType:'Dynamic', variableName:'Code'}"),
+                        JObject.Parse("{objectType:'barcode', id:'lot', position:{x:2, y:0.05}, barcodeType:'Code128', size:{width:1.2, height:0.3}, xDimension:0.01, defaultValue:'LOT42', valueType:'Constant', " +
+                            "humanReadable:{font:'DejaVu Sans', size:6, enabled:true, position:{x:2.1, y:0.4}}}"))))))).ToString();
         }
 
         [Fact]
