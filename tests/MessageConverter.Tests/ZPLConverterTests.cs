@@ -96,6 +96,7 @@ namespace NorleRio.Orion.MessageConverter.Tests
             Assert.Equal(BarcodeSymbologyEnum.Code128, barcode.BarcodeSymbology);
             Assert.Equal("ABC123", barcode.Data);
             Assert.Equal(new Point(60, 100), barcode.Location);
+            Assert.Equal(BarcodeTextPositionEnum.BelowCenter, barcode.BarcodeTextPosition); // ^BC interpretation line Y
             message.Close();
         }
 

@@ -1,8 +1,6 @@
 using System;
-using System.Drawing;
 using System.IO;
 using NorleRio.Orion.Model;
-using NorleRio.Orion.Utility;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]

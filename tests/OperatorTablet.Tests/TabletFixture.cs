@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Net.Sockets;
 using System.Reflection;
@@ -41,7 +42,7 @@ namespace NorleRio.Orion.UIOperatorTablet.Tests
                 new PrinterSettings { Address = "127.0.0.31", UdpPort = 46831, Serial = CoPilotSerial, Folder = Path.Combine(Folder, "cp") },
                 new PrinterSettings { Address = "127.0.0.32", UdpPort = 46832, Serial = CijSerial, PrinterType = "CIJ", PrintheadType = "CIJ32",
                     Jets = 32, Name = "CIJ Stand-in", Folder = Path.Combine(Folder, "cij") },
-            }, null, Environment.GetEnvironmentVariable("SCRATCHLOG") != null ? (Action<string>)(x => Console.Error.WriteLine("SI " + x)) : null);
+            }, null);
             StandIn.Start();
 
             Exception error = null;
@@ -224,6 +225,161 @@ namespace NorleRio.Orion.UIOperatorTablet.Tests
         public static object Call(object owner, string name, params object[] args)
         {
             return owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, args);
+        }
+
+        /// <summary>
+        /// The tablet as MainForm.StartOperatorMode_TabletOperatorMode_Sub opens it (behind the licence check), with the
+        /// printer picked in its printer selector once the selector's search has listed the stand-ins.
+        /// </summary>
+        public OperatorTabletForm OpenTablet(string serial, object hostRibbon = null)
+        {
+            OperatorTabletForm tablet = null;
+            Press(() =>
+            {
+                tablet = new OperatorTabletForm(hostRibbon ?? new C1.Win.C1Ribbon.C1Ribbon());
+                tablet.SetLastConnectedPrinter(null, false);
+                tablet.ShowDialog(_main);
+            });
+            PrinterSelectorForm selector = WaitForm<PrinterSelectorForm>();
+            ListView printers = Field<ListView>(selector, "printersListView");
+            WaitUntil(() => printers.Items.Count == StandIn.Printers.Count, "the printers listed", 60);
+            Run(() =>
+            {
+                foreach (ListViewItem item in printers.Items)
+                    item.Selected = item.SubItems.Cast<ListViewItem.ListViewSubItem>().Any(sub => sub.Text == serial);
+                Call(selector, "okButton_Click", null, EventArgs.Empty);
+            });
+            WaitUntil(() => Field<PrinterModel>(tablet, "_printer") != null && Field<System.Windows.Forms.Timer>(tablet, "mainTimer").Enabled, "the connection", 60);
+            return tablet;
+        }
+
+        public void CloseTablet(OperatorTabletForm tablet)
+        {
+            Run(() => Call(tablet, "CloseForm"));
+            WaitUntil(() => !tablet.Visible, "the tablet closed");
+        }
+
+        /// <summary>Shows a page of the tablet (homeRadioButton, messageRadioButton, settingRadioButton).</summary>
+        public void ShowPage(OperatorTabletForm tablet, string radioButton)
+        {
+            Run(() => Call(tablet, "navigatorRadioButton_Clicked", Field<RadioButton>(tablet, radioButton), EventArgs.Empty));
+        }
+
+        /// <summary>Selects the message in the tablet's message list (the list is reloaded first).</summary>
+        public void SelectMessage(OperatorTabletForm tablet, string name)
+        {
+            ShowPage(tablet, "messageRadioButton");
+            Run(() => Call(tablet, "ReloadMessageList"));
+            ListView list = Field<ListView>(tablet, "messageListView");
+            WaitUntil(() => list.Items.Cast<ListViewItem>().Any(i => i.Text == name), "the message " + name + " listed");
+            Run(() => { foreach (ListViewItem item in list.Items) item.Selected = item.Text == name; });
+        }
+
+        /// <summary>
+        /// A message made in Orion for the printer (a text "LOT" and a user-data text "Batch", optionally a counter),
+        /// saved and sent to the printer's message folder.
+        /// </summary>
+        public void SendMessage(string serial, string name, bool counter = false)
+        {
+            PrinterModel printer = Printer(serial);
+            Run(() =>
+            {
+                PrintNodeModel node = new PrintNodeModel();
+                node.SubstrateType = SubstrateTypeManager.SubstrateTypes[0];
+                node.AddSubstrate(SubstrateSurfaceEnum.Front, 15, 6);
+                node.Substrates[0].AddPrinthead(printer.Printheads[0], 0, 0);
+                MessageModel message = new MessageModel();
+                message.NewMessage(node, name);
+                MessageModel.PrintheadData head = message.GetPrintheadData(printer.Printheads[0]);
+                FontData font = Host.FontManagerInstance.CreateFontData(Host.FontManagerInstance.GetTrueTypeFont("DejaVu Sans"), 40);
+                TextElementModel text = new TextElementModel(head);
+                text.SetFontData(font);
+                text.Data = "LOT";
+                head.AddElement(text, false);
+                TextElementModel user = new TextElementModel(head);
+                user.SetFontData(font);
+                user.Data = "0000";
+                user.ElementType = ElementTypeEnum.UserData;
+                user.UserDataPrompt = "Batch";
+                user.UserDataLength = 8;
+                user.Location = new Point(150, 0);
+                head.AddElement(user, false);
+                if (counter)
+                {
+                    CounterElementModel count = new CounterElementModel(head);
+                    count.SetFontData(font);
+                    count.Location = new Point(300, 0);
+                    head.AddElement(count, false);
+                }
+                string file = Host.GetTempFolder() + name + ".orion";
+                message.SaveAsFile(file);
+                message.Close();
+                Host.PrinterConnectionPanelInstance.ExecuteSimplePrinterJob(_main, printer, "Upload", name, PrinterConnectionModel.PrinterJobTypeEnum.UploadFile,
+                    new[] { file, Host.ORION_PRINTER_FTP_MESSAGE_FOLDER + name + ".orion" });
+            });
+        }
+
+        /// <summary>The file of a message on the stand-in printer.</summary>
+        public string PrinterMessageFile(string serial, string name)
+        {
+            return Path.Combine(StandInPrinter(serial).Folder, "messages", name + ".orion");
+        }
+
+        /// <summary>Whether the message.xml of a message file holds the text.</summary>
+        public static bool MessageHolds(string file, string text)
+        {
+            using (ZipArchive zip = ZipFile.OpenRead(file))
+            using (StreamReader reader = new StreamReader(zip.GetEntry("message.xml").Open()))
+                return reader.ReadToEnd().Contains(text);
+        }
+
+        /// <summary>Opens a setting panel of the tablet's setting list; returns the container once it read the printer.</summary>
+        public PrinterSettingContainerForm OpenSetting(OperatorTabletForm tablet, string key, out IPrinterSettingPanel panel)
+        {
+            Press(() => Call(tablet, "PrinterSetting", key, new object[0]));
+            PrinterSettingContainerForm container = WaitForm<PrinterSettingContainerForm>();
+            IPrinterSettingPanel shown = panel = Field<IPrinterSettingPanel>(container, "_settingPanel");
+            // The container disables the panel while it reads the printer's settings.
+            WaitUntil(() => ((Control)shown).Enabled, key + " read");
+            return container;
+        }
+
+        /// <summary>Presses OK on a setting panel and waits until it applied its data and closed.</summary>
+        public void ApplySetting(PrinterSettingContainerForm container)
+        {
+            Run(() => Call(container, "okButton_Click", null, EventArgs.Empty));
+            WaitUntil(() => !container.Visible, "the setting applied");
+        }
+
+        /// <summary>The operator holds Shift down (Mono's X11 keyboard state, which Control.ModifierKeys reads).</summary>
+        public static void HoldShift(bool down)
+        {
+            Type x11 = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11");
+            object keyboard = x11.GetField("Keyboard", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            byte[] keys = (byte[])keyboard.GetType().GetField("key_state_table", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(keyboard);
+            keys[(int)Keys.ShiftKey] = (byte)(down ? 0x80 : 0);
+        }
+
+        /// <summary>Picks a folder in the folder browser that a step opened, as a user would, and presses OK.</summary>
+        public void PickFolder(string folder)
+        {
+            Form dialog = null;
+            WaitUntil(() => (dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm")) != null, "the folder browser");
+            Run(() =>
+            {
+                FolderBrowserDialog browser = (FolderBrowserDialog)dialog.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+                browser.SelectedPath = folder;
+                Descendants(dialog).OfType<Button>().First(b => b.Text == "OK").PerformClick();
+            });
+        }
+
+        public static IEnumerable<Control> Descendants(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in Descendants(child)) yield return grandChild;
+            }
         }
 
         public void Dispose()
