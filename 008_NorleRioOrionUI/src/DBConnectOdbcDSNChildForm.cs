@@ -35,7 +35,8 @@ namespace NorleRio.Orion.UI
         }
 
         /// <summary>
-        /// The DSNs defined on this machine: the ODBC registry keys on Windows, the odbc.ini files of unixODBC elsewhere.
+        /// The DSNs defined on this machine: the ODBC registry keys on Windows, the odbc.ini files of unixODBC elsewhere
+        /// (the user's is ~/.odbc.ini, or the file ODBCINI names, as unixODBC reads it).
         /// </summary>
         private static List<string> GetDataSourceNames()
         {
@@ -55,7 +56,7 @@ namespace NorleRio.Orion.UI
                 else
                 {
                     string home = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-                    foreach (string iniFile in new string[] { "/etc/odbc.ini", Path.Combine(home, ".odbc.ini") })
+                    foreach (string iniFile in new string[] { "/etc/odbc.ini", Environment.GetEnvironmentVariable("ODBCINI") ?? Path.Combine(home, ".odbc.ini") })
                     {
                         if (!File.Exists(iniFile)) continue;
                         foreach (string line in File.ReadAllLines(iniFile))

@@ -1327,7 +1327,7 @@ namespace NorleRio.Orion.UI
             // tableTableLayoutPanel
             // 
             resources.ApplyResources(this.tableTableLayoutPanel, "tableTableLayoutPanel");
-            this.tableTableLayoutPanel.Controls.Add(this.tableComboBox, 0, 0);
+            this.tableTableLayoutPanel.Controls.Add(this.tableComboBox, 1, 0);
             this.tableTableLayoutPanel.Controls.Add(this.tableLabel, 0, 0);
             this.tableTableLayoutPanel.Controls.Add(this.refreshTableButton, 2, 0);
             this.tableTableLayoutPanel.Name = "tableTableLayoutPanel";

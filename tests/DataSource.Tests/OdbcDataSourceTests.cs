@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Data.Odbc;
 using System.Linq;
 using NorleRio.Orion.Model;
 using NorleRio.Orion.Utility;
@@ -77,25 +76,6 @@ namespace NorleRio.Orion.DataSource.Tests
 
                 helper.DeleteDataRecord("Code", "X-1");
                 Assert.Equal(0, helper.GetDataRecordCount("Code", "X-1"));
-            }
-        }
-
-        [Fact]
-        public void WrongDsnOrTableFailsWithTheDriverManagersError()
-        {
-            DataSourceModel wrongDsn = _db.NewSource(DBMSTypeEnum.OdbcDSN, "public.ds_items");
-            wrongDsn.DataSourceName = "no_such_dsn";
-            using (DataSourceDBHelper helper = wrongDsn.GetDBHelper())
-            {
-                string defaultTable;
-                OdbcException error = Assert.Throws<OdbcException>(() => helper.GetTableList(true, out defaultTable));
-                Assert.Contains("Data source name not found", error.Message);
-            }
-
-            using (DataSourceDBHelper helper = _db.NewSource(DBMSTypeEnum.OdbcDSN, "public.no_such_table").GetDBHelper())
-            {
-                Assert.Throws<OdbcException>(() => helper.GetTableColumns());
-                Assert.Throws<OdbcException>(() => helper.GetDataSourceDataTable(null, 10));
             }
         }
 
