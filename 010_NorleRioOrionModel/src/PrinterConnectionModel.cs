@@ -358,7 +358,7 @@ namespace NorleRio.Orion.Model
             PurgeStop = TcpStopPurge,
             GetPrinterEncoderDivider = TcpGetEncoderDivider, PrinterJobType_GetEncoderDivider = TcpGetEncoderDivider, PrinterJobType_GetCoPilotEncoderDivider = TcpGetEncoderDivider, GetPrintBufferEncoderDividerJob = TcpGetEncoderDivider,
             PrinterJobType_SetEncoderDivider = TcpSetEncoderDivider, PrinterJobType_SetCoPilotEncoderDivider = TcpSetEncoderDivider,
-            GetSystemInformation = TcpGetSystemInformation, GetMachineSystemInfo = TcpGetSystemInformation, PrinterMsg_GetSystemInfo = TcpGetSystemInformation, ProductInfo = TcpGetSystemInformation,
+            GetSystemInformation = TcpGetSystemInformation, GetMachineSystemInfo = TcpGetSystemInformation, PrinterMsg_GetSystemInfo = TcpGetSystemInformation, ProductInfo = TcpReadDiskUsage,
             PT_REFRESH_INK_SYSTEM = TcpReloadConfig, ApplyInkSystemConfig = TcpReloadConfig, NotifyOptModeSettingsUpdated = TcpReloadConfig, NotifyPrinterCalibrationFileHasChanged = TcpReloadConfig, RefreshSquidCheckScannerList = TcpReloadConfig,
             GetPowerStatus = TcpReadSystemStatus, GetCommunicationStatus = TcpReadSystemStatus,
             StartFPGAUpdate = TcpStartFPGAUpdate,

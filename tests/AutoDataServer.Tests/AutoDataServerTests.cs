@@ -5,13 +5,14 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using NorleRio.Orion.Model;
+using NorleRio.Orion.UI;
 using NorleRio.Orion.UIAutoDataServer;
 using Xunit;
 
 namespace NorleRio.Orion.Server.Tests
 {
     /// <summary>
-    /// The host with the printer stand-in (127.0.0.41), the table ad_items in the PostgreSQL database that .ci/run
+    /// The host with the printer stand-in (127.0.0.71), the table ad_items in the PostgreSQL database that .ci/run
     /// starts (ODBC DSN), and the template message "AutoLabel": two texts taking auto data 1 and 2.
     /// </summary>
     public class AutoDataFixture : ServerHostFixture
@@ -19,7 +20,7 @@ namespace NorleRio.Orion.Server.Tests
         public DataSourceModel DataSource { get; private set; }
         public string Template { get; private set; }
 
-        public AutoDataFixture() : base("127.0.0.41", 4041, "CP2401041") { }
+        public AutoDataFixture() : base("127.0.0.71", 4041, "CP2401041") { }
 
         protected override void Prepare()
         {
@@ -36,6 +37,7 @@ namespace NorleRio.Orion.Server.Tests
                     helper.ExecuteSQL(DataSource.ConnectionString, sql);
             }
             DataSource.Table = "public.ad_items";
+            DataSource.RetrieveColumnsInfo();   // as the data source selector keeps them (the settings grid reads them)
 
             MessageModel message = new MessageModel();
             message.NewMessage(Station, "AutoLabel");
@@ -102,6 +104,38 @@ namespace NorleRio.Orion.Server.Tests
         private bool Running(AutoDataServerForm form)
         {
             return _f.Run(() => ServerHostFixture.Field<AutoDataServer>(form, "_autoDataServer").IsRunning());
+        }
+
+        /// <summary>
+        /// Settings, "Copy graphic files to printer": the picked image is converted for the template's printer (1 bpp,
+        /// turned to the printhead) after a disk-space query, and uploaded to its auto data folder.
+        /// </summary>
+        [Fact]
+        public void GraphicFilesAreConvertedAndCopiedToTheTemplatePrinter()
+        {
+            string image = Path.Combine(_f.Folder, "logo.png"), copied = Path.Combine(_f.Folder, "printer", "autodata", "logo.bmp");
+            using (Bitmap b = new Bitmap(60, 40)) b.Save(image, System.Drawing.Imaging.ImageFormat.Png);
+            AutoDataServerForm form = OpenServer();
+            _f.Press(form, "button_ServerSettings");
+            AutoDataServerSettingsForm settings = null;
+            Assert.True(ServerHostFixture.WaitFor(() => (settings = _f.Run(() => Application.OpenForms.OfType<AutoDataServerSettingsForm>().FirstOrDefault(f => f.Visible))) != null));
+            _f.Press(settings, "button_ProcessAndCopyGraphicFilesToPrinter");
+            Form dialog = null;
+            Assert.True(ServerHostFixture.WaitFor(() => (dialog = _f.Run(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm"))) != null));
+            _f.Run(() =>
+            {
+                FileDialog files = ServerHostFixture.Field<FileDialog>(dialog, "owner");
+                Func<string, object> part = n => typeof(FileDialog).GetField(n, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(files);
+                ((ComboBox)part("fileNameComboBox")).Text = image;
+                ((Button)part("openSaveButton")).PerformClick();
+            });
+            SendMessagePrinterJobMonitorForm monitor = null;
+            Assert.True(ServerHostFixture.WaitFor(() => (monitor = _f.Run(() => Application.OpenForms.OfType<SendMessagePrinterJobMonitorForm>().FirstOrDefault(f => f.Visible))) != null
+                && _f.Run(() => ServerHostFixture.Field<bool>(monitor, "_okToClose"))));
+            Assert.Contains("U", _f.Received("U"));
+            using (Bitmap b = new Bitmap(copied))
+                Assert.Equal(new Size(40, 60), b.Size);
+            _f.Run(() => { monitor.Close(); settings.Close(); form.Close(); });
         }
 
         [Fact]

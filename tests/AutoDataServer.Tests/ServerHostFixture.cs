@@ -83,6 +83,9 @@ namespace NorleRio.Orion.Server.Tests
             host.LoadAppSettings();
             host.CheckAppFilesAndFolders(null);
             host.LoadAppData(null, true);
+            // The licence as MainForm.CheckLicense reads it (the stand-in refuses: trial state, one printer at a time).
+            NLSV10LicenseHelper.Initialize(Host.LogFolder, Host.BinFolder);
+            NLSV10LicenseHelper.CheckLicenseStatus();
 
             _main = new Form { Icon = SystemIcons.Application, Text = "Orion", Size = new Size(900, 600) };
             Host.MainWindow = _main;

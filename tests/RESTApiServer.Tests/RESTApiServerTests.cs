@@ -13,14 +13,14 @@ using Xunit;
 namespace NorleRio.Orion.Server.Tests
 {
     /// <summary>
-    /// The host with the printer stand-in (127.0.0.42) in the station "Line CP2401042", and the REST API server form
+    /// The host with the printer stand-in (127.0.0.72) in the station "Line CP2401042", and the REST API server form
     /// started on a free local port.
     /// </summary>
     public class ApiFixture : ServerHostFixture
     {
         public RESTApiServerForm Form { get; private set; }
 
-        public ApiFixture() : base("127.0.0.42", 4042, "CP2401042")
+        public ApiFixture() : base("127.0.0.72", 4042, "CP2401042")
         {
             Form = Show<RESTApiServerForm>();
             Run(() => Field<Button>(Form, "startServerButton").PerformClick());
