@@ -132,6 +132,7 @@ namespace NorleRio.Orion.UIMessageEditor
 
         private void MessageEditorContainerForm_FormClosed(object sender, FormClosedEventArgs e)
         {
+            HideElementProperties();    // Mono leaves the owned property window open when the dialog closes
             DetachMessageEditorEventHandlers();
         }
         #endregion

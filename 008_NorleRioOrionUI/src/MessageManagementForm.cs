@@ -687,9 +687,10 @@ namespace NorleRio.Orion.UI
                 if (defaultExt.ToLowerInvariant() == ".txt" && filter.Contains("(*.txt)"))
                     filterIndex = 2;
                 else if (defaultExt.ToLowerInvariant() == ".zpl" && filter.Contains("(*.zpl)"))
-                    filterIndex = 3;
+                    filterIndex = filter.Contains("(*.txt)") ? 3 : 2;
 
                 String[] messageFiles = NorleRio.Orion.Utility.FileIOUtility.OpenFileDialogMultiSelect(this, filter, Environment.SpecialFolder.Desktop.ToString(), null, ref filterIndex, title, defaultExt);
+                if (filterIndex == 2 && !filter.Contains("(*.txt)")) filterIndex = 3;   // without the text filter ZPL stands second
                 // The extension saved for next time comes from the filter the user last picked,
                 // not from the files chosen.
                 defaultExt = ".orion";
@@ -1286,7 +1287,7 @@ namespace NorleRio.Orion.UI
             if (messageListView.Items.Count > 0)
             {
                 messageListView.Items[selectItem].Selected = true;
-                messageListView.EnsureVisible(selectItem);
+                try { messageListView.EnsureVisible(selectItem); } catch (ArgumentOutOfRangeException) { }   // Mono: no scroll range before the list is laid out (Load)
             }
             else
             {

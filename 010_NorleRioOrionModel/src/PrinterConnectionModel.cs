@@ -303,7 +303,7 @@ namespace NorleRio.Orion.Model
             PT_SETTIME_DATETIME = TcpWriteSystemDateTime, WriteSystemDateTime = TcpWriteSystemDateTime, SetDateTime = TcpWriteSystemDateTime, SyncPrintTime = TcpWriteSystemDateTime, SyncTime = TcpWriteSystemDateTime,
             ReadSystemDateTime = TcpReadSystemDateTime, SyncDateTime = TcpReadSystemDateTime,
             GetPrintheadVersion = TcpReadPrintheadVersion, PrinterHead_GetSoftwareVersion = TcpReadPrintheadVersion, GetPrintheadExtendedInfo = TcpReadPrintheadVersion,
-            InkHeadSystemInfo = TcpGetInkSystemConfigVersion, RetrieveInkSystemConfiguration = TcpGetInkSystemConfigVersion,
+            InkHeadSystemInfo = TcpUpdatePrinterStatus, RetrieveInkSystemConfiguration = TcpGetInkSystemConfigVersion,
             PrinterJobType_GetManualSpeed = TcpGetManualSpeed,
             PrinterJobType_SetManualSpeed = TcpSetManualSpeed,
             PrinterJobType_SetEncoderTimeout = TcpSetEncoderTimeout,

@@ -255,6 +255,8 @@ namespace NorleRio.Orion.UIOperatorTablet
 				}
 			}
 
+			// Mono's ShowDialog disables every other open Form, the embedded panel too; panels that read nothing stay usable.
+			(_settingPanel as Control).Enabled = true;
 			// Retrieve printer data
 			RetrieveDataFromPrinter(ExecutionCompleteProcessEnum.CloseOnFailure);
 		}

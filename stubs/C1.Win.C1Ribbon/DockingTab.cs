@@ -120,7 +120,8 @@ namespace C1.Win.C1Command
         public void Add(C1DockingTabPage page) { Pages.Add(page); C1DockingTab.ShowSelectedPage(_owner); }
         public void Insert(int index, C1DockingTabPage page) { Pages.Insert(index, page); C1DockingTab.ShowSelectedPage(_owner); }
         public void Remove(C1DockingTabPage page) { Pages.Remove(page); C1DockingTab.ShowSelectedPage(_owner); }
-        public void Clear() { Pages.Clear(); }
+        // Mono keeps a stale selected index while the pages go, and the first focus change then reads past the end.
+        public void Clear() { _owner.SelectedIndex = -1; Pages.Clear(); }
         public int IndexOf(C1DockingTabPage page) { return Pages.IndexOf(page); }
         public bool Contains(C1DockingTabPage page) { return Pages.Contains(page); }
         public IEnumerator<C1DockingTabPage> GetEnumerator() { return Pages.Cast<C1DockingTabPage>().GetEnumerator(); }

@@ -19,7 +19,7 @@ namespace PrinterStandIn
     public partial class StandInPrinter
     {
         public const string ConfigFile = "FLASH0/CONFIG.XML";
-        static readonly string[] TreeFolders = { "messages", "autodata", "FLASH0", "RAM0", "updates" };
+        static readonly string[] TreeFolders = { "messages", "autodata", "FLASH0", "RAM0", "updates", "etc" };   // etc/: the touch calibration (pointercal)
 
         readonly object _lock = new object();
         readonly List<Session> _sessions = new List<Session>();

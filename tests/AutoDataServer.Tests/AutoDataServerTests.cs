@@ -20,7 +20,7 @@ namespace NorleRio.Orion.Server.Tests
         public DataSourceModel DataSource { get; private set; }
         public string Template { get; private set; }
 
-        public AutoDataFixture() : base("127.0.0.71", 4041, "CP2401041") { }
+        public AutoDataFixture() : base("127.0.0.71", 4071, "CP2401071") { }
 
         protected override void Prepare()
         {

@@ -136,6 +136,11 @@ namespace NorleRio.Orion.UIOperatorTablet.Tests
 
         private void AnswerMessageBoxes()
         {
+            // As a window manager does, the newest dialog gets the focus (Mono refuses to close a dialog while another
+            // modal form is the active one).
+            Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.TopLevel && f.Modal);
+            if (top != null && Form.ActiveForm != top) top.Activate();
+
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
             {
                 if (form.Visible && form.GetType().Name == "MessageBoxForm")
@@ -195,7 +200,9 @@ namespace NorleRio.Orion.UIOperatorTablet.Tests
             DateTime end = DateTime.Now.AddSeconds(seconds);
             while (!Run(condition))
             {
-                if (DateTime.Now > end) throw new TimeoutException("Waited in vain for " + what + "; prompts: " + string.Join(" | ", Prompts));
+                if (DateTime.Now > end)
+                    throw new TimeoutException("Waited in vain for " + what + "; prompts: " + string.Join(" | ", Prompts) + "; windows: "
+                        + string.Join(", ", Run(() => Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.TopLevel).Select(f => f.GetType().Name).ToArray())));
                 Thread.Sleep(100);
             }
         }
@@ -255,6 +262,8 @@ namespace NorleRio.Orion.UIOperatorTablet.Tests
 
         public void CloseTablet(OperatorTabletForm tablet)
         {
+            // The tablet is disabled while a printer job runs (Mono ignores a close sent to a disabled form).
+            WaitUntil(() => tablet.Enabled, "the tablet usable");
             Run(() => Call(tablet, "CloseForm"));
             WaitUntil(() => !tablet.Visible, "the tablet closed");
         }

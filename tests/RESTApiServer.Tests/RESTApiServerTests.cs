@@ -13,14 +13,14 @@ using Xunit;
 namespace NorleRio.Orion.Server.Tests
 {
     /// <summary>
-    /// The host with the printer stand-in (127.0.0.72) in the station "Line CP2401042", and the REST API server form
+    /// The host with the printer stand-in (127.0.0.72) in the station "Line CP2401072", and the REST API server form
     /// started on a free local port.
     /// </summary>
     public class ApiFixture : ServerHostFixture
     {
         public RESTApiServerForm Form { get; private set; }
 
-        public ApiFixture() : base("127.0.0.72", 4042, "CP2401042")
+        public ApiFixture() : base("127.0.0.72", 4072, "CP2401072")
         {
             Form = Show<RESTApiServerForm>();
             Run(() => Field<Button>(Form, "startServerButton").PerformClick());
@@ -84,10 +84,10 @@ namespace NorleRio.Orion.Server.Tests
             var answer = _f.Call("/print-stations");
             Assert.Equal(HttpStatusCode.OK, answer.Item1);
             JObject station = (JObject)JObject.Parse(answer.Item2)["printStations"].Single(s => (string)s["id"] == _f.Station.Id);
-            Assert.Equal("Line CP2401042", (string)station["name"]);
+            Assert.Equal("Line CP2401072", (string)station["name"]);
             Assert.Equal("Front", (string)station["surfaces"][0]["name"]);
             Assert.Equal(10.16, (double)station["surfaces"][0]["size"]["width"], 2);
-            Assert.Equal("CP2401042", (string)station["surfaces"][0]["controllers"][0]["id"]);
+            Assert.Equal("CP2401072", (string)station["surfaces"][0]["controllers"][0]["id"]);
         }
 
         [Fact]

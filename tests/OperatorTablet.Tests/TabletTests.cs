@@ -1,0 +1,316 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using NorleRio.Orion.Model;
+using NorleRio.Orion.UI;
+using MessageEditorContainerForm = NorleRio.Orion.UIMessageEditor.MessageEditorContainerForm;
+using MessageNameEditorForm = NorleRio.Orion.UIMessageEditor.MessageNameEditorForm;
+using Xunit;
+
+namespace NorleRio.Orion.UIOperatorTablet.Tests
+{
+    /// <summary>The operator tablet's jobs (O13), run through its own buttons against the printer stand-ins.</summary>
+    [Collection("Operator tablet")]
+    public class TabletTests
+    {
+        private readonly TabletFixture _f;
+
+        public TabletTests(TabletFixture fixture)
+        {
+            _f = fixture;
+        }
+
+        [Fact]
+        public void PickedCijPrinterIsConnectedAndEachOfItsCijSettingPanelsOpens()
+        {
+            const string cij = TabletFixture.CijSerial;
+            OperatorTabletForm tablet = _f.OpenTablet(cij);
+            _f.ShowPage(tablet, "settingRadioButton");
+            string[] settings = _f.Run(() => TabletFixture.Field<ListView>(tablet, "settingListView").Items.Cast<ListViewItem>().Select(i => (string)i.Tag).ToArray());
+            Assert.Equal(_f.Printer(cij).GetSupportedSettings(), settings);
+            // Each panel opens with what it read from the printer (the diagnostic panel reads nothing and is usable at once).
+            foreach (string key in settings.Where(k => k.StartsWith("CIJ") || k == "GEMINI"))
+            {
+                IPrinterSettingPanel panel;
+                PrinterSettingContainerForm container = _f.OpenSetting(tablet, key, out panel);
+                _f.Run(() => container.Close());
+                _f.WaitUntil(() => !container.Visible, key + " closed");
+            }
+            _f.CloseTablet(tablet);
+        }
+
+        [Fact]
+        public void MessageIsSetPrintingWithTheUserDataTheOperatorEnters()
+        {
+            _f.SendMessage(TabletFixture.CoPilotSerial, "Batch");
+            OperatorTabletForm tablet = _f.OpenTablet(TabletFixture.CoPilotSerial);
+            _f.SelectMessage(tablet, "Batch");
+            _f.Press(() => TabletFixture.Call(tablet, "printMessageButton_Click", null, EventArgs.Empty));
+            UserDataForm userData = _f.WaitForm<UserDataForm>();
+            _f.Run(() =>
+            {
+                TabletFixture.Field<TextBox>(userData, "inputTextBox1").Text = "B1234";
+                TabletFixture.Call(userData, "okButton_Click", null, EventArgs.Empty);
+            });
+            _f.WaitUntil(() => (string)TabletFixture.Call(tablet, "GetPrintingMessage") == "Batch", "the printing message");
+            Assert.Equal("Batch", _f.StandInPrinter(TabletFixture.CoPilotSerial).LastBuiltMessage);
+            Assert.True(TabletFixture.MessageHolds(_f.PrinterMessageFile(TabletFixture.CoPilotSerial, "Batch"), "B1234"));
+            _f.CloseTablet(tablet);
+        }
+
+        [Fact]
+        public void PreviewShowsThePictureOfTheMessage()
+        {
+            _f.SendMessage(TabletFixture.CoPilotSerial, "Look");
+            OperatorTabletForm tablet = _f.OpenTablet(TabletFixture.CoPilotSerial);
+            _f.SelectMessage(tablet, "Look");
+            _f.Press(() => TabletFixture.Call(tablet, "previewMessageButton_Click", null, EventArgs.Empty));
+            MessagePreviewForm preview = _f.WaitForm<MessagePreviewForm>();
+            Assert.NotNull(_f.Run(() => TabletFixture.Field<PictureBox>(preview, "previewPictureBox").Image));
+            _f.Run(() => preview.Close());
+            _f.CloseTablet(tablet);
+        }
+
+        [Fact]
+        public void SelectedMessageIsDeletedFromThePrinter()
+        {
+            _f.SendMessage(TabletFixture.CoPilotSerial, "Old");
+            OperatorTabletForm tablet = _f.OpenTablet(TabletFixture.CoPilotSerial);
+            _f.SelectMessage(tablet, "Old");
+            _f.Press(() => TabletFixture.Call(tablet, "deleteMessageButton_Click", null, EventArgs.Empty));
+            ExportMessagesSelectorForm selector = _f.WaitForm<ExportMessagesSelectorForm>();
+            _f.Run(() => TabletFixture.Call(selector, "okButton_Click", null, EventArgs.Empty));
+            _f.WaitUntil(() => !File.Exists(_f.PrinterMessageFile(TabletFixture.CoPilotSerial, "Old")), "the message deleted");
+            _f.CloseTablet(tablet);
+        }
+
+        [Fact]
+        public void MessagesAreExportedToAndImportedFromAUsbFolder()
+        {
+            string usb = Path.Combine(_f.Folder, "usb");
+            Directory.CreateDirectory(usb);
+            _f.SendMessage(TabletFixture.CoPilotSerial, "Carry");
+            OperatorTabletForm tablet = _f.OpenTablet(TabletFixture.CoPilotSerial);
+            _f.SelectMessage(tablet, "Carry");
+            // Holding Shift picks a folder instead of a USB drive (none are found under Mono).
+            TabletFixture.HoldShift(true);
+            _f.Press(() => TabletFixture.Call(tablet, "exportMessageButton_Click", null, EventArgs.Empty));
+            ExportMessagesSelectorForm selector = _f.WaitForm<ExportMessagesSelectorForm>();
+            _f.Run(() => TabletFixture.Call(selector, "okButton_Click", null, EventArgs.Empty));
+            _f.PickFolder(usb);
+            string exported = Path.Combine(usb, "NorleRio", "Orion", "Messages", "COPILOT_256", "Carry.orion");
+            _f.WaitUntil(() => File.Exists(exported), "the export");
+
+            string onPrinter = _f.PrinterMessageFile(TabletFixture.CoPilotSerial, "Carry");
+            File.Delete(onPrinter);
+            _f.Run(() => TabletFixture.Call(tablet, "ReloadMessageList"));
+            _f.Press(() => TabletFixture.Call(tablet, "importMessageButton_Click", null, EventArgs.Empty));
+            _f.PickFolder(usb);
+            TabletFixture.HoldShift(false);
+            ImportMessagesSelectorForm import = _f.WaitForm<ImportMessagesSelectorForm>();
+            _f.Run(() => TabletFixture.Call(import, "okButton_Click", null, EventArgs.Empty));
+            _f.WaitUntil(() => File.Exists(onPrinter), "the import");
+            Assert.Equal(File.ReadAllBytes(exported), File.ReadAllBytes(onPrinter));
+            _f.CloseTablet(tablet);
+        }
+
+        [Fact]
+        public void NewAndEditedMessagesAreSavedToThePrinterFromTheMessageEditor()
+        {
+            object ribbon = _f.Run(() => TabletFixture.Field<object>(new MainForm(), "mainRibbon"));
+            OperatorTabletForm tablet = _f.OpenTablet(TabletFixture.CoPilotSerial, ribbon);
+            _f.Press(() => TabletFixture.Call(tablet, "newMessageToolStripMenuItem_Click", null, EventArgs.Empty));
+            MessageNameEditorForm name = _f.WaitForm<MessageNameEditorForm>();
+            _f.Run(() =>
+            {
+                TabletFixture.Field<TextBox>(name, "messageNameTextBox").Text = "Fresh";
+                TabletFixture.Call(name, "okButton_Click", null, EventArgs.Empty);
+            });
+            MessageEditorContainerForm editor = _f.WaitForm<MessageEditorContainerForm>();
+            _f.Run(() =>
+            {
+                TabletFixture.Call(editor, "ribbonButton_Element_Text_Click", null, EventArgs.Empty);
+                TabletFixture.Field<MessageEditorForm>(editor, "_editor").GetActiveElement().Data = "HELLO 123";
+                TabletFixture.Call(editor, "ribbonButton_File_Save_Click", null, EventArgs.Empty);
+                editor.Close();
+            });
+            string onPrinter = _f.PrinterMessageFile(TabletFixture.CoPilotSerial, "Fresh");
+            Assert.True(TabletFixture.MessageHolds(onPrinter, "HELLO 123"));
+
+            _f.SelectMessage(tablet, "Fresh");
+            _f.Press(() => TabletFixture.Call(tablet, "editMesageToolStripMenuItem_Click", null, EventArgs.Empty));
+            editor = _f.WaitForm<MessageEditorContainerForm>();
+            _f.Run(() =>
+            {
+                MessageModel message = TabletFixture.Field<MessageEditorForm>(editor, "_editor").GetDocument();
+                message.PrintersData[0].PrintheadData[0].GetElementList().OfType<TextElementModel>().Single().Data = "EDITED 456";
+                TabletFixture.Call(editor, "ribbonButton_File_Save_Click", null, EventArgs.Empty);
+                editor.Close();
+            });
+            Assert.True(TabletFixture.MessageHolds(onPrinter, "EDITED 456"));
+            _f.CloseTablet(tablet);
+        }
+
+        [Fact]
+        public void PrintingStartsAndStopsAndTheProductionCounterFollows()
+        {
+            _f.SendMessage(TabletFixture.CoPilotSerial, "Run");
+            _f.PrinterCommands(TabletFixture.CoPilotSerial, "BUILD_MESSAGE Run", "PRODUCTION_COUNTER=0");
+            OperatorTabletForm tablet = _f.OpenTablet(TabletFixture.CoPilotSerial);
+            _f.ShowPage(tablet, "homeRadioButton");
+            _f.Run(() => TabletFixture.Call(tablet, "startPrintButton_Click", null, EventArgs.Empty));
+            _f.WaitUntil(() => _f.StandInPrinter(TabletFixture.CoPilotSerial).ProductionCounter >= 2, "two prints");
+            _f.Run(() => TabletFixture.Call(tablet, "stopPrintButton_Click", null, EventArgs.Empty));
+            _f.WaitUntil(() => !_f.StandInPrinter(TabletFixture.CoPilotSerial).TriggerOn, "printing stopped");
+            string counted = "Production counter: " + _f.StandInPrinter(TabletFixture.CoPilotSerial).ProductionCounter;
+            _f.WaitUntil(() => TabletFixture.Field<Label>(tablet, "prodCounterLabel").Text == counted, "the counter shown");
+            _f.CloseTablet(tablet);
+        }
+
+        [Fact]
+        public void CijPrinterJetsBeforePrintingAndStopsJetting()
+        {
+            const string cij = TabletFixture.CijSerial;
+            _f.SendMessage(cij, "Jet");
+            _f.PrinterCommands(cij, "BUILD_MESSAGE Jet");
+            OperatorTabletForm tablet = _f.OpenTablet(cij);
+            _f.ShowPage(tablet, "homeRadioButton");
+            // The ink operation's progress window stays up (modal) until it has seen the printer's completed status.
+            Func<bool> inkOperationClosed = () => !Application.OpenForms.OfType<PrinterSetting_CIJInkOperation_Process>().Any();
+            _f.Press(() => TabletFixture.Call(tablet, "startJettingButton_Click", null, EventArgs.Empty));
+            _f.WaitUntil(() => _f.PrinterCommands(cij, "CIJ_INKJETTING_STATUS")[0] == "ACK-CIJ_INKJETTING_STATUS 2", "jetting");
+            _f.WaitUntil(inkOperationClosed, "the ink operation closed");
+            _f.WaitUntil(() => TabletFixture.Field<Button>(tablet, "stopJettingButton").Visible, "the stop-jetting button");
+            _f.Press(() => TabletFixture.Call(tablet, "startPrintButton_Click", null, EventArgs.Empty));
+            _f.WaitUntil(() => _f.StandInPrinter(cij).TriggerOn, "printing");
+            _f.Run(() => TabletFixture.Call(tablet, "stopPrintButton_Click", null, EventArgs.Empty));
+            _f.WaitUntil(() => !_f.StandInPrinter(cij).TriggerOn, "printing stopped");
+            _f.Press(() => TabletFixture.Call(tablet, "stopJettingButton_Click", null, EventArgs.Empty));
+            _f.WaitUntil(() => _f.PrinterCommands(cij, "CIJ_INKJETTING_STATUS")[0] == "ACK-CIJ_INKJETTING_STATUS 3", "jetting stopped");
+            _f.WaitUntil(inkOperationClosed, "the ink operation closed");
+            _f.CloseTablet(tablet);
+        }
+
+        [Fact]
+        public void CountersPanelSetsTheCounterOfThePrintingMessage()
+        {
+            _f.SendMessage(TabletFixture.CoPilotSerial, "Count", true);
+            _f.PrinterCommands(TabletFixture.CoPilotSerial, "BUILD_MESSAGE Count");
+            OperatorTabletForm tablet = _f.OpenTablet(TabletFixture.CoPilotSerial);
+            _f.WaitUntil(() => (string)TabletFixture.Call(tablet, "GetPrintingMessage") == "Count", "the printing message");
+            IPrinterSettingPanel panel;
+            PrinterSettingContainerForm setting = _f.OpenSetting(tablet, "COUNTERS", out panel);
+            _f.Run(() => TabletFixture.Field<NumericUpDown>(panel, "valueNumericUpDown").Value = 500);
+            _f.ApplySetting(setting);
+            Assert.Equal("ACK-GET_COUNTER_INFO=0,999,500,Up,Numeric", _f.PrinterCommands(TabletFixture.CoPilotSerial, "GET_COUNTER_INFO 1 1")[0]);
+            _f.CloseTablet(tablet);
+        }
+
+        [Fact]
+        public void AlarmLogListsTheAlarmsOfTheCijPrinter()
+        {
+            OperatorTabletForm tablet = _f.OpenTablet(TabletFixture.CijSerial);
+            _f.PrinterCommands(TabletFixture.CijSerial, "O5 0");                 // the ink runs low
+            _f.Press(() => TabletFixture.Call(tablet, "alarmLogButton_Click", null, EventArgs.Empty));
+            PrinterSettingContainerForm container = _f.WaitForm<PrinterSettingContainerForm>();
+            PrinterSetting_CIJAlarmLog log = TabletFixture.Field<PrinterSetting_CIJAlarmLog>(container, "_settingPanel");
+            ListView entries = TabletFixture.Field<ListView>(log, "logListView");
+            _f.WaitUntil(() => entries.Items.Count > 0, "the alarm listed");
+            Assert.Equal("Ink level low", _f.Run(() => entries.Items[0].SubItems[2].Text));
+            _f.PrinterCommands(TabletFixture.CijSerial, "O100 0");
+            _f.Run(() => container.Close());
+            _f.CloseTablet(tablet);
+        }
+
+        [Fact]
+        public void SettingsOfEachKindReachThePrinter()
+        {
+            const string cp = TabletFixture.CoPilotSerial;
+            OperatorTabletForm tablet = _f.OpenTablet(cp);
+            IPrinterSettingPanel panel;
+            // A measure (inches, 300 dpi).
+            PrinterSettingContainerForm setting = _f.OpenSetting(tablet, "DELAY", out panel);
+            _f.Run(() => TabletFixture.Field<UcMeasureUnit>(panel, "head1DelayMeasureUnit").InchesValue = 2.5);
+            _f.ApplySetting(setting);
+            Assert.Equal("ACK-GET_PRINT_DELAY=750", _f.PrinterCommands(cp, "GET_PRINT_DELAY")[0]);
+            // Addresses.
+            setting = _f.OpenSetting(tablet, "NETSTATICIP", out panel);
+            Assert.Equal("127.0.0.31", _f.Run(() => TabletFixture.Field<IPAddressControlLib.IPAddressControl>(panel, "ipAddressControl").Text));
+            _f.Run(() =>
+            {
+                TabletFixture.Field<IPAddressControlLib.IPAddressControl>(panel, "subnetMaskAddressControl").Text = "255.255.0.0";
+                TabletFixture.Field<IPAddressControlLib.IPAddressControl>(panel, "gatewayAddressControl").Text = "127.0.0.254";
+            });
+            _f.ApplySetting(setting);
+            Assert.Equal("ACK-STATIC_IP=127.0.0.31,255.255.0.0,127.0.0.254", _f.PrinterCommands(cp, "GET_STATIC_IP")[0]);
+            // A choice (radio buttons).
+            setting = _f.OpenSetting(tablet, "DIRECTION", out panel);
+            _f.Run(() => TabletFixture.Field<RadioButton>(panel, "rtl1RadioButton").Checked = true);
+            _f.ApplySetting(setting);
+            Assert.Equal("ACK-GET_PRINT_DIRECTION=R-L", _f.PrinterCommands(cp, "GET_PRINT_DIRECTION")[0]);
+            _f.CloseTablet(tablet);
+        }
+
+        [Fact]
+        public void LogoutReturnsToDesignMode()
+        {
+            OperatorTabletForm tablet = _f.OpenTablet(TabletFixture.CoPilotSerial);
+            _f.Press(() => TabletFixture.Call(tablet, "logoutButton_Click", null, EventArgs.Empty));
+            LogOutForm logout = _f.WaitForm<LogOutForm>();
+            _f.Run(() => TabletFixture.Call(logout, "returnButton_Click", null, EventArgs.Empty));
+            _f.WaitUntil(() => !tablet.Visible, "the tablet closed");
+            Assert.Equal(LogOutForm.LogOutUserSelectEnum.DesignMode, tablet.UserLogoutSelection);
+        }
+
+        [Fact]
+        public void PrinterMonitorListStartsAndStopsPrintingAndSyncsTheTime()
+        {
+            const string cp = TabletFixture.CoPilotSerial;
+            _f.SendMessage(cp, "Mon");
+            _f.PrinterCommands(cp, "BUILD_MESSAGE Mon", "T01/01/2020 10:00:00");
+            // The monitor modes need more than one licensed printer: the list is opened as MainForm opens it.
+            Host.Settings.OpModeMonitoredPrinters = new[] { cp, TabletFixture.CijSerial };
+            _f.Press(() => new PrinterMonitorListForm().ShowDialog(_f.MainWindow));
+            PrinterMonitorListForm list = _f.WaitForm<PrinterMonitorListForm>();
+            PrinterMonitorForm monitor = null;
+            _f.WaitUntil(() => (monitor = Application.OpenForms.OfType<PrinterMonitorForm>().FirstOrDefault(m =>
+                TabletFixture.Field<PrinterStatusModel>(m, "_printerStatusData").Printer.SerialNo == cp)) != null, "the printer's monitor");
+            _f.Run(() => TabletFixture.Call(monitor, "startPrintingToolStripMenuItem_Click", null, EventArgs.Empty));
+            _f.WaitUntil(() => _f.StandInPrinter(cp).TriggerOn, "printing");
+            _f.Run(() => TabletFixture.Call(monitor, "stopPrintingToolStripMenuItem_Click", null, EventArgs.Empty));
+            _f.WaitUntil(() => !_f.StandInPrinter(cp).TriggerOn, "printing stopped");
+            _f.Run(() => TabletFixture.Call(monitor, "syncDateTimeToolStripMenuItem_Click", null, EventArgs.Empty));
+            _f.WaitUntil(() => _f.PrinterCommands(cp, "t")[0].Contains(DateTime.Now.ToString("MM/dd/yyyy")), "the time synced");
+            _f.Run(() => list.Close());
+        }
+
+        [Fact]
+        public void PrintNodeMonitorListStartsAndStopsPrintingOfAStation()
+        {
+            const string cp = TabletFixture.CoPilotSerial;
+            _f.SendMessage(cp, "Node");
+            _f.PrinterCommands(cp, "BUILD_MESSAGE Node");
+            _f.Press(() => new PrintNodeMonitorListForm().ShowDialog(_f.MainWindow));
+            PrintNodeMonitorListForm list = _f.WaitForm<PrintNodeMonitorListForm>();
+            TreeView stations = TabletFixture.Field<TreeView>(list, "printNodesTreeView");
+            _f.WaitUntil(() => stations.Nodes.Count > 0, "the stations listed");
+            _f.Run(() =>
+            {
+                stations.SelectedNode = stations.Nodes.Cast<TreeNode>().First(n => n.Tag == _f.Station);
+                TabletFixture.Call(list, "addPrintNodeButton_Click", null, EventArgs.Empty);
+            });
+            _f.WaitUntil(() => Application.OpenForms.OfType<PrinterMonitorForm>().Any(), "the station's monitor");
+            _f.Run(() => TabletFixture.Call(list, "selectAllPrintersToolStripMenuItem_Click", null, EventArgs.Empty));
+            _f.Run(() => TabletFixture.Call(list, "startPrintToolStripButton_Click", null, EventArgs.Empty));
+            _f.WaitUntil(() => _f.StandInPrinter(cp).TriggerOn, "printing");
+            _f.Run(() => TabletFixture.Call(list, "stopPrintToolStripButton_Click", null, EventArgs.Empty));
+            _f.WaitUntil(() => !_f.StandInPrinter(cp).TriggerOn, "printing stopped");
+            // Leaving the list goes through the logout choice.
+            _f.Press(() => list.Close());
+            LogOutForm logout = _f.WaitForm<LogOutForm>();
+            _f.Run(() => TabletFixture.Call(logout, "returnButton_Click", null, EventArgs.Empty));
+            _f.WaitUntil(() => !list.Visible, "the list closed");
+        }
+    }
+}
