@@ -65,17 +65,30 @@ namespace NorleRio.Orion.Printers.Tests
             bool uploaded = false;
             watcher.Created += (s, e) => uploaded = true;
 
-            // 001 MainForm ribbonButton_Tools_UpgradePrinters_Click after the printer selection.
+            // 001 MainForm ribbonButton_Tools_UpgradePrinters_Click: the printers selector (online printers), the user ticks one.
+            _o.WhenShown<PrintersSelectorForm>(f =>
+            {
+                foreach (ListViewItem item in Field<ListView>(f, "printersListView").Items) item.Checked = ((PrinterModel)item.Tag).SerialNo == printer.SerialNo;
+                Call(f, "okButton_Click", null, EventArgs.Empty);
+            });
             PrinterTasksMonitorForm monitor = new PrinterTasksMonitorForm();
             _o.Press(() =>
             {
+                PrinterModel[] printers;
+                using (PrintersSelectorForm selector = new PrintersSelectorForm())
+                {
+                    selector.SetData(null);
+                    Assert.True(selector.SelectDataUI(_o.MainWindow, "Upgrade", null, null, false, null, null, false, false, true, false, !Host.Settings.ShowAllOnlinePrinters));
+                    printers = (PrinterModel[])((object[])selector.GetData())[2];
+                    Assert.Equal(printer.SerialNo, Assert.Single(printers).SerialNo);
+                }
                 using (DownloadConfigurationForm download = new DownloadConfigurationForm())
                 {
-                    download.Initialize(new[] { printer });
+                    download.Initialize(printers);
                     download.ShowDialog(_o.MainWindow);
                     Assert.True(download.GetResult());
                 }
-                var tasks = PrinterTasksGenerator.GenerateUpdatePrinterTasks(new[] { printer }, monitor);
+                var tasks = PrinterTasksGenerator.GenerateUpdatePrinterTasks(printers, monitor);
                 if (tasks != null && monitor.Initialize("Upgrade", tasks, true)) monitor.ShowUI(_o.MainWindow);
             });
             _o.WaitUntil(() => monitor.Visible && Field<bool>(monitor, "_okToClose"), "the upgrade", 120);
