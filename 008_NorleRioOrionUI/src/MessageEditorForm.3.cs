@@ -346,9 +346,8 @@ namespace NorleRio.Orion.UI
                 string fileName = FileIOUtility.SaveAsFileDialog(this, allFilter, null, null, "bmp", title);
                 if (!string.IsNullOrEmpty(fileName))
                 {
-                    string fileNamePart = string.Format("{0}{1}",
-                                                        FileIOUtility.GetPathNameFromFullPath(fileName),
-                                                        FileIOUtility.GetFileNameWithoutExtensionFromFullPath(fileName));
+                    // The chosen folder and name without extension ('/' from Mono's dialog is a separator too).
+                    string fileNamePart = System.IO.Path.ChangeExtension(fileName, null);
                     List<ElementModel> elements = this.GetSelectedElements();
 
                     string resolutionKey;
