@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Forms;
 using NorleRio.Orion.Model;
 using Xunit;
 
@@ -54,6 +55,41 @@ namespace NorleRio.Orion.Tests
             _orion.Press("ribbonButton_Zoom_ZoomIn_Click");
             Assert.True(_orion.Run(() => _orion.Editor.ZoomFactor) > zoom);
 
+            _orion.CloseAll();
+        }
+
+        [Fact]
+        public void PropertyDialog_AppliesAChange_AndCutRemovesTheSelection()
+        {
+            _orion.NewMessage("Properties");
+            _orion.Press("ribbonButton_Element_Text_Click");
+            TextElementModel text = _orion.Run(() => (TextElementModel)_orion.Document.GetPrintheadData(_orion.Station.Substrates[0].Printheads[0]).GetElementList()[0]);
+            bool setting = _orion.Run(() => Host.Settings.TestElementPropertyEditor);
+            try
+            {
+                // The property window (Options, test features) opens from the Properties button for the editor's element.
+                _orion.Run(() => { Host.Settings.TestElementPropertyEditor = true; _orion.Editor.SelectedView.SelectElement(text); _orion.Main.ActiveControl = _orion.Editor; });
+                _orion.Press("ribbonButton_PrintNode_Properties_Click");
+                _orion.Run(() =>
+                {
+                    Form window = MainFormFixture.Field<Form>(_orion.Main, "_elementPropContainer");
+                    Form page = MainFormFixture.Field<System.Collections.IList>(window, "_propertyPages").OfType<Form>().First(f => f.GetType().Name == "ElementPropertyTextDataChildForm");
+                    MainFormFixture.Field<TextBox>(page, "dataTextBox").Text = "Lot 42";
+                    MainFormFixture.Call(page, "generalUIDataChangedEventHandler", null, System.EventArgs.Empty);
+                    window.Close();
+                });
+                Assert.Equal("Lot 42", _orion.Run(() => text.Data));
+            }
+            finally
+            {
+                _orion.Run(() => Host.Settings.TestElementPropertyEditor = setting);
+            }
+
+            _orion.Run(() => _orion.Editor.SelectedView.SelectElement(text));
+            _orion.Press("ribbonButton_Clipboard_Cut_Click");
+            Assert.Equal(0, Count());
+            _orion.Press("ribbonButton_Clipboard_Paste_Click");
+            Assert.Equal("Lot 42", _orion.Run(() => ((TextElementModel)_orion.Document.GetPrintheadData(_orion.Station.Substrates[0].Printheads[0]).GetElementList()[0]).Data));
             _orion.CloseAll();
         }
     }

@@ -1,6 +1,6 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using NorleRio.Orion.Model;
 using Xunit;
 
@@ -38,8 +38,11 @@ namespace NorleRio.Orion.Tests
             _orion.Press("ribbonButton_File_Close_Click");
             Assert.Null(_orion.Document);
 
-            // Open a file (as a file dropped on the window is opened); it joins the recent documents.
-            _orion.Run(() => MainFormFixture.Call(_orion.Main, "OpenMessageFiles", new List<string> { file }));
+            // The file dropped on the window: the drag is taken as a copy, the drop opens it; it joins the recent documents.
+            DragEventArgs drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { file }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.None);
+            _orion.Run(() => MainFormFixture.Call(_orion.Main, "MainForm_DragEnter", _orion.Main, drop));
+            Assert.Equal(DragDropEffects.Copy, drop.Effect);
+            _orion.Run(() => MainFormFixture.Call(_orion.Main, "MainForm_DragDrop", _orion.Main, drop));
             Assert.Equal("Carton", _orion.Document.MessageName);
             _orion.Press("ribbonButton_File_Close_Click");
             AppSettings.RecentDocument recent = _orion.Run(() => Host.Settings.GetRecentDocumentList().First());

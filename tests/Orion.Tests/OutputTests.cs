@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -17,7 +18,7 @@ namespace NorleRio.Orion.Tests
         }
 
         [Fact]
-        public void PrintPreviewAndSaveSelectionAsBitmap()
+        public void PrintPreview_PrintToAFilePrinter_AndSaveSelectionAsBitmap()
         {
             _orion.NewMessage("Output");
             _orion.Press("ribbonButton_Element_Text_Click");
@@ -26,6 +27,19 @@ namespace NorleRio.Orion.Tests
             _orion.WhenShown<PrintPreviewDialog>(f => { previewShown = f.Document != null; f.Close(); });
             _orion.Press("ribbonButton_App_PrintPreview_Click");
             Assert.True(previewShown, string.Join(" | ", _orion.Prompts));
+
+            // Print to the file printer (.ci/run: CUPS queue OrionFile, device file:///tmp/orion-file-printer.ps), chosen in the print dialog.
+            string printed = "/tmp/orion-file-printer.ps";
+            File.Delete(printed);
+            _orion.WhenShown<Form>(f =>
+            {
+                PrintDialog dialog = (PrintDialog)f.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+                MainFormFixture.Field<ComboBox>(dialog, "printer_combo").SelectedItem = "OrionFile";
+                MainFormFixture.Field<Button>(dialog, "accept_button").PerformClick();
+            });
+            _orion.Press("ribbonButton_App_Print_Click");
+            _orion.WaitUntil(() => File.Exists(printed) && File.ReadAllText(printed).Contains("%%EOF"), "the file printer's output (is the OrionFile queue set up?)", 30);
+            Assert.Contains("%%Pages: 1", File.ReadAllText(printed));   // the message's one substrate
 
             string bmp = Path.Combine(_orion.Root, "Bitmaps", "selection.bmp");
             Directory.CreateDirectory(Path.GetDirectoryName(bmp));
