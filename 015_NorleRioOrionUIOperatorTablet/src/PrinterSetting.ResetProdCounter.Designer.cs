@@ -61,6 +61,7 @@ namespace NorleRio.Orion.UIOperatorTablet
             this.Controls.Add(this.titleLabel);
             this.Controls.Add(this.titlePictureBox);
             this.Name = "PrinterSetting_ResetProdCounter";
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.PrinterSetting_ResetProdCounter_FormClosed);
             ((System.ComponentModel.ISupportInitialize)(this.titlePictureBox)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -55,7 +55,7 @@ namespace PrinterStandIn
             new[] { "SET_COGNEX_ENABLED=", "COGNEX_ENABLED={0}", Print, "cognex_enabled", null },
             new[] { "GET_SQUIDCONNECT_PRINT_ENABLED", "SQUIDCONNECT_PRINT_ENABLED={0}", Print, "squidconnect_print_enabled", "False" },
             new[] { "SET_SQUIDCONNECT_PRINT_ENABLED ", "SQUIDCONNECT_PRINT_ENABLED={0}", Print, "squidconnect_print_enabled", null },
-            new[] { "GET_DATEFORMAT", "GET_DATEFORMAT={0}", Print, "date_format", "MM/DD/YYYY" },
+            new[] { "GET_DATEFORMAT", "GET_DATEFORMAT={0}", Print, "date_format", "MDY" },
             new[] { "SET_DATEFORMAT=", "SET_DATEFORMAT={0}", Print, "date_format", null },
             new[] { "GET_INK_COUNT_DROPS", "GET_INK_COUNT_DROPS={0}", Ink, "count_drops", "True" },
             new[] { "SET_INK_COUNT_DROPS=", "SET_INK_COUNT_DROPS={0}", Ink, "count_drops", null },

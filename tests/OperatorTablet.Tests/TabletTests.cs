@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using NorleRio.Orion.Model;
 using NorleRio.Orion.UI;
@@ -22,22 +23,31 @@ namespace NorleRio.Orion.UIOperatorTablet.Tests
         }
 
         [Fact]
-        public void PickedCijPrinterIsConnectedAndEachOfItsCijSettingPanelsOpens()
+        public void PickedPrintersAreConnectedAndEachOfTheirSettingPanelsOpens()
         {
-            const string cij = TabletFixture.CijSerial;
-            OperatorTabletForm tablet = _f.OpenTablet(cij);
-            _f.ShowPage(tablet, "settingRadioButton");
-            string[] settings = _f.Run(() => TabletFixture.Field<ListView>(tablet, "settingListView").Items.Cast<ListViewItem>().Select(i => (string)i.Tag).ToArray());
-            Assert.Equal(_f.Printer(cij).GetSupportedSettings(), settings);
-            // Each panel opens with what it read from the printer (the diagnostic panel reads nothing and is usable at once).
-            foreach (string key in settings.Where(k => k.StartsWith("CIJ") || k == "GEMINI"))
+            // The CoPilot's panels, then the CIJ printer's own; AUTODATA needs a printing message with auto data,
+            // SAVEMSG and INFORMATION open no setting panel.
+            string[] coPilotSettings = _f.Printer(TabletFixture.CoPilotSerial).GetSupportedSettings().ToArray();
+            foreach (string serial in new[] { TabletFixture.CoPilotSerial, TabletFixture.CijSerial })
             {
-                IPrinterSettingPanel panel;
-                PrinterSettingContainerForm container = _f.OpenSetting(tablet, key, out panel);
-                _f.Run(() => container.Close());
-                _f.WaitUntil(() => !container.Visible, key + " closed");
+                OperatorTabletForm tablet = _f.OpenTablet(serial);
+                _f.ShowPage(tablet, "settingRadioButton");
+                string[] settings = _f.Run(() => TabletFixture.Field<ListView>(tablet, "settingListView").Items.Cast<ListViewItem>().Select(i => (string)i.Tag).ToArray());
+                Assert.Equal(_f.Printer(serial).GetSupportedSettings(), settings);
+                // Each panel opens with what it read from the printer (the diagnostic panel reads nothing and is usable at once).
+                foreach (string key in settings.Except(serial == TabletFixture.CijSerial ? coPilotSettings : new[] { "AUTODATA", "SAVEMSG", "INFORMATION" }))
+                {
+                    IPrinterSettingPanel panel;
+                    PrinterSettingContainerForm container = _f.OpenSetting(tablet, key, out panel);
+                    _f.Run(() => container.Close());
+                    _f.WaitUntil(() => !container.Visible, key + " closed");
+                }
+                // No closed panel stays on the printer's status updates (the job thread would call into it and die).
+                Delegate updated = (Delegate)typeof(PrinterConnectionModel).GetField("PrinterStatusDataUpdatedHandler",
+                    BindingFlags.Instance | BindingFlags.NonPublic).GetValue(_f.Printer(serial).PrinterConnection);
+                Assert.DoesNotContain(updated.GetInvocationList(), h => h.Target is Control && ((Control)h.Target).IsDisposed);
+                _f.CloseTablet(tablet);
             }
-            _f.CloseTablet(tablet);
         }
 
         [Fact]
@@ -249,6 +259,36 @@ namespace NorleRio.Orion.UIOperatorTablet.Tests
             _f.Run(() => TabletFixture.Field<RadioButton>(panel, "rtl1RadioButton").Checked = true);
             _f.ApplySetting(setting);
             Assert.Equal("ACK-GET_PRINT_DIRECTION=R-L", _f.PrinterCommands(cp, "GET_PRINT_DIRECTION")[0]);
+            // A check box: the checked head's ink level is reset.
+            _f.PrinterCommands(cp, "O40 1");
+            setting = _f.OpenSetting(tablet, "RESETINKLEVEL", out panel);
+            _f.Run(() => TabletFixture.Field<CheckBox>(panel, "head1CheckBox").Checked = true);
+            _f.ApplySetting(setting);
+            Assert.Equal("ACK-Ink Level=100%", _f.PrinterCommands(cp, "o")[0]);
+            // A drop-down list and a date picker.
+            setting = _f.OpenSetting(tablet, "DATETIME", out panel);
+            _f.Run(() =>
+            {
+                TabletFixture.Field<ComboBox>(panel, "formatComboBox").SelectedIndex = (int)NorleRio.Orion.Communication.DateFormatEnum.DMY;
+                TabletFixture.Field<DateTimePicker>(panel, "dateDateTimePicker").Value = new DateTime(2021, 3, 4);
+            });
+            _f.ApplySetting(setting);
+            string[] answers = _f.PrinterCommands(cp, "GET_DATEFORMAT", "t");
+            Assert.Equal("ACK-GET_DATEFORMAT=DMY", answers[0]);
+            Assert.StartsWith("ACK-Date = 03/04/2021", answers[1]);
+            _f.PrinterCommands(cp, "T" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
+            // Text boxes: Wi-Fi with a network name and password (the operator confirms the unlisted network and the change).
+            setting = _f.OpenSetting(tablet, "NETIFTYPE", out panel);
+            _f.Run(() =>
+            {
+                TabletFixture.Field<RadioButton>(panel, "wifiOnRadioButton").Checked = true;
+                TabletFixture.Field<ComboBox>(panel, "ssidComboBox").Text = "Line1";
+                TabletFixture.Field<TextBox>(panel, "passwordTextBox").Text = TabletFixture.Field<TextBox>(panel, "confirmPasswordTextBox").Text = "s3cret";
+            });
+            _f.ApplySetting(setting);
+            Assert.Equal(new[] { "ACK-IFTYPE=WIFI", "ACK-WIFI_SSID=Line1", "ACK-Configuration Written" }, _f.PrinterCommands(cp, "GET_IFTYPE", "GET_WIFI_SSID", "WRITE_CONFIG_FILE"));
+            Assert.Contains("\"s3cret\"", File.ReadAllText(Path.Combine(_f.StandInPrinter(cp).Folder, "FLASH0", "CONFIG.XML")));
+            _f.PrinterCommands(cp, "SET_IFTYPE=ETH");
             _f.CloseTablet(tablet);
         }
 
