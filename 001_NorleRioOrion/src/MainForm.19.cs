@@ -195,7 +195,7 @@ namespace NorleRio.Orion
             string fmt;
             // A trial licence, a licence with zero printers and a negative printer count all show
             // the trial title. Only a positive count shows the normal title.
-            if (licenseData.LicenseStatus == LicenseStatusEnum.InTrial)
+            if (licenseData.LicenseStatus == LicenseStatusEnum.FullTrial)
             {
                 fmt = "ORION_TITLE_TRIAL";
                 text = ThisUtils.GetResourceString(fmt, version2,

@@ -69,16 +69,16 @@ namespace NorleRio.Orion
 				using (OperatorModeSetup setup = new OperatorModeSetup())
 				{
 					List<OperatorModeEnum> availableOperatorMode = new List<OperatorModeEnum>();
-					availableOperatorMode.Add(OperatorModeEnum.None);
-					availableOperatorMode.Add(OperatorModeEnum.ScanAndPrint);
+					availableOperatorMode.Add(OperatorModeEnum.TabletOperatorMode);
+					availableOperatorMode.Add(OperatorModeEnum.ScanAndPrintMode);
 
 					// The monitor modes are offered only when the license allows more than one
 					// printer; PrintersMonitor also needs the OpModePrintersMonitor setting.
 					if (NLSV10LicenseHelper.GetLicenseSupportedPrinters() > 1)
 					{
 						if (Host.Settings.OpModePrintersMonitor)
-							availableOperatorMode.Add(OperatorModeEnum.PrintersMonitor);
-						availableOperatorMode.Add(OperatorModeEnum.PrintNodesMonitor);
+							availableOperatorMode.Add(OperatorModeEnum.PrintersMonitorMode);
+						availableOperatorMode.Add(OperatorModeEnum.PrintNodesMonitorMode);
 					}
 
 					setup.Initialize(availableOperatorMode.ToArray(), operatorMode);
@@ -116,23 +116,23 @@ namespace NorleRio.Orion
 				// Prepare different operator mode
 				switch (operatorMode)
 				{
-					case OperatorModeEnum.PrintNodesMonitor:
+					case OperatorModeEnum.PrintNodesMonitorMode:
 						{
 							StartOperatorMode_PrintNodesMonitorMode();
 						}
 						break;
-					case OperatorModeEnum.ScanAndPrint:
+					case OperatorModeEnum.ScanAndPrintMode:
 						{
 							StartOperatorMode_ScanAndPrintMode();
 						}
 						break;
-					case OperatorModeEnum.PrintersMonitor:
+					case OperatorModeEnum.PrintersMonitorMode:
 						{
 							StartOperatorMode_PrintersMonitorMode();
 						}
 						break;
-					// Any value not listed, including None, opens the tablet mode.
-					default: // OperatorModeEnum.None
+					// Any value not listed opens the tablet mode.
+					default: // OperatorModeEnum.TabletOperatorMode
 						{
 							StartOperatorMode_TabletOperatorMode(false);
 						}

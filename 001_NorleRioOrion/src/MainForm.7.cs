@@ -772,11 +772,11 @@ namespace NorleRio.Orion
 
             switch (feature)
             {
-                case LicenseFeatureEnum.OperatorMode:
+                case LicenseFeatureEnum.TabletOperatorMode:
                     featureName = ThisUtils.GetResourceString("ORION_FEATURELIC_TABLETOPERATORMODE");
                     partNo = Host.Settings.TabletOperatorModeLicensePartNo;
                     break;
-                case LicenseFeatureEnum.DBMessageServer:
+                case LicenseFeatureEnum.DbMessageServer:
                     featureName = ThisUtils.GetResourceString("ORION_FEATURELIC_DBSERVER");
                     partNo = Host.Settings.DBMessageServerLicensePartNo;
                     break;
@@ -786,13 +786,13 @@ namespace NorleRio.Orion
                     // message server.
                     partNo = Host.Settings.DBMessageServerLicensePartNo;
                     break;
-                case LicenseFeatureEnum.RESTfulApiServer:
+                case LicenseFeatureEnum.RESTAPIServer:
                     featureName = ThisUtils.GetResourceString("ORION_FEATURELIC_RESTAPISERVER");
                     partNo = Host.Settings.DBMessageServerLicensePartNo;
                     // The REST API server is licensed under the database message server feature,
-                    // so the check below tests DBMessageServer while the warning still names the
+                    // so the check below tests DbMessageServer while the warning still names the
                     // REST API server and shows the database server part number.
-                    feature = LicenseFeatureEnum.DBMessageServer;
+                    feature = LicenseFeatureEnum.DbMessageServer;
                     break;
                 default:
                     // Features without their own case use the enum name as both the display name

@@ -172,7 +172,7 @@ namespace NorleRio.Orion
 
 			try
 			{
-				if (!CheckFeatureLicense(LicenseFeatureEnum.RestAPIServer))
+				if (!CheckFeatureLicense(LicenseFeatureEnum.RESTAPIServer))
 				{
 					throw new Exception("Tier 3 License is required to start REST API Server.");
 				}

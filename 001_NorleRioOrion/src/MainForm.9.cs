@@ -277,7 +277,7 @@ namespace NorleRio.Orion
         void ribbonButton_PrinterDatabase_Click(object sender, EventArgs e)
         {
             // The licence is checked before any data source work.
-            if (!CheckFeatureLicense(LicenseFeatureEnum.Database))
+            if (!CheckFeatureLicense(LicenseFeatureEnum.DbMessageServer))
                 return;
 
             // Printhead properties are committed again only when the data source was actually
@@ -289,7 +289,7 @@ namespace NorleRio.Orion
         }
         void ribbonButton_DatabaseDataPreview_Click(object sender, EventArgs e)
         {
-            if (!CheckFeatureLicense(LicenseFeatureEnum.Database))
+            if (!CheckFeatureLicense(LicenseFeatureEnum.DbMessageServer))
                 return;
 
             MessageEditorForm form = GetCurrentMessageEditor();

@@ -113,19 +113,19 @@ namespace NorleRio.Orion
                         sValue = sArg.Substring(8);
                         if (sValue.Equals("Tablet", StringComparison.OrdinalIgnoreCase))
                         {
-                            Host.CommandLineStartOperatorMode = OperatorModeEnum.OPERATORMODE_TABLET;
+                            Host.CommandLineStartOperatorMode = OperatorModeEnum.TabletOperatorMode;
                         }
                         else if (sValue.Equals("Scan&Print", StringComparison.OrdinalIgnoreCase))
                         {
-                            Host.CommandLineStartOperatorMode = OperatorModeEnum.OPERATORMODE_STANDARD;
+                            Host.CommandLineStartOperatorMode = OperatorModeEnum.ScanAndPrintMode;
                         }
                         else if (sValue.Equals("Printers", StringComparison.OrdinalIgnoreCase))
                         {
-                            Host.CommandLineStartOperatorMode = OperatorModeEnum.OPERATORMODE_PRINTER;
+                            Host.CommandLineStartOperatorMode = OperatorModeEnum.PrintersMonitorMode;
                         }
                         else if (sValue.Equals("PrintStations", StringComparison.OrdinalIgnoreCase))
                         {
-                            Host.CommandLineStartOperatorMode = OperatorModeEnum.OPERATORMODE_PRINTSTATION;
+                            Host.CommandLineStartOperatorMode = OperatorModeEnum.PrintNodesMonitorMode;
                         }                        
                     }
                 }

@@ -435,7 +435,7 @@ namespace NorleRio.Orion.UI
         private int DeactivatePreviousActivation(bool notifyChange)
         {
             int retval = -1;
-            if(NLSV10LicenseHelper.LicenseData.LicenseStatus == LicenseStatusEnum.Shareware)
+            if(NLSV10LicenseHelper.LicenseData.LicenseStatus == LicenseStatusEnum.NoLicense)
             {
                 retval = 2;
             }

@@ -12,7 +12,7 @@ namespace NorleRio.Orion.UI
         private const string OperatorModePasswordKey = "<password-encryption-key>";
 
         private OperatorModeEnum[] _enabledOpModes = null;
-        private OperatorModeEnum _currentMode = OperatorModeEnum.Normal;
+        private OperatorModeEnum _currentMode = OperatorModeEnum.TabletOperatorMode;
         private string _result = string.Empty;
 		private List<UserFeatureEnum> _userFeatureList = new List<UserFeatureEnum>();
 		private static Comparison<PrinterModel> comparePrinters = (x, y) => x.SerialNo.CompareTo(y.SerialNo);
@@ -102,7 +102,7 @@ namespace NorleRio.Orion.UI
 		private void settingsButton_Click(object sender, EventArgs e)
 		{
 			OperatorModeEnum currentSelectedMode = GetCurrentSelectedMode();
-			if (currentSelectedMode == OperatorModeEnum.Normal)
+			if (currentSelectedMode == OperatorModeEnum.TabletOperatorMode)
 			{
 				using (OperatorModeUserFeatureForm userFeatureForm = new OperatorModeUserFeatureForm())
 				{
@@ -116,7 +116,7 @@ namespace NorleRio.Orion.UI
 					}
 				}
 			}
-			else if (currentSelectedMode == OperatorModeEnum.MultiPrintersNoRun)
+			else if (currentSelectedMode == OperatorModeEnum.PrintersMonitorMode)
 			{
 				string[] printerSNs = Host.Settings.OpModeMonitoredPrinters;
 				string title = ThisUtils.GetResourceString("ORION_TITLE_UPGRADEMULTIPRINTERS", new object[0]);
@@ -216,9 +216,9 @@ namespace NorleRio.Orion.UI
         private void LoadOperatorModeList()
         {
             if (_enabledOpModes == null)
-                _enabledOpModes = new OperatorModeEnum[] { OperatorModeEnum.Normal, OperatorModeEnum.SingleOnlyNoRun };
-            if (_currentMode == OperatorModeEnum.Invalid)
-                _currentMode = OperatorModeEnum.Normal;
+                _enabledOpModes = new OperatorModeEnum[] { OperatorModeEnum.TabletOperatorMode, OperatorModeEnum.ScanAndPrintMode };
+            if (_currentMode == OperatorModeEnum.Unknown)
+                _currentMode = OperatorModeEnum.TabletOperatorMode;
 
             currentOperatorModeComboBox.Items.Clear();
             foreach (var mode in _enabledOpModes)
@@ -292,8 +292,8 @@ namespace NorleRio.Orion.UI
         private void UpdateControlStatus()
         {
             OperatorModeEnum mode = GetCurrentSelectedMode();
-            autoConnectToPrinterLabel.Visible = autoConnectSNComboBox.Visible = (mode == OperatorModeEnum.Normal && autoConnectSNComboBox.Items.Count > 1);
-            settingsButton.Visible = (mode == OperatorModeEnum.Normal || mode == OperatorModeEnum.MultiPrintersNoRun);
+            autoConnectToPrinterLabel.Visible = autoConnectSNComboBox.Visible = (mode == OperatorModeEnum.TabletOperatorMode && autoConnectSNComboBox.Items.Count > 1);
+            settingsButton.Visible = (mode == OperatorModeEnum.TabletOperatorMode || mode == OperatorModeEnum.PrintersMonitorMode);
 
             string custText = ThisUtils.GetResourceString("OPERATORMODE_SETTINGTEXT_" + mode.ToString().ToUpperInvariant(), new object[0]);
             if (!string.IsNullOrEmpty(custText))
@@ -309,7 +309,7 @@ namespace NorleRio.Orion.UI
             {
                 return _enabledOpModes[currentOperatorModeComboBox.SelectedIndex];
             }
-            return OperatorModeEnum.Invalid;
+            return OperatorModeEnum.Unknown;
         }
 
         private bool SaveSettings()

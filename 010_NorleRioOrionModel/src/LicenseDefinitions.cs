@@ -15,14 +15,6 @@ namespace NorleRio.Orion.Model
         RESTAPIServer,
         LicenseWithTime,
 
-        // Names the forms use for the features above.
-        OperatorMode = TabletOperatorMode,
-        DBMessageServer = DbMessageServer,
-        Database = DbMessageServer,
-        RemoteDBServer = DbMessageServer,
-        RestAPIServer = RESTAPIServer,
-        RESTfulApiServer = RESTAPIServer,
-
          //** KEEP THIS AT THE END **//
         OrionDemo = 99
     }
@@ -33,9 +25,6 @@ namespace NorleRio.Orion.Model
         NoLicense = 0,
         Licensed = 1,
         FullTrial = 2,
-        FullTrialExpired = 3,
-
-        InTrial = FullTrial,
-        Shareware = NoLicense
+        FullTrialExpired = 3
     }
 }

@@ -8,22 +8,7 @@ namespace NorleRio.Orion.Model
         TabletOperatorMode = 0,
         ScanAndPrintMode = 1,
         PrintersMonitorMode = 2,
-        PrintNodesMonitorMode = 3,
-
-        // Names of the same modes in Program.cs (/OpMode:), MainForm and the operator mode setup.
-        UnKnown = Unknown,
-        Invalid = Unknown,
-        OPERATORMODE_TABLET = TabletOperatorMode,
-        None = TabletOperatorMode,
-        Normal = TabletOperatorMode,
-        OPERATORMODE_STANDARD = ScanAndPrintMode,
-        ScanAndPrint = ScanAndPrintMode,
-        SingleOnlyNoRun = ScanAndPrintMode,
-        OPERATORMODE_PRINTER = PrintersMonitorMode,
-        PrintersMonitor = PrintersMonitorMode,
-        MultiPrintersNoRun = PrintersMonitorMode,
-        OPERATORMODE_PRINTSTATION = PrintNodesMonitorMode,
-        PrintNodesMonitor = PrintNodesMonitorMode
+        PrintNodesMonitorMode = 3
     }
 
     /// <summary>

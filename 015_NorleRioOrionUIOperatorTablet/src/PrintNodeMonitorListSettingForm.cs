@@ -200,7 +200,7 @@ namespace NorleRio.Orion.UIOperatorTablet
             {
                 // Without the license feature the check box is forced off and locked, even if the
                 // saved setting enables it.
-                bool supportFeature = NLSV10LicenseHelper.IsFeatureSupported(LicenseFeatureEnum.RemoteDBServer);
+                bool supportFeature = NLSV10LicenseHelper.IsFeatureSupported(LicenseFeatureEnum.DbMessageServer);
                 dbServerCheckBox.Checked = _remoteServerSupport && supportFeature;
                 dbServerCheckBox.Enabled = supportFeature;
 
@@ -242,7 +242,7 @@ namespace NorleRio.Orion.UIOperatorTablet
             try
             {
                 string tempString = null;
-                bool supportFeature = NLSV10LicenseHelper.IsFeatureSupported(LicenseFeatureEnum.RemoteDBServer);
+                bool supportFeature = NLSV10LicenseHelper.IsFeatureSupported(LicenseFeatureEnum.DbMessageServer);
                 _remoteServerSupport = dbServerCheckBox.Checked && supportFeature;
                 _remoteServerName = dbServerNameTextBox.Text.Trim();
                 _remoteServerIP = dbServerIPAddressControl.Text;

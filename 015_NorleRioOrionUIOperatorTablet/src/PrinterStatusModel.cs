@@ -206,10 +206,10 @@ namespace NorleRio.Orion.UIOperatorTablet
             {
                 string modeStr = _printerInfo.GetProperty(PROP_PRINTER_OPERATORMODE, string.Empty);
 
-                OperatorModeEnum mode = OperatorModeEnum.UnKnown;
-                // An unparsable or empty value leaves the mode at UnKnown, because TryParse
-                // failure yields the default and this enum's default is assumed to be UnKnown only
-                // if UnKnown is zero.
+                OperatorModeEnum mode = OperatorModeEnum.Unknown;
+                // An unparsable or empty value leaves the mode at Unknown, because TryParse
+                // failure yields the default and this enum's default is assumed to be Unknown only
+                // if Unknown is zero.
                 Enum.TryParse(modeStr, out mode);
 
                 return mode;

@@ -44,8 +44,8 @@ namespace NorleRio.Orion.Model.Tests
 
             Assert.NotEqual(LicenseStatusEnum.Licensed, status);
             Assert.Equal(1, NLSV10LicenseHelper.GetLicenseSupportedPrinters());
-            Assert.False(NLSV10LicenseHelper.IsFeatureSupported(LicenseFeatureEnum.DBMessageServer));
-            Assert.False(NLSV10LicenseHelper.IsFeatureSupported(LicenseFeatureEnum.RestAPIServer));
+            Assert.False(NLSV10LicenseHelper.IsFeatureSupported(LicenseFeatureEnum.DbMessageServer));
+            Assert.False(NLSV10LicenseHelper.IsFeatureSupported(LicenseFeatureEnum.RESTAPIServer));
             Assert.True(NLSV10LicenseHelper.IsFeatureSupported(LicenseFeatureEnum.TabletOperatorMode));
             Assert.False(Host.IsDemoLicense());
             Assert.Throws<Exception>(() => Host.CheckTrialLicenseMode());
