@@ -150,9 +150,10 @@ namespace NorleRio.Orion
         {
             if (_ribbonDataInUpdating == false)
             {
-                // Update Element Data
+                // Update Element Data. The ribbon follows the selection on the editor's timer, so
+                // right after a selection made in code the box still holds another element's data.
                 TextElementModel textElement = (GetActiveElement() as TextElementModel);
-                if (textElement != null)
+                if (textElement != null && textElement == _ribbonDataElement)
                 {
                     string newUserInputData = RibbonData_GetTextDataControlData(textElement);
                     // Compared before any adjustment. It decides only whether the document

@@ -59,6 +59,9 @@ namespace NorleRio.Orion
 
         ElementModel _emptyToDeleteTextElement = null;
 
+        // The element the ribbon's data controls were last filled from.
+        ElementModel _ribbonDataElement = null;
+
         string _lastUserInputTextData = string.Empty;
 
         private long _lastTickCount = long.MinValue;

@@ -132,6 +132,7 @@ namespace NorleRio.Orion
 			// view would overwrite the ribbon with the wrong values.
 			if (messageEditor == null || messageEditor.SelectedView == null || messageEditor.GetActiveElement() != element)
 				return;
+			_ribbonDataElement = element;
 
 			MessageModel.PrintheadData printheadData = element.PrintheadData;
 			if (printheadData != null)

@@ -297,8 +297,6 @@ namespace NorleRio.Orion.UI
         {
             if (item.ActionType == ActionTypeEnum.ModifyElement)
                 RedoModifyElement(item, e, affectedElementList);
-            else if (item.ActionType == ActionTypeEnum.AddElement && item.NewStatus == null) // an insert's batch: its recorded add
-                RedoChildActions(item, e, affectedElementList);
             else if (item.ActionType == ActionTypeEnum.AddElement)
                 RedoAddElement(item, e, affectedElementList);
             else if (item.ActionType == ActionTypeEnum.DeleteElement)

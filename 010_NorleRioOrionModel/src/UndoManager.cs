@@ -179,6 +179,10 @@ namespace NorleRio.Orion.Model
         /// </summary>
         public ActionItem BeginBatchRecord(ActionTypeEnum actionType, object affectedObject, object oldStatus, object newStatus)
         {
+            // A batch of adds or deletes holds the element steps recorded inside it, which the
+            // editor replays as a group (AddElements, DeleteElements).
+            if (actionType == ActionTypeEnum.AddElement) actionType = ActionTypeEnum.AddElements;
+            else if (actionType == ActionTypeEnum.DeleteElement) actionType = ActionTypeEnum.DeleteElements;
             MessageModel.PrintheadData printheadData = null;
             ElementModel element = affectedObject as ElementModel;
             if (element != null) printheadData = element.PrintheadData;
@@ -230,17 +234,34 @@ namespace NorleRio.Orion.Model
         }
 
         /// <summary>
-        /// The last step of the given kind recorded before item (null when none).
+        /// The last step of the given kind recorded before the step that holds item, looking
+        /// inside batches too (null when none).
         /// </summary>
         public ActionItem GetPreviousAction(ActionItem item, ActionTypeEnum actionType)
         {
-            int index = _actions.IndexOf(item);
+            int index = _actions.FindIndex(a => Holds(a, item));
             if (index < 0) index = _current;
             for (int i = index - 1; i >= 0; i--)
             {
-                if (_actions[i].ActionType == actionType) return _actions[i];
+                ActionItem found = FindLast(_actions[i], actionType);
+                if (found != null) return found;
             }
             return null;
+        }
+
+        private static bool Holds(ActionItem action, ActionItem item)
+        {
+            return action == item || action.ChildActions.Exists(c => Holds(c, item));
+        }
+
+        private static ActionItem FindLast(ActionItem action, ActionTypeEnum actionType)
+        {
+            for (int i = action.ChildActions.Count - 1; i >= 0; i--)
+            {
+                ActionItem found = FindLast(action.ChildActions[i], actionType);
+                if (found != null) return found;
+            }
+            return action.ActionType == actionType ? action : null;
         }
 
         #endregion

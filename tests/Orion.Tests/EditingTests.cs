@@ -59,6 +59,28 @@ namespace NorleRio.Orion.Tests
         }
 
         [Fact]
+        public void DeleteOfSelectedElements_IsUndoneAndRedone()
+        {
+            _orion.NewMessage("Undo delete");
+            foreach (string kind in new[] { "Text", "Barcode", "Graphic_Rectangle" })
+                _orion.Press("ribbonButton_Element_" + kind + "_Click");
+            System.Func<IEnumerable<string>> shown = () => _orion.Run(() => _orion.Document.GetPrintheadData(_orion.Station.Substrates[0].Printheads[0]).GetElementList()
+                .Select(e => e.GetType().Name + " " + e.Data + " " + e.Bound).OrderBy(t => t).ToList());
+            List<string> before = shown().ToList();
+
+            // Two of the three selected, deleted (the prompt answered Yes), then the delete undone and redone.
+            List<ElementModel> two = _orion.Run(() => _orion.Document.GetPrintheadData(_orion.Station.Substrates[0].Printheads[0]).GetElementList().Take(2).ToList());
+            _orion.Run(() => _orion.Editor.SelectedView.SelectElements(two));
+            _orion.Press("ribbonButton_Clipboard_Delete_Click");
+            Assert.Equal(1, Count());
+            _orion.Press("ribbonButton_Message_Undo_Click");
+            Assert.Equal(before, shown());
+            _orion.Press("ribbonButton_Message_Redo_Click");
+            Assert.Equal(1, Count());
+            _orion.CloseAll();
+        }
+
+        [Fact]
         public void PropertyDialog_AppliesAChange_AndCutRemovesTheSelection()
         {
             _orion.NewMessage("Properties");

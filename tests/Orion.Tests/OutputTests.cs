@@ -1,7 +1,11 @@
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using NorleRio.Orion.Model;
+using NorleRio.Orion.UI;
 using Xunit;
 
 namespace NorleRio.Orion.Tests
@@ -48,6 +52,39 @@ namespace NorleRio.Orion.Tests
             _orion.Press("ribbonButton_App_SaveSelectedAsBmp_Click");
             Assert.True(File.Exists(bmp), string.Join(" | ", _orion.Prompts));
 
+            _orion.CloseAll();
+        }
+
+        [Fact]
+        public void SaveSelectionAsBitmap_RightAfterSelectingAll_DrawsEachElementAsItIs()
+        {
+            _orion.NewMessage("Selection");
+            foreach (string kind in new[] { "Text", "Barcode", "Graphic_Rectangle" })
+                _orion.Press("ribbonButton_Element_" + kind + "_Click");
+            List<ElementModel> all = _orion.Run(() => _orion.Document.GetPrintheadData(_orion.Station.Substrates[0].Printheads[0]).GetElementList());
+            TextElementModel text = all.OfType<TextElementModel>().First(e => !(e is BarcodeElementModel));
+            string data = _orion.Run(() => text.Data);
+            Rectangle bounds = _orion.Run(() => all.Select(e => e.Bound).Aggregate(Rectangle.Union));
+
+            // The barcode picked, its data looked at in the ribbon's data box; then all selected and saved at once,
+            // before the ribbon follows the selection (it does so on a 200 ms timer).
+            BarcodeElementModel barcode = all.OfType<BarcodeElementModel>().First();
+            _orion.Run(() => _orion.Editor.SelectedView.SelectElement(barcode));
+            RibbonMultilineTextBox box = _orion.Run(() => MainFormFixture.Field<RibbonMultilineTextBox>(_orion.Main, "ribbonTextBox_Data_Text"));
+            _orion.WaitUntil(() => box.Text == barcode.Data && box.TextBox.CanFocus, "the barcode's data in the ribbon");
+            string bmp = Path.Combine(_orion.Root, "Bitmaps", "all.bmp");
+            Directory.CreateDirectory(Path.GetDirectoryName(bmp));
+            _orion.WhenFileDialog(bmp);
+            _orion.Run(() =>
+            {
+                box.TextBox.Focus();
+                _orion.Editor.SelectedView.SelectElements(all);
+                MainFormFixture.Call(_orion.Main, "ribbonButton_App_SaveSelectedAsBmp_Click", _orion.Main, System.EventArgs.Empty);
+            });
+
+            Assert.Equal(data, _orion.Run(() => text.Data));
+            using (Bitmap saved = new Bitmap(bmp))
+                Assert.Equal(bounds.Size, saved.Size);
             _orion.CloseAll();
         }
     }
