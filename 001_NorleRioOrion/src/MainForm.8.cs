@@ -240,7 +240,8 @@ namespace NorleRio.Orion
 			{
 				// The execution state is set only when the first module loads, so it stays in
 				// force while any server module is running.
-				User32Api.SetThreadExecutionState(User32Api.EXECUTION_STATE.DontBlockAwayMode | User32Api.EXECUTION_STATE.Continuous);
+				try { User32Api.SetThreadExecutionState(User32Api.EXECUTION_STATE.DontBlockAwayMode | User32Api.EXECUTION_STATE.Continuous); }
+				catch (EntryPointNotFoundException) { /* no Win32 execution state (Mono): sleep is not held off */ }
 			}
 
 			// The list holds one entry per ModuleLoaded raised; GetServerModule finds modules by
@@ -267,7 +268,8 @@ namespace NorleRio.Orion
 				{
 					// Setting Continuous alone clears the flag set on the first load once the last
 					// module has unloaded.
-					User32Api.SetThreadExecutionState(User32Api.EXECUTION_STATE.Continuous);
+					try { User32Api.SetThreadExecutionState(User32Api.EXECUTION_STATE.Continuous); }
+					catch (EntryPointNotFoundException) { /* no Win32 execution state (Mono) */ }
 				}
 			}
 
@@ -341,7 +343,8 @@ namespace NorleRio.Orion
 				}
 
 				// Bring to front            		
-				User32Api.SetForegroundWindow(frm.Handle);
+				try { User32Api.SetForegroundWindow(frm.Handle); }
+				catch (EntryPointNotFoundException) { /* no Win32 foreground call (Mono): the form is shown and restored above */ }
 			}
 		}
 

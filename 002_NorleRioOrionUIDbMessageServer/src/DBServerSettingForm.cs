@@ -416,9 +416,9 @@ namespace NorleRio.Orion.UIDbMessageServer
                 XmlSetting columnsInfo = _setting.DataSource.GetColumnsInfo(true);
 
                 string idColumn = _setting.IdColumn;
-                // When the stored ID column is empty or no longer among the columns, the data
-                // source's key column is proposed instead.
-                if (string.IsNullOrEmpty(idColumn) || (columnsInfo.GetItem(idColumn) == null))
+                // When the stored ID column is empty or no longer among the columns (or no column
+                // info is saved), the data source's key column is proposed instead.
+                if (string.IsNullOrEmpty(idColumn) || columnsInfo == null || (columnsInfo.GetItem(idColumn) == null))
                 {
                     if (!string.IsNullOrEmpty(_setting.DataSource.KeyColumn))
                     {

@@ -1,10 +1,12 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using NorleRio.Orion.Model;
 using Xunit;
 
 namespace NorleRio.Orion.UIDbMessageServer.Tests
@@ -89,6 +91,45 @@ namespace NorleRio.Orion.UIDbMessageServer.Tests
             {
                 StopServer(form);
             }
+        }
+
+        /// <summary>
+        /// Server settings opened on the saved setting (custom TCP and UDP ports, no column list kept with the data
+        /// source): the dialog shows the saved ports and group, the user lists the columns again and presses OK, and
+        /// the file keeps every value.
+        /// </summary>
+        [Fact]
+        public void TheSettingsDialogShowsTheSavedSettingAndOkKeepsIt()
+        {
+            DBServerForm form = _fx.OpenServerForm();
+            decimal tcpPort = 0, udpPort = 0;
+            bool custom = false;
+            string group = null;
+            _fx.Run(() =>
+            {
+                System.Windows.Forms.Timer driver = new System.Windows.Forms.Timer { Interval = 100 };
+                driver.Tick += (s, e) =>
+                {
+                    DBServerSettingForm dialog = Application.OpenForms.OfType<DBServerSettingForm>().FirstOrDefault(f => f.Visible);
+                    if (dialog == null || Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm")) return;
+                    driver.Stop();
+                    tcpPort = DbServerFixture.Field<NumericUpDown>(dialog, "tcpPortNumericUpDown").Value;
+                    udpPort = DbServerFixture.Field<NumericUpDown>(dialog, "udpPortNumericUpDown").Value;
+                    custom = DbServerFixture.Field<CheckBox>(dialog, "customCheckBox").Checked;
+                    group = DbServerFixture.Field<Control>(dialog, "udpGroupIpAddressControl").Text;
+                    DbServerFixture.Field<Button>(dialog, "refreshColumnsButton").PerformClick();
+                    DbServerFixture.Field<Button>(dialog, "okButton").PerformClick();
+                    if (dialog.DialogResult != DialogResult.OK) dialog.DialogResult = DialogResult.Cancel;
+                };
+                driver.Start();
+                DbServerFixture.Field<Button>(form, "serverSettingsButton").PerformClick();
+                form.Close();
+            });
+
+            Assert.Equal(new object[] { (decimal)_fx.Setting.TcpPort, 46818m, true, "239.77.69.66" }, new object[] { tcpPort, udpPort, custom, group });
+            DatabaseServerSetting saved = new DatabaseServerSetting();
+            saved.InitializeServer(_fx.Setting.ServerFolder);
+            Assert.Equal(new object[] { _fx.Setting.TcpPort, 46818, "239.77.69.66", "id" }, new object[] { saved.TcpPort, saved.MulticastGroupPort, saved.MulticastGroupIP, saved.IdColumn });
         }
 
         [Fact]
