@@ -496,7 +496,7 @@ namespace NorleRio.Orion.OrionHelper
                         {
                             if (!root.EndsWith("\\"))
                                 root = root + "\\";
-                            string filePath = root + "bin\\NorleRio.Orion.Data.dll";
+                            string filePath = root + "Bin\\NorleRio.Orion.Data.dll";
                             // File.Delete does not fail when the file is missing, so a data file
                             // that is already gone still lets the registry values be cleared.
                             File.Delete(filePath);

@@ -88,6 +88,34 @@ namespace NorleRio.Orion.OrionHelper.Tests
         }
 
         [Fact]
+        public void ClearDataDeletesTheInstallationsDataFile()
+        {
+            // An installation as the build lays it out: the licence data file in Bin/
+            string root = Path.Combine(Path.GetTempPath(), "OrionHelperClear" + Guid.NewGuid().ToString("N"));
+            string dataFile = Path.Combine(root, "Bin", "NorleRio.Orion.Data.dll");
+            Directory.CreateDirectory(Path.GetDirectoryName(dataFile));
+            File.WriteAllText(dataFile, "licence data");
+            object oldRoot = Registry.GetValue(@"HKEY_LOCAL_MACHINE\" + OrionKey, "root", null);
+            Registry.SetValue(@"HKEY_LOCAL_MACHINE\" + OrionKey, "root", root);
+            try
+            {
+                string output;
+                Assert.Equal(0, RunMain(out output, "-clearDataQuiet"));
+                Assert.Contains("Cleared successfully.", output);
+                Assert.False(File.Exists(dataFile));
+            }
+            finally
+            {
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(OrionKey, true))
+                {
+                    if (oldRoot != null) key.SetValue("root", oldRoot); else key.DeleteValue("root", false);
+                    key.DeleteValue("data", false);
+                }
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
         public void EmailReadsItsDescriptorAndHandsTheMailToMapi()
         {
             string tempFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "temp");

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -104,6 +105,25 @@ namespace NorleRio.Orion.Server.Tests
             Assert.True(HttpStatusCode.OK == answer.Item1, answer.Item2 + _f.Run(() => ServerHostFixture.Field<RichTextBox>(_f.Form, "serverLogRichTextBox").Text));
             Assert.Equal(3, (int)JObject.Parse(answer.Item2)["sequenceId"]);
             Assert.Equal(new[] { "DA1~", "DB2~3" }, _f.Received("D").Skip(sent));
+        }
+
+        [Fact]
+        public void DynamicTextInAFontTheInstallationLacksIsPrintedInTheFallbackPrinterFont()
+        {
+            string station = "/printStations/" + Uri.EscapeDataString(_f.Station.Id);
+            string template = new JObject(new JProperty("printStationId", _f.Station.Id), new JProperty("name", "Lot"), new JProperty("templates", new JArray(
+                new JObject(new JProperty("name", "Front"), new JProperty("unitOfMeasure", "inches"), new JProperty("size", new JObject(new JProperty("width", 4), new JProperty("height", 0.8))),
+                    new JProperty("objects", new JArray(
+                        JObject.Parse("{objectType:'text', id:'title', position:{x:0.05, y:0.05}, font:'DejaVu Sans', size:8, defaultValue:'LOT', valueType:'Constant'}"),
+                        JObject.Parse("{objectType:'text', id:'sku', position:{x:1, y:0.05}, font:'Courier New', size:4, defaultValue:'SKU000', valueType:'Dynamic', variableName:'Sku'}"))))))).ToString();
+            var answer = _f.Call(station + "/templates", template);
+            Assert.True(HttpStatusCode.OK == answer.Item1, answer.Item2);
+            Assert.True(File.Exists(Path.Combine(_f.Folder, "printer", "FLASH0", "ARIAL16.FNT")), "fallback font not sent to the printer");
+
+            int sent = _f.Received("D").Count;
+            answer = _f.Call(station + "/variabledata", "{sequences:[{sequenceId:1, objectData:[{templateName:'Front', data:[{variableName:'Sku', value:'SKU042'}]}]}]}");
+            Assert.True(HttpStatusCode.OK == answer.Item1, answer.Item2);
+            Assert.Equal(new[] { "DSKU042~" }, _f.Received("D").Skip(sent));
         }
 
         [Fact]
