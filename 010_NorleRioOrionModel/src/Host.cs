@@ -803,12 +803,13 @@ namespace NorleRio.Orion.Model
         }
 
         /// <summary>
-        /// Logs an exception that a handler did not expect and shows it to the user.
+        /// Logs an exception that a handler did not expect and shows it to the user; an empty message
+        /// (a silent cancel) is only logged.
         /// </summary>
         public static void ProcessUnhandledException(object sender, Exception e)
         {
             ForceLogRunningStatus(string.Format("Unhandled exception in {0}: {1}", sender, e), true);
-            GeneralUtility.ShowError(sender as IWin32Window, e.Message);
+            if (e.Message != string.Empty) GeneralUtility.ShowError(sender as IWin32Window, e.Message);
         }
         #endregion
 

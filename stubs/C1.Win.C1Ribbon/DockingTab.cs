@@ -119,7 +119,15 @@ namespace C1.Win.C1Command
         public C1DockingTabPage this[int index] { get { return (C1DockingTabPage)Pages[index]; } }
         public void Add(C1DockingTabPage page) { Pages.Add(page); C1DockingTab.ShowSelectedPage(_owner); }
         public void Insert(int index, C1DockingTabPage page) { Pages.Insert(index, page); C1DockingTab.ShowSelectedPage(_owner); }
-        public void Remove(C1DockingTabPage page) { Pages.Remove(page); C1DockingTab.ShowSelectedPage(_owner); }
+        // A selected page hands the selection to its neighbour before it goes: Mono moves the focus off a page it takes off
+        // while its selected index still names that page, and the tab control's Enter then reads past the end.
+        public void Remove(C1DockingTabPage page)
+        {
+            int i = Pages.IndexOf(page);
+            if (i >= 0 && i == _owner.SelectedIndex) _owner.SelectedIndex = i + 1 < Pages.Count ? i + 1 : i - 1;
+            Pages.Remove(page);
+            C1DockingTab.ShowSelectedPage(_owner);
+        }
         // Mono keeps a stale selected index while the pages go, and the first focus change then reads past the end.
         public void Clear() { _owner.SelectedIndex = -1; Pages.Clear(); }
         public int IndexOf(C1DockingTabPage page) { return Pages.IndexOf(page); }

@@ -737,18 +737,19 @@ namespace C1.Win.C1Ribbon
         {
             Control.Resize += (s, e) => Refit();
             Items.Inserted += (i, item) => ComboBox.Items.Insert(i, item);
-            Items.Removed += item => ComboBox.Items.Remove(item);
+            // Taking items out of the list (Clear on a language switch) raises no SelectedIndexChanged, as in C1Ribbon.
+            Items.Removed += item => { _removing = true; ComboBox.Items.Remove(item); _removing = false; };
             Control box = ComboBox;
             box.KeyDown += (s, e) => { OnKeyDown(e); if (e.KeyCode == Keys.Enter) RaiseChangeCommitted(); };
             box.KeyPress += (s, e) => OnKeyPress(e);
             box.TextChanged += (s, e) => { _typed = true; OnTextChanged(e); };
             box.Leave += (s, e) => { if (_typed) RaiseChangeCommitted(); };
-            ComboBox.SelectedIndexChanged += (s, e) => { if (SelectedIndexChanged != null) SelectedIndexChanged(this, e); };
+            ComboBox.SelectedIndexChanged += (s, e) => { if (!_removing && SelectedIndexChanged != null) SelectedIndexChanged(this, e); };
             ComboBox.SelectionChangeCommitted += (s, e) => BeginInvokeCommit();
             ComboBox.DropDown += (s, e) => { if (DropDown != null) DropDown(this, e); };
         }
 
-        private bool _typed;
+        private bool _typed, _removing;
         private LabeledBox Box { get { return (LabeledBox)Control; } }
         private ComboBox ComboBox { get { return (ComboBox)Box.Box; } }
         internal override Control Face { get { return ComboBox; } }
