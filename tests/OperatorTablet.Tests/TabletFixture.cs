@@ -280,7 +280,9 @@ namespace NorleRio.Orion.UIOperatorTablet.Tests
             ShowPage(tablet, "messageRadioButton");
             Run(() => Call(tablet, "ReloadMessageList"));
             ListView list = Field<ListView>(tablet, "messageListView");
-            WaitUntil(() => list.Items.Cast<ListViewItem>().Any(i => i.Text == name), "the message " + name + " listed");
+            // The tablet's pending jobs (status and list refreshes) reselect the printing message when they end.
+            System.Collections.ICollection jobs = Field<System.Collections.ICollection>(tablet, "_jobQuene");
+            WaitUntil(() => jobs.Count == 0 && list.Items.Cast<ListViewItem>().Any(i => i.Text == name), "the message " + name + " listed");
             Run(() => { foreach (ListViewItem item in list.Items) item.Selected = item.Text == name; });
         }
 
