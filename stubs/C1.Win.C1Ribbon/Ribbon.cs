@@ -212,6 +212,9 @@ namespace C1.Win.C1Ribbon
             DropDown.Opened += (s, e) =>
             {
                 left.Width = RibbonItem.FitWidths(LeftPaneItems) + left.Padding.Horizontal + 6;
+                // The menu grows to show every command of the left pane.
+                int height = Math.Max(360, left.GetPreferredSize(Size.Empty).Height + bottom.Height);
+                _panel.Height = height; _host.Size = _panel.Size; DropDown.Size = DropDown.GetPreferredSize(Size.Empty);
                 RibbonItem.FitWidths(RightPaneItems, right.ClientSize.Width - right.Padding.Horizontal - 4);
                 foreach (ToolStrip strip in new[] { left, right, bottom }) strip.PerformLayout();
             };
