@@ -349,6 +349,11 @@ namespace NorleRio.Orion
             // not set.
             int scaleWidth = (int)ribbonNumericBox_Graphic_ScaleWidth.Tag;
             int scaleHeight = (int)ribbonNumericBox_Graphic_ScaleHeight.Tag;
+            if (format == GraphicElementDataFormatEnum.orion_line)
+            {
+                scaleWidth = Math.Max(scaleWidth, lineThickness);
+                scaleHeight = Math.Max(scaleHeight, lineThickness);
+            }
             graphic.GraphicSize = new Size(scaleWidth, scaleHeight);
 
             // The element keeps tint as a whole number that is 100 times the box value. Example:
