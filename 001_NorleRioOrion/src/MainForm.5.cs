@@ -137,7 +137,7 @@ namespace NorleRio.Orion {
             List<RibbonGroup> visibleExtendedPropertyGroups = new List<RibbonGroup>();
             // A static element lets some options stay available even when the printer lacks the
             // matching feature.
-            bool isStaticElement = barcode.IsStaticElement(true);
+            bool isStaticElement = barcode != null && barcode.IsStaticElement(true);
 
             switch (symbology) {
                 case BarcodeSymbologyEnum.Code128_Auto:
@@ -245,8 +245,8 @@ namespace NorleRio.Orion {
                     allExtendedPropertyGroups[i].Visible = false;
             }
 
-            // A null element takes the defaults path; the static check and the Code 128 case above
-            // still read from the element, so only the branches that avoid it work with null.
+            // A null element takes the defaults path; the Code 128 case above still reads from
+            // the element, so only the branches that avoid it work with null.
             if (barcode != null) {
                 RibbonData_SetBarcodeProperty_ExtendedProperties(barcode);
             }
