@@ -99,9 +99,10 @@ namespace NorleRio.Orion
 					}
 				}
 
-				// This is reached only after a modal run has already returned, so the button can
-				// stay pressed until ModuleUnloaded clears it.
-				ribbonButton_Tools_AutoDataServer.Pressed = true;
+				// A modal run has already returned here and ModuleUnloaded has cleared the button,
+				// so only a background start leaves it pressed until ModuleUnloaded clears it.
+				if (startAsBackgroundServer)
+					ribbonButton_Tools_AutoDataServer.Pressed = true;
 				return true;
 			}
 			catch (Exception exp)
@@ -151,7 +152,8 @@ namespace NorleRio.Orion
 					}
 				}
 
-				ribbonButton_Tools_DatabaseServer.Pressed = true;
+				if (startAsBackgroundServer)
+					ribbonButton_Tools_DatabaseServer.Pressed = true;
 				return true;
 			}
 			catch (Exception exp)
@@ -199,7 +201,8 @@ namespace NorleRio.Orion
 					}
 				}
 
-				ribbonButton_Tools_APIServer.Pressed = true;
+				if (startAsBackgroundServer)
+					ribbonButton_Tools_APIServer.Pressed = true;
 				return true;
 			}
 			catch (Exception exp)
