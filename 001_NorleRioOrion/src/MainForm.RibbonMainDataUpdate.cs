@@ -344,8 +344,11 @@ namespace NorleRio.Orion
 
     private void RibbonData_SetShiftProperty(ShiftElementModel shift)
     {
-      int maxTotalShifts = shift.PrintheadData.Printhead.Printer.PrinterType.MaxTotalShifts;
-      this.Initialize_TotalShiftList(maxTotalShifts);
+      if (shift != null)
+      {
+        int maxTotalShifts = shift.PrintheadData.Printhead.Printer.PrinterType.MaxTotalShifts;
+        this.Initialize_TotalShiftList(maxTotalShifts);
+      }
 
       int totalShifts = ShiftElementModel.DEFAULT_TOTAL_SHIFTS;
       string[] shiftData = null;
