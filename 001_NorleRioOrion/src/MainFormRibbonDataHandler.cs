@@ -143,7 +143,7 @@ namespace NorleRio.Orion
                 {
                     if (availableHeights.Length > 0)
                     {
-                        maxHeight = availableHeights[availableHeights.Length - 1] - 64;
+                        maxHeight = availableHeights[availableHeights.Length - 1];
                     }
 
                     if (barcode != null && barcode.Bound.Height > 0)
@@ -441,7 +441,8 @@ namespace NorleRio.Orion
                             int.TryParse(ribbonComboBox_Barcode_TextHeight.Text, out textHeight);
                         }
 
-                        int.TryParse(ribbonComboBox_Barcode_NarrowBar.Text, out narrowBar);
+                        if (!int.TryParse(ribbonComboBox_Barcode_NarrowBar.Text, out narrowBar))
+                            narrowBar = 2;
 
                         // Largest multiplier whose two bearer bars still fit with the text.
                         // Example: height 40, text 10, narrow bar 2 gives (40 - 10 - 6) / 4 = 6.
