@@ -100,7 +100,8 @@ namespace NorleRio.Orion
             }
             // the first one (-1) for auto
             MessageModel.PrinterData.RasterModeEnum rasterMode = MessageModel.PrinterData.RasterModeEnum.None;
-            Enum.TryParse<MessageModel.PrinterData.RasterModeEnum>(Host.Settings.CIJRasterMode, out rasterMode);
+            if (!Enum.TryParse<MessageModel.PrinterData.RasterModeEnum>(Host.Settings.CIJRasterMode, out rasterMode))
+                rasterMode = MessageModel.PrinterData.RasterModeEnum.None;
             // With 9x7C hidden, every mode after it sits one slot earlier in the combo, so its
             // value is lowered by one to keep value+1 equal to the item index.
             if (!Host.Settings.AllowRasterMode9x7C && (int)rasterMode > (int)MessageModel.PrinterData.RasterModeEnum.CIJ_9x7C)
