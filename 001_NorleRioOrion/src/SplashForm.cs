@@ -117,7 +117,8 @@ namespace NorleRio.Orion
             }
 
             _timer = new System.Windows.Forms.Timer();
-            _timer.Interval = _timeout;
+            if (_timeout > 0)
+                _timer.Interval = _timeout;
             _timer.Tick += new System.EventHandler(_timer_Tick);
 
             // Only a positive timeout starts the automatic close.
