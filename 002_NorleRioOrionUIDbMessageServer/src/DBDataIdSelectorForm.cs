@@ -311,6 +311,20 @@ namespace NorleRio.Orion.UIDbMessageServer
 
                 try
                 {
+                    // Keep the user's current choices on the shown rows before the list is rebuilt.
+                    foreach (ListViewItem shownItem in dataIdListView.Items)
+                    {
+                        string shownId = shownItem.Text;
+                        if (shownItem.Selected)
+                        {
+                            if (_selectedDataIdList.IndexOf(shownId) < 0) _selectedDataIdList.Add(shownId);
+                        }
+                        else
+                        {
+                            _selectedDataIdList.RemoveAll(id => id == shownId);
+                        }
+                    }
+
                     // The combo box is rebuilt from scratch. It is refilled by the
                     // ItemSelectionChanged events raised when items are re-selected below.
                     selectedDataIdsComboBox.Items.Clear();
@@ -369,7 +383,7 @@ namespace NorleRio.Orion.UIDbMessageServer
                         dataIdListView.Items.Add(item);
 
                         // Selection is restored from _selectedDataIdList. That list holds ids
-                        // passed in through SetData, or the ids saved on a failed OK attempt.
+                        // passed in through SetData, updated with the user's choices before each reload.
                         // Selecting a row raises ItemSelectionChanged, which refills the print
                         // combo box.
                         if (_selectedDataIdList.IndexOf(pair.Key) >= 0) item.Selected = true;
