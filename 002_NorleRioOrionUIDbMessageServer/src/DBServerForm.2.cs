@@ -251,9 +251,10 @@ namespace NorleRio.Orion.UIDbMessageServer
                     }
                 }
 
-                // The completion handler counts up from this reset and compares the count with the
-                // number of printheads to decide when all downloads have finished.
-                monitorData.DownloadedPrintBitmapCount = 0;
+                // The completion handler counts up from this start value and compares the count with the
+                // number of printheads to decide when all downloads have finished. Printheads without
+                // a queued job are counted in advance.
+                monitorData.DownloadedPrintBitmapCount = printer.Printheads.Count - jobs.Count;
 
                 // The next automatic reload is pushed five minutes ahead, which keeps interval
                 // polling from starting another round while this one runs. The completion handler
@@ -387,8 +388,8 @@ namespace NorleRio.Orion.UIDbMessageServer
 
                         // The UI updates once, after all printheads have reported, or at once when
                         // an error message is recorded. The count is compared with the printhead
-                        // count, not the number of queued jobs, so it reaches the total only when
-                        // every printhead had a preview file name.
+                        // count; printheads without a preview file name were counted in advance
+                        // when the downloads were queued.
                         if (monitorData.DownloadedPrintBitmapCount == monitorData.Printer.Printheads.Count ||
                             !string.IsNullOrEmpty(monitorData.ErrorMessage))
                         {
