@@ -601,8 +601,11 @@ namespace NorleRio.Orion.UIDbMessageServer
 
             ShowPrinterPintBitmap(page, printBitmap);
 
-            // monitorData and currentMonitorData are dereferenced without a null check, so this
-            // method assumes the printer is still being monitored.
+            // The status text is set only while the printer is still being monitored.
+            if (monitorData == null || currentMonitorData == null)
+            {
+                return;
+            }
             string text = MultilingualUtility.GetTextByKey("DBSERVER_STATUS_LASTUPDATED", monitorData.PrintBitmapUpdateTime);
             if (!string.IsNullOrEmpty(currentMonitorData.ErrorMessage))
             {
