@@ -918,11 +918,14 @@ namespace NorleRio.Orion.UIDbMessageServer
 					string messageName = dataIdMessageMapper.GetProperty(dataId, string.Empty);
 					if (string.IsNullOrEmpty(messageName))
 					{
-						// A value found only in the obsolete file is not put into the row. It only
+						// A value found only in the obsolete file is put into the row and also
 						// sets the changed flag, so OK is enabled for this load.
 						messageName = obsoleteDataIdMessageMapper.GetProperty(dataId, string.Empty);
 						if (!string.IsNullOrEmpty(messageName))
+						{
+							UpdateDataRowWithMessageData(row, messageName);
 							_dataChanged = true;
+						}
 					}
 					else
 					{
@@ -1086,15 +1089,15 @@ namespace NorleRio.Orion.UIDbMessageServer
 				}
 
 			}
-			catch (Exception ex)
+			catch (Exception)
 			{
-				// An error is shown only when promptError is false, which is the case on the load
-				// done while saving.
-				if (!promptError) GeneralUtility.ShowError(this, ex.Message, null);
+				// The error is passed on only when promptError is false, which is the case on the
+				// load done while saving, so the save stops before writing.
+				if (!promptError) throw;
 			}
 
 			// After this call both lists are never null, even when the files are missing or
-			// loading threw.
+			// the initial load threw.
 			if (dataIdMessageMapper == null) dataIdMessageMapper = new PropertyList();
 			if (obsoleteDataIdMessageMapper == null) obsoleteDataIdMessageMapper = new PropertyList();
 		}
