@@ -171,8 +171,8 @@ namespace NorleRio.Orion.UIDbMessageServer
 
             checkExistingFileCheckBox.Checked = _dataManager.CheckExistingFile;
             printerInFileCheckBox.Checked = _dataManager.PrinterInFile;
-            // Values outside the range set on the control (threads 1 to 6, retries 1 to 999) make
-            // this assignment throw.
+            // Load keeps these values within the range set on the control (threads 1 to 6,
+            // retries 1 to 999).
             threadCountNumericUpDown.Value = _dataManager.MaxProcessThread;
             retriesNumericUpDown.Value = _dataManager.MaxRetries;
 
