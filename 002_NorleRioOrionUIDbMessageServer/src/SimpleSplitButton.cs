@@ -21,6 +21,7 @@ namespace NorleRio.Orion.UIDbMessageServer
 	public class SimpleSplitButton : Button
 	{
 		ContextMenuStrip _splitMenuStrip = null;
+		bool _mouseClick = false;
 
 		public SimpleSplitButton()
 			: base()
@@ -37,15 +38,21 @@ namespace NorleRio.Orion.UIDbMessageServer
 
 		protected override void OnClick(EventArgs e)
 		{
-			// Uses the current cursor position, since Click carries no coordinates; a keyboard
-			// click therefore depends on where the mouse happens to be.
+			// Uses the current cursor position, since Click carries no coordinates; only a
+			// mouse click consults it, so a keyboard click always clicks normally.
 			SPoint p = PointToClient(new SPoint(Control.MousePosition.X, Control.MousePosition.Y));
 			// Clicks within the image width from the right edge open the menu instead of raising
 			// Click; this needs Image to be non-null.
-			if (p.X >= (Size.Width - Image.Width))
+			if (_mouseClick && p.X >= (Size.Width - Image.Width))
 				ShowMenuUnderControl();
 			else
 				base.OnClick(e);
+		}
+
+		protected override void OnMouseDown(MouseEventArgs mevent)
+		{
+			_mouseClick = (mevent.Button & MouseButtons.Left) != 0;
+			base.OnMouseDown(mevent);
 		}
 
 		protected override void OnMouseUp(MouseEventArgs mevent)
@@ -55,6 +62,7 @@ namespace NorleRio.Orion.UIDbMessageServer
 				ShowMenuUnderControl();
 			else
 				base.OnMouseUp(mevent);
+			_mouseClick = false;
 		}
 
 		public void ShowMenuUnderControl()
