@@ -382,7 +382,7 @@ namespace NorleRio.Orion.UIMessageEditor
                 }
 
                 // The clamp keeps the displayed height inside the list's bounds.
-                if (height < setting.MinHeight) height = setting.MinHeight;
+                if (height < minBarcodeHeight) height = minBarcodeHeight;
                 if (height > maxBarcodeHeight) height = maxBarcodeHeight;
                 heightComboBox.Text = (height).ToString();
             }
