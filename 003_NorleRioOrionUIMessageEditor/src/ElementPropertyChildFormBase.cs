@@ -37,7 +37,7 @@ namespace NorleRio.Orion.UIMessageEditor
 		#region ValidateUIData
 
 		/// <summary>
-		/// Always returns true, even after an exception; the page is only brought forward and the
+		/// Returns false after an exception and true otherwise; the page is only brought forward and the
 		/// error shown when promptError is set and the message is non-empty.
 		/// </summary>
 		public virtual bool ValidateUIData(bool promptError)
@@ -56,6 +56,7 @@ namespace NorleRio.Orion.UIMessageEditor
 					}
 					GeneralUtility.ShowError(this, exception.Message, null);
 				}
+				return false;
 			}
 
 			return true;
