@@ -136,8 +136,9 @@ namespace NorleRio.Orion.UIMessageEditor
                 {
                     target = ((DateTime)(object)calendarDateForm.GetData()).Date;
                     // Both dates are truncated to midnight, so Days is an exact whole-day count
-                    // and can be negative for past dates.
-                    _dayOffset = (target - now).Days;
+                    // and can be negative for past dates. The printed date adds the month offset
+                    // after the days, so it is taken off the picked date first.
+                    _dayOffset = (target.AddMonths(-_monthOffset) - now).Days;
 
                     // Writes the new offset back to the controls before notifying, so
                     // UpdateElementProperties sees the picked value.
