@@ -30,10 +30,10 @@ namespace NorleRio.Orion.UIMessageEditor
                     int size = 0;
                     int maxAutoDataSize = 255;
                     GraphicElementModel graphic = _element as GraphicElementModel;
-                    // Default text is generated once up front; when it comes back null or empty,
-                    // no section below runs, so switching type leaves every field as it was.
+                    // Default text is generated once up front; when it is empty, the section for
+                    // the checked type still sets up its fields.
                     string strDefaultData = ElementModel.GenerateDefaultData(_element, true);
-                    if (!string.IsNullOrEmpty(strDefaultData))
+                    if (strDefaultData != null)
                     {
                         // A section is filled only when its default box is still empty and its
                         // type is the one now checked. Text typed earlier therefore survives
