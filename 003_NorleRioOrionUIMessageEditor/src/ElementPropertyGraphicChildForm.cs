@@ -440,6 +440,7 @@ namespace NorleRio.Orion.UIMessageEditor
 			
 			grahpicFileTextBox.Text = this._graphicElement.SourceGraphicFileNameHint;
 			this.resizeByPixelRadioButton.Checked = this._graphicElement.ResizeByPixel;
+			this.resizeByPercentageRadioButton.Checked = !this._graphicElement.ResizeByPixel;
 			this.graphicTintNumericUpDown.Value = (decimal)this._graphicElement.Tint;
 			this.keepAspectRatioCheckBox.Checked = this._graphicElement.KeepAspectRatio;
 			
@@ -469,6 +470,7 @@ namespace NorleRio.Orion.UIMessageEditor
 			int maxWidth, minWidth, maxHeight, minHeight, width, height, temp;
 			decimal maxWidthPercent, minWidthPercent, maxHeightPercent, minHeightPercent, widthPercent, heightPercent;
 			Size originalSize = this._graphicElement.SourceGraphicSize;
+			if (originalSize == Size.Empty) originalSize = new Size(1, 1);
 			// The height limit is the jet area height as adjusted by GetAllowedMaxElementHeight.
 			Size maxSize = this._graphicElement.PrintheadData.GetSubstrateJetBound().Size;
 			maxSize.Height = _graphicElement.GetAllowedMaxElementHeight(maxSize.Height);
