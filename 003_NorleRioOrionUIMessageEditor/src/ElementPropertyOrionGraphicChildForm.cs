@@ -311,7 +311,7 @@ namespace NorleRio.Orion.UIMessageEditor
 				_graphicElement.SourceGraphicFileNameHint = GraphicElementModel.GenerateOrionGraphicType_Line(lineThickness, false);
 
 				// Adjust the graphic size when it's too small.
-				Size graphicSizeInPixel = _graphicElement.GraphicSize;
+				Size graphicSizeInPixel = _sizeInPixel;
 				if (graphicSizeInPixel.Height < lineThickness)
 					graphicSizeInPixel.Height = lineThickness;
 				if (graphicSizeInPixel.Width < lineThickness)
@@ -320,6 +320,7 @@ namespace NorleRio.Orion.UIMessageEditor
 				{
 					_graphicElement.GraphicSize = graphicSizeInPixel;
 				}
+				_sizeInPixel = graphicSizeInPixel;
 			}
 			else if (format == GraphicElementDataFormatEnum.HorzVertLine)
 			{
@@ -334,7 +335,7 @@ namespace NorleRio.Orion.UIMessageEditor
                 _graphicElement.SourceGraphicFileNameHint = GraphicElementModel.GenerateOrionGraphicType_Ellipse(lineThickness, fill);
             }
 
-            // This assignment follows and replaces any size set in the None branch above.
+            // This assignment writes the working size, including any adjustment made in the None branch above.
             _graphicElement.GraphicSize = _sizeInPixel;
 			_graphicElement.Tint = (int)graphicTintNumericUpDown.Value;
             _graphicElement.KeepAspectRatio = keepAspectRatioCheckBox.Checked;
