@@ -211,7 +211,7 @@ namespace NorleRio.Orion.UIMessageEditor
 
         /// <summary>
         /// Empty data raises an exception and points errorCtrl at the embed combo box. A mask error
-        /// is shown to the user and the method returns without throwing.
+        /// raises an exception and points errorCtrl at the data text box.
         /// </summary>
         protected override void ValidateUIDataInternal(bool promptError, ref Control errorCtrl)
         {
@@ -229,9 +229,8 @@ namespace NorleRio.Orion.UIMessageEditor
             
             if (!string.IsNullOrEmpty(maskFormatError))
             {
-                GeneralUtility.ShowError(this, maskFormatError);
-                dataTextBox.Focus();
-                return;
+                errorCtrl = dataTextBox;
+                throw new Exception(maskFormatError);
             }
             #endregion
 
