@@ -920,7 +920,7 @@ namespace NorleRio.Orion.UIMessageEditor
                 if (lineSpaceNumericUpDown.Value < 0)
                 {
                     if (maxLineSpace < lineSpaceNumericUpDown.Value)
-                        lineSpaceNumericUpDown.Value = maxLineSpace;
+                        lineSpaceNumericUpDown.Value = Math.Max(maxLineSpace, lineSpaceNumericUpDown.Minimum);
 
                     if (lineSpaceNumericUpDown.Maximum >= 0)
                     {
