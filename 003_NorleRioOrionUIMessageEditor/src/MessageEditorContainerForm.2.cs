@@ -163,7 +163,7 @@ namespace NorleRio.Orion.UIMessageEditor
             ribbonGroup_Element.Visible = supportDoNotPrint || supportInversePrint || supportInvertPrint;
 
             // Insert Tab
-            ribbonTab_Insert.Visible = printheadData.CopyOfHead == 0;
+            ribbonTab_Insert.Visible = printheadData != null && printheadData.CopyOfHead == 0;
 
             this.RibbonData_SetPrinterPrintheadProperty(printheadData);
             _ribbonDataInUpdating = dropValueEventStatus;
