@@ -1309,7 +1309,7 @@ namespace NorleRio.Orion.MessageConverter
 								num4 = System.Convert.ToInt32(text2.Substring(21, num2 - 21));
 								if (num4 == num)
 								{
-									float num6 = System.Convert.ToSingle(text2.Substring(num2 + 1));
+									float num6 = System.Convert.ToSingle(text2.Substring(num2 + 1), System.Globalization.CultureInfo.InvariantCulture);
 									// Scale percentages must be 1 to 999. Anything else resets to
 									// 100.
 									if (num6 >= 1.0 && num6 <= 999.0)
@@ -1331,7 +1331,7 @@ namespace NorleRio.Orion.MessageConverter
 								num4 = System.Convert.ToInt32(text2.Substring(21, num2 - 21));
 								if (num4 == num)
 								{
-									float num6 = System.Convert.ToSingle(text2.Substring(num2 + 1));
+									float num6 = System.Convert.ToSingle(text2.Substring(num2 + 1), System.Globalization.CultureInfo.InvariantCulture);
 									if (num6 >= 1.0 && num6 <= 999.0)
 									{
 										graphicElement.YScale = num6;
@@ -1454,12 +1454,12 @@ namespace NorleRio.Orion.MessageConverter
 						}
 						if (GetItemDataValue(text2, ";IM;Head X Size", out text10))
 						{
-							printheadSettings.PrintheadWidth = System.Convert.ToSingle(text10);
+							printheadSettings.PrintheadWidth = System.Convert.ToSingle(text10, System.Globalization.CultureInfo.InvariantCulture);
 							continue;
 						}
 						if (GetItemDataValue(text2, ";IM;Head Y Size", out text10))
 						{
-							printheadSettings.PrintheadHeight = System.Convert.ToSingle(text10);
+							printheadSettings.PrintheadHeight = System.Convert.ToSingle(text10, System.Globalization.CultureInfo.InvariantCulture);
 							continue;
 						}
 						if (GetItemDataValue(text2, ";IM;Do not print message data", out text10))
@@ -1498,7 +1498,7 @@ namespace NorleRio.Orion.MessageConverter
 						string text10;
 						if (GetItemDataValue(text2, "Product Width A", out text10))
 						{
-							float num6 = System.Convert.ToSingle(text10);
+							float num6 = System.Convert.ToSingle(text10, System.Globalization.CultureInfo.InvariantCulture);
 							double value2 = (double)num6;
 							// Product width is accepted from 0.1 to 120. Anything else becomes 12.
 							if (value2 >= 0.1 && value2 <= 120.0)
@@ -1645,10 +1645,8 @@ namespace NorleRio.Orion.MessageConverter
 					{
 						string text12 = text11;
 						float num7 = 1f;
-						// float.TryParse uses the current culture, so "1.5" may fail to parse in
-						// comma-decimal locales and be treated as 1. The stored string also uses
-						// culture formatting.
-						if (!float.TryParse(text12, out num7))
+						// The stored string uses culture formatting, as it is read back later.
+						if (!float.TryParse(text12, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out num7))
 						{
 							num7 = 1f;
 						}
