@@ -155,7 +155,7 @@ namespace NorleRio.Orion.MessageConverter
         // matches a message folder "C:\IM\Printer3", so "C:\IM\Printer~\Graphics" becomes
         // "C:\IM\Printer3\Graphics". messageFolder is not null here, because an empty filename
         // already cleared isValid.
-        if (ImageMasterMessagePath != string.Empty && messageFolder.Substring(0, messageFolder.Length - 1) == ImageMasterMessagePath.Substring(0, ImageMasterMessagePath.Length - 1))
+        if (ImageMasterMessagePath != string.Empty && messageFolder != string.Empty && messageFolder.Substring(0, messageFolder.Length - 1) == ImageMasterMessagePath.Substring(0, ImageMasterMessagePath.Length - 1))
         {
           _graphicsLocationFound = true;
           FileExtension = messageFolder.Substring(messageFolder.Length - 1);
@@ -727,23 +727,23 @@ namespace NorleRio.Orion.MessageConverter
                       }
                     }
                   }
+                }
 
-                  // When isValid is still true, either a folder is already selected or one was
-                  // just chosen, so Path.Combine gets a real folder.
-                  if (isValid == true)
+                // The selected folder is searched only when one has been chosen and isValid is
+                // still true.
+                if (isValid == true && _userSelectedFolder != string.Empty)
+                {
+                  if (File.Exists(Path.Combine(_userSelectedFolder, graphicElement.GraphicFileName)))
                   {
-                    if (File.Exists(Path.Combine(_userSelectedFolder, graphicElement.GraphicFileName)))
-                    {
-                      _alternateGraphicsFolder = _userSelectedFolder;
-                      graphicLocationUsed = _userSelectedFolder;
-                      graphicLocationFound = _userSelectedFolder;
-                    }
-                    else
-                    {
-                      LogData(String.Format(@"      Error - {0}", ThisUtils.GetResourceString("MESSAGECONVERTER_SOURCEGRAPHICNOTFOUND", globalDataSettings.PrettyFileName, graphicElement.OriginalGraphicFileName)), false);
-                      validationMessages.Add(ThisUtils.GetResourceString("MESSAGECONVERTER_SOURCEGRAPHICNOTFOUND", globalDataSettings.PrettyFileName, graphicElement.OriginalGraphicFileName));
-                      isValid = false;
-                    }
+                    _alternateGraphicsFolder = _userSelectedFolder;
+                    graphicLocationUsed = _userSelectedFolder;
+                    graphicLocationFound = _userSelectedFolder;
+                  }
+                  else
+                  {
+                    LogData(String.Format(@"      Error - {0}", ThisUtils.GetResourceString("MESSAGECONVERTER_SOURCEGRAPHICNOTFOUND", globalDataSettings.PrettyFileName, graphicElement.OriginalGraphicFileName)), false);
+                    validationMessages.Add(ThisUtils.GetResourceString("MESSAGECONVERTER_SOURCEGRAPHICNOTFOUND", globalDataSettings.PrettyFileName, graphicElement.OriginalGraphicFileName));
+                    isValid = false;
                   }
                 }
               }
