@@ -440,6 +440,7 @@ namespace NorleRio.Orion.MessageConverter
                     alignment = ElementAlignmentEnum.TopJustify;
             }
 
+            int lineSpaceZPL = lineSpace;
             if (lineSpace > 0)
             {
                 lineSpace = _context.ZplHeightToOrion(lineSpace);
@@ -453,7 +454,7 @@ namespace NorleRio.Orion.MessageConverter
                 // The height counts n lines of font height plus n - 1 gaps. For example, 3 lines
                 // with a font height of 20 and a spacing of 2 give 3*20 + 2*2 = 64. With lines at
                 // 0 the height stays 0.
-                heightZPL = lines * defFontData.Height + lineSpace * (lines - 1);
+                heightZPL = lines * defFontData.Height + lineSpaceZPL * (lines - 1);
             }
 
             System.Drawing.Size size = _context.ZplSizeToOrionRefToLocation(width, heightZPL);
@@ -582,6 +583,12 @@ namespace NorleRio.Orion.MessageConverter
             if (index == 0 || _zplCommandList[index - 1].Command.ToUpper() != "FD")
             {
                 AddConvertLogMessage("Missing ^FD before ^SF field - " + cmd.CommandString, ConvertErrorModel.ConvertErrorTypeEnum.Error);
+                return;
+            }
+
+            if (_zplCommandList[index - 1].ParameterCount == 0)
+            {
+                AddConvertLogMessage("No data specified for ^FD before ^SF field - " + cmd.CommandString, ConvertErrorModel.ConvertErrorTypeEnum.Error);
                 return;
             }
 
@@ -740,6 +747,7 @@ namespace NorleRio.Orion.MessageConverter
                     sbText.Insert(0, data.Substring(parsedMaskPos, maskList[i].Length));
                 }
             }
+            sbText.Insert(0, data.Substring(0, parsedMaskPos));
 
             // With no current element, the built text is discarded.
             if (_context.CurrentElement != null)
@@ -825,7 +833,7 @@ namespace NorleRio.Orion.MessageConverter
             int n = 0; string name = string.Empty;
 
             //2.1.3.32 support any numbers as name to identify the elements, the element name equals element.number
-            if (cmd.ParameterCount == 1)
+            if (cmd.ParameterCount >= 1)
             {
                 string paramN = cmd.Parameters[0];
                 if (paramN != null)
@@ -839,6 +847,7 @@ namespace NorleRio.Orion.MessageConverter
                     name = cmd.Parameters[0].Substring(end);
                 }
                 n = ZPLContext.ParamToInt(paramN, 0);
+                if (cmd.ParameterCount > 1) name = cmd.Parameters[1] ?? string.Empty;
             }
 
             if (name.Length > 0)
