@@ -179,7 +179,8 @@ namespace NorleRio.Orion.MessageConverter
                 int width = 0;
                 // Escape handling only happens when parameter 2 of the creating command parses to
                 // 200.
-                int.TryParse(command.Parameters[2], out width);
+                if (command.Parameters.Count > 2)
+                    int.TryParse(command.Parameters[2], out width);
 
                 if (width == 200) {
                     // escape sequence control character, '~' by default
