@@ -757,7 +757,7 @@ namespace NorleRio.Orion.MessageConverter
                     // The width factor is the font's native width over the requested width,
                     // rounded to one decimal. Below 0.7 it becomes 0.5, above 10 it is capped at
                     // 10, and otherwise it is rounded to a whole number, e.g. 1.4 gives 1.
-                    if (fontData.Width != 0)
+                    if (fontData.Width != 0 && size.Width > 0)
                     {
                         //find the closest widthX to orignal
                         widthX = (float)Math.Round(fontData.Width * 1.0 / (size.Width), 1);
