@@ -544,9 +544,12 @@ namespace NorleRio.TcpUtility.Utility
                     fs = new FileStream(imageFile, FileMode.Open, FileAccess.Read);
                     if (fs != null)
                     {
-                        // The Bitmap is built from a stream that is closed in finally; any load
-                        // failure is swallowed and null is returned.
-                        bitmapToReturn = new Bitmap(fs);                       
+                        // The stream-backed Bitmap is copied so the result outlives the stream
+                        // closed in finally; any load failure is swallowed and null is returned.
+                        using (Bitmap loadedBitmap = new Bitmap(fs))
+                        {
+                            bitmapToReturn = new Bitmap(loadedBitmap);
+                        }
                     }
                 }
                 catch
@@ -863,10 +866,9 @@ namespace NorleRio.TcpUtility.Utility
                     {
                         // ignore non USB drive
                     }
-                    // Runs inside the per-disk loop, so the collection is disposed after the first
-                    // disk; any later disk that throws is swallowed by the catch above.
-                    diskDrives.Dispose();
                 }
+                // Disposed once every disk has been walked.
+                diskDrives.Dispose();
 
                 return usbDrives;
             }
