@@ -3,6 +3,7 @@ using System.Runtime.InteropServices;
 using System.Drawing;
 using System.Text;
 using System.Net;
+using System.Net.Sockets;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
@@ -201,7 +202,7 @@ namespace NorleRio.Orion.Utility
         public static string GetMACAddressFromARP(string ip, string delimiter = "-")
         {
             IPAddress address = null;
-            if (!IPAddress.TryParse(ip, out address))
+            if (!IPAddress.TryParse(ip, out address) || address.AddressFamily != AddressFamily.InterNetwork)
             {
                 return null;
             }
@@ -210,7 +211,7 @@ namespace NorleRio.Orion.Utility
             // size and may be updated by the call.
             byte[] macAddr = new byte[6];
             uint macAddrLen = (uint)macAddr.Length;
-            // IPAddress.Address is only valid for IPv4, so an IPv6 string makes this throw; a
+            // IPAddress.Address is only valid for IPv4, so other address families return null above; a
             // nonzero result means no entry was resolved and yields null.
             if (SendARP((int)address.Address, 0, macAddr, ref macAddrLen) != 0)
             {
