@@ -235,10 +235,13 @@ namespace NorleRio.Orion.UIAutoDataServer
                 // CloseForm because _formClosing is set.
                 timer_AutoDataServer.Interval = TIMER_INTERVAL_STOPSERVER;
                 timer_AutoDataServer.Enabled = true;
+                _formClosing = true;
+                e.Cancel = true;
+                return;
             }
 
-            // Stops at once. The tick scheduled above may still run and save the history file
-            // before closing.
+            // Stops at once. When a stop tick was scheduled above, the close is deferred until
+            // that tick has saved the history file.
             StopAutoDataServer(false);
             this.timer_AutoDataServer.Enabled = false;
             _formClosing = true;
