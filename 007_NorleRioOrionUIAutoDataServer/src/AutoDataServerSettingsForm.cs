@@ -166,6 +166,7 @@ namespace NorleRio.Orion.UIAutoDataServer
                   }
                }
                _setting.DataSource = dataSource;
+               _totalRecords = -1;
                // The grid's combo list is rebuilt from the new source's columns before the
                // template rows are redrawn, so the mapping cells offer the new columns.
                _columnsComboList = GenerateComboList(dataSource.GetColumnsInfo(true));
@@ -1586,7 +1587,7 @@ namespace NorleRio.Orion.UIAutoDataServer
             //ignore out-range value because may check some restrictions here
             if (maxIndex > 0 && max > maxIndex) {
                if (min > maxIndex) {
-                  min = max = -1;
+                  continue;
                } else {
                   max = maxIndex;
                }
@@ -1621,7 +1622,7 @@ namespace NorleRio.Orion.UIAutoDataServer
                   }
                }
                if (startIndex > endIndex) { //no conflict
-                  ranges.Add(new int[] { min, max });
+                  ranges.Insert(startIndex, new int[] { min, max });
                } else if (startIndex == endIndex) {
                   if (max > ranges[endIndex][1]) {
                      ranges[endIndex][1] = max;
