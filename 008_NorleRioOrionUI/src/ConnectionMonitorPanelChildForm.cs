@@ -2434,7 +2434,14 @@ namespace NorleRio.Orion.UI
         private void PrinterConnnection_InitializeHandler(object sender, CancelEventArgs e)
         {
             if (this.InvokeRequired)
+            {
+                // Posted, not waited for: the raiser holds its connection's lock, which the UI
+                // thread may be waiting for. The veto needs no control and is given at once.
                 this.BeginInvoke(new CancelEventHandler(Internal_InitializeHandler), new object[] { sender, e });
+                object[] senderArray = sender as object[];
+                if (senderArray != null && senderArray.Length >= 2 && !(bool)senderArray[1])
+                    e.Cancel = true;
+            }
             else
                 Internal_InitializeHandler(sender, e);
         }
