@@ -450,7 +450,7 @@ namespace NorleRio.Orion.UI
                     // get opCode
                     opCode = actualConditionExpr.Substring(0, idxCondition).Trim();
 
-                    DBConditionOpCode item = GetOpCodeItem(opCode);
+                    DBConditionOpCode item = GetOpCodeItem(actualConditionExpr.Trim()) ?? GetOpCodeItem(opCode);
                     if (item == null)
                         return false;
 
