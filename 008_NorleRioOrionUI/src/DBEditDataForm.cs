@@ -675,10 +675,11 @@ namespace NorleRio.Orion.UI {
          if (keyData) {
             this._keyDataTextBox.Text = string.Empty;
          }
-         // Starts at 1, so the first box in the list keeps its text; whether the key box is
+         // Every box other than the key box is cleared here; whether the key box is
          // cleared depends only on the keyData flag.
-         for (int i=1; i<this._dataEntryTextBoxes.Count; i++) {
-            this._dataEntryTextBoxes[i].Text = string.Empty;
+         for (int i=0; i<this._dataEntryTextBoxes.Count; i++) {
+            if (this._dataEntryTextBoxes[i] != this._keyDataTextBox)
+               this._dataEntryTextBoxes[i].Text = string.Empty;
          }
       }
       
