@@ -220,7 +220,7 @@ namespace NorleRio.Orion.UI
                 subStringAllTextRadioButton.Checked = true;
             else if (_subStringStartPos == 1 && _subStringLength >= 1)
                 subStringLeftTextRadioButton.Checked = true;
-            else if (_subStringStartPos == -1)
+            else if (_subStringStartPos == 0)
                 subStringRightRadioButton.Checked = true;
             else
                 subStringMiddleRadioButton.Checked = true;
