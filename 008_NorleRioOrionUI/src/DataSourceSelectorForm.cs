@@ -105,7 +105,7 @@ namespace NorleRio.Orion.UI
         {
             // Remove data change handler
 
-            Host.DatasourceManagerInstance.DataChanged -= DatasourceManagerInstance_DataChanged;
+            this._dataManager.DataChanged -= DatasourceManagerInstance_DataChanged;
         }
 
         /// <summary>
