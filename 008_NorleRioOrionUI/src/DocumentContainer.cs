@@ -189,6 +189,7 @@ namespace NorleRio.Orion.UI
                 }
             }
             _closing = false;
+            NotifySelectedDocumentChanged(GetCurrentTabDocument());
             // True means every tab was closed.
             return true;
         }
@@ -216,6 +217,7 @@ namespace NorleRio.Orion.UI
                 }
             }
             _closing = false;
+            NotifySelectedDocumentChanged(GetCurrentTabDocument());
 
             return true;
         }
@@ -240,6 +242,7 @@ namespace NorleRio.Orion.UI
                 }
             }
             _closing = false;
+            NotifySelectedDocumentChanged(GetCurrentTabDocument());
 
             return true;
         }
@@ -783,7 +786,7 @@ namespace NorleRio.Orion.UI
                     doc.GetDocumentId().Equals(docId, StringComparison.OrdinalIgnoreCase))
                 {
                     // force to activate the document
-                    _container.SelectedIndex = page.TabIndex;
+                    _container.SelectedTab = page;
                     return true;
                 }
             }
