@@ -218,7 +218,6 @@ namespace NorleRio.Orion.UI
                 }
                 if (this.groupSepComboBox.SelectedIndex == 0) this._groupSeparator = String.Empty;
                 else this._groupSeparator = this.groupSepComboBox.Text;
-                this._groupSeparator = String.Empty;
 
                 String _input = this._element.GetDisplayData(this._formula, ElementDisplayFormatEnum.RealData);
                 if (String.IsNullOrEmpty(_input)) _input = @"1234.56789";
