@@ -319,6 +319,7 @@ namespace NorleRio.Orion.UI
             }
 
             //set default value
+            totalShiftsNumericUpDown.Maximum = max_total_shifts;
             totalShiftsNumericUpDown.Value = max_total_shifts;
             resetTimeButton_Click(this, null);
         }
@@ -519,6 +520,7 @@ namespace NorleRio.Orion.UI
                 _shiftElement.SetShiftData(this._shiftCodes);
                 _shiftElement.SetStartTime(this._shiftStartTimes);
                 _shiftElement.EndBatchSetProperties();
+                this.DialogResult = DialogResult.OK;
                 this.Close();
             }
         }
