@@ -1334,7 +1334,10 @@ namespace NorleRio.Orion.UI
                 mlPerHour = (float)row[MakeupUsageGrid_mlPerHourColumn];
                 hourPerWeek = (int)row[MakeupUsageGrid_HoursPerWeekColumn];
                 containerSize =(int)row[MakeupUsageGrid_ContainerSizeColumn];
-                containerPrice = (decimal)row[MakeupUsageGrid_ContainerPriceColumn];
+                if (row[MakeupUsageGrid_ContainerPriceColumn] is float)
+                    containerPrice = (decimal)(float)row[MakeupUsageGrid_ContainerPriceColumn];
+                else
+                    containerPrice = (decimal)row[MakeupUsageGrid_ContainerPriceColumn];
 
                 mlPerWeek = mlPerHour * hourPerWeek;
 
