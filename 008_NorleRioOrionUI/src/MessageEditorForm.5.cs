@@ -643,7 +643,7 @@ namespace NorleRio.Orion.UI
 					_tabContainer.TabPages.Add(tabPage);
 				}
 
-				_tabContainer.SelectedIndex = 1;
+				_tabContainer.SelectedIndex = 0;
 
 
 				_containerControl = _tabContainer;
@@ -863,6 +863,11 @@ namespace NorleRio.Orion.UI
 			{
 				_messageViews[i].SelectionChangedEventHandler -= new EventHandler<NodeEventArgs>(MessageViewChildForm_SelectionChangedEventHandler);
 				_messageViews[i].SelectionMovingByMouse -= new SelectionMovingByMouseDelegate(MessageViewChildForm_NodeMovingByMouse);
+			}
+
+			foreach (MessageModel.PrinterData printerData in _message.PrintersData)
+			{
+                printerData.PrinterDataPropertiesChangeEventHandler -= new PropertiesChangedHandler(printerData_PrinterDataPropertiesChangeEventHandler);
 			}
 		}
 		#endregion
