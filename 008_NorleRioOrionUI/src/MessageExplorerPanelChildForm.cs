@@ -621,9 +621,9 @@ namespace NorleRio.Orion.UI
                 {
                     TreeNode referenceNode = tn;
 
-                    // The comparison is made against the primary node's text, and the result is
+                    // The comparison is made against each node's own text, and the result is
                     // applied to every copy, embedded ones included.
-                    if (elementNodeText != elementNode.Text)
+                    if (elementNodeText != referenceNode.Text)
                     {
                         referenceNode.Text = elementNodeText;
                     }
@@ -1583,6 +1583,26 @@ namespace NorleRio.Orion.UI
         {
             Host.LanguageChangedEventHandler -= Host_LanguageChangedEventHandler;
             Host.PaintTheme.PaintThemeChanged -= Host_PaintThemeChanged;
+
+            if (_docContainer != null)
+            {
+                _docContainer.SelectedDocumentChanged -= docContainer_SelectedDocumentChanged;
+                _docContainer.DocumentInternalSelectionChanged -= docContainer_DocumentInternalSelectionChanged;
+            }
+
+            if (_message != null)
+            {
+                foreach (var printerData in _message.PrintersData)
+                {
+                    printerData.PrinterDataPropertiesChangeEventHandler -= printerData_PrinterDataPropertiesChangeEventHandler;
+                    printerData.PrinterFontDataChangedEventHandler -= printerData_PrinterFontDataChangedEventHandler;
+
+                    foreach (var printheadData in printerData.PrintheadData)
+                    {
+                        printheadData.ElementChangeEventHandler -= printheadData_ElementChangeEventHandler;
+                    }
+                }
+            }
 
             if (this.Parent != null) this.Parent.Controls.Remove(this);
             Close();
