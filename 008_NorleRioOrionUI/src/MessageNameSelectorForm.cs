@@ -371,7 +371,10 @@ namespace NorleRio.Orion.UI
                         try
                         {
                             stream = File.OpenRead(mpd.PreviewBitmapFileName);
-                            previewPictureBox.Image = Image.FromStream(stream);
+                            using (Image loaded = Image.FromStream(stream))
+                            {
+                                previewPictureBox.Image = new Bitmap(loaded);
+                            }
                         }
                         catch
                         {
