@@ -105,7 +105,7 @@ namespace NorleRio.Orion.UI
                     string printerSettingFile = printer.GetConfigurationFile();
                     // The retrieved value is written to the printer's configuration file as well
                     // as shown here, so it persists beyond this dialog.
-                    printer.Configuration.setVerticalSpace(1, _printerValue, printerSettingFile);
+                    printer.Configuration.setVerticalSpace(_printheadData.PrintheadIndex, _printerValue, printerSettingFile);
 
                     string operatonOKText = ThisUtils.GetResourceString
                         ("VERTICALSPACE_INFO_RETRIEVEOK",
@@ -185,7 +185,7 @@ namespace NorleRio.Orion.UI
         /// </summary>
         private void SetUIData()
         {
-            verticalSpaceNumericUpDown.Value = _verticalSpace;
+            GeneralUtility.SetNumericUpDownIntValue(verticalSpaceNumericUpDown, _verticalSpace);
 
             // A stored value equal to the printer's setting reopens as "use printer setting", even
             // if it was typed in manually.
