@@ -397,6 +397,8 @@ namespace NorleRio.Orion.UI
                 if (maxBottom < rect.Bottom)
                     maxBottom = rect.Bottom;
             }
+            if (skipNotToPrint && minLeft == int.MaxValue)
+                return GetBoundsOfElements(elements, false);
             return new Rectangle(minLeft, minTop, maxRight - minLeft, maxBottom - minTop);
         }
 
