@@ -203,6 +203,7 @@ namespace NorleRio.Orion.UI
 
             Size substrateSize = nodes[0].Element.Bound.Size;
             Rectangle contentRectangle = GetElementImageTightContentRect(nodes[0]);
+            int blankBottom = nodes[0].Image != null ? nodes[0].Image.Height / nodes[0].Element.PrintheadData.DotScale - contentRectangle.Bottom : 0;
             ActionItem batchAction = _undoManager.BeginBatchRecord(ActionTypeEnum.ElementChange, elements, null, null);
             float current = nodes[0].Bounds.Bottom;
             for (int i = 1; i < nodes.Count; i++)
@@ -214,10 +215,11 @@ namespace NorleRio.Orion.UI
                 // margin.
                 contentRectangle = GetElementImageTightContentRect(node);
                 Point newJetLocation = DocumentLocationToPrintheadJetLocation(node.Element.PrintheadData, newBoundLocation);
-                // Shifting up by the blank rows above the inked content lets the visible content,
-                // rather than the bounding box, meet the node above.
-                newJetLocation.Y = newJetLocation.Y - contentRectangle.Top;
+                // Shifting up by the blank rows above the inked content and below the content of
+                // the node above lets the visible contents, rather than the bounding boxes, meet.
+                newJetLocation.Y = newJetLocation.Y - contentRectangle.Top - blankBottom;
                 UpdateElementNodeJetLocation(node, newJetLocation);
+                blankBottom = node.Image != null ? node.Image.Height / node.Element.PrintheadData.DotScale - contentRectangle.Bottom : 0;
                 current = node.Bounds.Bottom;
             }
             if (batchAction.ChildActions.Count > 0)
