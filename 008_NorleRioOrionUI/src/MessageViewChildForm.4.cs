@@ -663,8 +663,8 @@ namespace NorleRio.Orion.UI
                 // create an area above/below every head that is mapped to the head serial number
                 Header lane = new Header();
                 // Lanes are stacked in order, so row header indices line up with heads only while
-                // no excluded lane is inserted. UpdateLanePrintheadInfo indexes RowHeaders by head
-                // index.
+                // no excluded lane is inserted. UpdateLanePrintheadInfo skips excluded lanes when
+                // it maps heads to row headers.
                 lane.Height = printheadBottom - printheadTop;
                 lane.TitleFormat = sf;
                 lane.Width = diagram.Bounds.Width;
@@ -687,9 +687,11 @@ namespace NorleRio.Orion.UI
         {
             Grid grid = diagram.LaneGrid;
 
+            int row = 0;
             for (int i = 0; i < _substrate.Printheads.Count; i++)
             {
-                grid.RowHeaders[i].Title = 
+                if (_substrate.PrintheadOffsets[i] > 0) row++;
+                grid.RowHeaders[row++].Title = 
                         GeneratePrintheadInfo(_substrate.Printheads[i]);
             }
         }
