@@ -718,7 +718,7 @@ namespace NorleRio.Orion.UI
         {
             bool inverted = true;
 
-            if (rect2.Top == rect1.Bottom && ((rect2.Left == rect1.Left && rect2.Left < rect1.Left) || (rect2.Right == rect1.Right && rect2.Right >= rect1.Right)))
+            if (rect2.Top == rect1.Bottom && ((rect2.Left == rect1.Left && rect2.Right >= rect1.Left) || (rect2.Right == rect1.Right && rect2.Right >= rect1.Right)))
             {
                 inverted = false;
             }
