@@ -260,8 +260,8 @@ namespace NorleRio.Orion.UI
 
         private void substrateComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // The previous image is disposed before it is replaced, even when the new image comes
-            // from the cached PreviewBitmap.
+            // The previous image is disposed before it is replaced, unless it is a cached
+            // PreviewBitmap.
             ClearPreviewImage();
 
             Cursor = Cursors.WaitCursor;
@@ -347,10 +347,11 @@ namespace NorleRio.Orion.UI
                     break;
                 case LogOutForm.LogOutUserSelectEnum.Logout:
                     // This loop repeats the login until it succeeds. UserLogin returns false even
-                    // when it has already closed the form, so the loop keeps going in that case.
+                    // when it has already closed the form, so the loop stops in that case.
                     while (true)
                     {
                         if (UserLogin(ref _userLogoutSelection)) break;
+                        if (_userLogoutSelection == LogOutForm.LogOutUserSelectEnum.Exit) return;
                     }
                     // After a new login, the logout choice dialog is queued again.
                     this.BeginInvoke(new EventHandler(button_Logout_Click), sender, e);
@@ -376,9 +377,9 @@ namespace NorleRio.Orion.UI
                 {
                     UserModel user = frm.GetData() as UserModel;
 
-                    // The outgoing user's id is stored as LastLoginID before Host.User is
+                    // The incoming user's id is stored as LastLoginID before Host.User is
                     // replaced.
-                    Host.Settings.LastLoginID = Host.User.LoginId;
+                    Host.Settings.LastLoginID = user.LoginId;
                     Host.User = user;
                     return true;
                 }
@@ -547,7 +548,8 @@ namespace NorleRio.Orion.UI
             if (img != null)
             {
                 previewPictureBox.Image = null;
-                img.Dispose();
+                if (!substrateComboBox.Items.OfType<MessagePreviewData>().Any(d => d.PreviewBitmap == img))
+                    img.Dispose();
             }
         }
 
