@@ -266,13 +266,17 @@ namespace NorleRio.Orion.UI
       }
       set
       {
-        // The handler is unhooked only when null is assigned. Any assignment clears the element,
-        // so a non-null value is not stored.
-        if (value == null && _element != null)
+        // The handler is unhooked from the old element and hooked to the new one; assigning null
+        // detaches the node from its element.
+        if (_element != null)
         {
           _element.BitmapChangedEventHandler -= _element_BitmapChangedEventHandler;
         }
-        _element = null;
+        _element = value;
+        if (_element != null)
+        {
+          _element.BitmapChangedEventHandler += new EventHandler(_element_BitmapChangedEventHandler);
+        }
       }
     }
 
