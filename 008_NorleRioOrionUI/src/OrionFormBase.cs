@@ -242,7 +242,6 @@ namespace NorleRio.Orion.UI
                     (control as TabControl).RightToLeftLayout = rightToLeftLayout;
                     foreach (TabPage tp in (control as TabControl).TabPages) {
                         tp.RightToLeft = rightToLeftLayout ? RightToLeft.Yes : RightToLeft.No;
-                        OrionFormBase.ApplyRightToLeftLayoutForAllControls(tp.Controls, rightToLeftLayout);
                     }
                 } else if (control is DateTimePicker)
                     (control as DateTimePicker).RightToLeftLayout = rightToLeftLayout;
