@@ -133,6 +133,22 @@ namespace NorleRio.Orion.UI
                 if (keyData == Keys.NumLock || keyData == (Keys.RButton | Keys.ShiftKey | Keys.Alt) ||
                     ((int)keyData >= (int)(Keys.NumPad0 | Keys.Alt) && (int)keyData <= (int)(Keys.NumPad9 | Keys.Alt)))
                 {
+                    // A NumLock that cannot close the keys so far starts a new sequence, and a key
+                    // that cannot follow them drops them.
+                    if (keyData == Keys.NumLock)
+                    {
+                        if (_bufferedKeypadKeys.Count < 3 || _bufferedKeypadKeys[1] != (Keys.RButton | Keys.ShiftKey | Keys.Alt))
+                        {
+                            _bufferedKeypadKeys.Clear();
+                        }
+                    }
+                    else if (_bufferedKeypadKeys.Count == 0 ||
+                        (_bufferedKeypadKeys.Count == 1 && keyData != (Keys.RButton | Keys.ShiftKey | Keys.Alt)))
+                    {
+                        _bufferedKeypadKeys.Clear();
+                        return true;
+                    }
+
                     // Add this key to the buffered list
                     _bufferedKeypadKeys.Add(keyData);
 
