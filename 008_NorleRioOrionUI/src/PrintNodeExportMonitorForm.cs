@@ -482,7 +482,7 @@ namespace NorleRio.Orion.UI
             }
 
             cancelButton.Text = ThisUtils.GetResourceString("BUTTONTEXT_CLOSE");
-            inProgressLabel.Text = ThisUtils.GetResourceString("PRINTNODEEXPORT_INFO_EXPORTSUCCESS");
+            inProgressLabel.Text = _dialogResult == DialogResult.OK ? ThisUtils.GetResourceString("PRINTNODEEXPORT_INFO_EXPORTSUCCESS") : string.Empty;
             statusLabel.Text = string.Empty;
 
             _okToClose = true;
