@@ -230,8 +230,9 @@ namespace NorleRio.Orion.UI
 
 			if (args != null && args.Length > 2)
 			{
+				List<string> ids = new List<string>(args[2] as List<string>);
 				_printNodeIds.Clear();
-				_printNodeIds.AddRange(args[2] as List<string>);
+				_printNodeIds.AddRange(ids);
 			}
 		}
 
