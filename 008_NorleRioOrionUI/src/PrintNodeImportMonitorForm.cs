@@ -275,6 +275,8 @@ namespace NorleRio.Orion.UI {
                             // The clear goes ahead only if every open document closes. Declining
                             // to close documents also returns false.
                             r = dc.SafeClose();
+                        } else {
+                            r = false;
                         }
                     }
                 }
