@@ -174,8 +174,9 @@ namespace NorleRio.Orion.UI
 
             if (dataArg != null && dataArg.Length > 2)
             {
+                List<string> ids = new List<string>(dataArg[2] as List<string>);
                 _printNodeIds.Clear();
-                _printNodeIds.AddRange(dataArg[2] as List<string>);
+                _printNodeIds.AddRange(ids);
             }
         }
 
