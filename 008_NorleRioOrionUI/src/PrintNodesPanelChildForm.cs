@@ -3352,7 +3352,8 @@ namespace NorleRio.Orion.UI
                         printNode = null;
                     }
                     this.ReplacePrinter(printer, selectedPrinter, printNode);
-                    this.SelectNodeByTagObject(selectedPrinter, printNode);
+                    if (printNode == null) this.SelectNodeByTagObject(selectedPrinter);
+                    else this.SelectNodeByTagObject(selectedPrinter, printNode);
                 }
             }
         }
@@ -3458,8 +3459,8 @@ namespace NorleRio.Orion.UI
             }
             MessageModel newMessage = null;
             // Returns null when the dialog was cancelled, when there is nothing to map, or when
-            // copying failed. In the failure case the new message is closed, but the reference is
-            // still returned.
+            // copying failed. In the failure case the new message is closed before null is
+            // returned.
             if (newPrintheads != null && newPrintheads.Count > 0)
             {
                 newMessage = new MessageModel();
@@ -3467,6 +3468,7 @@ namespace NorleRio.Orion.UI
                 if (!newMessage.CopyMessageData(message, newPrintheads, autoScaleMode))
                 {
                     newMessage.Close();
+                    newMessage = null;
                 }
             }
             return newMessage;
