@@ -461,7 +461,7 @@ namespace NorleRio.Orion.UI
 				_printer.DocumentSavingEventHander += new CancelEventHandler(_printer_DocumentSavingEventHander);
 				_printer.PrinterConnection.PrinterConnectedHandler += new EventHandler(PrinterConnnection_PrinterConnectedHandler);
 				_printer.PrinterConnection.PrinterDisconnectedHandler += new EventHandler(PrinterConnnection_PrinterDisconnectedHandler);
-				// The DataChangeEventHandler subscription is not removed in FormClosed, unlike the
+				// The DataChangeEventHandler subscription is removed in FormClosed, like the
 				// other printer subscriptions.
 				Host.PrinterManagerInstance.DataChangeEventHandler += new EventHandler<DataChangeEventArgs<PrinterModel>>(PrinterManagerInstance_DataChangeEventHandler);
 				Host.LanguageChangedEventHandler += new EventHandler(Host_LanguageChangedEventHandler);
@@ -559,9 +559,10 @@ namespace NorleRio.Orion.UI
 				}
 			}
 
-			// GetData(false) here has no null check, unlike the print configuration validation
-			// above, so saving requires that panel to exist.
-			_printConfigurationPanel.GetData(false);
+			// GetData(false) is only called when the print configuration page exists, as in the
+			// validation above.
+			if (_printConfigurationPanel != null)
+				_printConfigurationPanel.GetData(false);
 		}
 
 		private void PrinterConfigurationEditorForm_Load(object sender, EventArgs e)
@@ -577,6 +578,7 @@ namespace NorleRio.Orion.UI
 		{
 			Host.LanguageChangedEventHandler -= new EventHandler(Host_LanguageChangedEventHandler);
 			Host.PrinterUpdateDownloadedHandler -= new EventHandler(Host_PrinterUpdateDownloadedHandler);
+			Host.PrinterManagerInstance.DataChangeEventHandler -= new EventHandler<DataChangeEventArgs<PrinterModel>>(PrinterManagerInstance_DataChangeEventHandler);
 			if (_printer != null)
 			{
 				_printer.DocumentSavingEventHander -= new CancelEventHandler(_printer_DocumentSavingEventHander);
@@ -928,7 +930,7 @@ namespace NorleRio.Orion.UI
 					if (File.Exists(printerProductionFolder))
 					{
 						strSoftwareUpdateVersion = softwareData.SoftwareVersion;
-						strFirmwareUpdateVersion = softwareData.GetFirmwareVersion(type.FWVersionFlag);
+						strFirmwareUpdateVersion = type != null ? softwareData.GetFirmwareVersion(type.FWVersionFlag) : null;
 						if (string.IsNullOrEmpty(strFirmwareUpdateVersion))
 						{
 							strFirmwareUpdateVersion = softwareData.FirmwareVersion;
@@ -1277,7 +1279,7 @@ namespace NorleRio.Orion.UI
 			bool fwIsNewer = false, swIsNewer = false, phIsNewer = false;
 			if (printerUpdateVersionData != null)
 			{
-				newFirmwareVersion = printerUpdateVersionData.GetFirmwareVersion(type.FWVersionFlag);
+				newFirmwareVersion = type != null ? printerUpdateVersionData.GetFirmwareVersion(type.FWVersionFlag) : string.Empty;
 				newSoftwareVersion = printerUpdateVersionData.SoftwareVersion;
 				newPrintheadVersion = printerUpdateVersionData.PrintheadSoftwareVersion;
 
