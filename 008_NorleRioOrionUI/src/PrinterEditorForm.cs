@@ -324,11 +324,15 @@ namespace NorleRio.Orion.UI
 			PrintheadTypeModel printheadType = Host.PrintheadTypeManagerInstance.GetItem(_data.Printheads[0].PrintheadTypeId);
 			printheadTypeCombo.SelectedItem = printheadType;
 
-			// A stored head count above the range of the current types would make assigning Value
-			// throw. The maximum is widened first so an existing record still loads.
+			// A stored head count outside the range of the current types would make assigning Value
+			// throw. The range is widened first so an existing record still loads.
 			if (_data.Heads > totalHeadsUpDown.Maximum)
 			{
 				totalHeadsUpDown.Maximum = _data.Heads;
+			}
+			if (_data.Heads < totalHeadsUpDown.Minimum)
+			{
+				totalHeadsUpDown.Minimum = _data.Heads;
 			}
 			totalHeadsUpDown.Value = _data.Heads;
 		}
