@@ -224,6 +224,12 @@ namespace NorleRio.Orion.UI
 
         private void CompleteJobUI(PrinterConnectionModel.PrinterJob job)
         {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new Action<PrinterConnectionModel.PrinterJob>(CompleteJobUI), new object[] { job });
+                return;
+            }
+
             string imageKey = IMAGEKEY_FAILURE;
             string completeString = string.Empty;
 
