@@ -264,15 +264,17 @@ namespace NorleRio.Orion.UI
 
                 ProductItemVersionDataModel updateVersionDataFW = null;
                 // The printer package is passed on only when at least one of its parts needs
-                // updating. The ink package is passed whenever it exists.
+                // updating. The ink package is passed only when its config needs updating.
                 if (updateFW || updateSW || updatePSW)
                 {
                     updateVersionDataFW = printerUpdateVersionData;
                 }
 
-                if (updateVersionDataFW != null || inkSystemUpdateVersionData != null)
+                ProductItemVersionDataModel updateVersionDataISC = updateISC ? inkSystemUpdateVersionData : null;
+
+                if (updateVersionDataFW != null || updateVersionDataISC != null)
                 {
-                    return Initialize(printer, updateVersionDataFW, inkSystemUpdateVersionData);
+                    return Initialize(printer, updateVersionDataFW, updateVersionDataISC);
                 }
             }
 
