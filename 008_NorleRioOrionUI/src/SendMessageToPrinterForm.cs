@@ -844,7 +844,7 @@ namespace NorleRio.Orion.UI
     private void SendMessageToPrinterForm_Shown( object sender, EventArgs e )
     {
       // Initialize was not run or found nothing, so there is nothing to show.
-      if( _messagePrinters == null ) return;  // garbage data
+      if( _messagePrinters == null || _messagePrinters.Count == 0 ) return;  // garbage data
 
       LoadMessageLists( _messageToPrintNow );
       messageToPrintNowLabel.Visible = _sendingToPrinter;
