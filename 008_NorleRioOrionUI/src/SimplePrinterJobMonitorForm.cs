@@ -257,7 +257,8 @@ namespace NorleRio.Orion.UI
             // The dialog counts as finished only once every queued job has reported completion. A
             // completion with no job in its data removes nothing from the list.
             bool lastJob = _jobList.Count == 0;
-            ShowJobResult(thisJob, lastJob);
+            if (thisJob != null)
+                ShowJobResult(thisJob, lastJob);
         }
     }
 }
