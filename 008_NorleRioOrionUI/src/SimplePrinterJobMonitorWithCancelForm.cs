@@ -144,6 +144,10 @@ namespace NorleRio.Orion.UI
             // Each job reports completion once, so its handler is detached here.
             job.JobCompletedEvent -= new EventHandler(job_JobCompletedEvent);
 
+            // A failure already recorded is kept; later completions do not replace it.
+            if (_jobResult != ProcessCompleteTypeEnum.UNKNOWN && _jobResult != ProcessCompleteTypeEnum.SUCCEEDED && _jobResult != ProcessCompleteTypeEnum.CANCELED)
+                return;
+
             _jobResult = job.CompleteType;
 
             // A cancelled result still sets _jobResult above but does not cancel the other jobs;
