@@ -470,8 +470,9 @@ namespace NorleRio.Orion.UI
 							td.AllowCancel = true;
 							td.CommonButtons = TaskDialogCommonButtons.Close; //need this hack in 2016v2
 							td.Content = prompt;
-							// Buttons are added in drive order, so a clicked button's index is
-							// used as the index into drives.
+							// Buttons are added in drive order, and buttonDrives holds the drive
+							// behind each added button, so a clicked button's index is used there.
+							var buttonDrives = new List<DriveInfo>();
 							for (int i = 0; i < drives.Count; i++)
 							{
 								try
@@ -480,6 +481,7 @@ namespace NorleRio.Orion.UI
 									customButton.Text = string.Format("{0} ({1}) [{2}]",
 										drives[i].VolumeLabel, drives[i].Name, drives[i].DriveFormat);
 									td.CustomButtons.Add(customButton);
+									buttonDrives.Add(drives[i]);
 								}
 								catch { }
 							}
@@ -493,7 +495,7 @@ namespace NorleRio.Orion.UI
 								{
 									if (td.ClickedCustomButton == td.CustomButtons[i])
 									{
-										result = drives[i];
+										result = buttonDrives[i];
 										break;
 									}
 								}
