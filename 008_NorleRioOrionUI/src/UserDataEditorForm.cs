@@ -46,7 +46,7 @@ namespace NorleRio.Orion.UI
                 _barcodeCommandPrefix = Host.Settings.BarcodeCommandPrefix;
             }
             bool ret = true;
-            if (scannedData.StartsWith(_barcodeCommandPrefix))
+            if (!String.IsNullOrEmpty(_barcodeCommandPrefix) && scannedData.StartsWith(_barcodeCommandPrefix))
             {	// Command
                 // Drops the first two characters, so the command word is expected after a
                 // two-character prefix: "##ok" gives "ok".
