@@ -208,6 +208,7 @@ namespace NorleRio.Orion.UI
             ListViewItem lvi = GetUserItem(user.LoginId);
             if (lvi == null) {
                 lvi = new ListViewItem();
+                UpdateUserItemData(lvi, user);
                 userListView.Items.Add(lvi);
             }
             UpdateUserItemData(lvi, user);
