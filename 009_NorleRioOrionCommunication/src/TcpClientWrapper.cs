@@ -720,6 +720,7 @@ namespace NorleRio.Orion.Communication
             long now;
             int bytesRead, bytesRecieved;
             int parseStart, parseFinish;
+            int pending = 0;
             string ackString;
             byte[] buffer = new byte[512];
             TcpClient LocalTCPClient = null;
@@ -752,8 +753,9 @@ namespace NorleRio.Orion.Communication
                         now = System.DateTime.UtcNow.Ticks;
 
                         // read the byte stream into the buffer
-                        Array.Clear(buffer, 0, buffer.Length);
-                        bytesRecieved = 0;
+                        Array.Clear(buffer, pending, buffer.Length - pending);
+                        bytesRecieved = pending;
+                        pending = 0;
 
                         try
                         {
@@ -798,6 +800,15 @@ namespace NorleRio.Orion.Communication
                                     {
                                         break;
                                     }
+                                }
+
+                                // keep a trailing line without any line feed for the next read
+                                if ((parseFinish > parseStart) &&
+                                    (Array.IndexOf(buffer, (byte)'\n', parseStart, parseFinish - parseStart) < 0))
+                                {
+                                    pending = parseFinish - parseStart;
+                                    Array.Copy(buffer, parseStart, buffer, 0, pending);
+                                    break;
                                 }
 
                                 if (parseFinish > parseStart)
@@ -858,6 +869,10 @@ namespace NorleRio.Orion.Communication
 
         private void _checkPrintAckDataWorker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
+            // A worker of an earlier connection leaves the current connection and its worker alone.
+            if (sender != _checkPrintAckDataWorker)
+                return;
+
             try
             {
                 // A worker that ended by cancellation or normal disconnect leaves no Exception
