@@ -590,9 +590,9 @@ namespace NorleRio.Orion.Communication {
 
         public bool TcpCmd_SetManualSpeedDecimal(decimal manualSpeed, out TcpFtpCommandResultEnum resultType) {
             string writeTriggerReuslt;
-            // The decimal is written with the current culture, so the decimal separator depends on
-            // the PC's regional settings.
-            resultType = this.TcpCmd_SendTcpCommand(TcpCommandEnum.SetManualSpeed, manualSpeed.ToString(), out writeTriggerReuslt);
+            // The decimal is written with the invariant culture, so the decimal separator does not
+            // depend on the PC's regional settings.
+            resultType = this.TcpCmd_SendTcpCommand(TcpCommandEnum.SetManualSpeed, manualSpeed.ToString(System.Globalization.CultureInfo.InvariantCulture), out writeTriggerReuslt);
             return (resultType == TcpFtpCommandResultEnum.Success);
         }
 
