@@ -455,7 +455,7 @@ namespace NorleRio.Orion.Model
                 return true;
             }
 
-            if (!this.AutoDataIndexToDatabaseFieldList.Equals(setting.AutoDataIndexToDatabaseFieldList))
+            if (!AreFieldListsEqual(this.AutoDataIndexToDatabaseFieldList, setting.AutoDataIndexToDatabaseFieldList))
             {
                 return true;
             }
@@ -475,6 +475,27 @@ namespace NorleRio.Orion.Model
             return false;
         }
 
+        private static bool AreFieldListsEqual(List<Dictionary<int, string>> a, List<Dictionary<int, string>> b)
+        {
+            if (a == null || b == null) return a == b;
+            if (a.Count != b.Count) return false;
+            for (int i = 0; i < a.Count; i++)
+            {
+                if (a[i] == null || b[i] == null)
+                {
+                    if (a[i] != b[i]) return false;
+                    continue;
+                }
+                if (a[i].Count != b[i].Count) return false;
+                foreach (KeyValuePair<int, string> pair in a[i])
+                {
+                    string value;
+                    if (!b[i].TryGetValue(pair.Key, out value) || value != pair.Value) return false;
+                }
+            }
+            return true;
+        }
+
         public void Copy(AutoDataServerSetting setting)
         {
             this.ServerID = setting.ServerID;
@@ -491,8 +512,9 @@ namespace NorleRio.Orion.Model
             this.LogFolder = setting.LogFolder;
             this.TemplateMessage = setting.TemplateMessage;
             this.PreviousTemplateMessage = setting.PreviousTemplateMessage;
-            // The list reference itself is assigned.
-            this.AutoDataIndexToDatabaseFieldList = setting.AutoDataIndexToDatabaseFieldList;
+            // The list and its dictionaries are copied, not shared.
+            this.AutoDataIndexToDatabaseFieldList = setting.AutoDataIndexToDatabaseFieldList == null ? null :
+                setting.AutoDataIndexToDatabaseFieldList.ConvertAll(d => d == null ? null : new Dictionary<int, string>(d));
             this.PrintModeOption = setting.PrintModeOption;
             this.WaitForAckBeforeSendingNextRecord = setting.WaitForAckBeforeSendingNextRecord;
             this.DelayAfterSendingRecordStatus = setting.DelayAfterSendingRecordStatus;
