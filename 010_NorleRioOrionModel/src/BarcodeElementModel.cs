@@ -1968,11 +1968,11 @@ namespace NorleRio.Orion.Model
                     maxLength = 31;
                     // The target length is chosen from 20, 25, 29 and 31 by the raw length, and
                     // the data is then padded with trailing zeros or cut to fit. Example: 22 raw
-                    // characters give 25, so three zeros are appended. 29 or more give 31, and
+                    // characters give 25, so three zeros are appended. 30 or more give 31, and
                     // anything longer is cut to 31.
-                    if(baseCode.Length<20) maxLength=20;
-                    else if(baseCode.Length<25) maxLength=25;
-                    else if(baseCode.Length<29) maxLength=29;
+                    if(baseCode.Length<=20) maxLength=20;
+                    else if(baseCode.Length<=25) maxLength=25;
+                    else if(baseCode.Length<=29) maxLength=29;
                     else maxLength=31;
                     baseCode = ValidateBarcodeInFixLengthDigits(baseCode, maxLength, false);
                     break;
@@ -2214,7 +2214,7 @@ namespace NorleRio.Orion.Model
             if (barcodeSetting.BearerBarsValues.IndexOf(barcodeBearerBars) < 0)
             {
                 barcodeBearerBars = barcodeSetting.DefaultBearerBars;
-                properties.SetProperty(PROP_BARCODE_BEARERBARS, barcodeBearerBars.ToString());
+                properties.SetProperty(PROP_BARCODE_BEARERBARS, BarcodeBearerBarsEnumToString(barcodeBearerBars));
             }
 
             int multiplier = properties.GetIntProperty(PROP_BARCODE_BBARWIDTHX, 2);
@@ -2236,7 +2236,7 @@ namespace NorleRio.Orion.Model
             {
                 // A text position the symbology does not allow falls back to its default.
                 position = barcodeSetting.DefaultTextPosition;
-                properties.SetProperty(PROP_BARCODE_TEXTPOSITION, position.ToString());
+                properties.SetProperty(PROP_BARCODE_TEXTPOSITION, BarcodeTextPositionEnumToString(position));
             }
         }
 
