@@ -168,7 +168,7 @@ namespace NorleRio.Orion.Model
                         if (bitmapBarcodeOut.Height > nHeight)
                         {
                             // After the bitmap is auto-resized, try to shrink it back.
-                            double dStep = (imgTemp.Height - nHeight) * HOSTDPI;
+                            double dStep = (bitmapBarcodeOut.Height - nHeight) * HOSTDPI;
                             // Bars are never shrunk below 4 output rows. Past that point the
                             // height is clamped, an error is appended, and the image is still
                             // returned.
@@ -196,7 +196,7 @@ namespace NorleRio.Orion.Model
                             // The bottom is padded with white rows up to the required height.
                             // Example: a 96-row image with nHeight 100 gets 4 rows.
                             bitmapBarcodeOut = MonoBitmapDotMatrixHelper.SetBitmapMargin(bitmapBarcodeOut, 0, 0, 0,
-                                nHeight - imgTemp.Height);
+                                nHeight - bitmapBarcodeOut.Height);
                         }
                     }
                     else if (Is2DBarcode(symbology))
