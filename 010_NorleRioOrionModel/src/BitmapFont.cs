@@ -348,7 +348,10 @@ namespace NorleRio.Orion.Model
 
     public override int GetHashCode()
     {
-      return base.GetHashCode();
+      int hash = StringComparer.OrdinalIgnoreCase.GetHashCode(FontFileName ?? string.Empty);
+      hash = hash * 31 + StringComparer.OrdinalIgnoreCase.GetHashCode(FontFaceName ?? string.Empty);
+      hash = hash * 31 + FontType.GetHashCode();
+      return hash * 31 + FontPixelSize;
     }
 
     #endregion
