@@ -759,7 +759,7 @@ namespace NorleRio.Orion.Model
 				calcRealMax = sizelist[sizelist.Count-1];
 			}
 
-			if (sizelist.Count<0) return fontData.Height;
+			if (sizelist.Count==0) return fontData.Height;
 			else if (sizelist.Count==1) return sizelist[0];
 			
 			// A positive value is the text height of a size that fits. A negative one is the
