@@ -486,17 +486,17 @@ namespace NorleRio.Orion.Model
 
         internal void ReadBytes(byte[] data, int index)
         {
-            biSize = BitConverter.ToUInt32(data, 0);
-            biWidth = BitConverter.ToInt32(data, 4);
-            biHeight = BitConverter.ToInt32(data, 8);
-            biPlanes = BitConverter.ToUInt16(data, 12);
-            biBitCount = BitConverter.ToUInt16(data, 14);
-            biCompression = BitConverter.ToUInt32(data, 16);
-            biSizeImage = BitConverter.ToUInt32(data, 20);
-            biXPelsPerMeter = BitConverter.ToInt32(data, 24);
-            biYPelsPerMeter = BitConverter.ToInt32(data, 28);
-            biClrUsed = BitConverter.ToUInt32(data, 32);
-            biClrImportant = BitConverter.ToUInt32(data, 36);
+            biSize = BitConverter.ToUInt32(data, index);
+            biWidth = BitConverter.ToInt32(data, index + 4);
+            biHeight = BitConverter.ToInt32(data, index + 8);
+            biPlanes = BitConverter.ToUInt16(data, index + 12);
+            biBitCount = BitConverter.ToUInt16(data, index + 14);
+            biCompression = BitConverter.ToUInt32(data, index + 16);
+            biSizeImage = BitConverter.ToUInt32(data, index + 20);
+            biXPelsPerMeter = BitConverter.ToInt32(data, index + 24);
+            biYPelsPerMeter = BitConverter.ToInt32(data, index + 28);
+            biClrUsed = BitConverter.ToUInt32(data, index + 32);
+            biClrImportant = BitConverter.ToUInt32(data, index + 36);
         }
     }
 
@@ -761,7 +761,7 @@ namespace NorleRio.Orion.Model
                     bool mappingFound = false;
                     foreach (KeyValuePair<string, string> p in sortedMapper)
                     {
-                        if (p.Key.Length <= maxLength && str.StartsWith(p.Key))
+                        if (p.Key.Length <= maxLength && p.Key != "MaxLength" && str.StartsWith(p.Key))
                         {
                             sb.Append(p.Value);
                             i += p.Key.Length - 1;
@@ -807,7 +807,7 @@ namespace NorleRio.Orion.Model
                     bool mappingFound = false;
                     foreach (KeyValuePair<string, string> p in sortedMapper)
                     {
-                        if (p.Key.Length <= maxLength && str.StartsWith(p.Value))
+                        if (p.Key.Length <= maxLength && p.Key != "MaxLength" && str.StartsWith(p.Value))
                         {
                             sb.Append(p.Key);
                             i += p.Value.Length - 1;
