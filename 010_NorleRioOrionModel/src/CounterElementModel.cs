@@ -741,7 +741,7 @@ namespace NorleRio.Orion.Model
             }
             set
             {
-                SetProperty(PROP_COUNTER_ROLLOVER, true);
+                SetProperty(PROP_COUNTER_ROLLOVER, value);
             }
         }
 
