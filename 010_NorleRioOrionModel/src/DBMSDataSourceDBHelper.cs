@@ -806,7 +806,7 @@ namespace NorleRio.Orion.Model
                 if (orionDataType == "B") // BLOB
                 {
                     // With no list to record the files in, BLOB columns are left out of the row.
-                    if (blobFiles != null)
+                    if (blobFiles != null && !reader.IsDBNull(i))
                     {
                         try
                         {
