@@ -115,13 +115,13 @@ namespace NorleRio.Orion.Model
         public static DataMatrixFormat StringToDataMatrixFormat(string formatString, DataMatrixFormat defaultFormat = DataMatrixFormat.Automatic)
         {
             DataMatrixFormat retFormat = defaultFormat;
-            // Tries the name as given, then with a "C" and then a "DMRE" prefix, ignoring case. A
+            // Tries the name as given, then with a "C" and then a "DMRE_" prefix, ignoring case. A
             // digits-only string is taken as a numeric enum value on the first attempt.
             if (!Enum.TryParse(formatString, true, out retFormat))
             {
                 if (!Enum.TryParse("C" + formatString, true, out retFormat))
                 {
-                    if (!Enum.TryParse("DMRE" + formatString, true, out retFormat))
+                    if (!Enum.TryParse("DMRE_" + formatString, true, out retFormat))
                     {
                         // A failed TryParse sets the out value to the enum default, so the
                         // fallback is restored here.
