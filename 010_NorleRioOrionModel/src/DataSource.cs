@@ -324,7 +324,9 @@ namespace NorleRio.Orion.Model
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            string conStr = ConnectionString;
+            int hash = conStr != null ? StringComparer.OrdinalIgnoreCase.GetHashCode(conStr) : 0;
+            return hash ^ StringComparer.OrdinalIgnoreCase.GetHashCode(Table);
         }
 
         //NOTE: will not to check Id at this point (that might cause problem)
