@@ -108,9 +108,10 @@ namespace NorleRio.Orion.Model
         /// </summary>
         private void BeginConnectThread()
         {
+            System.Net.Sockets.TcpClient client = _tcpClient;
             try
             {
-                _tcpClient.Connect(_serverAddress, _port);
+                client.Connect(_serverAddress, _port);
             }
             catch (System.Threading.ThreadAbortException abortEx)
             {
@@ -118,7 +119,7 @@ namespace NorleRio.Orion.Model
                 System.Threading.Thread.ResetAbort();
                 try
                 {
-                    if (_tcpClient != null) _tcpClient.Close();
+                    if (client != null) client.Close();
                 }
                 catch { }
             }
@@ -391,7 +392,7 @@ namespace NorleRio.Orion.Model
 
                                 // Reads what is available into the buffer after growing it, and
                                 // repeats until nothing more is pending.
-                                int len = _tcpClientStream.Read(newData, newDataLenRead, _tcpClient.Available);
+                                int len = _tcpClientStream.Read(newData, newDataLenRead, newDataLen);
                                 newDataLenRead += len;
                                 newDataLen = _tcpClient.Available;
                             }
@@ -440,8 +441,8 @@ namespace NorleRio.Orion.Model
 
         private void _checkServerAckDataWorker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
-            Exception ex = e.Result as Exception;
-            if (ex != null)
+            Exception ex = e.Cancelled ? null : e.Error ?? e.Result as Exception;
+            if (e.Cancelled || ex != null)
             {
                 Disconnect();
                 _checkServerAckDataWorker = null;
