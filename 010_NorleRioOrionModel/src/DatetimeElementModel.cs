@@ -1206,7 +1206,7 @@ namespace NorleRio.Orion.Model
                     MergeCharToStringBuilder(chars, chrs) ;
                     }
                 }
-            foreach (string formatData in Get1CharMonths())
+            foreach (string formatData in Get1CharHours())
                 {
                 string chrs = formatData;
                 MergeCharToStringBuilder(chars, chrs);
