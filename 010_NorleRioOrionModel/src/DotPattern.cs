@@ -154,7 +154,7 @@ namespace NorleRio.Orion.Model
 
                 // Rotates the rows up by Y mod 8. For example, Y = 10 gives 2: old row 2 becomes
                 // row 0, and old rows 0 and 1 become rows 6 and 7.
-                yOffset = location.Y % 8;
+                yOffset = ((location.Y % 8) + 8) % 8;
                 for (int i = yOffset; i < 8; i++)
                 {
                     pattern[i - yOffset] = tint.Pattern[i];
@@ -164,7 +164,7 @@ namespace NorleRio.Orion.Model
                     pattern[8 - yOffset + i] = tint.Pattern[i];
                 }
 
-                xOffset = location.X % 8;
+                xOffset = ((location.X % 8) + 8) % 8;
                 if (xOffset != 0)
                 {
                     for (int i = 0; i < pattern.Length; i++)
