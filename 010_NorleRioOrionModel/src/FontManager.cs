@@ -1311,6 +1311,7 @@ namespace NorleRio.Orion.Model
             else if (font.FontType == FontTypeEnum.Native)
             {
                 fontSizeArray = GetFontSizes(font.Font);
+                height = fontSizeArray.Length > 0 ? fontSizeArray[0] : font.Height;
 
                 for (int i = 0; i <  fontSizeArray.Length; i++)
                 {
