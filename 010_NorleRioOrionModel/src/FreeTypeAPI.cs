@@ -767,7 +767,14 @@ namespace NorleRio.Orion.Model
             // This second file is written after the registry names are merged and after the
             // pruning. The file that Load reads at the next start is the one saved above, which
             // holds only scanned data, so the merge and pruning run again on every call.
-            _setting.Save(_listFilename + ".xml");
+            try
+            {
+                _setting.Save(_listFilename + ".xml");
+            }
+            catch (Exception e)
+            {
+                Host.ForceLogRunningStatus("FreeTypeAPI.UpdateFileList - Save list " + _listFilename + ".xml\r\n" + e.ToString(), true);
+            }
         }
 
         /// <summary>
