@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml;
 using System.Text;
 using System.Drawing;
@@ -209,7 +210,7 @@ namespace NorleRio.Orion.Model
 
             string id;
             nodes = root.SelectNodes("./printer");
-            foreach (object rawNode in nodes)
+            foreach (object rawNode in nodes.Cast<XmlNode>().ToList())
             {
                 element = (XmlElement)rawNode;
                 if (element != null)
