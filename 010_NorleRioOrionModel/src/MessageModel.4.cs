@@ -814,6 +814,7 @@ namespace NorleRio.Orion.Model
                         continue;
                     // Match check
                     if (msgSubstrate.Printheads.Count == substratesCopy[j].Printheads.Count &&
+                        msgSubstrate.Printheads.Count > 0 &&
                         typeMgr.IsSamePrintheadTypeId(msgSubstrate.Printheads[0].PrintheadTypeId,
                         substratesCopy[j].Printheads[0].PrintheadTypeId))
                     {
@@ -1042,6 +1043,7 @@ namespace NorleRio.Orion.Model
                         // and the jets or the DPI differ. Otherwise scale stays 1. Only the
                         // substrate width is multiplied by it.
                         if (autoScaleMode != MessageAutoScaleModeEnum.AutoScaleOff &&
+                            destPrintheadData != null && srcPrintheadData != null &&
                             destPrintheadData.Printhead.PrintheadTypeId != srcPrintheadData.Printhead.PrintheadTypeId &&
                             (
                                 destPrintheadData.Printhead.Jets != srcPrintheadData.Printhead.Jets ||
@@ -1135,7 +1137,8 @@ namespace NorleRio.Orion.Model
 
                         for (int i = 0; i < sourcePrinterDataList.Count; i ++)
                         {
-                            if (destPrintheadData.PrinterData == sourcePrinterDataList[i] &&
+                            if (destPrintheadData != null && srcPrintheadData != null &&
+                                destPrintheadData.PrinterData == sourcePrinterDataList[i] &&
                                 destPrinterDataList[i] == null)
                             {
                                 sourcePrinterDataList[i].CopyPrinterDataFrom(srcPrintheadData.PrinterData);
