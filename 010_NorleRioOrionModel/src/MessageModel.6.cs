@@ -622,9 +622,9 @@ namespace NorleRio.Orion.Model
             break;
         }
 
-        // For rotation 90 or 180 the axis scales are swapped. The element's own width then follows
+        // For rotation 90 or 270 the axis scales are swapped. The element's own width then follows
         // the page's Y scale and its height the X scale.
-        bool bHorizontal = element.Rotation == 90 || element.Rotation == 180;
+        bool bHorizontal = element.Rotation == 90 || element.Rotation == 270;
         float elementRatioX, elementRatioY;
         if (bHorizontal)
         {
@@ -761,7 +761,7 @@ namespace NorleRio.Orion.Model
           dupElement.SpanId = element.SpanId;
           offsetX = 0;
           offsetY = jetOffset;
-          bool bHorizontal = element.Rotation == 90 || element.Rotation == 180;
+          bool bHorizontal = element.Rotation == 90 || element.Rotation == 270;
           float elementRatioX, elementRatioY;
           if (bHorizontal)
           {
@@ -856,7 +856,7 @@ namespace NorleRio.Orion.Model
         if (maxXHitsSupported <= 1)
           MultipleHits = 1;
         else if (maxXHitsSupported < dupMultiHits)
-          MultipleHits = maxXHitsSupported;
+          MultipleHits = System.Math.Min(printheadData.MultipleHits, maxXHitsSupported);
         else
           MultipleHits = printheadData.MultipleHits;
         this.CopyOfHead = printheadData.CopyOfHead;
