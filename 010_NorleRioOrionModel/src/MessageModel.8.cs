@@ -294,12 +294,13 @@ namespace NorleRio.Orion.Model
                     }
                 }
                 
-                // This step needs a data source whenever any element carries a do-not-print
-                // condition.
+                // This step runs only when a data source is set and an element carries a
+                // do-not-print condition.
                 list = GetElementListWithDoNotPrintCondition();
-                if (list.Count > 0)
+                DataSourceModel ds = this.DataSource;
+                if (list.Count > 0 && ds != null)
                 {
-                    XmlSetting columns = this.DataSource.GetColumnsInfo(true);
+                    XmlSetting columns = ds.GetColumnsInfo(true);
                     DBConditionHelper editHelper = new DBConditionHelper(columns);
                     bool notPring;
                     List<ElementModel> updateRequired = new List<ElementModel>();
