@@ -313,7 +313,7 @@ namespace NorleRio.Orion.Model
 					_properties.SetProperty(PROP_REPEAT_LENGTH_UNIT, "column");
 				}
 				// Pre-build and reload settings come from the first printhead's type and printer.
-				if (_printheadDataList != null && _printheadDataList[0].Printhead != null)
+				if (_printheadDataList != null && _printheadDataList.Count > 0 && _printheadDataList[0].Printhead != null)
 				{
 					PrintheadTypeModel printheadType = _printheadDataList[0].Printhead.GetPrintheadType();
 					if (printheadType.PreBuildAlwaysOn)
