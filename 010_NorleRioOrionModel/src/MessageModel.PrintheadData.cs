@@ -224,18 +224,21 @@ namespace NorleRio.Orion.Model {
                 IList<ElementModel> userDataElements = GetUserDataElementList();
                 foreach (ElementModel e in userDataElements) {
                     // A user-data element with non-blank Data is rendered with that Data as its
-                    // default. The previous default is kept in elementsData and written back once
-                    // the file is saved.
+                    // default. The previous default is kept in elementsData and written back after
+                    // the save, whether or not it succeeds.
                     if (!string.IsNullOrWhiteSpace(e.Data)) {
                         staticElements.Add(e);
                         elementsData.Add(e, e.UserDataDefault);
                         e.SetPropertySilent("User Data Default", e.Data);
                     }
                 }
-                string filename = SaveStaticElementsBitmap_Core(staticElements, messageFolder, STATIC_ELEMENTS_EXT_BMP_FILENAE, ref bounds);
-                StaticElementsExtBitmapFile = filename;
-                foreach (KeyValuePair<ElementModel, string> pair in elementsData) {
-                    pair.Key.SetPropertySilent("User Data Default", pair.Value);
+                try {
+                    string filename = SaveStaticElementsBitmap_Core(staticElements, messageFolder, STATIC_ELEMENTS_EXT_BMP_FILENAE, ref bounds);
+                    StaticElementsExtBitmapFile = filename;
+                } finally {
+                    foreach (KeyValuePair<ElementModel, string> pair in elementsData) {
+                        pair.Key.SetPropertySilent("User Data Default", pair.Value);
+                    }
                 }
             }
 
