@@ -257,7 +257,7 @@ namespace NorleRio.Orion.Model
                 int j = copyLeft;
                 for (; j < copyRight; j++)
                 {   // j in bitmap, j-copyLeft in matrix, copy one bit each time.
-                    if (j < 0 || j > bmpWidth || i < 0 || i > bmpHeight)
+                    if (j < 0 || j >= bmpWidth || i < 0 || i >= bmpHeight)
                         continue;   // outbound, which is already filled with 0.
                     // Matrix column 0 is rect.Left, so bitmap dot j goes to matrix bit j -
                     // rect.Left. With Left 3, dot 3 becomes bit 0x80 of the first matrix byte.
@@ -298,8 +298,8 @@ namespace NorleRio.Orion.Model
             {
                 for (int j = 0; j < rect.Width; j++)
                 {
-                    if (rect.Left + j >= 0 && rect.Left + j <= (scanWidth << 3) &&
-                        rect.Top + i >= 0 && rect.Top + i <= scanHeight)
+                    if (rect.Left + j >= 0 && rect.Left + j < (scanWidth << 3) &&
+                        rect.Top + i >= 0 && rect.Top + i < scanHeight)
                     {
                         bmpIndex = matrixStartY + ((rect.Left + j) >> 3);
                         matrixIndex = matrixStartX + (j >> 3);
@@ -888,6 +888,13 @@ namespace NorleRio.Orion.Model
 				for (i = top; i < bottom; i++)
 				{
 					y = startY + leftByteIndex;
+					if (leftByteIndex == rightByteIndex)
+					{
+						if (right % 8 != 0)
+							bmpBits[y] &= (byte)(maskLeft | maskRight);
+						startY += scanWidth;
+						continue;
+					}
                     if (left % 8 != 0)
 						bmpBits[y++] &= maskLeft;
                     // Whole bytes between the first and the last partial byte are written
@@ -911,6 +918,13 @@ namespace NorleRio.Orion.Model
 				for (i = top; i < bottom; i++)
 				{
 					y = startY + leftByteIndex;
+					if (leftByteIndex == rightByteIndex)
+					{
+						if (right % 8 != 0)
+							bmpBits[y] |= (byte)(maskLeft & maskRight);
+						startY += scanWidth;
+						continue;
+					}
                     if (left % 8 != 0)
 						bmpBits[y++] |= maskLeft;
                     while (y < startY + rightByteIndex)
@@ -1862,10 +1876,12 @@ namespace NorleRio.Orion.Model
         public static Bitmap RotateBmpAtDegrees(Bitmap bmp, float degrees)
         {
             // Angles are folded so that values above 180 become negative: 270 becomes -90. A
-            // negative input keeps its remainder, anywhere in (-360, 0].
+            // value below -180 is folded the other way: -270 becomes 90.
             float degree = degrees % 360;
             if (degree > 180)
                 degree -= 360;
+            else if (degree < -180)
+                degree += 360;
             float a = (float)System.Math.Abs(System.Math.Sin((System.Math.PI * degree) / 180.0));
             float b = (float)System.Math.Abs(System.Math.Cos((System.Math.PI * degree) / 180.0));
             // This is the bounding box of the turned image. 100 x 50 at 30 degrees gives 87 + 25 =
@@ -2985,11 +3001,13 @@ namespace NorleRio.Orion.Model
             for (j = 0; j < scanHeight; j++)
             {
                 // width of byte: copy (not for pixels)
+                if (nIndex + scanWidth > newBmpBytes.Length)
+                    break;
                 Array.Copy(bmpBytes, oIndex, newBmpBytes, nIndex, scanWidth);
                 nIndex += scanWidth;
-                // The duplicate row is written only when it ends strictly inside the buffer. Rows
+                // The duplicate row is written only when it fits inside the buffer. Rows
                 // not reached stay white from the 0xff fill.
-                if (nIndex + scanWidth < newBmpBytes.Length)
+                if (nIndex + scanWidth <= newBmpBytes.Length)
                 {
                     // fill 2-lines even of new bitmap
                     Array.Copy(bmpBytes, oIndex, newBmpBytes, nIndex, scanWidth);
@@ -3413,10 +3431,10 @@ namespace NorleRio.Orion.Model
                 {
                     // Both branches give the same mask, since 0x80 >> 0 is 0x80.
                     byte oldMask = (byte)((j % 8 == 0) ? 0x80 : (0x80 >> (j % 8)));
-                    // New dot j is set when any of the old dots j - 1 to j - deltaX is set; old
-                    // dot j itself is not consulted. A lone dot at 5 with deltaX 2 becomes dots 6
+                    // New dot j is set when any of the old dots j to j - deltaX is set. A lone
+                    // dot at 5 with deltaX 2 becomes dots 5, 6
                     // and 7.
-                    for (int l = 1; l <= deltaX; l++)
+                    for (int l = 0; l <= deltaX; l++)
                     {   //collect a dot to add in top areas
                         if ((j - l < width) && (j - l >= 0))
                         {
