@@ -192,7 +192,7 @@ namespace NorleRio.Orion.Model
                   {
                     schema = row.Field<string>(schemaNameColumn);
 
-                    tableName = schema + "." + tableName;
+                    if (!string.IsNullOrEmpty(schema)) tableName = schema + "." + tableName;
                   }
 
                   // De-duplication is an ordinal, case-sensitive match, so "dbo.A" and "dbo.a" are
@@ -232,7 +232,7 @@ namespace NorleRio.Orion.Model
                     {
                       schema = row.Field<string>(schemaNameColumn);
 
-                      tableName = schema + "." + tableName;
+                      if (!string.IsNullOrEmpty(schema)) tableName = schema + "." + tableName;
                     }
 
                     if (tables.IndexOf(tableName) < 0)
