@@ -445,6 +445,7 @@ namespace NorleRio.Orion.Model
                 UpdateJetline7(doc, srcFileName);
 
                 XmlNodeList nodes = doc.SelectNodes("/*/printnode");
+                bool pendingSave = false;
                 for (int i = 0; i < nodes.Count; i++)
                 {
                     XmlElement xele_printnode = nodes[i] as XmlElement;
@@ -487,8 +488,12 @@ namespace NorleRio.Orion.Model
                         // only raise event on the last one, other wise, too many change events raised
                         bool raiseEvent = (i == nodes.Count - 1);
                         this.AddOrUpdateItem(p, raiseEvent);
+                        pendingSave = !raiseEvent;
                     }
                 }
+
+                if (pendingSave)
+                    this.Save();
 
                 this.RaiseEvent(DataChangeFlagEnum.DataRefreshed, null);
             }
@@ -509,7 +514,7 @@ namespace NorleRio.Orion.Model
                 doc.Load(filename);
                 UpdateJetline7(doc, filename);
 
-                return GetReferencedPrinterIds(doc, false, printNodeIds);
+                return GetReferencedPrinterIds(doc, unregisteredOnly, printNodeIds);
             }
 
             return new List<string>();
