@@ -975,6 +975,8 @@ namespace NorleRio.Orion.Model {
             Height = item.Height;
             Depth = item.Depth;
             _surface = item.Surfaces;
+            _sourcePrinterIdList = new List<string>(item._sourcePrinterIdList);
+            _shadowPrinterIdsList = item._shadowPrinterIdsList.Select(a => a == null ? null : a.Clone() as string[]).ToList();
         }
 
         public void UpdateToNewId() {
