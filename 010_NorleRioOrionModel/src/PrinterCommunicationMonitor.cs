@@ -109,7 +109,11 @@ namespace NorleRio.Orion.Model {
             if (_richTextBox != null) {
                 // BeginInvoke returns without waiting, so communication threads never block on the
                 // UI. It needs the text box's handle to exist.
-                _richTextBox.BeginInvoke(new LogMessageDelegate(LogMessageInternal), uiMessage, tcpMessage, toPrinter, foreColor);
+                try {
+                    _richTextBox.BeginInvoke(new LogMessageDelegate(LogMessageInternal), uiMessage, tcpMessage, toPrinter, foreColor);
+                } catch (InvalidOperationException) {
+                    // no handle yet, or the window is closing or closed: the message is dropped
+                }
             }
         }
     }
