@@ -1162,9 +1162,11 @@ namespace NorleRio.Orion.Model
 
             // Runs on every outcome, including cancel and timeout, so the online list reflects
             // whatever was identified so far.
-            UpdateOnlinePrinterSNs(_printerList);
+            List<PrinterDetectData> printerList;
+            lock (_thisLock) { printerList = new List<PrinterDetectData>(_printerList); }
+            UpdateOnlinePrinterSNs(printerList);
 
-             CompletePrinterDetect(completeFlag, _printerList);
+             CompletePrinterDetect(completeFlag, printerList);
         }
         #endregion
         #region Static Public functions
