@@ -103,7 +103,7 @@ namespace NorleRio.Orion.Model
         {
             get
             {
-                string type = _properties.GetProperty("HeadType");
+                string type = _properties.GetProperty("HeadType", string.Empty);
                 string[] types = type.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                 for (int i = 0; i < types.Length; i++)
                 {
