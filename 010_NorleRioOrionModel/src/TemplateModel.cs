@@ -179,7 +179,7 @@ namespace NorleRio.Orion.Model
 			_heads = properties.GetIntProperty("Heads", 0);
 			_jets = properties.GetIntProperty("Jets", 0);
 
-			XmlNodeList items = element.SelectNodes("./printers/printer/head");
+			XmlNodeList items = element.SelectNodes("./head");
 			foreach (XmlNode node in items)
 			{
 				PropertyList psl = new PropertyList();
@@ -302,9 +302,9 @@ namespace NorleRio.Orion.Model
 				psl.LoadXmlNode(printer, false);
 				
 				Printer sur = new Printer();
-				// The surface node is passed, not the printer node, so head lookup in LoadPrinter
-				// is relative to the surface.
-				sur.LoadPrinter(psl, node as XmlElement, templateVersion);
+				// The printer node is passed, so head lookup in LoadPrinter
+				// is relative to this printer.
+				sur.LoadPrinter(psl, printer as XmlElement, templateVersion);
 
 				_printers.Add(sur);
 			}
