@@ -777,7 +777,7 @@ namespace NorleRio.Orion.Model
                     if (id.Equals(cols[idcolIndex].Trim(), StringComparison.OrdinalIgnoreCase))
                     {
                         record = new PropertyList();
-                        for (int i = 0; i < cols.Length; i++)
+                        for (int i = 0; i < _columnNames.Count; i++)
                         {
                             record.SetProperty(_columnNames[i], cols[i]);
                         }
