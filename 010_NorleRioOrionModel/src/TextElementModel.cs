@@ -42,6 +42,7 @@ namespace NorleRio.Orion.Model
 
         private FontData _fontData = null;
         protected string _currentDisplayData = string.Empty;
+        private bool _collectingIncludedChars = false;
 
         #endregion
 
@@ -149,8 +150,8 @@ namespace NorleRio.Orion.Model
             {
                 return _fontData;
             }
-            // The font index property is set only for a non-null font, but the printer is notified
-            // either way.
+            // The font index property is set only for a non-null font, but the printer, when
+            // present, is notified either way.
             protected set
             {
                 _fontData = value;
@@ -158,7 +159,7 @@ namespace NorleRio.Orion.Model
                 {
                     SetProperty(PROP_TEXT_FONTINDEX, _fontData.FontIndex);
                 }
-                PrintheadData.PrinterData.NotifyFontDataListChanged();
+                if (_printheadData != null) PrintheadData.PrinterData.NotifyFontDataListChanged();
             }
         }
         #endregion
@@ -448,7 +449,7 @@ namespace NorleRio.Orion.Model
                             {
                                 // "?" in the expression stands for the parsed value. If evaluation
                                 // fails, d is 0 and the expression is logged.
-                                string exp = expression.Replace("?", d.ToString());
+                                string exp = expression.Replace("?", d.ToString(System.Globalization.CultureInfo.InvariantCulture));
                                 Exception ex = null;
                                 d = TextElementModel.EvaluateExpression(exp, out ex);
                                 if (ex != null) Host.ForceLogRunningStatus(expression + "=>" + exp, true);
@@ -1298,7 +1299,7 @@ namespace NorleRio.Orion.Model
                                     // The index is 1-based. A negative length copies from the
                                     // index to the end: data "ABCDEF" with "{2:-1}" gives "BCDEF".
                                     // An index outside the data adds nothing.
-                                    if (len < 0) len = data.Length - index + 1;
+                                    if (len < 0 || len > data.Length - index + 1) len = data.Length - index + 1;
                                     for (s = 0; s < len; s++) sb.Append(data[index + s - 1]);
                                 }
                             }
@@ -1459,6 +1460,7 @@ namespace NorleRio.Orion.Model
         protected virtual string GetIncludedChars()
         {
             StringBuilder sb = new StringBuilder();
+            if (_collectingIncludedChars) return string.Empty;
             string data = Data;
             sb.Append(data);
             List<string> l = ElementModel.GetEmbeddedElementList(data);
@@ -1474,7 +1476,10 @@ namespace NorleRio.Orion.Model
                 TextElementModel el = _printheadData.GetElementByEmbeddedIdString(str) as TextElementModel;
                 if (el != null)
                 {
-                    string chars = el.GetIncludedChars();
+                    string chars;
+                    _collectingIncludedChars = true;
+                    try { chars = el.GetIncludedChars(); }
+                    finally { _collectingIncludedChars = false; }
                     if (chars == null)
                     {
                         return null;
