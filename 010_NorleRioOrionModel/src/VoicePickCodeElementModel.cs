@@ -417,7 +417,7 @@ namespace NorleRio.Orion.Model
             pl.SetProperty(PROP_VPCODE_LOTNO, lotNoData);
             pl.SetProperty(PROP_VPCODE_DATE, dateData);
             pl.SetProperty(PROP_VPCODE_SMALLALIGNMENT, smallAlignment.ToString());
-            pl.SetProperty(PROP_DATA, GenerateVoicePickCodeData());
+            pl.SetProperty(PROP_DATA, gtinData + lotNoData + dateData);
             pl.SetProperty(PROP_VPCODE_NOTPRINTIFINVALID, notPrintIfInvalid);
             SetProperties(pl);
         }
@@ -705,7 +705,7 @@ namespace NorleRio.Orion.Model
                     warnings.Add(message);
                     if (oldValues != null)
                     {
-                        oldValues.SetProperty(PROP_TEXT_FONTINDEX, _smallFontData.FontIndex);
+                        oldValues.SetProperty(PROP_VPCODE_SMALLFONTINDEX, _smallFontData.FontIndex);
                     }
                     isChanged = true;
                 }
