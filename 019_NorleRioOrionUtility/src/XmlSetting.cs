@@ -325,10 +325,12 @@ namespace NorleRio.Orion.Utility
                 if (sectionsToSave == null || sectionsToSave.Length == 0 || GeneralUtility.StringArrayContains(sectionsToSave, item.Id, StringComparison.OrdinalIgnoreCase))
                 {
                     // Each section's tag names are overwritten with this setting's names before
-                    // saving, which changes the section objects themselves.
+                    // saving (the section tag only when SectionTag is set), which changes the
+                    // section objects themselves.
                     item.SectionIDAttributeName = SectionIDAttributeName;
                     item.PropertyTag = PropertyTag;
-                    item.Tag = SectionTag;
+                    if (!string.IsNullOrEmpty(SectionTag))
+                        item.Tag = SectionTag;
 
                     XmlElement sectionElement = item.SaveXmlElement(doc);
                     result.AppendChild(sectionElement);
