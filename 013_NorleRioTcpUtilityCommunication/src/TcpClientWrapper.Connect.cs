@@ -111,10 +111,11 @@ namespace NorleRio.TcpUtility.Communication
         /// </summary>
         private void BeginConnectThread()
         {
+            TcpClient client = this._tcpClient;
             try
             {
                 // have to use 60-seconds timeout if system default doesn't take timeout settings
-                this._tcpClient.Connect(_serverAddress, _port);
+                client.Connect(_serverAddress, _port);
             }
             catch (ThreadAbortException ex)
             {
@@ -123,9 +124,9 @@ namespace NorleRio.TcpUtility.Communication
                 Thread.ResetAbort();
                 try
                 {
-                    if (_tcpClient != null)
+                    if (client != null)
                     {
-                        _tcpClient.Close();
+                        client.Close();
                     }
                 }
                 catch           // we may just ignore any other exceptions here
