@@ -57,7 +57,15 @@ namespace NorleRio.TcpUtility.Communication
             {
                 // Reads the field rather than the argument, so if Disconnect nulls it, the
                 // resulting exception is caught and ends the loop.
-                int availableCount = this._tcpClient.Available;
+                int availableCount;
+                try
+                {
+                    availableCount = this._tcpClient.Available;
+                }
+                catch (Exception)
+                {
+                    break;
+                }
                 if (availableCount > 0)
                 {
                     lock (tempTcpClient)
@@ -85,6 +93,12 @@ namespace NorleRio.TcpUtility.Communication
                                 int length = this._tcpClientStream.Read(resultBytes, resultLength, availableCount);
                                 resultLength += length;
                                 availableCount = this._tcpClient.Available;
+                                if (availableCount == 0 && resultLength > 0 && resultBytes[resultLength - 1] != 10)
+                                {
+                                    // the rest of a reply split over two reads may still be on its way
+                                    Thread.Sleep(100);
+                                    availableCount = this._tcpClient.Available;
+                                }
                             } while (availableCount > 0);
 
 
@@ -161,7 +175,7 @@ namespace NorleRio.TcpUtility.Communication
         private void _checkPrintAckDataWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             Exception ex = e.Result as Exception;
-            if (ex != null)
+            if (ex != null && sender == this._checkPrintAckDataWorker)
             {
                 this.Disconnect();
                 this._checkPrintAckDataWorker = null;
