@@ -42,7 +42,7 @@ namespace NorleRio.PrintMonitor.Model
 
         public DotPattern GetBlankPattern()
         {
-            return new DotPattern(Width, new byte[Pattern.Length]);
+            return new DotPattern(Width, Height, new byte[Pattern.Length]);
         }
 
         /// <summary>
@@ -127,9 +127,8 @@ namespace NorleRio.PrintMonitor.Model
             if (tint.Width == 8 && tint.Height == 8)
             {
                 byte[] pattern = new byte[tint.Pattern.Length];
-                // Location must be non-negative. The C# remainder keeps the sign, and a negative
-                // offset would index before the start of the array.
-                int offsetY = location.Y % 8;
+                // The C# remainder keeps the sign, so a negative location is folded into 0 to 7.
+                int offsetY = ((location.Y % 8) + 8) % 8;
                 // Rows are rotated upward. With offsetY 3, tile rows 3 to 7 become rows 0 to 4,
                 // and rows 0 to 2 wrap to 5 to 7.
                 for (int i = offsetY; i < 8; i++)
@@ -140,7 +139,7 @@ namespace NorleRio.PrintMonitor.Model
                 {
                     pattern[8 - offsetY + i] = tint.Pattern[i];
                 }
-                int offsetX = location.X % 8;
+                int offsetX = ((location.X % 8) + 8) % 8;
                 if (offsetX != 0)
                 {
                     for (int i = 0; i < pattern.Length; i++)
