@@ -186,9 +186,9 @@ namespace NorleRio.PrintMonitor.Model
             {
                 for (int srcX = srcX1; srcX < srcX2; srcX++)
                 {
-                    // The bounds checks use <= against scanWidth*8 and scanHeight, so they also
-                    // accept the position just past the end.
-                    if (srcX >= 0 && srcX <= srcMaxX && srcY >= 0 && srcY <= srcMaxY)
+                    // The bounds checks use < against scanWidth*8 and scanHeight, so only
+                    // positions inside the buffer are read.
+                    if (srcX >= 0 && srcX < srcMaxX && srcY >= 0 && srcY < srcMaxY)
                     {
                         int dstX = srcX - srcX1;
                         srcByteOffset = srcRowOffset + (srcX >> 3);
@@ -609,7 +609,7 @@ y = offsetY + (py + 1) / 2;
             int x, y, offsetY;
             int start = left >> 3;
             int end = right >> 3;
-            offsetY = rect.Top * scanWidth;
+            offsetY = top * scanWidth;
 
             byte mask1, mask2;
             if (useZero)
@@ -620,6 +620,16 @@ y = offsetY + (py + 1) / 2;
                 for (y = top; y < bottom; y++)
                 {
                     x = offsetY + start;
+                    if (start == end)
+                    {
+                        // Left and right edges in the same byte: both masks apply to that byte.
+                        if (right % 8 != 0)
+                        {
+                            bmpBits[x] &= (byte)(mask1 | mask2);
+                        }
+                        offsetY += scanWidth;
+                        continue;
+                    }
                     if (left % 8 != 0)
                     {
                         bmpBits[x++] &= mask1;
@@ -642,6 +652,15 @@ y = offsetY + (py + 1) / 2;
                 for (y = top; y < bottom; y++)
                 {
                     x = offsetY + start;
+                    if (start == end)
+                    {
+                        if (right % 8 != 0)
+                        {
+                            bmpBits[x] |= (byte)(mask1 & mask2);
+                        }
+                        offsetY += scanWidth;
+                        continue;
+                    }
                     if (left % 8 != 0)
                     {
                         bmpBits[x++] |= mask1;
@@ -725,7 +744,7 @@ y = offsetY + (py + 1) / 2;
                     byteOffset = rowByteOffset;
                     for (int x = 0; x < rowByteWidth - 1; x++)
                     {
-                        buffer = (byte)(bmpBits[byteOffset] & skipColumnMask);
+                        buffer = (byte)(bmpBits[byteOffset] & ~skipColumnMask);
                         if (buffer != 0x00)
                         {
                             for (int i = 0; i < 8; i++)
@@ -739,7 +758,7 @@ y = offsetY + (py + 1) / 2;
                         }
                         byteOffset++;
                     }
-                    buffer = (byte)(bmpBits[byteOffset] & skipColumnMask);
+                    buffer = (byte)(bmpBits[byteOffset] & ~skipColumnMask);
                     bits = bmp.Width % 8;
                     if (bits == 0)
                     {
@@ -1566,7 +1585,7 @@ y = offsetY + (py + 1) / 2;
         public static void MirrorBitmap(Bitmap bmp)
         {
             // The MonoBitmap data shall have same byte order as the original bitmap
-            bmp.RotateFlip(RotateFlipType.Rotate90FlipNone);
+            bmp.RotateFlip(RotateFlipType.Rotate180FlipNone);
             InvertBitmap(bmp);
         }
 
@@ -2154,11 +2173,15 @@ y = offsetY + (py + 1) / 2;
             for (int col = 0; col < scanColumnSize; col++)
             {
                 srcOffset = col * scanRowSize;
+                if (offset + scanRowSize > newBits.Length)
+                {
+                    break;
+                }
                 Array.Copy(srcBits, srcOffset, newBits, offset, scanRowSize);
                 offset += scanRowSize;
                 // Each source row is written twice while room is left. With a shorter target,
                 // later rows get only one copy or none.
-                if (offset + scanRowSize < newBits.Length)
+                if (offset + scanRowSize <= newBits.Length)
                 {
                     Array.Copy(srcBits, srcOffset, newBits, offset, scanRowSize);
                     offset += scanRowSize;
@@ -2408,8 +2431,8 @@ y = offsetY + (py + 1) / 2;
         }
 
         /// <summary>
-        /// Bits set to 1 are smeared right by 1..deltaX columns, so the width grows by deltaX. An
-        /// unshifted copy of the pixel is not kept. The buffer returned has byte-aligned rows,
+        /// Bits set to 1 are smeared right by 0..deltaX columns, so the width grows by deltaX and
+        /// the pixel itself is kept. The buffer returned has byte-aligned rows,
         /// newScanWidth = (newWidth+7)/8.
         /// </summary>
         public static byte[] EmboldenBitmapBit(byte[] bmpBits, int width, int height, int scanWidth, int deltaX, int deltaY, out int newWidth, out int newHeight, out int newScanWidth)
@@ -2432,8 +2455,8 @@ y = offsetY + (py + 1) / 2;
                 for (x = newWidth - 1; x >= 0; x--)
                 {
                     dstBitMask = ((x == 0) ? (byte)0x80 : (byte)(0x80 >> (x % 8)));
-                    // For deltaX = 2, output column x collects source columns x-1 and x-2.
-                    for (dx = 1; dx <= deltaX; dx++)
+                    // For deltaX = 2, output column x collects source columns x, x-1 and x-2.
+                    for (dx = 0; dx <= deltaX; dx++)
                     {
                         if (x - dx >= 0 && x - dx < width)
                         {
