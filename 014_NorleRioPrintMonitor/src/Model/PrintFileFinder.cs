@@ -201,8 +201,14 @@ namespace NorleRio.PrintMonitor.Model
                 return;
 
             _inProcess++;
-            FindExistingDocs();
-            _inProcess--;
+            try
+            {
+                FindExistingDocs();
+            }
+            finally
+            {
+                _inProcess--;
+            }
         }
         #endregion Methods
     }
