@@ -243,6 +243,8 @@ namespace NorleRio.PrintMonitor.Model
                 // Held for the whole scan and IP update, and released after the new list is
                 // stored.
                 _updateIPAddressMutex.WaitOne();
+                try
+                {
 
                 PrinterDetectorOption option = null;
                 if (Host.Settings.ScanIPMode)
@@ -272,8 +274,11 @@ namespace NorleRio.PrintMonitor.Model
                 
                 _onlinePrinterList = newPList;
                 updated = true;
-
-                _updateIPAddressMutex.ReleaseMutex();
+                }
+                finally
+                {
+                    _updateIPAddressMutex.ReleaseMutex();
+                }
             }
 
             if (registeredOnly)
@@ -558,6 +563,7 @@ namespace NorleRio.PrintMonitor.Model
                     setting.Load(filename, true);
                 }
 
+                bool generalFound = false;
                 PrinterModel printer;
                 foreach (PropertyList item in setting.Sections)
                 {
@@ -565,6 +571,7 @@ namespace NorleRio.PrintMonitor.Model
                     {
                         // The General section becomes the options and is written back on save.
                         _options = item;
+                        generalFound = true;
                     }
                     else
                     {
@@ -589,7 +596,7 @@ namespace NorleRio.PrintMonitor.Model
                 }//end of for
 
                 //make sure we have the basic infomation like app version
-                if (_options == null)
+                if (!generalFound)
                 {
                     _options = new PropertyList();
                     _options.SetProperty("AppVersion", Application.ProductVersion.ToString());
