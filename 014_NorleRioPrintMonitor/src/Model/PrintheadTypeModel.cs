@@ -195,7 +195,7 @@ namespace NorleRio.PrintMonitor.Model
             {
                 String dpiXs = _properties.GetProperty("RunningDpiXList", String.Empty);
                 if (String.IsNullOrEmpty(dpiXs))
-                    dpiXs = _dpiX.ToString();
+                    dpiXs = ((Int32)Math.Round(_dpiX)).ToString();
                 // With no RunningDpiXList, the single computed DpiX is used as text.
                 return GeneralUtility.DelimitedStringToIntArray(dpiXs, ",", 0);
             }
@@ -663,9 +663,8 @@ namespace NorleRio.PrintMonitor.Model
                 {
                     if (GeneralUtility.TryParseStringToInt32(containers[c], out _containerSize[i]))
                     {
-                        // Throws IndexOutOfRange when there are fewer prices than sizes, because
-                        // of prices[c].
-                        if (!GeneralUtility.TryParseStringToFloat(prices[c], ref _containerPrice[i]))
+                        // A size with no price at position c gets the default price.
+                        if (c >= prices.Length || !GeneralUtility.TryParseStringToFloat(prices[c], ref _containerPrice[i]))
                         {
                             // An ink price that does not parse defaults to 300, unlike the makeup
                             // default of 19.5.
@@ -700,7 +699,7 @@ namespace NorleRio.PrintMonitor.Model
                 {
                     if (GeneralUtility.TryParseStringToInt32(containers[c], out _makeupContainerSize[i]))
                     {
-                        if (!GeneralUtility.TryParseStringToFloat(prices[c], ref _makeupContainerPrice[i]))
+                        if (c >= prices.Length || !GeneralUtility.TryParseStringToFloat(prices[c], ref _makeupContainerPrice[i]))
                         {
                             _makeupContainerPrice[i] = 19.5f;
                         }
