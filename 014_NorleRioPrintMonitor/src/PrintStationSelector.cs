@@ -19,6 +19,7 @@ namespace NorleRio.PrintMonitor
         public PrintStationSelector()
         {
             InitializeComponent();
+            printStationComboBox.SelectedIndexChanged += (s, e) => UpdateControlStatus();
         }
 
         #region IDataSelectorUI Members
@@ -200,7 +201,7 @@ namespace NorleRio.PrintMonitor
         }
         private void UpdateControlStatus()
         {
-            // This runs only on load, so GetUIData still checks the selection when OK is pressed.
+            // This runs on load and on selection change; GetUIData still checks the selection when OK is pressed.
             okButton.Enabled = printStationComboBox.SelectedItem != null;
         }
         private Boolean IsPrinterOnline(PrinterModel printer)
