@@ -292,6 +292,14 @@ namespace NorleRio.PrintMonitor
 						// Create AutoData graphic
 						try
 						{
+							if( printerData == null )
+							{
+								foreach( MessageModel.PrinterData pd in messageModel.PrintersData )
+								{
+									printerData = pd;
+									break;
+								}
+							}
 							OrionLib.CreateAutoDataGraphicForMessage( printerData, 0, true );
 						}
 						catch( Exception ex )
