@@ -592,7 +592,11 @@ namespace NorleRio.PrintMonitor
 
                     // One DPI is used for both axes. The items are the ints added from
                     // OrionLib.ZplDpiList in InitializeUI.
-                    _printStation.ZplHDpi = _printStation.ZplVDpi = (int)zplDpiComboBox.SelectedItem;
+                    // With no item selected, the stored DPI is kept.
+                    if (zplDpiComboBox.SelectedItem != null)
+                    {
+                        _printStation.ZplHDpi = _printStation.ZplVDpi = (int)zplDpiComboBox.SelectedItem;
+                    }
                     _printStation.ZPLOriginalDpi = zplOriginalDpiCheckBox.Checked;
                     _printStation.ZplKeepAspect = zplKeepAspectCheckBox.Checked;
 
