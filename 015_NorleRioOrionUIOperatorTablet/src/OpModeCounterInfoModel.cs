@@ -226,14 +226,14 @@ namespace NorleRio.Orion.UIOperatorTablet
                             }
                         }
 
-                        if (job.IsCommandResultSuccess)
+                        if (counterInfoRecord != null && job.IsCommandResultSuccess)
                         {
                             // The reply is parsed by the CounterSetting setter. If it cannot be
                             // parsed, the counter is reset and Current becomes null, and
                             // IsCounterDataReady then blocks saving.
                             counterInfoRecord.CounterSetting = job.Output as string;
                         }
-                        else
+                        else if (counterInfoRecord != null)
                         {
                             // Current = "Error" blocks saving in IsCounterDataReady. It also marks
                             // the snapshot as invalid when saved sections are read back.
