@@ -352,7 +352,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                         do
                         {
                             if (UserLogin(wasConnected, ref _userLogoutSelection)) { break; }
-                        } while (true);
+                        } while (_userLogoutSelection != LogOutForm.LogOutUserSelectEnum.Exit);
 
                         break;
                     }
