@@ -368,7 +368,7 @@ namespace NorleRio.Orion.UIOperatorTablet
 				// repeat is reduced instead of the message width. For example, with a limit of
 				// 8000, a width of 3000 and a pattern width of 3, copyX becomes 2.
 				if(totalWidth  * copyX > MonoBitmapDotMatrixHelper.MAX_BITMAP_WIDTH)
-					copyX = MonoBitmapDotMatrixHelper.MAX_BITMAP_WIDTH / totalWidth;
+					copyX = Math.Max(1, MonoBitmapDotMatrixHelper.MAX_BITMAP_WIDTH / totalWidth);
 			}
 
 			if (totalWidth > MonoBitmapDotMatrixHelper.MAX_BITMAP_WIDTH  / copyX)
