@@ -131,7 +131,7 @@ namespace NorleRio.Orion.UIOperatorTablet
             // 
             resources.ApplyResources(mainTableLayoutPanel, "mainTableLayoutPanel");
             mainTableLayoutPanel.Controls.Add(mainTabControl, 0, 0);
-            mainTableLayoutPanel.Controls.Add(buttonTableLayoutPanel, 0, 0);
+            mainTableLayoutPanel.Controls.Add(buttonTableLayoutPanel, 1, 0);
             mainTableLayoutPanel.Controls.Add(statusStrip, 0, 1);
             mainTableLayoutPanel.Name = "mainTableLayoutPanel";
             // 
