@@ -147,14 +147,14 @@ namespace NorleRio.Orion.UIOperatorTablet
             int bmpWidthEnlargeFactor = 1;
             int bmpHeightEnlargeFactor = 1;
 
-            if (printer.PrinterType.IsDODPrinter()) {
+            if (printer.PrinterType != null && printer.PrinterType.IsDODPrinter()) {
                 //enlarge preview bitmap so that no blurry effect
                 bmpWidthEnlargeFactor = Host.PaintTheme.DODPrinterDotPattern.Width;
                 bmpHeightEnlargeFactor = Host.PaintTheme.DODPrinterDotPattern.Height;
                 // The enlarge factor is reduced so that width times factor stays within
                 // MAX_BITMAP_WIDTH.
                 if (bmpWidth * bmpWidthEnlargeFactor > MonoBitmapDotMatrixHelper.MAX_BITMAP_WIDTH)
-                    bmpWidthEnlargeFactor = MonoBitmapDotMatrixHelper.MAX_BITMAP_WIDTH / bmpWidth;
+                    bmpWidthEnlargeFactor = Math.Max(1, MonoBitmapDotMatrixHelper.MAX_BITMAP_WIDTH / bmpWidth);
             }
 
             if (bmpWidth > MonoBitmapDotMatrixHelper.MAX_BITMAP_WIDTH / bmpWidthEnlargeFactor) {
@@ -187,7 +187,7 @@ namespace NorleRio.Orion.UIOperatorTablet
             }
 
             MonoBitmapDotMatrixHelper.SetBitmapDataFromBytes(bmpReturn, data);
-            if (printer.PrinterType.IsDODPrinter()) {
+            if (printer.PrinterType != null && printer.PrinterType.IsDODPrinter()) {
                 DotPattern dotPatternToDraw = Host.PaintTheme.DODPrinterDotPattern;
                 if (dotPatternToDraw.Width > bmpWidthEnlargeFactor) dotPatternToDraw = DotPattern.GetDotPatternOfWidth(bmpWidthEnlargeFactor);
                 Bitmap bmpForResult = bmpReturn;
