@@ -3152,6 +3152,10 @@ namespace NorleRio.Orion.UIOperatorTablet
             // recreated.
             lock (_printerStatusList)
             {
+                foreach (PrinterStatusModel printerStatus in _printerStatusList.Values)
+                {
+                    printerStatus.Dispose();
+                }
                 _printerStatusList.Clear();
             }
 
@@ -3628,7 +3632,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                                 panel.ColumnStyles[panel.GetColumn(monitor.ChartPanel)].Width = PrintNodeMonitor.InfoTabColumnWidth * scale;       // 280 is PrintNodeMonitor.InfoTabColumWidth
                                 monitor.ChartPanel.Height = size.Height;
                             }
-                            panel.RowStyles[panel.GetRow(monitor.InfoTab)].Height -= monitor.InfoTab.TabPages[0].DisplayRectangle.Height + 2;
+                            panel.RowStyles[panel.GetRow(monitor.InfoTab)].Height = 32f * scale;
                             monitor.SetMonitorSize(size);
                         }
                         #endregion
