@@ -135,10 +135,8 @@ namespace NorleRio.Orion.UIOperatorTablet
             // handled as a command.
             if (scannedData.StartsWith(_barcodeCommandPrefix))
             {
-                // Only two characters are skipped here, whatever the length of the configured
-                // prefix, so a prefix of another length leaves part of it in, or cuts off part of,
-                // the command text.
-                string cmd = scannedData.Substring(2).Trim();
+                // The whole configured prefix is skipped here, whatever its length.
+                string cmd = scannedData.Substring(_barcodeCommandPrefix.Length).Trim();
                 if (cmd.StartsWith("data:", StringComparison.InvariantCultureIgnoreCase))
                 {
                     // A scanned data string holds the field values joined by '~', then a final
@@ -175,8 +173,12 @@ namespace NorleRio.Orion.UIOperatorTablet
                     {
                         int.TryParse(strArr[strArr.Length - 1], out qty);
                     }
-                    // A count outside the range of the control makes this assignment throw. The
-                    // qty= command below clamps its value, but this path does not.
+                    // A count outside the range of the control is clamped first, as the qty=
+                    // command below does, because the assignment would throw otherwise.
+                    if (qty > printQtyNumericUpDown.Maximum)
+                        qty = (int)printQtyNumericUpDown.Maximum;
+                    else if (qty < printQtyNumericUpDown.Minimum)
+                        qty = (int)printQtyNumericUpDown.Minimum;
                     printQtyNumericUpDown.Value = qty;
                     // Scanned data goes to the printer at once through its own job, with no need
                     // to press OK or Apply. Its result comes back through
