@@ -20,6 +20,7 @@ namespace NorleRio.Orion.UIOperatorTablet
         private int _charWidth = 0;
         private int _charHeight = 0;
         private int _printDotMatrix = 0;
+        private List<MessageModel.PrinterData.RasterModeEnum> _rasterModes = new List<MessageModel.PrinterData.RasterModeEnum>();
         #endregion
 
         #region constructor/destructor
@@ -91,7 +92,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                 // must change together.
                 _charWidth = (int)charWidthNumericUpDown.Value - 1;
                 _charHeight = (int)charHeightNumericUpDown.Value;
-                _printDotMatrix = printDotMatrixComboBox.SelectedIndex;
+                _printDotMatrix = (printDotMatrixComboBox.SelectedIndex >= 0) ? (int)_rasterModes[printDotMatrixComboBox.SelectedIndex] : -1;
             }
             catch (Exception e)
             {
@@ -156,6 +157,7 @@ namespace NorleRio.Orion.UIOperatorTablet
         private void InitializeUI()
         {
             printDotMatrixComboBox.Items.Clear();
+            _rasterModes.Clear();
             Array values = Enum.GetValues(typeof(MessageModel.PrinterData.RasterModeEnum));
             // Sorting by enum value fixes the item order, which the combo box index depends on.
             Array.Sort(values);
@@ -173,6 +175,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                 }
                 string s = MessageModel.PrinterData.GetRasterModeDispayString(v);
                 printDotMatrixComboBox.Items.Add(s);
+                _rasterModes.Add(v);
             }
 
             InitializeNumericUpDown(charWidthNumericUpDown, PrinterConfigurationHelper.CIJCharWidthValues);
@@ -197,11 +200,11 @@ namespace NorleRio.Orion.UIOperatorTablet
             // printer value of 0 shows as 1.
             GeneralUtility.SetNumericUpDownIntValue(charWidthNumericUpDown, _charWidth+1);
             GeneralUtility.SetNumericUpDownIntValue(charHeightNumericUpDown, _charHeight);
-            // The raster mode is sent and read as a plain index into the combo box, so it only
-            // matches the printer while the item order and any skipped modes in InitializeUI stay
-            // the same; an index out of range leaves nothing selected.
-            if ((_printDotMatrix >= 0) && (_printDotMatrix < printDotMatrixComboBox.Items.Count))
-                printDotMatrixComboBox.SelectedIndex = _printDotMatrix;
+            // The raster mode value is looked up among the modes listed in InitializeUI; a value
+            // that is not listed leaves nothing selected.
+            int modeIndex = _rasterModes.IndexOf((MessageModel.PrinterData.RasterModeEnum)_printDotMatrix);
+            if (modeIndex >= 0)
+                printDotMatrixComboBox.SelectedIndex = modeIndex;
             else
                 printDotMatrixComboBox.SelectedIndex = -1;
         }
