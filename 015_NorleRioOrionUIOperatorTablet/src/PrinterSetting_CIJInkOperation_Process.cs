@@ -529,6 +529,8 @@ namespace NorleRio.Orion.UIOperatorTablet
             {
                 GeneralUtility.ShowError(this, ThisUtils.GetResourceString("CIJ_INKOPERATION_ERRORMSG", job.CommandResultUIMessage), null);
                 _okToClose = true;
+                _result = ProcessCompleteTypeEnum.FAILED;
+                resultLabel.Text = ThisUtils.GetResourceString("CIJ_INKOPERATION_FAILURE");
             }
 
             _checkPressureStateJob = null;
@@ -620,6 +622,8 @@ namespace NorleRio.Orion.UIOperatorTablet
             {
                 GeneralUtility.ShowError(this, ThisUtils.GetResourceString("CIJ_INKOPERATION_ERRORMSG", job.CommandResultUIMessage), null);
                 _okToClose = true;
+                _result = ProcessCompleteTypeEnum.FAILED;
+                resultLabel.Text = ThisUtils.GetResourceString("CIJ_INKOPERATION_FAILURE");
             }
 
             // _jobWatch is not restarted here. The pressure-state job of the same pair restarts
