@@ -23,6 +23,8 @@ namespace NorleRio.Orion.UIOperatorTablet
         private bool _operationStarted = false;
         public bool OperationStarted { get { return _operationStarted; } }
 
+        private bool _closed = false;
+
         public PrinterSetting_CIJMaintenance_EmtptyTube()
         {
             InitializeComponent();
@@ -47,12 +49,13 @@ namespace NorleRio.Orion.UIOperatorTablet
 
 
         /// <summary>
-        /// When closing during a run, sends a stop without a completion handler, because the form
-        /// will no longer be there to update.
+        /// When closing during a run or while a command is pending, sends a stop without a
+        /// completion handler, because the form will no longer be there to update.
         /// </summary>
         private void PrinterSetting_CIJMaitenance_EmtptyTube_FormClosed(object sender, FormClosedEventArgs e)
         {
-            if (_status == 1)
+            _closed = true;
+            if (_status != 0)
             {
                 StopEmptyTube(false);
             }
@@ -93,6 +96,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                 if (job != null)
                 {
                     job.JobCompletedEvent -= new EventHandler(StartEmptyTubeJob_JobCompletedEvent);
+                    if (_closed) return;
 
                     // Set even when the start fails. It is only read while _status is 1.
                     _startTime = DateTime.Now;
@@ -131,6 +135,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                 if (job != null)
                 {
                     job.JobCompletedEvent -= new EventHandler(StopEmptyTubeJob_JobCompletedEvent);
+                    if (_closed) return;
 
                     if (job.Succeeded)
                     {
