@@ -116,6 +116,9 @@ namespace NorleRio.Orion.UIOperatorTablet
             this.highVoltageOffRadioButton.TabStop = true;
             this.highVoltageOffRadioButton.UseVisualStyleBackColor = true;
             this.highVoltageOffRadioButton.CheckedChanged += new System.EventHandler(this.highVoltageOnOffRadioButton_CheckedChanged);
+            this.highVoltageOffRadioButton.AutoCheck = false;
+            this.highVoltageOffRadioButton.Click += new System.EventHandler(this.onOffPairRadioButton_Click);
+            this.highVoltageOffRadioButton.CheckedChanged += new System.EventHandler(this.onOffPairRadioButton_CheckedChanged);
             // 
             // highVoltageOnRadioButton
             // 
@@ -124,6 +127,9 @@ namespace NorleRio.Orion.UIOperatorTablet
             this.highVoltageOnRadioButton.Name = "highVoltageOnRadioButton";
             this.highVoltageOnRadioButton.UseVisualStyleBackColor = true;
             this.highVoltageOnRadioButton.CheckedChanged += new System.EventHandler(this.highVoltageOnOffRadioButton_CheckedChanged);
+            this.highVoltageOnRadioButton.AutoCheck = false;
+            this.highVoltageOnRadioButton.Click += new System.EventHandler(this.onOffPairRadioButton_Click);
+            this.highVoltageOnRadioButton.CheckedChanged += new System.EventHandler(this.onOffPairRadioButton_CheckedChanged);
             // 
             // printheadHeaterOffRadioButton
             // 
@@ -134,6 +140,9 @@ namespace NorleRio.Orion.UIOperatorTablet
             this.printheadHeaterOffRadioButton.TabStop = true;
             this.printheadHeaterOffRadioButton.UseVisualStyleBackColor = true;
             this.printheadHeaterOffRadioButton.CheckedChanged += new System.EventHandler(this.printheadHeaterOnOffRadioButton_CheckedChanged);
+            this.printheadHeaterOffRadioButton.AutoCheck = false;
+            this.printheadHeaterOffRadioButton.Click += new System.EventHandler(this.onOffPairRadioButton_Click);
+            this.printheadHeaterOffRadioButton.CheckedChanged += new System.EventHandler(this.onOffPairRadioButton_CheckedChanged);
             // 
             // printheadHeaterOnRadioButton
             // 
@@ -142,6 +151,9 @@ namespace NorleRio.Orion.UIOperatorTablet
             this.printheadHeaterOnRadioButton.Name = "printheadHeaterOnRadioButton";
             this.printheadHeaterOnRadioButton.UseVisualStyleBackColor = true;
             this.printheadHeaterOnRadioButton.CheckedChanged += new System.EventHandler(this.printheadHeaterOnOffRadioButton_CheckedChanged);
+            this.printheadHeaterOnRadioButton.AutoCheck = false;
+            this.printheadHeaterOnRadioButton.Click += new System.EventHandler(this.onOffPairRadioButton_Click);
+            this.printheadHeaterOnRadioButton.CheckedChanged += new System.EventHandler(this.onOffPairRadioButton_CheckedChanged);
             // 
             // printheadHeaterLabel
             // 
@@ -197,6 +209,21 @@ namespace NorleRio.Orion.UIOperatorTablet
         }
 
         #endregion
+
+        private void onOffPairRadioButton_Click(object sender, System.EventArgs e)
+        {
+            ((System.Windows.Forms.RadioButton)sender).Checked = true;
+        }
+
+        private void onOffPairRadioButton_CheckedChanged(object sender, System.EventArgs e)
+        {
+            System.Windows.Forms.RadioButton button = (System.Windows.Forms.RadioButton)sender;
+            if (!button.Checked) return;
+            if (button == this.highVoltageOffRadioButton) this.highVoltageOnRadioButton.Checked = false;
+            else if (button == this.highVoltageOnRadioButton) this.highVoltageOffRadioButton.Checked = false;
+            else if (button == this.printheadHeaterOffRadioButton) this.printheadHeaterOnRadioButton.Checked = false;
+            else if (button == this.printheadHeaterOnRadioButton) this.printheadHeaterOffRadioButton.Checked = false;
+        }
 
         private System.Windows.Forms.NumericUpDown modulationNumericUpDown;
         private System.Windows.Forms.Label modulationLabel;
