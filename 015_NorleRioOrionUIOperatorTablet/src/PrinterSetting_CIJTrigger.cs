@@ -201,7 +201,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                 {
                     GeneralUtility.ShowError(this, ex.Message, null);
                 }
-                return true;
+                return false;
             }
             return true;
         }
