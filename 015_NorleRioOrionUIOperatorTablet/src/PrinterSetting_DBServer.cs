@@ -205,7 +205,7 @@ namespace NorleRio.Orion.UIOperatorTablet
 
             //Delay time of operations executing after restart remote server mode
             job = new PrinterConnectionModel.PrinterJob(PrinterJobTypeEnum.CustomizeRestartRemoteDelay,
-                jobList.Count - 1, null);
+                jobList.Count, null);
             // The delay job goes first and carries the count of jobs that follow it. With mode on
             // that is 6 (five settings plus the mode job), with mode off it is 1, since only the
             // mode job is queued. Add or remove a set job above and this count changes with it.
