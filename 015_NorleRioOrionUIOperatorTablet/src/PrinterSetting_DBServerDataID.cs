@@ -89,6 +89,7 @@ namespace NorleRio.Orion.UIOperatorTablet
             // 
             resources.ApplyResources(this.dataIDTextBox, "dataIDTextBox");
             this.dataIDTextBox.Name = "dataIDTextBox";
+            this.dataIDTextBox.TextChanged += new System.EventHandler(this.dataIDTextBox_TextChanged);
             // 
             // serverLabel
             // 
@@ -221,7 +222,9 @@ namespace NorleRio.Orion.UIOperatorTablet
             //use global variable (_requestDone) instead of local variable since local variable is not BindingFlags.Public | BindingFlags.NonPublic
             //Then I need pass the event to worker ... I don't want. Dec2012x
 
-            _requestDoneSignal.WaitOne();
+            ParentForm.Enabled = false;
+            while (!_requestDoneSignal.WaitOne(100)) Application.DoEvents();
+            ParentForm.Enabled = true;
 #endregion //<<--- BackgroundWorker --->>
 
             this.Cursor = Cursors.Default;
@@ -638,6 +641,12 @@ namespace NorleRio.Orion.UIOperatorTablet
             dataIDTextBox.Enabled = !_autoApply;
 
             //Dec2012x (Now it has new design, the Grid Panel an be updated afterwards
+            applyButton.Enabled = _remoteServerModeOn && !_autoApply && !string.IsNullOrEmpty(_dataID);
+        }
+
+        private void dataIDTextBox_TextChanged(object sender, EventArgs e)
+        {
+            _dataID = dataIDTextBox.Text;
             applyButton.Enabled = _remoteServerModeOn && !_autoApply && !string.IsNullOrEmpty(_dataID);
         }
 
