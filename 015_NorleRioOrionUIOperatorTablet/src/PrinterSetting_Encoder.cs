@@ -283,7 +283,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                 int minValue, maxValue, defValue;
                 // For DOD printers the divider range runs from the computed divider up to four
                 // times it. A computed 5, for example, allows 5..20 with a default of 5.
-                CalculateDODPrinterEncoderDividerRange(_printheadType.DpiY, out minValue, out maxValue, out defValue);
+                CalculateDODPrinterEncoderDividerRange(_printheadType.DpiX, out minValue, out maxValue, out defValue);
                 encoderDividerNumericUpDown.Minimum = minValue;
                 encoderDividerNumericUpDown.Maximum = maxValue;
                 encoderDividerNumericUpDown.Value = defValue;
