@@ -317,6 +317,11 @@ namespace NorleRio.Orion.UIOperatorTablet
 		public override bool GetUIData(bool prompt)
 		{
 			double dpi = _printer.Printheads[0].GetPrintheadType().DpiX;
+			if (_encoderDivider != 0)
+			{
+				dpi = PrinterConfigurationHelper.CalculateDPI(_printer.Printheads[0].GetPrintheadType(), _encoderDivider);
+			}
+			dpi = Math.Round(dpi, 0);
 
 			for (int i = 0; i < _delays.Length; i++)
 			{
@@ -476,8 +481,8 @@ namespace NorleRio.Orion.UIOperatorTablet
 			// value already set on head 2.
 			for (int i = _delays.Length - 1; i >= 0; i--)
 			{
-				// The divisor is rounded to a whole dpi, while GetUIData uses the unrounded
-				// nominal dpi. The encoder-based dpi is used only when displaying.
+				// The divisor is rounded to a whole dpi, and GetUIData uses the same rounded
+				// dpi when converting back.
 				headDelayMeasureUnitControls[i].InchesValue = (_delays[i] / Math.Round(displayedDPI, 0));
 			}
 		}
