@@ -203,7 +203,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                             // The head count is the number of space-separated tokens, so "L R L"
                             // gives 3.
                             string[] directions = printDirection.Split(' ');
-                            if (directions != null) _headCountFromDirection = directions.Length;
+                            if (directions != null) _headCountFromDirection = Math.Min(directions.Length, _printheadEnabled.Length);
                         }
                         // Falls back to the printer model's head count when no count was obtained.
                         if(_headCountFromDirection == 0)
