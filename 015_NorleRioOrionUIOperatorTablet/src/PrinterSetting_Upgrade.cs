@@ -212,14 +212,14 @@ namespace NorleRio.Orion.UIOperatorTablet
 			string dependent = versionData.Dependent;
 			if (!string.IsNullOrEmpty(dependent))
 			{
-				string dependentVersion = dependent.Trim();
+				string dependentVersion = dependent.Trim().TrimEnd(' ', '-', '_');
 				// Only the text after the last space, dash or underscore is kept as the required
-				// version, so "Main-2.4" requires "2.4". Trim runs before the search but the
-				// substring is taken from the untrimmed value.
-				int pos = dependent.LastIndexOfAny(new char[] { ' ', '-', '_' });
+				// version, so "Main-2.4" requires "2.4". Trailing spaces and separators are removed
+				// before the search, and the substring is taken from the trimmed value.
+				int pos = dependentVersion.LastIndexOfAny(new char[] { ' ', '-', '_' });
 				if (pos >= 0)
 				{
-					dependentVersion = dependent.Substring(pos + 1).Trim();
+					dependentVersion = dependentVersion.Substring(pos + 1).Trim();
 				}
 
 				if (!string.IsNullOrEmpty(dependentVersion))
