@@ -109,7 +109,8 @@ namespace NorleRio.Orion.UIOperatorTablet
 
             PrinterJob setPrintParamsJob;
             PropertyList paramList = new PropertyList();
-            // Only the meter factor, divider and speed are written by this job.
+            // The encoder state, meter factor, divider and speed are written by this job.
+            paramList.SetProperty(PARAM_ENCODER, _encoderOn ? 1 : 0);
             paramList.SetProperty(PARAM_METERFACTOR, _meterFactor);
             paramList.SetProperty(PARAM_ENCODERDIVIDER, _encoderDivider);
             paramList.SetProperty(PARAM_PRINTSPEED, _printSpeed);
