@@ -196,7 +196,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                 }
             }
 
-            return true;
+            return false;
         }
 
         #endregion
