@@ -42,13 +42,13 @@ namespace NorleRio.Orion.UIOperatorTablet
         protected override bool ProcessBarcodeScannedData(string scannedData)
         {
             // The prefix is read from settings the first time a scan arrives. If the setting is
-            // empty, it is read again on every scan. StartsWith with an empty prefix matches any
-            // data, so every scan is then treated as a command.
+            // empty, it is read again on every scan. An empty prefix means no scan is treated as a
+            // command.
             if (String.IsNullOrEmpty(_barcodeCommandPrefix))
                 _barcodeCommandPrefix = Host.Settings.BarcodeCommandPrefix;
 
             bool triggered = true;
-            if (scannedData.StartsWith(_barcodeCommandPrefix))
+            if (!String.IsNullOrEmpty(_barcodeCommandPrefix) && scannedData.StartsWith(_barcodeCommandPrefix))
             {
                 String barcodeCommand = scannedData.Substring(_barcodeCommandPrefix.Length).Trim();
                 if (barcodeCommand.Equals("ok", StringComparison.OrdinalIgnoreCase))
