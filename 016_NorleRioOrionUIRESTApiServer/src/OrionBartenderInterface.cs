@@ -22,6 +22,7 @@ namespace NorleRio.Orion.UIRESTApiServer
     {
         private static PrintNodeModel _lastPrintNode;
         private static bool _lastMessageReady;
+        private static readonly object _lastMessageLock = new object();
         private static RESTApiServerForm m;
         private static RESTApiServer n;
 
@@ -55,27 +56,32 @@ namespace NorleRio.Orion.UIRESTApiServer
                 // _lastPrintNode, _lastMessageReady and _variableToAutoDataDict are single static
                 // values shared by all stations. Variable data is accepted only for the station
                 // that received the most recent template.
-                if (_lastPrintNode == null)
+                IDictionary<PrinterModel, List<VariableToAutoData>> variableToAutoDataDict;
+                lock (_lastMessageLock)
                 {
-                    throw new Exception(string.Format("ERROR: No message created and sent to printer yet. Data ignored."));
-                }
+                    if (_lastPrintNode == null)
+                    {
+                        throw new Exception(string.Format("ERROR: No message created and sent to printer yet. Data ignored."));
+                    }
 
-                if (_lastPrintNode != targetPrintNode)
-                {
-                    throw new Exception(string.Format("ERROR: Data target print station \"{0}\" should be same as the one used to create last message \"{1}\" - id={2}",
-                        targetPrintNode.Name, _lastPrintNode.Name, id));
-                }
+                    if (_lastPrintNode != targetPrintNode)
+                    {
+                        throw new Exception(string.Format("ERROR: Data target print station \"{0}\" should be same as the one used to create last message \"{1}\" - id={2}",
+                            targetPrintNode.Name, _lastPrintNode.Name, id));
+                    }
 
-                if (!_lastMessageReady)
-                {
-                    throw new Exception("ERROR: Failed to generate message or message failed to send to printer.");
-                }
+                    if (!_lastMessageReady)
+                    {
+                        throw new Exception("ERROR: Failed to generate message or message failed to send to printer.");
+                    }
 
-                // The mapping comes from the last template. It stays empty when that template had
-                // no dynamic text or barcode objects.
-                if (_variableToAutoDataDict == null || _variableToAutoDataDict.Count == 0)
-                {
-                    throw new Exception("ERROR: No auto data defined in last message.");
+                    // The mapping comes from the last template. It stays empty when that template had
+                    // no dynamic text or barcode objects.
+                    if (_variableToAutoDataDict == null || _variableToAutoDataDict.Count == 0)
+                    {
+                        throw new Exception("ERROR: No auto data defined in last message.");
+                    }
+                    variableToAutoDataDict = _variableToAutoDataDict;
                 }
                 OBVariableDataRequest varData = null;
                 try
@@ -99,7 +105,7 @@ namespace NorleRio.Orion.UIRESTApiServer
                 List<PrinterModel> printerList = new List<PrinterModel>();
                 // Every printer in the mapping gets a list up front, so each one is passed to the
                 // send step even when no sequence carries data.
-                foreach(KeyValuePair<PrinterModel, List<VariableToAutoData>> kvp in _variableToAutoDataDict)
+                foreach(KeyValuePair<PrinterModel, List<VariableToAutoData>> kvp in variableToAutoDataDict)
                 {
                     printerList.Add(kvp.Key);
                     autoDataSeqDict.Add(kvp.Key, new List<AutoDataSequence>());
@@ -112,7 +118,7 @@ namespace NorleRio.Orion.UIRESTApiServer
                     // any printer.
                     if (seq.ObjectData.Count > 0)
                     {
-                        foreach (KeyValuePair<PrinterModel, List<VariableToAutoData>> kvp in _variableToAutoDataDict)
+                        foreach (KeyValuePair<PrinterModel, List<VariableToAutoData>> kvp in variableToAutoDataDict)
                         {
                             List<VariableToAutoData> vtaList = kvp.Value;
                             List<AutoDataSequence> autoDataSeq = autoDataSeqDict[kvp.Key];
@@ -304,8 +310,11 @@ namespace NorleRio.Orion.UIRESTApiServer
                 // The station is marked as last target and not ready before parsing. This way any
                 // failure below leaves variable data for it rejected, and a template sent to
                 // another station also blocks data aimed at the previous station.
-                _lastPrintNode = targetPrintNode;
-                _lastMessageReady = false;
+                lock (_lastMessageLock)
+                {
+                    _lastPrintNode = targetPrintNode;
+                    _lastMessageReady = false;
+                }
                 // convert Bartender template to Orion message
                 OBTemplateRequest template = null;
                 try
@@ -328,7 +337,11 @@ namespace NorleRio.Orion.UIRESTApiServer
                 MessageModel message = CreateMessageFile(index, targetPrintNode, template, vtaList, tempFolder);
                 // The mapping is replaced only after the whole message has been built. If the
                 // build fails, the older mapping stays, but _lastMessageReady stays false.
-                _variableToAutoDataDict = vtaList;
+                lock (_lastMessageLock)
+                {
+                    if (_lastPrintNode == targetPrintNode)
+                        _variableToAutoDataDict = vtaList;
+                }
 
                 // The message file lives in the temp folder that the finally block deletes.
                 // Saving, the audit copy and preparing the printer files must all happen before
@@ -353,7 +366,11 @@ namespace NorleRio.Orion.UIRESTApiServer
                 HostServer.SendMessageToPrinters(index, printerMessageFiles);
 
                 // set flag for auto data
-                _lastMessageReady = true;
+                lock (_lastMessageLock)
+                {
+                    if (_lastPrintNode == targetPrintNode)
+                        _lastMessageReady = true;
+                }
 
                 statusCode = HttpStatusCode.OK;
                 result = "Request processed successfully.";
@@ -366,7 +383,11 @@ namespace NorleRio.Orion.UIRESTApiServer
                 HostServer.PublishProgressInfo(index, ex.Message, Color.Red, true, 0, 2);
                 // Any failure, including one during sending, leaves the station unable to take
                 // variable data until a template succeeds.
-                _lastMessageReady = false;
+                lock (_lastMessageLock)
+                {
+                    if (_lastPrintNode == targetPrintNode)
+                        _lastMessageReady = false;
+                }
             }
             finally
             {
@@ -503,9 +524,8 @@ namespace NorleRio.Orion.UIRESTApiServer
                 case "mm":
                 case "mms":
                 case "millimeter":
-                    // Rounded to 3 places: 1/25.4 becomes 0.039, so 100 mm gives 3.9 inches rather
-                    // than 3.937.
-                    unitConvertFactor = (float)Math.Round(1 / (2.54 * 10), 3);
+                    // 1 mm is 1/25.4 inch, so 100 mm gives about 3.937 inches.
+                    unitConvertFactor = (float)(1 / (2.54 * 10));
                     break;
                 default:
                     unitConvertFactor = 1.0f;
