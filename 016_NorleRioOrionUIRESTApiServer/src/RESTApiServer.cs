@@ -351,6 +351,7 @@ namespace NorleRio.Orion.UIRESTApiServer
                 // Blocks until every listed printer is free, for at most about 15 seconds, else
                 // throws.
                 _multiPrinterCommLock.SetInProcessFlagForPrinters(clientIndex, printerIds);
+                for (int k = 0; k < bSetInProcessFlagFlags.Length; k++) bSetInProcessFlagFlags[k] = true;
                 // lastJobs[i] lines up with printerIds[i]; the wait below pairs them by position.
                 PrinterConnectionModel.PrinterJob[] lastJobs = new PrinterConnectionModel.PrinterJob[printerMessageFilesList.Count];
                 
@@ -625,6 +626,7 @@ namespace NorleRio.Orion.UIRESTApiServer
             try
             {
                 _multiPrinterCommLock.SetInProcessFlagForPrinters(clientIndex, printerIds);
+                for (int k = 0; k < bSetInProcessFlagFlags.Length; k++) bSetInProcessFlagFlags[k] = true;
                 PrinterConnectionModel.PrinterJob[] lastJobs = new PrinterConnectionModel.PrinterJob[printerAutoData.Count];
 
                 // the code following are to send auto data to each printer
@@ -782,6 +784,7 @@ namespace NorleRio.Orion.UIRESTApiServer
                         printerIds.Add(p.Key.Id);
                     }
                     _multiPrinterCommLock.SetInProcessFlagForPrinters(clientIndex, printerIds);
+                    for (int k = 0; k < printerIds.Count; k++) bSetInProcessFlagFlags[k] = true;
 
                     // Sized by the input count, which can exceed printerIds. The wait only reads
                     // the first printerIds.Count slots.
@@ -1009,8 +1012,8 @@ namespace NorleRio.Orion.UIRESTApiServer
 
             /// <summary>
             /// Polls every 500 ms until every printer is acquired, throwing after about 15 seconds
-            /// or when the server stops. Printers acquired before a throw stay in the table until
-            /// removed or until their entry times out.
+            /// or when the server stops. On timeout, printers already acquired are released before
+            /// the throw.
             /// </summary>
             public bool SetInProcessFlagForPrinters(long clientIndex, IList<string> printerIds)
             {
@@ -1049,6 +1052,10 @@ namespace NorleRio.Orion.UIRESTApiServer
                                     if(busyList.Length > 0) busyList.Append(",");
                                     busyList.Append(printerIds[i]);
                                 }
+                            }
+                            for (int i = 0; i < setFlags.Length; i++)
+                            {
+                                if (setFlags[i]) RemovePrinterFromInProcessList(printerIds[i]);
                             }
                             string error = String.Format("Printer {0} still in other message sending process... request aborted.", busyList.ToString());
                             _server.PublishProgressInfo(clientIndex, error, System.Drawing.Color.Red, true, 0, 1);
