@@ -425,7 +425,7 @@ namespace NorleRio.Orion.UIRESTApiServer
                     log2 = GeneralUtility.Left(log, 1530) + Environment.NewLine + "..." + Environment.NewLine + Environment.NewLine + log.Substring(log.Length - 512);
                 }
 
-                serverLogRichTextBox.SelectedText = String.Format("{0}{1}", ts, log2);
+                serverLogRichTextBox.SelectedText = String.Format("{0}{1}{2}", ts, log2, Environment.NewLine);
 
                 serverLogRichTextBox.ScrollToCaret();
                 serverLogRichTextBox.SelectionIndent = 0;
