@@ -55,14 +55,15 @@ namespace NorleRio.Orion.Communication
 
             int n = GetIntParameter(int.MinValue);
             // A parameter of zero keeps the Id-based fallback. Any other value, including a
-            // non-numeric one (int.MinValue), replaces it with the looked-up text.
+            // non-numeric one (int.MinValue), replaces it with the looked-up text where one is found.
             if (n != 0)
             {
-                Description = GetAlarmLogResourceString(resourcePrefixForDescription);
-                Name        = GetAlarmLogResourceString(resourcePrefixForName);
+                string description = GetAlarmLogResourceString(resourcePrefixForDescription);
+                string name        = GetAlarmLogResourceString(resourcePrefixForName);
+                if (!string.IsNullOrEmpty(description)) Description = description;
                 // An empty name falls back to the description.
-                if (!string.IsNullOrEmpty(Name)) { }
-                else Name    = Description;
+                if (!string.IsNullOrEmpty(name)) Name = name;
+                else if (!string.IsNullOrEmpty(description)) Name = description;
             }
         }
     }
