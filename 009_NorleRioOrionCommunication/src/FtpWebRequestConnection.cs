@@ -633,10 +633,9 @@ namespace NorleRio.Orion.Communication
                     total += bytes;
                 }
 
-                // GetBuffer returns the whole internal buffer, which can be longer than the data
-                // written, so the returned array may end in extra zero bytes beyond the file
+                // ToArray copies only the bytes written, so the returned array matches the file
                 // length.
-                buf = ofs.GetBuffer();   // 2/23/2018: GetBuffer always returns an array of bytes including excessive bytes (Position > length). 
+                buf = ofs.ToArray();   // 2/23/2018: GetBuffer always returns an array of bytes including excessive bytes (Position > length). 
 
                 ofs.Close();
                 ofs.Dispose();
