@@ -598,6 +598,7 @@ namespace NorleRio.PrintMonitor.Communication
             if (tcpClient == null) return;
 
             var dataBytes = new byte[512];
+            int pending = 0;
 
             while (!worker.CancellationPending && tcpClient.Connected)
             {
@@ -624,8 +625,9 @@ namespace NorleRio.PrintMonitor.Communication
                         // why using UtcNow instead of Now? beginning of the new DST period throws off client side tick counter
                         var tick = DateTime.UtcNow.Ticks;
 
-                        Array.Clear(dataBytes, 0, dataBytes.Length);
-                        int totalCount = 0;
+                        Array.Clear(dataBytes, pending, dataBytes.Length - pending);
+                        int totalCount = pending;
+                        pending = 0;
                         try
                         {
                             while (dataLength > 0)
@@ -641,7 +643,7 @@ namespace NorleRio.PrintMonitor.Communication
                                     dataBytes = tempBytes;
                                 }
 
-                                int count = _tcpClientStream.Read(dataBytes, totalCount, tcpClient.Available);
+                                int count = _tcpClientStream.Read(dataBytes, totalCount, dataLength);
                                 totalCount += count;
 
                                 dataLength = tcpClient.Available;
@@ -661,6 +663,14 @@ namespace NorleRio.PrintMonitor.Communication
                                 {
                                     lineEnd++;
                                     if (dataBytes[lineEnd - 1] == 0x0A && (lineEnd == totalCount || (dataBytes[lineEnd] != 0x0A && dataBytes[lineEnd] != 0x0D))) break;
+                                }
+
+                                // keep a trailing line without any line feed for the next read
+                                if (lineEnd > lineStart && Array.IndexOf(dataBytes, (byte)0x0A, lineStart, lineEnd - lineStart) < 0)
+                                {
+                                    pending = lineEnd - lineStart;
+                                    Array.Copy(dataBytes, lineStart, dataBytes, 0, pending);
+                                    break;
                                 }
 
                                 if (lineEnd > lineStart)
@@ -723,6 +733,9 @@ namespace NorleRio.PrintMonitor.Communication
         /// </summary>
         void _checkPrintAckDataWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            // A worker of an earlier connection leaves the current connection and its worker alone.
+            if (sender != _checkPrintAckDataWorker) return;
+
             try
             {
                 var err = e.Result as Exception;
