@@ -1143,7 +1143,7 @@ namespace NorleRio.PrintMonitor.Communication
                         output = output.Substring(2);
                     }
 
-                    productCount = System.Convert.ToInt64(output.Substring(2), 16); //base 16
+                    productCount = System.Convert.ToInt64(output, 16); //base 16
                 }
                 catch
                 {
