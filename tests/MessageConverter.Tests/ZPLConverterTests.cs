@@ -123,6 +123,45 @@ namespace NorleRio.Orion.MessageConverter.Tests
         }
 
         [Fact]
+        public void ASerialFieldKeepsTheDataLeftOfItsMaskAndAFieldNumberTakesItsName()
+        {
+            // ^SF masks the ^FD data from the right: "LOT" stays text before the counter made of "0001".
+            // ^FN in its documented form "number,name".
+            ZPLMessageConverter converter = new ZPLMessageConverter();
+            string logFile;
+            MessageModel message = Convert(converter,
+                "^XA^FO10,10^A0N,30,30^FDLOT0001^SFdddd,1^FS^FO10,60^A0N,30,30^FN7,Lot^FS^XZ", out logFile);
+
+            Assert.DoesNotContain(converter.ConvertErrors, e => e.ErrorType == ConvertErrorModel.ConvertErrorTypeEnum.Error);
+            List<ElementModel> elements = Elements(message);
+            CounterElementModel counter = elements.OfType<CounterElementModel>().Single();
+            Assert.Equal(new long[] { 1, 1 }, new[] { counter.Current, counter.Step });
+            Assert.Equal("LOT" + counter.GetEmbeddedElementIdString(), elements.Single(e => e.Location.Y == 10 && !(e is CounterElementModel)).Data);
+
+            ElementModel field = elements.Single(e => e.ElementType == ElementTypeEnum.AutoData);
+            Assert.Equal(7, field.AutoDataIndex);
+            Assert.Equal("Lot", field.Name);
+            message.Close();
+        }
+
+        [Fact]
+        public void ADataMatrixWithItsDefaultsAndASerialFieldAfterAnEmptyDataFieldAreConverted()
+        {
+            ZPLMessageConverter converter = new ZPLMessageConverter();
+            string logFile;
+            MessageModel message = Convert(converter, "^XA^FO10,10^BXN^FDAB12^FS^FO10,80^A0N,30,30^FD^SFdddd,1^FS^XZ", out logFile);
+
+            Assert.NotNull(message);
+            BarcodeElementModel barcode = Elements(message).OfType<BarcodeElementModel>().Single();
+            Assert.Equal(BarcodeSymbologyEnum.DataMatrix, barcode.BarcodeSymbology);
+            Assert.Equal("AB12", barcode.Data);
+            // the serial field has nothing to count: reported, no counter made
+            Assert.Contains(converter.ConvertErrors, e => e.ErrorType == ConvertErrorModel.ConvertErrorTypeEnum.Error && e.Message.EndsWith("^SFdddd,1"));
+            Assert.Empty(Elements(message).OfType<CounterElementModel>());
+            message.Close();
+        }
+
+        [Fact]
         public void CompressedGraphicFieldDataIsDecodedRowByRow()
         {
             // ^GF ASCII hex, 2 bytes a row: "HF00" = FF00 ('H' repeats F twice), ':' repeats that
