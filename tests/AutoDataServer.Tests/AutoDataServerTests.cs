@@ -190,5 +190,37 @@ namespace NorleRio.Orion.Server.Tests
             Assert.Equal(3, _f.Received("D").Count - sent);
             _f.Run(() => form.Close());
         }
+
+        [Fact]
+        public void ClosingTheWindowOfARunningServerKeepsTheUnsentRecordsForTheNextStart()
+        {
+            AutoDataServerForm form = OpenServer();
+            AutoDataServerSetting setting = _f.Run(() => ServerHostFixture.Field<AutoDataServerSetting>(form, "_setting"));
+            // No acknowledgement, 10 s between records: the server waits between its steps.
+            _f.Run(() =>
+            {
+                setting.WaitForAckBeforeSendingNextRecord = false;
+                setting.DelayAfterSendingRecordStatus = true;
+                setting.DelayAfterSendingRecordValue = 10000;
+            });
+            try
+            {
+                int sent = _f.Received("D").Count;
+                _f.Press(form, "button_StartServer");
+                Assert.True(ServerHostFixture.WaitFor(() => _f.Received("D").Count > sent), "no record sent");
+                System.Threading.Thread.Sleep(1000);
+
+                // Closed by the user, "stop the server?" - Yes: the step that stops the server keeps the records not
+                // yet confirmed (the last one at least) in the history file before the window closes.
+                _f.Run(() => form.Close());
+                Assert.True(ServerHostFixture.WaitFor(() => _f.Run(() => form.IsDisposed)), "window not closed");
+                _f.Run(() => setting.LoadDatabaseHistoryFile());
+                Assert.EndsWith("3", setting.RemainingSelectedRecords);
+            }
+            finally
+            {
+                _f.PrinterCommands("D_CLEAR_ADQ_");
+            }
+        }
     }
 }
