@@ -3,10 +3,12 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using NorleRio.Orion.Model;
+using NorleRio.Orion.Utility;
 using Xunit;
 
 namespace NorleRio.Orion.UIDbMessageServer.Tests
@@ -130,6 +132,85 @@ namespace NorleRio.Orion.UIDbMessageServer.Tests
             DatabaseServerSetting saved = new DatabaseServerSetting();
             saved.InitializeServer(_fx.Setting.ServerFolder);
             Assert.Equal(new object[] { _fx.Setting.TcpPort, 46818, "239.77.69.66", "id" }, new object[] { saved.TcpPort, saved.MulticastGroupPort, saved.MulticastGroupIP, saved.IdColumn });
+        }
+
+        /// <summary>
+        /// The data ID mapping dialog on a data ID whose mapping stands only among the old ones (kept while the row was
+        /// gone from the table): the row shows that message again, and OK keeps the mapping.
+        /// </summary>
+        [Fact]
+        public void TheMappingDialogShowsAnOldMappingOfADataIdAgainAndOkKeepsIt()
+        {
+            string mapping = _fx.Station.Id + "\\" + DbServerFixture.Template;
+            XmlSetting old = new XmlSetting();
+            old.Id = "Mapper";
+            old.AddItem("General").SetProperty("1002", mapping);
+            old.Save(_fx.Setting.ServerFolder + DataIdMessageMapperForm.SETTINGFILE_DATAIDMESSAGE_OBSOLETE);
+            DBServerForm form = _fx.OpenServerForm();
+            try
+            {
+                _fx.Run(() =>
+                {
+                    System.Windows.Forms.Timer driver = new System.Windows.Forms.Timer { Interval = 100 };
+                    driver.Tick += (s, e) =>
+                    {
+                        DataIdMessageMapperForm dialog = Application.OpenForms.OfType<DataIdMessageMapperForm>().FirstOrDefault(f => f.Visible);
+                        if (dialog == null || Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm")) return;
+                        driver.Stop();
+                        DbServerFixture.Field<Button>(dialog, "okButton").PerformClick();
+                        if (dialog.DialogResult != DialogResult.OK) dialog.DialogResult = DialogResult.Cancel;
+                    };
+                    driver.Start();
+                    DbServerFixture.Field<Button>(form, "dataIdMessageMapButton").PerformClick();
+                    form.Close();
+                });
+
+                DatabaseServerSetting saved = new DatabaseServerSetting();
+                saved.InitializeServer(_fx.Setting.ServerFolder);
+                saved.LoadDataIdMessageMapper();
+                Assert.Equal(mapping, saved.DataIdMessageMapper.GetProperty("1002", string.Empty));
+            }
+            finally
+            {
+                foreach (string file in Directory.GetFiles(_fx.Setting.ServerFolder, "DataIdMessage*"))
+                    File.Delete(file);
+            }
+        }
+
+        /// <summary>
+        /// Messages pushed to a printer: the data ID the user picks stays picked when a filter is applied, and OK
+        /// hands it on.
+        /// </summary>
+        [Fact]
+        public void ThePickedDataIdStaysPickedThroughTheFilter()
+        {
+            DBServerForm form = _fx.OpenServerForm();
+            object[] picked = null;
+            _fx.Run(() =>
+            {
+                System.Windows.Forms.Timer driver = new System.Windows.Forms.Timer { Interval = 100 };
+                driver.Tick += (s, e) =>
+                {
+                    DBDataIdSelectorForm dialog = Application.OpenForms.OfType<DBDataIdSelectorForm>().FirstOrDefault(f => f.Visible);
+                    if (dialog == null || Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == "MessageBoxForm")) return;
+                    ListView ids = DbServerFixture.Field<ListView>(dialog, "dataIdListView");
+                    if (ids.Items.Count == 0) return;
+                    driver.Stop();
+                    ids.Items.Cast<ListViewItem>().Single(item => item.Text == "1002").Selected = true;
+                    DbServerFixture.Field<TextBox>(dialog, "filterTextBox").Text = "100*";
+                    DbServerFixture.Field<Button>(dialog, "applyFilterButton").PerformClick();
+                    DbServerFixture.Field<Button>(dialog, "okButton").PerformClick();
+                    if (dialog.DialogResult == DialogResult.OK) picked = (object[])dialog.GetData();
+                    else dialog.DialogResult = DialogResult.Cancel;
+                };
+                driver.Start();
+                form.GetType().GetMethod("SendMessages", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(form, new object[] { Host.PrinterManagerInstance.GetItem(DbServerFixture.Serial) });
+                form.Close();
+            });
+
+            Assert.NotNull(picked);
+            Assert.Equal(new[] { "1002" }, (System.Collections.Generic.IList<string>)picked[0]);
         }
 
         [Fact]
