@@ -7,6 +7,8 @@ using NorleRio.Orion.Model;
 using NorleRio.Orion.UI;
 using MessageEditorContainerForm = NorleRio.Orion.UIMessageEditor.MessageEditorContainerForm;
 using MessageNameEditorForm = NorleRio.Orion.UIMessageEditor.MessageNameEditorForm;
+using ElementPropertyChildFormBase = NorleRio.Orion.UIMessageEditor.ElementPropertyChildFormBase;
+using ElementPropertyDateTimeChildForm = NorleRio.Orion.UIMessageEditor.ElementPropertyDateTimeChildForm;
 using Xunit;
 
 namespace NorleRio.Orion.UIOperatorTablet.Tests
@@ -159,6 +161,53 @@ namespace NorleRio.Orion.UIOperatorTablet.Tests
                 editor.Close();
             });
             Assert.True(TabletFixture.MessageHolds(onPrinter, "EDITED 456"));
+            _f.CloseTablet(tablet);
+        }
+
+        /// <summary>
+        /// A date element with a month offset: the day the user picks in the day offset's calendar of its property
+        /// dialog is the date printed (today plus the day offset, then the month offset).
+        /// </summary>
+        [Fact]
+        public void DateElementPrintsTheDayPickedInItsPropertiesBesideAMonthOffset()
+        {
+            object ribbon = _f.Run(() => TabletFixture.Field<object>(new MainForm(), "mainRibbon"));
+            OperatorTabletForm tablet = _f.OpenTablet(TabletFixture.CoPilotSerial, ribbon);
+            _f.Press(() => TabletFixture.Call(tablet, "newMessageToolStripMenuItem_Click", null, EventArgs.Empty));
+            MessageNameEditorForm name = _f.WaitForm<MessageNameEditorForm>();
+            _f.Run(() =>
+            {
+                TabletFixture.Field<TextBox>(name, "messageNameTextBox").Text = "Dated";
+                TabletFixture.Call(name, "okButton_Click", null, EventArgs.Empty);
+            });
+            MessageEditorContainerForm editor = _f.WaitForm<MessageEditorContainerForm>();
+            DatetimeElementModel date = null;
+            ElementPropertyDateTimeChildForm page = _f.Run(() =>
+            {
+                TabletFixture.Call(editor, "ribbonButton_Element_Date_Click", null, EventArgs.Empty);
+                date = (DatetimeElementModel)TabletFixture.Field<MessageEditorForm>(editor, "_editor").GetActiveElement();
+                TabletFixture.Call(editor, "ribbonButton_ElementProperties_Click", null, EventArgs.Empty);
+                ElementPropertyDateTimeChildForm datePage = TabletFixture.Field<System.Collections.Generic.IList<ElementPropertyChildFormBase>>(
+                    TabletFixture.Field<Form>(editor, "_elementPropContainer"), "_propertyPages").OfType<ElementPropertyDateTimeChildForm>().Single();
+                TabletFixture.Field<NumericUpDown>(datePage, "monthOffsetNumericUpDown").Value = 1;
+                return datePage;
+            });
+            DateTime picked = DateTime.Today.AddDays(10).AddMonths(1);
+            _f.Press(() => TabletFixture.Call(page, "dayOffsetButton_Click", null, EventArgs.Empty));
+            CalendarDateForm calendar = _f.WaitForm<CalendarDateForm>();
+            _f.Run(() =>
+            {
+                calendar.SetData(picked);
+                TabletFixture.Call(calendar, "okButton_Click", null, EventArgs.Empty);
+            });
+            _f.WaitUntil(() => !calendar.Visible, "the calendar closed");
+
+            Assert.Equal(picked, _f.Run(() => DateTime.Today.AddDays(date.Offset).AddMonths(date.MonthOffset)));
+            _f.Run(() =>
+            {
+                TabletFixture.Call(editor, "ribbonButton_File_Save_Click", null, EventArgs.Empty);
+                editor.Close();
+            });
             _f.CloseTablet(tablet);
         }
 
