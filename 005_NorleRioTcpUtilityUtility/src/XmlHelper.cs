@@ -273,7 +273,8 @@ namespace NorleRio.TcpUtility.Utility
                     // applying current tags to the section
                     section.SectionIDAttributeName = SectionIDAttributeName;
                     section.PropertyTag = PropertyTag;
-                    section.Tag = SectionTag;
+                    if (!string.IsNullOrEmpty(SectionTag))
+                        section.Tag = SectionTag;
                     XmlElement sectionElement = section.SaveXmlElement(doc);
                     xmlElement.AppendChild(sectionElement);
                 }
