@@ -194,6 +194,45 @@ namespace NorleRio.Orion.Communication.Tests
         }
 
         [Fact]
+        public void AReplyThatArrivesInTwoPiecesIsReadWhole()
+        {
+            TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            Thread serverThread = new Thread(() =>
+            {
+                using (TcpClient client = server.AcceptTcpClient())
+                {
+                    NetworkStream stream = client.GetStream();
+                    byte[] welcome = System.Text.Encoding.UTF8.GetBytes("Connected to CoPilot printer\n");
+                    stream.Write(welcome, 0, welcome.Length);
+                    stream.Read(new byte[64], 0, 64);
+                    // The counter's reply reaches the reader in two pieces.
+                    byte[] first = System.Text.Encoding.UTF8.GetBytes("ACK-PRODUCTION_COUNTER=12");
+                    stream.Write(first, 0, first.Length);
+                    Thread.Sleep(500);
+                    byte[] rest = System.Text.Encoding.UTF8.GetBytes("34\n");
+                    stream.Write(rest, 0, rest.Length);
+                    Thread.Sleep(1000);
+                }
+            });
+            serverThread.IsBackground = true;
+            serverThread.Start();
+            TcpConnection connection = _standIn.NewConnection(((IPEndPoint)server.LocalEndpoint).Port);
+            try
+            {
+                Assert.True(connection.Connect(true));
+                TcpFtpCommandResultEnum result;
+                Assert.Equal(1234, connection.TcpCmd_ReadProductionCounter(out result));
+                Assert.Equal(TcpFtpCommandResultEnum.Success, result);
+            }
+            finally
+            {
+                connection.Disconnect();
+                server.Stop();
+            }
+        }
+
+        [Fact]
         public void RefusedConnectionIsReportedAndCommandsThenFail()
         {
             TcpConnection connection = _standIn.NewConnection(StandInFixture.FreePort());
