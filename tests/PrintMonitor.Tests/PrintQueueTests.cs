@@ -241,6 +241,61 @@ namespace NorleRio.PrintMonitor.Tests
         }
 
         [Fact]
+        public void CutZonesAreLeftBlankAndTheRestPrints()
+        {
+            File.WriteAllText(Path.Combine(_f.Printer.Folder, "messages", "DefaultAD.orion"), "template");
+            _f.Station.SetPrinterTplMessageMode(_f.Station.GetPrinter(0), PrintStationModel.TemplateMessageModeEnum.Printer);
+            PrintheadInfo head = _f.Station.PrintheadInfoList[0];
+            // The head prints the page from row 10 on; one cut zone covers page rows 0 to 19, one
+            // columns 33 and 34 of page rows 30 to 39.
+            _f.Station.VerticalOffset = 10;
+            head.PrintCutZoneList.Add(new PrintCutZone(false, ZoneTypeEnum.Rectangle, new Rectangle(0, 0, 300, 20)));
+            head.PrintCutZoneList.Add(new PrintCutZone(false, ZoneTypeEnum.Rectangle, new Rectangle(33, 30, 2, 10)));
+            string autodata = Path.Combine(_f.Printer.Folder, "autodata");
+            List<string> before = new List<string>(Directory.GetFiles(autodata, "__PM__*.bmp"));
+            List<string> sent = new List<string>();
+            try
+            {
+                object manager = _f.NewDocManager(true);
+                string ini = _f.WriteImageDoc("Cut", file =>
+                {
+                    using (Bitmap page = new Bitmap(300, 100))
+                    using (Graphics g = Graphics.FromImage(page))
+                    {
+                        g.Clear(Color.White);
+                        g.FillRectangle(Brushes.Black, 10, 10, 100, 50);
+                        page.SetResolution(300, 300);
+                        page.Save(file, ImageFormat.Png);
+                    }
+                });
+
+                PrintMonitorFixture.Call(manager, "AddItem_ImageDoc", ini, _f.Station, null);
+                object doc = PrintMonitorFixture.Docs(manager)[0];
+                PrintMonitorFixture.Call(manager, "ManualPrintItem", doc);
+                Assert.True(StatusOf(doc) == "Complete", (string)PrintMonitorFixture.Get(doc, "ErrorMessage"));
+
+                sent.AddRange(Directory.GetFiles(autodata, "__PM__*.bmp"));
+                sent.RemoveAll(before.Contains);
+                Assert.Single(sent);
+                using (Bitmap image = new Bitmap(sent[0]))
+                {
+                    // Image row 0 is page row 10: rows 0 to 9 are cut, the box goes on below them.
+                    Assert.Equal(Color.White.ToArgb(), image.GetPixel(50, 5).ToArgb());
+                    Assert.Equal(Color.Black.ToArgb(), image.GetPixel(50, 20).ToArgb());
+                    Assert.Equal(Color.White.ToArgb(), image.GetPixel(34, 25).ToArgb());
+                    Assert.Equal(Color.Black.ToArgb(), image.GetPixel(38, 25).ToArgb());
+                    Assert.Equal(Color.Black.ToArgb(), image.GetPixel(41, 25).ToArgb());
+                }
+            }
+            finally
+            {
+                head.PrintCutZoneList.Clear();
+                _f.Station.VerticalOffset = 0;
+                sent.ForEach(File.Delete);
+            }
+        }
+
+        [Fact]
         public void WatchedFolderQueuesANewFile()
         {
             object manager = _f.NewDocManager(true);
