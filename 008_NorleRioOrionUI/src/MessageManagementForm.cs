@@ -379,7 +379,10 @@ namespace NorleRio.Orion.UI
                             // handle stays open on the preview folder, which is deleted and
                             // rebuilt on every selection.
                             fs = File.OpenRead(preview.PreviewBitmapFileName); // the filestream is closed in the finally block
-                            this.previewPictureBox.Image = Image.FromStream(fs);
+                            using (Image loaded = Image.FromStream(fs))
+                            {
+                                this.previewPictureBox.Image = new Bitmap(loaded);
+                            }
                         }
                         catch
                         {
