@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using NorleRio.Orion.Model;
+using NorleRio.Orion.UI;
 using Xunit;
 
 namespace NorleRio.Orion.Tests
@@ -112,6 +113,52 @@ namespace NorleRio.Orion.Tests
             Assert.Equal(0, Count());
             _orion.Press("ribbonButton_Clipboard_Paste_Click");
             Assert.Equal("Lot 42", _orion.Run(() => ((TextElementModel)_orion.Document.GetPrintheadData(_orion.Station.Substrates[0].Printheads[0]).GetElementList()[0]).Data));
+            _orion.CloseAll();
+        }
+
+        [Fact]
+        public void CalcFieldAndShiftDialogs_KeepWhatTheUserChose()
+        {
+            _orion.NewMessage("Dialogs");
+            // A calc field with a group separator (its dialog opens as it is inserted).
+            _orion.WhenShown<ElementPropCalcFieldForm>(f =>
+            {
+                MainFormFixture.Field<TextBox>(f, "formulaTextBox").Text = "1234567";
+                MainFormFixture.Field<ComboBox>(f, "dataTypeComboBox").SelectedIndex = (int)CalcFieldElementDataTypeEnum.Integer;
+                MainFormFixture.Field<ComboBox>(f, "groupSepComboBox").SelectedIndex = 2;
+                MainFormFixture.Call(f, "okButton_Click", null, System.EventArgs.Empty);
+            });
+            _orion.Press("ribbonButton_Element_CalcField_CalcField_Click");
+            CalcFieldElementModel calc = _orion.Run(() => _orion.Document.GetPrintheadData(_orion.Station.Substrates[0].Printheads[0]).GetElementList().OfType<CalcFieldElementModel>().Single());
+            Assert.Equal(",", _orion.Run(() => calc.GroupSeparator));
+
+            // A shift: the number of shifts goes no higher than the printer type takes.
+            _orion.Press("ribbonButton_Element_Shift_Click");
+            ShiftElementModel shift = _orion.Run(() => _orion.Document.GetPrintheadData(_orion.Station.Substrates[0].Printheads[0]).GetElementList().OfType<ShiftElementModel>().Single());
+            int max = _orion.Run(() => shift.PrintheadData.Printhead.Printer.PrinterType.MaxTotalShifts);
+            _orion.Run(() => _orion.Editor.SelectedView.SelectElement(shift));
+            System.Exception raised = null;
+            bool shown = false;
+            _orion.WhenShown<ElementPropShiftDataForm>(f =>
+            {
+                shown = true;
+                try
+                {
+                    NumericUpDown total = MainFormFixture.Field<NumericUpDown>(f, "totalShiftsNumericUpDown");
+                    total.Value = max;
+                    total.UpButton();
+                    MainFormFixture.Call(f, "okButton_Click", null, System.EventArgs.Empty);
+                }
+                catch (System.Exception ex)
+                {
+                    raised = ex;
+                    f.Close();
+                }
+            });
+            _orion.Press("ribbonButton_MoreShifts_Click");
+            Assert.True(shown);
+            Assert.Null(raised);
+            Assert.Equal(max, _orion.Run(() => shift.TotalShifts));
             _orion.CloseAll();
         }
     }
