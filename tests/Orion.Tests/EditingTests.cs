@@ -161,5 +161,20 @@ namespace NorleRio.Orion.Tests
             Assert.Equal(max, _orion.Run(() => shift.TotalShifts));
             _orion.CloseAll();
         }
+
+        [Fact]
+        public void MoveToLeftMost_OfAnElementThatDoesNotPrint_PutsItAtTheEdge()
+        {
+            _orion.NewMessage("Do not print");
+            _orion.Press("ribbonButton_Element_Text_Click");
+            ElementModel text = _orion.Run(() => _orion.Document.GetPrintheadData(_orion.Station.Substrates[0].Printheads[0]).GetElementList()[0]);
+            _orion.Run(() => _orion.Editor.SelectedView.SelectElement(text));
+            _orion.Run(() => MainFormFixture.Field<C1.Win.C1Ribbon.RibbonCheckBox>(_orion.Main, "ribbonCheckBox_ElementDoNotPrint").Checked = true);
+            Assert.False(_orion.Run(() => text.Visible));
+
+            _orion.Press("ribbonButton_Moveto_Left_Most_Click");
+            Assert.Equal(0, _orion.Run(() => text.Bound.Left));
+            _orion.CloseAll();
+        }
     }
 }
