@@ -101,7 +101,7 @@ namespace NorleRio.Orion.UI
 
             if (printerUpdateVersionData != null)
             {
-                firmwareVersion = printerUpdateVersionData.GetFirmwareVersion(phType.FWVersionFlag);
+                firmwareVersion = phType != null ? printerUpdateVersionData.GetFirmwareVersion(phType.FWVersionFlag) : string.Empty;
                 softwareVersion = printerUpdateVersionData.SoftwareVersion;
                 printheadSoftwareVersion = printerUpdateVersionData.PrintheadSoftwareVersion;
 
@@ -301,7 +301,7 @@ namespace NorleRio.Orion.UI
                 if (_printerUpdateVersionData != null)
                 {
                     PrintheadTypeModel phType = _printer.Printheads[0].GetPrintheadType();
-                    fwVersion = _printerUpdateVersionData.GetFirmwareVersion(phType.FWVersionFlag);
+                    fwVersion = phType != null ? _printerUpdateVersionData.GetFirmwareVersion(phType.FWVersionFlag) : string.Empty;
                     swVersion = _printerUpdateVersionData.SoftwareVersion;
                     phswVersion = _printerUpdateVersionData.PrintheadSoftwareVersion;
                 }
