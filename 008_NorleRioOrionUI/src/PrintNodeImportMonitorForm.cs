@@ -547,7 +547,7 @@ namespace NorleRio.Orion.UI {
             }
 
             this.cancelButton.Text = ThisUtils.GetResourceString("BUTTONTEXT_CLOSE");
-            this.inProgressLabel.Text = ThisUtils.GetResourceString("PRINTNODEIMPORT_INFO_IMPORTSUCCESS");
+            this.inProgressLabel.Text = this._dialogResult == DialogResult.OK ? ThisUtils.GetResourceString("PRINTNODEIMPORT_INFO_IMPORTSUCCESS") : string.Empty;
             this.statusLabel.Text = string.Empty;
             this._okToClose = true;
         }
