@@ -38,7 +38,7 @@ namespace NorleRio.Orion.UI
         {
             bool result = true;
 
-            if (scannedData.StartsWith(Host.Settings.BarcodeCommandPrefix))
+            if (!string.IsNullOrEmpty(Host.Settings.BarcodeCommandPrefix) && scannedData.StartsWith(Host.Settings.BarcodeCommandPrefix))
             {
                 // Skips two characters after the prefix check, so the strip is correct only while
                 // BarcodeCommandPrefix is exactly two characters long; a prefix of any other
