@@ -791,7 +791,7 @@ namespace NorleRio.Orion.UI
       bool result = false;
       // The command text is whatever follows the first two characters of the scan. Returning true
       // tells the base class the scan was consumed.
-      if( scannedData.StartsWith( Host.Settings.BarcodeCommandPrefix ) )
+      if( !string.IsNullOrEmpty( Host.Settings.BarcodeCommandPrefix ) && scannedData.StartsWith( Host.Settings.BarcodeCommandPrefix ) )
       {
         result = true;
 
