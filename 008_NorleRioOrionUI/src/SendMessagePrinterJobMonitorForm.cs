@@ -694,7 +694,7 @@ namespace NorleRio.Orion.UI
 		protected override bool ProcessBarcodeScannedData(string scannedData)
 		{
 			bool handled = false;
-			if (scannedData.StartsWith(Host.Settings.BarcodeCommandPrefix))
+			if (!string.IsNullOrEmpty(Host.Settings.BarcodeCommandPrefix) && scannedData.StartsWith(Host.Settings.BarcodeCommandPrefix))
 			{
 				handled = true;
 
