@@ -17,7 +17,7 @@ namespace NorleRio.Orion.UI.Tests
             _ui = ui;
         }
 
-        internal static PrintNodeModel AddStation(string name, SubstrateSurfaceEnum surfaces)
+        internal static PrintNodeModel AddStation(string name, SubstrateSurfaceEnum surfaces, params PrinterModel[] printers)
         {
             PrintNodeModel node = new PrintNodeModel();
             node.Name = name;
@@ -27,6 +27,7 @@ namespace NorleRio.Orion.UI.Tests
             node.Depth = 2;
             node.Surfaces = surfaces;
             node.SyncSubstrateSurfaces();
+            foreach (PrinterModel printer in printers) node.Substrates[0].AddPrinthead(printer.Printheads[0], 0, -1);
             Host.PrintNodeManagerInstance.AddItem(node);
             return node;
         }
@@ -109,6 +110,31 @@ namespace NorleRio.Orion.UI.Tests
                 SubstrateSurfaceEnum.Bottom | SubstrateSurfaceEnum.Left | SubstrateSurfaceEnum.Right);
             Assert.False(_ui.Run(() => { _ui.PrintNodes.SetCurrentPrintNode(full.Id); return _ui.PrintNodes.AddSubstrate(); }));
             Assert.Equal(new[] { ThisUtilsText.Get("PRINTNODEPANEL_NOSUBSTRATESURFACEAVAILABLE") }, _ui.Prompts);
+        }
+
+        [Fact]
+        public void PrinterIsReplacedInEveryStationWhenTheUserAppliesItToAll()
+        {
+            PrinterModel old = PrinterEditorTests.RegisterPrinter("CP2401080", "127.0.0.1");
+            PrinterModel replacement = PrinterEditorTests.RegisterPrinter("CP2401081", "127.0.0.2");
+            PrintNodeModel first = AddStation("Replace A", SubstrateSurfaceEnum.Front, old), second = AddStation("Replace B", SubstrateSurfaceEnum.Front, old);
+            _ui.WhenShown<PrintersSelectorForm>(f =>
+            {
+                UiFixture.Field<ListView>(f, "printersListView").Items.Cast<ListViewItem>().First(i => ((PrinterModel)i.Tag).SerialNo == replacement.SerialNo).Selected = true;
+                UiFixture.Field<CheckBox>(f, "optionCheckBox").Checked = true;
+                UiFixture.Field<Button>(f, "okButton").PerformClick();
+            });
+            _ui.Run(() =>
+            {
+                _ui.PrintNodes.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .First(m => m.Name == "SelectNodeByTagObject" && m.GetParameters().Length == 3).Invoke(_ui.PrintNodes, new object[] { old, first, true });
+                UiFixture.Field<ToolStripMenuItem>(_ui.PrintNodes, "replacePrinterToolStripMenuItem").PerformClick();
+            });
+
+            Assert.Equal(new[] { ThisUtilsText.Get("PRINTNODEPANEL_REPLACEPRINTER_WARNING_ALL", old.DisplayInfoName, replacement.DisplayInfoName) }, _ui.Prompts);
+            foreach (PrintNodeModel node in new[] { first, second })
+                Assert.Equal(replacement.SerialNo, Host.PrintNodeManagerInstance.GetItem(node.Id).Substrates[0].Printheads.Single().Printer.SerialNo);
+            Assert.Equal(replacement.SerialNo, _ui.Run(() => _ui.PrintNodes.GetCurrentPrinter()).SerialNo);
         }
     }
 }
