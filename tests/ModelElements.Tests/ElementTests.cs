@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using NorleRio.Orion.Model;
 using NorleRio.Orion.Utility;
 using Xunit;
@@ -166,6 +168,52 @@ namespace NorleRio.Orion.Model.Tests
             Assert.True(barcode.IsDataValid);
             barcode.Data = "5901234123458";
             Assert.False(barcode.IsDataValid);
+            message.Close();
+        }
+
+        [Fact]
+        public void IntelligentMailDataOfAValidLengthIsKept()
+        {
+            MessageModel message = _fixture.NewMessage("IntelligentMail");
+            BarcodeElementModel barcode = new BarcodeElementModel(Head(message));
+            barcode.SetFontData(_fixture.TestFont());
+            // A 20-digit tracking code, alone and with a 5-, 9- and 11-digit routing code.
+            foreach (string data in new[] { "01234567094987654321", "0123456709498765432101234", "01234567094987654321012345678", "0123456709498765432101234567891" })
+                Assert.Equal(data, barcode.ValidateBarcodeData(data, BarcodeSymbologyEnum.UspsIntelligentMail, null));
+            message.Close();
+        }
+
+        [Fact]
+        public void DatabaseRowFillsAFieldOfAMessageWithoutADataSource()
+        {
+            // A template as the DB message server takes it: the server has the data source, the
+            // message none.
+            MessageModel message = _fixture.NewMessage("DatabaseRow");
+            MessageModel.PrintheadData head = Head(message);
+            TextElementModel weight = new TextElementModel(head);
+            weight.SetFontData(_fixture.TestFont());
+            weight.Data = "WEIGHT";
+            weight.ElementType = ElementTypeEnum.DatabaseField;
+            weight.DatabaseField = "Weight";
+            // Numeric, format "0", no date offsets, expression "?*2" (the value doubled).
+            weight.DatabaseFieldFormat = "2|0|0|0|?*2";
+            weight.DoNotPrintCondition = "[Weight] IsEmpty";
+            head.AddElement(weight, false);
+
+            // On a machine with a decimal comma the field's value reads "2,5".
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                PropertyList row = new PropertyList();
+                row.SetProperty("Weight", "2,5");
+                head.PrinterData.ApplyDBFieldData(row, Host.TempFolder, false, null);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+            Assert.Equal("5", weight.Data);
             message.Close();
         }
 
