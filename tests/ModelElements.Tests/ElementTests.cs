@@ -218,6 +218,25 @@ namespace NorleRio.Orion.Model.Tests
         }
 
         [Fact]
+        public void BitmapTurnedPastAHalfTurnStaysOnItsCanvas()
+        {
+            // Convert to graphic turns the elements' bitmap by minus the chosen angle; 200 degrees
+            // gives -200.
+            Bitmap bmp = new Bitmap(40, 10);
+            bmp.SetResolution(300, 300);
+            using (Graphics g = Graphics.FromImage(bmp))
+                g.Clear(Color.Black);
+            using (Bitmap turned = MonoBitmapDotMatrixHelper.RotateBmpAtDegrees(bmp, -200))
+            {
+                int dots = 0;
+                for (int y = 0; y < turned.Height; y++)
+                    for (int x = 0; x < turned.Width; x++)
+                        if (turned.GetPixel(x, y).GetBrightness() < 0.5f) dots++;
+                Assert.True(dots > 360, dots + " of 400 dots on the canvas");
+            }
+        }
+
+        [Fact]
         public void PropertyChangeBatchIsUndoneAndRedoneAsOneStep()
         {
             MessageModel message = MessageWithElements("Undo");
