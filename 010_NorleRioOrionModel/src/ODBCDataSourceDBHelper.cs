@@ -797,7 +797,7 @@ namespace NorleRio.Orion.Model
             columnValue = reader.GetValue(i).ToString();
           }
         }
-        else if (blobFiles != null)
+        else if (blobFiles != null && !reader.IsDBNull(i))
         {
           try
           {
