@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using System.Linq;
 using NorleRio.Orion.Model;
 using NorleRio.Orion.Utility;
@@ -76,6 +78,38 @@ namespace NorleRio.Orion.DataSource.Tests
 
                 helper.DeleteDataRecord("Code", "X-1");
                 Assert.Equal(0, helper.GetDataRecordCount("Code", "X-1"));
+            }
+        }
+
+        [Fact]
+        public void RecordsWithABlobOrANullBlobAreReadAsTheDbServerAsksForThem()
+        {
+            DataSourceModel dataSource = _db.NewSource(DBMSTypeEnum.OdbcDSN, "public.ds_logos");
+            Host.Settings.DBBlobField = true;
+            try
+            {
+                using (ODBCDataSourceDBHelper helper = (ODBCDataSourceDBHelper)dataSource.GetDBHelper())
+                {
+                    foreach (string sql in new[] {
+                        "DROP TABLE IF EXISTS ds_logos",
+                        "CREATE TABLE ds_logos (code varchar(20), logo bytea)",
+                        "INSERT INTO ds_logos VALUES ('L1', '\\x0102'), ('L2', NULL)" })
+                    {
+                        helper.ExecuteSQL(dataSource.ConnectionString, sql);
+                    }
+
+                    // Each BLOB goes to a file whose path is the column's value; a NULL one is left out of the row.
+                    List<string> blobFiles = new List<string>();
+                    Assert.Equal(new byte[] { 1, 2 }, File.ReadAllBytes(helper.GetDataRecord("code", "L1", blobFiles).GetProperty("logo")));
+                    PropertyList row = helper.GetDataRecord("code", "L2", blobFiles);
+                    Assert.Equal("L2", row.GetProperty("code"));
+                    Assert.Null(row.GetProperty("logo"));
+                    Assert.Single(blobFiles);
+                }
+            }
+            finally
+            {
+                Host.Settings.DBBlobField = false;
             }
         }
 

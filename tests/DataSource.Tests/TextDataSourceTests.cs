@@ -2,6 +2,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using NorleRio.Orion.Model;
+using NorleRio.Orion.Utility;
 using Xunit;
 
 namespace NorleRio.Orion.DataSource.Tests
@@ -40,6 +41,15 @@ namespace NorleRio.Orion.DataSource.Tests
 
                 Assert.Equal("Nut", helper.GetDataRecord("Id", "2", null).GetProperty("Name"));
                 Assert.Null(helper.GetDataRecord("Id", "3", null));
+            }
+
+            // A row with more items than the header is found all the same, with the header's columns.
+            File.WriteAllText(file, "# exported\nId,Name\n7,Washer,spare\n");
+            using (DataSourceDBHelper helper = dataSource.GetDBHelper())
+            {
+                PropertyList row = helper.GetDataRecord("Id", "7", null);
+                Assert.Equal("Washer", row.GetProperty("Name"));
+                Assert.Equal(2, row.Properties.Count);
             }
 
             // The saved data sources are told apart by their connection text, which a text file has none of.
