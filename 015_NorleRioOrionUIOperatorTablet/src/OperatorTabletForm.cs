@@ -378,11 +378,11 @@ namespace NorleRio.Orion.UIOperatorTablet
             
             // The user data function should ask for the printer to operate and only occur
             // with Object printing messages that contain User Data.
-            if (scannedData.StartsWith(Host.Settings.BarcodeCommandPrefix))
+            // An empty prefix means no scan is treated as a command.
+            if (!String.IsNullOrEmpty(Host.Settings.BarcodeCommandPrefix) && scannedData.StartsWith(Host.Settings.BarcodeCommandPrefix))
             {
-                // Substring(2) assumes the prefix is exactly two characters; a longer prefix would
-                // leave part of it in the command and a shorter one would cut the command.
-                String command = scannedData.Substring(2).Trim();
+                // The whole configured prefix is skipped, whatever its length.
+                String command = scannedData.Substring(Host.Settings.BarcodeCommandPrefix.Length).Trim();
                 if (command.Equals("ud", StringComparison.OrdinalIgnoreCase))
                 {
                     // BeginInvoke defers the click handler until the scanner callback returns, so
