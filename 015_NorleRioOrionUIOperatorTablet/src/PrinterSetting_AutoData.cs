@@ -131,9 +131,8 @@ namespace NorleRio.Orion.UIOperatorTablet
                 _barcodeCommandPrefix = Host.Settings.BarcodeCommandPrefix;
             }
             bool processed = true;
-            // An empty prefix setting makes StartsWith true for every scan, so every scan is then
-            // handled as a command.
-            if (scannedData.StartsWith(_barcodeCommandPrefix))
+            // An empty prefix setting means no scan is handled as a command.
+            if (!string.IsNullOrEmpty(_barcodeCommandPrefix) && scannedData.StartsWith(_barcodeCommandPrefix))
             {
                 // The whole configured prefix is skipped here, whatever its length.
                 string cmd = scannedData.Substring(_barcodeCommandPrefix.Length).Trim();
