@@ -288,11 +288,14 @@ namespace NorleRio.Orion.UIOperatorTablet.Tests
             const string cp = TabletFixture.CoPilotSerial;
             OperatorTabletForm tablet = _f.OpenTablet(cp);
             IPrinterSettingPanel panel;
-            // A measure (inches, 300 dpi).
+            // A measure (inches at the encoder's resolution: the stand-in's divider 1 gives 2667 dpi).
             PrinterSettingContainerForm setting = _f.OpenSetting(tablet, "DELAY", out panel);
             _f.Run(() => TabletFixture.Field<UcMeasureUnit>(panel, "head1DelayMeasureUnit").InchesValue = 2.5);
             _f.ApplySetting(setting);
-            Assert.Equal("ACK-GET_PRINT_DELAY=750", _f.PrinterCommands(cp, "GET_PRINT_DELAY")[0]);
+            Assert.Equal("ACK-GET_PRINT_DELAY=6668", _f.PrinterCommands(cp, "GET_PRINT_DELAY")[0]);
+            // Applied again unchanged, the delay stays.
+            _f.ApplySetting(_f.OpenSetting(tablet, "DELAY", out panel));
+            Assert.Equal("ACK-GET_PRINT_DELAY=6668", _f.PrinterCommands(cp, "GET_PRINT_DELAY")[0]);
             // Addresses.
             setting = _f.OpenSetting(tablet, "NETSTATICIP", out panel);
             Assert.Equal("127.0.0.31", _f.Run(() => TabletFixture.Field<IPAddressControlLib.IPAddressControl>(panel, "ipAddressControl").Text));
