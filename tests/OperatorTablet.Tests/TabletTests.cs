@@ -252,6 +252,21 @@ namespace NorleRio.Orion.UIOperatorTablet.Tests
         }
 
         [Fact]
+        public void CijSystemPanelKeepsTheHighVoltageAndTheHeaterApart()
+        {
+            const string cij = TabletFixture.CijSerial;
+            OperatorTabletForm tablet = _f.OpenTablet(cij);
+            IPrinterSettingPanel panel;
+            // The printer's high voltage is on and its heater off; applied unchanged, both stay so.
+            _f.ApplySetting(_f.OpenSetting(tablet, "CIJSYSTEM", out panel));
+            string answer = _f.PrinterCommands(cij, "CIJ_SYSTEMPARAM_GET")[0];
+            Assert.Contains("HighVoltage=1", answer);
+            Assert.Contains("Heater=0", answer);
+            _f.PrinterCommands(cij, "CIJ_SYSTEMPARAM_SET HighVoltage=300,Heater=False");
+            _f.CloseTablet(tablet);
+        }
+
+        [Fact]
         public void CountersPanelSetsTheCounterOfThePrintingMessage()
         {
             _f.SendMessage(TabletFixture.CoPilotSerial, "Count", true);
