@@ -371,6 +371,21 @@ namespace NorleRio.Orion.UIOperatorTablet.Tests
         }
 
         [Fact]
+        public void CancellingTheLoginOfTheNextOperatorClosesTheTablet()
+        {
+            OperatorTabletForm tablet = _f.OpenTablet(TabletFixture.CoPilotSerial);
+            _f.Press(() => TabletFixture.Call(tablet, "logoutButton_Click", null, EventArgs.Empty));
+            LogOutForm logout = _f.WaitForm<LogOutForm>();
+            _f.Run(() => TabletFixture.Call(logout, "logoutButton_Click", null, EventArgs.Empty));
+            // The operator may cancel the login (feature CancelCloseApplication): the tablet closes and no login is asked again.
+            UserLoginForm login = _f.WaitForm<UserLoginForm>();
+            _f.Run(() => TabletFixture.Field<Button>(login, "cancelButton").PerformClick());
+            _f.WaitUntil(() => !tablet.Visible, "the tablet closed");
+            Assert.Equal(LogOutForm.LogOutUserSelectEnum.Exit, tablet.UserLogoutSelection);
+            Assert.False(_f.Run(() => Application.OpenForms.OfType<UserLoginForm>().Any(f => f.Visible)));
+        }
+
+        [Fact]
         public void PrinterMonitorListStartsAndStopsPrintingAndSyncsTheTime()
         {
             const string cp = TabletFixture.CoPilotSerial;
