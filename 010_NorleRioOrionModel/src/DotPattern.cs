@@ -58,12 +58,12 @@ namespace NorleRio.Orion.Model
         public byte[] Pattern { get; set; }
 
         /// <summary>
-        /// Builds an all-zero array with the same length as this pattern's, built with the one-size
-        /// constructor.
+        /// Builds an all-zero array with the same length as this pattern's, at the same width and
+        /// height.
         /// </summary>
         public DotPattern GetBlankPattern()
         {
-            return new DotPattern(Width, new byte[Pattern.Length]);
+            return new DotPattern(Width, Height, new byte[Pattern.Length]);
         }
 
         /// <summary>
