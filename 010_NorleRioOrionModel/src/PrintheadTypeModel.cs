@@ -212,8 +212,8 @@ namespace NorleRio.Orion.Model
             get
             {
                 String dpiXs = _properties.GetProperty("RunningDpiXList", String.Empty);
-                // Without an explicit list, the single DpiX value is the only running resolution.
-                if (String.IsNullOrEmpty(dpiXs)) dpiXs = _dpiX.ToString();
+                // Without an explicit list, the rounded DpiX value is the only running resolution.
+                if (String.IsNullOrEmpty(dpiXs)) dpiXs = ((int)Math.Round(_dpiX)).ToString();
                 return GeneralUtility.DelimitedStringToIntArray(dpiXs, ",", 0);
             }
         }
@@ -456,8 +456,7 @@ namespace NorleRio.Orion.Model
 
             // Load container information.
             String[] containerSize = _properties.GetProperty("ContainerSize", "").Split(new Char[] { ',' });
-            // Prices are matched by position to the size list, so this list needs at least as many
-            // entries as ContainerSize.
+            // Prices are matched by position to the size list.
             String[] containerPrice = _properties.GetProperty("ContainerPrice", "").Split(new Char[] { ',' });
             int count = 0;
             for (int i = 0; i < containerSize.Length; i++)
@@ -483,7 +482,7 @@ namespace NorleRio.Orion.Model
                         // A missing or unparsable price becomes 300. For example, sizes
                         // "500,x,1000" with prices "20,,abc" give sizes {500, 1000} and prices
                         // {20, 300}, because the skipped size also skips its price.
-                        if (!GeneralUtility.TryParseStringToFloat(containerPrice[i], ref _containerPrice[count]))
+                        if (i >= containerPrice.Length || !GeneralUtility.TryParseStringToFloat(containerPrice[i], ref _containerPrice[count]))
                             _containerPrice[count] = 300f;
                         count++;
                     }
@@ -516,7 +515,7 @@ namespace NorleRio.Orion.Model
                     {
                         // Makeup prices fall back to 19.5, the same value as the makeup default
                         // entry.
-                        if (!GeneralUtility.TryParseStringToFloat(containerPrice[i], ref _makeupContainerPrice[count]))
+                        if (i >= containerPrice.Length || !GeneralUtility.TryParseStringToFloat(containerPrice[i], ref _makeupContainerPrice[count]))
                             _makeupContainerPrice[count] = 19.5f;
                         count++;
                     }
