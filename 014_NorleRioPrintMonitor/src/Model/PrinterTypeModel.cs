@@ -102,8 +102,7 @@ namespace NorleRio.PrintMonitor.Model
         {
             get
             {
-                // Read without a default, unlike most other properties here.
-                string pname = _properties.GetProperty("HeadType");
+                string pname = _properties.GetProperty("HeadType", string.Empty);
                 string[] result = pname.Split(new char[] { ';', }, StringSplitOptions.RemoveEmptyEntries);
 
                 for (int i = 0; i < result.Length; i++)
