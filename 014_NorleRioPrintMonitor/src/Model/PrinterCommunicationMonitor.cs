@@ -115,7 +115,14 @@ namespace NorleRio.PrintMonitor.Model
                 // BeginInvoke queues the write on the RichTextBox's UI thread and returns at once,
                 // so callers on network threads never touch the control directly; entries appear
                 // in call order, not necessarily by the time this returns.
-                this._richTextBox.BeginInvoke(new LogMessageDelegate(this.LogMessageInternal), uiMessage, tcpMessage, toPrinter, foreColor);
+                try
+                {
+                    this._richTextBox.BeginInvoke(new LogMessageDelegate(this.LogMessageInternal), uiMessage, tcpMessage, toPrinter, foreColor);
+                }
+                catch (InvalidOperationException)
+                {
+                    // no handle yet, or the window is closing or closed: the message is dropped
+                }
             }
         }
     }
