@@ -100,8 +100,15 @@ namespace NorleRio.TcpUtility.Communication
             if (this._richTextBox != null)
             {
                 // The update is queued to the UI thread, so this may be called from worker
-                // threads. It throws if the box has no handle yet.
-                this._richTextBox.BeginInvoke(new LogMessageDelegate(this.LogMessageInternal), new object[] { input, output, uiMessage, toPrinter, foreColor, newLine });
+                // threads. With no handle yet, or with the window closing or closed, the message is
+                // dropped.
+                try
+                {
+                    this._richTextBox.BeginInvoke(new LogMessageDelegate(this.LogMessageInternal), new object[] { input, output, uiMessage, toPrinter, foreColor, newLine });
+                }
+                catch (InvalidOperationException)
+                {
+                }
             }
         }
     }
