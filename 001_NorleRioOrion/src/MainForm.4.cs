@@ -532,7 +532,7 @@ namespace NorleRio.Orion
 
                 // The current height is clamped into range before selection. A value not in the
                 // list, such as one between steps, is shown as text instead of a selected item.
-                if (currentHeight < setting.MinHeight) currentHeight = setting.MinHeight;
+                if (currentHeight < minHeight) currentHeight = minHeight;
                 if (currentHeight > maxHeight) currentHeight = maxHeight;
                 ribbonComboBox_Barcode_Height.SelectedItem = RibbonData_GetRibbonComboBoxItemByTag(ribbonComboBox_Barcode_Height, currentHeight);
                 if (ribbonComboBox_Barcode_Height.SelectedItem == null) ribbonComboBox_Barcode_Height.Text = currentHeight.ToString();
