@@ -464,9 +464,9 @@ namespace NorleRio.Orion.UIMessageEditor
                     if (fontSizeList.Length > 0)
                     {
                         // With no fixed maximum height, the text-size cap starts at the largest
-                        // listed font size less 64. It is then limited to the jets left over after
-                        // the bar height.
-                        maxSize = fontSizeList[fontSizeList.Length - 1] - 64;
+                        // listed font size. It is then limited to the jets left over after the bar
+                        // height.
+                        maxSize = fontSizeList[fontSizeList.Length - 1];
                     }
 
                     BarcodeElementModel barcodeElement = _element as BarcodeElementModel;
