@@ -773,7 +773,8 @@ namespace NorleRio.Orion.Model
 					RasterModeEnum rasterMode = RasterModeEnum.None;
 					// Unlike the RasterMode getter, this parse is case-sensitive. Only CIJ
 					// printers take the mode from settings.
-					Enum.TryParse(Host.Settings.CIJRasterMode, out rasterMode);
+					if (!Enum.TryParse(Host.Settings.CIJRasterMode, out rasterMode))
+						rasterMode = RasterModeEnum.None;
 					RasterMode = rasterMode;
 				}
 			}
