@@ -1655,7 +1655,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                 if (frm.SelectDataUI(this, selectedUser, false, true))
                 {
                     UserModel user = frm.GetData() as UserModel;
-                    Host.Settings.LastLoginID = Host.User.LoginId;
+                    Host.Settings.LastLoginID = user.LoginId;
                     Host.User = user;
                     return true;
                 }
@@ -2681,7 +2681,10 @@ namespace NorleRio.Orion.UIOperatorTablet
                         try
                         {
                             stream = File.OpenRead(pd.PreviewBitmapFileName);
-                            previewPictureBox.Image = Image.FromStream(stream);
+                            using (Image loaded = Image.FromStream(stream))
+                            {
+                                previewPictureBox.Image = new Bitmap(loaded);
+                            }
                         }
                         catch
                         {
