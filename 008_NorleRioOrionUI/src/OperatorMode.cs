@@ -40,10 +40,8 @@ namespace NorleRio.Orion.UI
 
             if (!string.IsNullOrEmpty(Host.Settings.BarcodeCommandPrefix) && scannedData.StartsWith(Host.Settings.BarcodeCommandPrefix))
             {
-                // Skips two characters after the prefix check, so the strip is correct only while
-                // BarcodeCommandPrefix is exactly two characters long; a prefix of any other
-                // length leaves stray characters or cuts into the command.
-                string command = scannedData.Substring(2).Trim();
+                // The whole configured prefix is skipped, whatever its length.
+                string command = scannedData.Substring(Host.Settings.BarcodeCommandPrefix.Length).Trim();
 
                 if (command.Equals("OK", StringComparison.OrdinalIgnoreCase))
                 {
@@ -284,7 +282,10 @@ namespace NorleRio.Orion.UI
                                 // don't lock the file, otherwise it won't work for operator mode replay
                                 using (FileStream fs = File.OpenRead(msgPreviewData.PreviewBitmapFileName))
                                 {
-                                    previewPictureBox.Image = Image.FromStream(fs);
+                                    using (Image loaded = Image.FromStream(fs))
+                                    {
+                                        previewPictureBox.Image = new Bitmap(loaded);
+                                    }
                                     fs.Close();
                                 }
                             }
