@@ -698,9 +698,9 @@ namespace NorleRio.Orion.UI
 			{
 				handled = true;
 
-				// The command word is taken after the first two characters and trimmed. Matching
-				// is case-insensitive.
-				string commandText = scannedData.Substring(2).Trim();
+				// The command word is taken after the prefix and trimmed. Matching is
+				// case-insensitive.
+				string commandText = scannedData.Substring(Host.Settings.BarcodeCommandPrefix.Length).Trim();
 				if (commandText.Equals("Retry", StringComparison.OrdinalIgnoreCase))
 				{
 					   if (retryButton.Visible && retryButton.Enabled)
