@@ -48,9 +48,8 @@ namespace NorleRio.Orion.UI
             bool ret = true;
             if (!String.IsNullOrEmpty(_barcodeCommandPrefix) && scannedData.StartsWith(_barcodeCommandPrefix))
             {	// Command
-                // Drops the first two characters, so the command word is expected after a
-                // two-character prefix: "##ok" gives "ok".
-                string command = scannedData.Substring(2).Trim();
+                // Drops the prefix, whatever its length: with "##", "##ok" gives "ok".
+                string command = scannedData.Substring(_barcodeCommandPrefix.Length).Trim();
                 if (command.Equals("ok", StringComparison.OrdinalIgnoreCase))
                 {	// Accept
                     // Goes through the same handler as a click, so the fields are checked before
