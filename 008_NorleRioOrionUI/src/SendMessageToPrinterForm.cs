@@ -789,13 +789,13 @@ namespace NorleRio.Orion.UI
     {
       // First handle the scanned data.
       bool result = false;
-      // The command text is whatever follows the first two characters of the scan. Returning true
+      // The command text is whatever follows the prefix of the scan. Returning true
       // tells the base class the scan was consumed.
       if( !string.IsNullOrEmpty( Host.Settings.BarcodeCommandPrefix ) && scannedData.StartsWith( Host.Settings.BarcodeCommandPrefix ) )
       {
         result = true;
 
-        string command = scannedData.Substring( 2 ).Trim();
+        string command = scannedData.Substring( Host.Settings.BarcodeCommandPrefix.Length ).Trim();
         if( command.Equals( "OK", StringComparison.OrdinalIgnoreCase ) )
         {
           if( okButton.Visible && okButton.Enabled )
