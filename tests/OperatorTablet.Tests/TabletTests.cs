@@ -13,7 +13,7 @@ using Xunit;
 
 namespace NorleRio.Orion.UIOperatorTablet.Tests
 {
-    /// <summary>The operator tablet's jobs (O13), run through its own buttons against the printer stand-ins.</summary>
+    /// <summary>The operator tablet's jobs, run through its own buttons against the printer stand-ins.</summary>
     [Collection("Operator tablet")]
     public class TabletTests
     {

@@ -45,7 +45,7 @@ namespace NorleRio.Orion.Tests
             foreach (string folder in new[] { "PrintNode", "Temp", "Printer", "Updates", "UpdateSource", "Bitmaps" })
                 if (Directory.Exists(Path.Combine(Root, folder))) Directory.Delete(Path.Combine(Root, folder), true);
 
-            // The update source (O19): the installation's rebrand setting points at a folder of this machine.
+            // The update source: the installation's rebrand setting points at a folder of this machine.
             Updates = Path.Combine(Root, "UpdateSource");
             Directory.CreateDirectory(Updates);
             File.WriteAllText(Path.Combine(Updates, "Version.xml"), "<setting id=\"versions\"></setting>");
