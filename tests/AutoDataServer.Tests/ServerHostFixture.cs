@@ -19,7 +19,7 @@ namespace NorleRio.Orion.Server.Tests
     /// <summary>
     /// Orion's Host started as MainForm starts it, in the test's own installation (bin/Orion/Bin), on one UI thread
     /// with a main window and the print-station and connection panels, and a printer stand-in registered in a print
-    /// station with one surface "Front". The server forms are created as MainForm.8 creates them once the feature
+    /// station with one surface "Front". The server forms are created as MainForm.ServerModules creates them once the feature
     /// licence check passed. Message boxes are answered (queued answers first, then Yes/OK) and their texts kept;
     /// a dialog a step opens is handed to the test's driver. Shared by the auto data and REST API server tests.
     /// </summary>
@@ -175,7 +175,7 @@ namespace NorleRio.Orion.Server.Tests
             _main.BeginInvoke((Action)(() => Field<Button>(form, button).PerformClick()));
         }
 
-        /// <summary>A server form made and shown on the UI thread, in the background as MainForm.8 shows it.</summary>
+        /// <summary>A server form made and shown on the UI thread, in the background as MainForm.ServerModules shows it.</summary>
         public T Show<T>() where T : Form, new()
         {
             return Run(() => { T form = new T(); form.MinimizeBox = true; form.Show(_main); return form; });
