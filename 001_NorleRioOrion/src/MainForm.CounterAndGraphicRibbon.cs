@@ -163,11 +163,11 @@ namespace NorleRio.Orion
                 {
                     if (!printheadData.IsCounterRecursivelyReferencedAsTrigger(printheadData.CounterElements[i], counter))
                     {
-                        var e = new RibbonButton(printheadData.CounterElements[i].InfoName);
-                        ribbonComboBox_Counter_Trigger.Items.Add(e);
-                        e.Tag = e.Text;
+                        var triggerButton = new RibbonButton(printheadData.CounterElements[i].InfoName);
+                        ribbonComboBox_Counter_Trigger.Items.Add(triggerButton);
+                        triggerButton.Tag = triggerButton.Text;
                         // Trigger names are matched case-insensitively.
-                        if (selectedTrigger.Equals(e.Text, StringComparison.OrdinalIgnoreCase)) selectedTriggerRibbonButton = e;
+                        if (selectedTrigger.Equals(triggerButton.Text, StringComparison.OrdinalIgnoreCase)) selectedTriggerRibbonButton = triggerButton;
                     }
                 }
             }
@@ -446,12 +446,12 @@ namespace NorleRio.Orion
 
             // List by alphabetic order
             var symbologies = BarcodeElementModel.GetSupportedBarcodeSymbologySortedByAlphabetic();
-            RibbonButton e;
+            RibbonButton symbologyButton;
             foreach (var pair in symbologies)
             {
-                e = new RibbonButton(pair.Value, null, null);
-                e.Tag = (int)pair.Key;
-                ribbonComboBox_Barcode_Symbology.Items.Add(e);
+                symbologyButton = new RibbonButton(pair.Value, null, null);
+                symbologyButton.Tag = (int)pair.Key;
+                ribbonComboBox_Barcode_Symbology.Items.Add(symbologyButton);
             }
             // The list is sorted alphabetically and each button's Tag is the symbology's integer
             // value.
@@ -510,21 +510,21 @@ namespace NorleRio.Orion
                 // 128, so the list is 5, 8, 16, ... 128.
                 for (int i = 0; i <= 400; i++)
                 {
-                    int c = i * step;
+                    int height = i * step;
 
                     // Special process for 8 jets product
-                    if (i == 0 && minHeight < 8) c = minHeight;
+                    if (i == 0 && minHeight < 8) height = minHeight;
 
                     // Special process for max height.
-                    if (c > maxHeight && (i - 1) * step < maxHeight) c = maxHeight;
+                    if (height > maxHeight && (i - 1) * step < maxHeight) height = maxHeight;
 
-                    if (c >= minHeight && c <= maxHeight)
+                    if (height >= minHeight && height <= maxHeight)
                     {
-                        var button = new RibbonButton(c.ToString());
-                        button.Tag = c;
+                        var button = new RibbonButton(height.ToString());
+                        button.Tag = height;
                         ribbonComboBox_Barcode_Height.Items.Add(button);
                     }
-                    else if (c > maxHeight)
+                    else if (height > maxHeight)
                     {
                         break;
                     }

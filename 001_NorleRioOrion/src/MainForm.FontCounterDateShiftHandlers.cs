@@ -28,27 +28,27 @@ namespace NorleRio.Orion
                     ElementModel element = form.GetActiveElement();
                     if (element != null)
                     {
-                        var type = 0;
-                        if (ribbonToggleButton_Rotation90.Pressed) type = 90;
-                        else if (ribbonToggleButton_Rotation180.Pressed) type = 180;
-                        else if (ribbonToggleButton_Rotation270.Pressed) type = 270;
+                        var rotation = 0;
+                        if (ribbonToggleButton_Rotation90.Pressed) rotation = 90;
+                        else if (ribbonToggleButton_Rotation180.Pressed) rotation = 180;
+                        else if (ribbonToggleButton_Rotation270.Pressed) rotation = 270;
                         // The editor may adjust the rotation, so the value is read back from the
                         // element and the button matching that value is pressed.
-                        form.ChangeElementRotation(element, type);
-                        type = element.Rotation;
+                        form.ChangeElementRotation(element, rotation);
+                        rotation = element.Rotation;
 
                         // The flag is raised so pressing a button here does not re-enter this
                         // handler.
                         _ribbonDataInUpdating = true;
-                        if (type == 90)
+                        if (rotation == 90)
                         {
                             ribbonToggleButton_Rotation90.Pressed = true;
                         }
-                        else if (type == 180)
+                        else if (rotation == 180)
                         {
                             ribbonToggleButton_Rotation180.Pressed = true;
                         }
-                        else if (type == 270)
+                        else if (rotation == 270)
                         {
                             ribbonToggleButton_Rotation270.Pressed = true;
                         }
@@ -767,8 +767,8 @@ namespace NorleRio.Orion
                 // picker and name box below is disabled and cleared.
                 totalShifts = ribbonComboBox_TotalShifts.SelectedIndex + 2;
             }
-            var ts = new[] { ribbonTimePicker_StartTime1, ribbonTimePicker_StartTime2, ribbonTimePicker_StartTime3, ribbonTimePicker_StartTime4 };
-            var txts = new[] { ribbonTextBox_Shift1, ribbonTextBox_Shift2, ribbonTextBox_Shift3, ribbonTextBox_Shift4 };
+            var startTimePickers = new[] { ribbonTimePicker_StartTime1, ribbonTimePicker_StartTime2, ribbonTimePicker_StartTime3, ribbonTimePicker_StartTime4 };
+            var shiftNameBoxes = new[] { ribbonTextBox_Shift1, ribbonTextBox_Shift2, ribbonTextBox_Shift3, ribbonTextBox_Shift4 };
             string[] shifts = ShiftElementModel.GetDefaultShiftData();
             // The caller's flag is saved and restored, not cleared, so a call made during a ribbon
             // refresh stays silent. The commit at the end then does nothing while the outer update
@@ -779,31 +779,31 @@ namespace NorleRio.Orion
             // shifts give 8 hours, so the starts are 0:00, 8:00 and 16:00. The zero check avoids
             // dividing by zero when nothing is selected.
             int hour = totalShifts > 0 ? 24 / totalShifts : 0;
-            for (int i = 0; i < ts.Length; ++i)
+            for (int i = 0; i < startTimePickers.Length; ++i)
             {
-                ts[i].Enabled = i < totalShifts; // Enabled - Start Times
-                txts[i].Enabled = i < totalShifts; // Enabled - Shift Names
+                startTimePickers[i].Enabled = i < totalShifts; // Enabled - Start Times
+                shiftNameBoxes[i].Enabled = i < totalShifts; // Enabled - Shift Names
                 if (i < totalShifts)
                 {
                     // Names the user already typed are kept. Only blank boxes get the default
                     // names.
-                    if (txts[i].Text == string.Empty)
+                    if (shiftNameBoxes[i].Text == string.Empty)
                     {
-                        txts[i].Text = shifts[i];
+                        shiftNameBoxes[i].Text = shifts[i];
                     }
                     // Only an empty picker gets a default. Its hour is the shift index times the
                     // even split.
-                    if (ts[i].Text == string.Empty)
+                    if (startTimePickers[i].Text == string.Empty)
                     {
-                        SetRibbonTimePickerValue(ts[i], new DateTime(1974, 1, 29, i * hour, 0, 0));
+                        SetRibbonTimePickerValue(startTimePickers[i], new DateTime(1974, 1, 29, i * hour, 0, 0));
                     }
                 }
                 else
                 {
                     // Shifts beyond the selected count are blanked so they are not read back into
                     // the element.
-                    ts[i].Text = string.Empty;
-                    txts[i].Text = string.Empty;
+                    startTimePickers[i].Text = string.Empty;
+                    shiftNameBoxes[i].Text = string.Empty;
                 }
             }
             _ribbonDataInUpdating = inUpdating;

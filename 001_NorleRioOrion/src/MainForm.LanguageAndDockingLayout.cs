@@ -448,9 +448,9 @@ namespace NorleRio.Orion
                 quickControlContainers.Add(ribbonConfigToolBar1.Items);
                 foreach (RibbonItemCollectionBase qicContainers in quickControlContainers)
                 {
-                    foreach (RibbonItem item1 in qicContainers)
+                    foreach (RibbonItem item in qicContainers)
                     {
-                        ApplyRibbonItem(item1,  rm);
+                        ApplyRibbonItem(item,  rm);
                     }
                 }
 
@@ -544,9 +544,9 @@ namespace NorleRio.Orion
 
             if ((allSubItems != null) && (allSubItems.Count > 0))
             {
-                foreach (RibbonItem item1 in allSubItems)
+                foreach (RibbonItem subItem in allSubItems)
                 {
-                    ApplyRibbonItem(item1, rm);
+                    ApplyRibbonItem(subItem, rm);
                 }
             }
         }

@@ -554,9 +554,9 @@ namespace NorleRio.Orion
             if (_ribbonDataInUpdating == true)
                 return;
 
-            MessageEditorForm informationForm = GetCurrentMessageEditor();
+            MessageEditorForm messageEditor = GetCurrentMessageEditor();
 
-            BarcodeElementModel activeElement = informationForm.GetActiveElement() as BarcodeElementModel;
+            BarcodeElementModel activeElement = messageEditor.GetActiveElement() as BarcodeElementModel;
             if (activeElement != null)
             {
                 _ribbonDataInUpdating = true;

@@ -298,19 +298,19 @@ namespace NorleRio.Orion
             // The items are rebuilt only if the filtered heights differ from the current items,
             // either by a missing tag or by count. Rebuilding clears the items and the selection.
             bool guessingDefaultValue = false;
-            int k2 = 0;
+            int heightsInRange = 0;
             for (int j = 0; j < heights.Length && !guessingDefaultValue; j++)
             {
 
                 if (heights[j] >= minHeight && heights[j] <= allowMaxHeight)
                 {
-                    k2++;
+                    heightsInRange++;
 
                     if (RibbonData_GetRibbonComboBoxItemByTag(this.ribbonComboBox_Font_Height, heights[j]) == null)
                         guessingDefaultValue = true;
                 }
             }
-            if (k2 != this.ribbonComboBox_Font_Height.Items.Count)
+            if (heightsInRange != this.ribbonComboBox_Font_Height.Items.Count)
                 guessingDefaultValue = true;
 
             //if exist different then clear the heights

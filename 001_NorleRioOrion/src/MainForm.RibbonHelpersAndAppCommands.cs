@@ -572,18 +572,18 @@ namespace NorleRio.Orion
 
                 if (listItem.Tag != null && listItem.Tag is AppSettings.RecentDocument)
                 {
-                    bool hr = false;
+                    bool loaded = false;
                     AppSettings.RecentDocument recentDocument = listItem.Tag as AppSettings.RecentDocument;
 
                     // Recent documents without a print node ID are local files; the others are
                     // loaded from their print node.
                     if (string.IsNullOrEmpty(recentDocument.PrintNodeId))
-                        hr = _printNodePanel.LoadMessageFile(recentDocument.MessageName);
+                        loaded = _printNodePanel.LoadMessageFile(recentDocument.MessageName);
                     else
-                        hr = _printNodePanel.LoadMessage(recentDocument.PrintNodeId, recentDocument.MessageName);
+                        loaded = _printNodePanel.LoadMessage(recentDocument.PrintNodeId, recentDocument.MessageName);
 
                     // A failed load removes this entry from the recent document list.
-                    if (!hr)
+                    if (!loaded)
                     {
                         Host.Settings.UpdateRecentDocumentList(true);// remove this item from list
                     }

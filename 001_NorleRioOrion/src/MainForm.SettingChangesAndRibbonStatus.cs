@@ -203,11 +203,11 @@ namespace NorleRio.Orion
 			int dropDownWidth = mainRibbon.ApplicationMenu.DropDownWidth;
 			// PageUnit is set to Display so MeasureString results are in device units, the same as
 			// DropDownWidth.
-			using (Graphics size = CreateGraphics())
+			using (Graphics graphics = CreateGraphics())
 			{
-				size.PageUnit = GraphicsUnit.Display;
-				int widthForLeftPane = GetMaxWidthForAllRibbonItem(size, mainRibbon.ApplicationMenu.LeftPaneItems);
-				int widthForRightPane = GetMaxWidthForAllRibbonItem(size, mainRibbon.ApplicationMenu.RightPaneItems);
+				graphics.PageUnit = GraphicsUnit.Display;
+				int widthForLeftPane = GetMaxWidthForAllRibbonItem(graphics, mainRibbon.ApplicationMenu.LeftPaneItems);
+				int widthForRightPane = GetMaxWidthForAllRibbonItem(graphics, mainRibbon.ApplicationMenu.RightPaneItems);
 
 				// Adds fixed room for two 24 px images, two scroll bars and margins. For example,
 				// panes of 150 and 200 give 150+200+48+32+96 = 526.

@@ -377,13 +377,13 @@ namespace NorleRio.Orion
 
             for (int i = 1; i < commandLineArgs.Length; i++)
             {
-                string file = commandLineArgs[i];
+                string arg = commandLineArgs[i];
 
-                if (file.StartsWith("/o:", StringComparison.OrdinalIgnoreCase))
+                if (arg.StartsWith("/o:", StringComparison.OrdinalIgnoreCase))
                 {
                     // Three characters are removed, the length of "/o:", so the rest is the list
                     // of overrides.
-                    OverrideUserOptions(file.Substring(3));
+                    OverrideUserOptions(arg.Substring(3));
                 }
             }
         }
@@ -691,7 +691,7 @@ namespace NorleRio.Orion
         {
             Host.LogRunningStatus("Main form is closing...", true);
             // Here true means closing may go ahead, and false cancels the close.
-            bool cancel = true;
+            bool allowClose = true;
 
             if (this._formLoadedOK &&
                 this.mdiTab.TabCount > 0)
@@ -707,22 +707,22 @@ namespace NorleRio.Orion
                         if (!GeneralUtility.YesToPrompt(this, msg))
                         {
                             Host.LogRunningStatus("User refused to close.", true);
-                            cancel = false;
+                            allowClose = false;
                         }
                     }
                 }
 
-                if (cancel)
+                if (allowClose)
                 {
                     if (!this._mdiContainer.SafeClose())
                     {
                         Host.LogRunningStatus("User canceled in closing children form.", true);
-                        cancel = false;
+                        allowClose = false;
                     }
                 }
             }
 
-            if (cancel)
+            if (allowClose)
             {
                 Host.LogRunningStatus("  User confirmed on close...", true);
                 // Errors during disconnection and cleanup are ignored so the form still closes.

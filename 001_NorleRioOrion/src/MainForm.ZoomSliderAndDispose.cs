@@ -38,47 +38,47 @@ namespace NorleRio.Orion
             // refresh and stepping the zoom a second time.
             if (!_ribbonDataInUpdating)
             {
-                MessageEditorForm me = GetCurrentMessageEditor();
+                MessageEditorForm messageEditor = GetCurrentMessageEditor();
                 // The editor's current zoom, not the old slider position, is the reference for
                 // deciding whether this change was a single step.
-                float currentZoom = me.ZoomFactor;
+                float currentZoom = messageEditor.ZoomFactor;
                 int currentZoomTrackBarValue = ZoomFactorToTrackBarValue(currentZoom);
 
-                int thisChangeSetZoom = ribbonTrackBar_ZoomFactor.Value;
-                float thisChangeSetZoom2 = TrackBarValueToZoomFactor(thisChangeSetZoom);
+                int newTrackBarValue = ribbonTrackBar_ZoomFactor.Value;
+                float newZoom = TrackBarValueToZoomFactor(newTrackBarValue);
 
                 // value changed, but could be due to user drag, then calculate difference
 
                 // we assume that stepFrequency will never be 0
 
                 if (
-                    currentZoomTrackBarValue > thisChangeSetZoom &&
-                    currentZoomTrackBarValue - thisChangeSetZoom <= ribbonTrackBar_ZoomFactor.StepFrequency
+                    currentZoomTrackBarValue > newTrackBarValue &&
+                    currentZoomTrackBarValue - newTrackBarValue <= ribbonTrackBar_ZoomFactor.StepFrequency
                     )
                 {
                     // user decreased
-                    thisChangeSetZoom2 = currentZoom - ribbonTrackBar_ZoomFactor.StepFrequency;
+                    newZoom = currentZoom - ribbonTrackBar_ZoomFactor.StepFrequency;
                 }
                 else if (
-                         thisChangeSetZoom >= currentZoomTrackBarValue &&
-                         thisChangeSetZoom - currentZoomTrackBarValue <= ribbonTrackBar_ZoomFactor.StepFrequency
+                         newTrackBarValue >= currentZoomTrackBarValue &&
+                         newTrackBarValue - currentZoomTrackBarValue <= ribbonTrackBar_ZoomFactor.StepFrequency
                          )
                 {
                     // user increased
-                    thisChangeSetZoom2 = currentZoom + ribbonTrackBar_ZoomFactor.StepFrequency;
+                    newZoom = currentZoom + ribbonTrackBar_ZoomFactor.StepFrequency;
                     // At 200 or more a step adds twice StepFrequency, so a single step stays a
                     // noticeable change where each slider position covers more zoom.
-                    if (currentZoom >= 200) thisChangeSetZoom2 += ribbonTrackBar_ZoomFactor.StepFrequency;
+                    if (currentZoom >= 200) newZoom += ribbonTrackBar_ZoomFactor.StepFrequency;
                 }
 
                 // round to the nearest 10
-                int thisChangeSetZoom3 = (int)(Math.Round(thisChangeSetZoom2 / 10.0, 0) * 10);
+                int roundedZoom = (int)(Math.Round(newZoom / 10.0, 0) * 10);
 
                 // The flag is set only for these writes and cleared afterwards; if a setter
                 // throws, it stays true and later slider changes are ignored.
                 _ribbonDataInUpdating = true;
-                GetCurrentMessageEditor().ZoomFactor = thisChangeSetZoom3;
-                Model.Host.Settings.LastInUseZoomFactor = thisChangeSetZoom3;
+                GetCurrentMessageEditor().ZoomFactor = roundedZoom;
+                Model.Host.Settings.LastInUseZoomFactor = roundedZoom;
                 _ribbonDataInUpdating = false;
             }
         }
