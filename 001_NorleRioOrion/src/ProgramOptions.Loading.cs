@@ -535,20 +535,20 @@ namespace NorleRio.Orion
 
             // update control
             comboBox_PZFontHeight.Items.Clear();
-            int idx = 0;
+            int closestHeight = 0;
             // Snaps the current height to the closest listed size; with sizes 16, 18, 20 and a
             // value of 19, 18 wins because ties keep the earlier size. An empty list gives 0.
-            int min = 65535;
+            int minDistance = 65535;
             for (int i = 0; i < values.Length; i++)
             {
                 comboBox_PZFontHeight.Items.Add(values[i]);
-                if (min > Math.Abs(val - values[i]))
+                if (minDistance > Math.Abs(val - values[i]))
                 {
-                    min = Math.Abs(val - values[i]);
-                    idx = values[i];
+                    minDistance = Math.Abs(val - values[i]);
+                    closestHeight = values[i];
                 }
             }
-            val = idx;
+            val = closestHeight;
 
             // set value
             SetComboBoxIntValue(comboBox_PZFontHeight, val);

@@ -27,8 +27,8 @@ namespace NorleRio.Orion
                 // set on any path that returns.
                 this.Cursor = Cursors.WaitCursor;
                 printNodeStorageLocation = FileIOUtility.NormalizeFolderName(this.textBox_AlternatePath.Text);
-                bool flag1 = Directory.Exists(printNodeStorageLocation);
-                if (flag1)
+                bool isPathUsable = Directory.Exists(printNodeStorageLocation);
+                if (isPathUsable)
                 {
                     // Existence alone is not enough: a scratch folder is created and deleted to
                     // prove the location is writable. The GUID suffix keeps the probe from
@@ -41,11 +41,11 @@ namespace NorleRio.Orion
                     }
                     catch
                     {
-                        flag1 = false;
+                        isPathUsable = false;
                     }
                 }
                 this.Cursor = Cursors.Default;
-                if (!flag1)
+                if (!isPathUsable)
                 {
                     this.optionTabControl.SelectedTab = this.messageTabPage;
                     this.textBox_AlternatePath.Focus();
@@ -212,14 +212,14 @@ namespace NorleRio.Orion
             // ends are cleared together.
             if (!this.startIPAddressControl.AnyBlank && GeneralUtility.IsValidIpAddress(this.startIPAddressControl.Text))
             {
-                uint ip1 = GeneralUtility.InternetStringToNumber(this.startIPAddressControl.Text);
-                uint ip2 = ip1;
+                uint startIP = GeneralUtility.InternetStringToNumber(this.startIPAddressControl.Text);
+                uint endIP = startIP;
                 if (!string.IsNullOrEmpty(this.endIPAddressNumericUpDown.Text))
                 {
-                    ip2 = (ip1 & 0xFFFFFF00) + (byte)this.endIPAddressNumericUpDown.Value;
+                    endIP = (startIP & 0xFFFFFF00) + (byte)this.endIPAddressNumericUpDown.Value;
                 }
-                Host.Settings.StartIP = GeneralUtility.InternetNumberToString(ip1);
-                Host.Settings.EndIP = GeneralUtility.InternetNumberToString(ip2);
+                Host.Settings.StartIP = GeneralUtility.InternetNumberToString(startIP);
+                Host.Settings.EndIP = GeneralUtility.InternetNumberToString(endIP);
             }
             else
             {
@@ -623,10 +623,10 @@ namespace NorleRio.Orion
                     // program runs is picked up.
                     TimeZoneInfo.ClearCachedData();
                     // The time sent is one second ahead, to allow for the delay before the
-                    // printers receive it. Despite the variable name, this is local time.
-                    var utcDateTime = DateTime.Now.AddMilliseconds(1000);
-                    var tasks = PrinterTasksGenerator.GenerateSyncTimePrinterTasks(physicalPrinters, utcDateTime);
-                    title = ThisUtils.GetResourceString("PROGRAMOPTIONS_TITLE_SYNCPRINTERTIMETO", new object[] { utcDateTime.ToString("G") });
+                    // printers receive it. This is local time.
+                    var syncTime = DateTime.Now.AddMilliseconds(1000);
+                    var tasks = PrinterTasksGenerator.GenerateSyncTimePrinterTasks(physicalPrinters, syncTime);
+                    title = ThisUtils.GetResourceString("PROGRAMOPTIONS_TITLE_SYNCPRINTERTIMETO", new object[] { syncTime.ToString("G") });
                     if (monitor.Initialize(title, tasks, false))
                     {
                         monitor.ShowUI(this);
