@@ -64,29 +64,29 @@ namespace NorleRio.Orion
                 // Lock-free subscribe. The combined delegate is stored only if the field still
                 // holds the value read, and the loop retries when another thread changed it in
                 // between.
-                EventHandler handler = OnCheckUpdateStartedEventHandler;
-                EventHandler handler2;
+                EventHandler current = OnCheckUpdateStartedEventHandler;
+                EventHandler expected;
                 do
                 {
-                    handler2 = handler;
-                    EventHandler value2 = (EventHandler)Delegate.Combine(handler2, value);
-                    handler = Interlocked.CompareExchange(ref OnCheckUpdateStartedEventHandler, value2, handler2);
+                    expected = current;
+                    EventHandler updated = (EventHandler)Delegate.Combine(expected, value);
+                    current = Interlocked.CompareExchange(ref OnCheckUpdateStartedEventHandler, updated, expected);
                 }
-                while ((object)handler != handler2);
+                while ((object)current != expected);
             }
 
             remove
             {
                 // Same compare-and-swap retry as in add, using Delegate.Remove.
-                EventHandler handler = OnCheckUpdateStartedEventHandler;
-                EventHandler handler2;
+                EventHandler current = OnCheckUpdateStartedEventHandler;
+                EventHandler expected;
                 do
                 {
-                    handler2 = handler;
-                    EventHandler value2 = (EventHandler)Delegate.Remove(handler2, value);
-                    handler = Interlocked.CompareExchange(ref OnCheckUpdateStartedEventHandler, value2, handler2);
+                    expected = current;
+                    EventHandler updated = (EventHandler)Delegate.Remove(expected, value);
+                    current = Interlocked.CompareExchange(ref OnCheckUpdateStartedEventHandler, updated, expected);
                 }
-                while ((object)handler != handler2);
+                while ((object)current != expected);
             }
         }
 
@@ -104,28 +104,28 @@ namespace NorleRio.Orion
         {
             add
             {
-                EventHandler handler = OnCheckUpdateCompletedEventHandler;
-                EventHandler handler2;
+                EventHandler current = OnCheckUpdateCompletedEventHandler;
+                EventHandler expected;
                 do
                 {
-                    handler2 = handler;
-                    EventHandler value2 = (EventHandler)Delegate.Combine(handler2, value);
-                    handler = Interlocked.CompareExchange(ref OnCheckUpdateCompletedEventHandler, value2, handler2);
+                    expected = current;
+                    EventHandler updated = (EventHandler)Delegate.Combine(expected, value);
+                    current = Interlocked.CompareExchange(ref OnCheckUpdateCompletedEventHandler, updated, expected);
                 }
-                while ((object)handler != handler2);
+                while ((object)current != expected);
             }
 
             remove
             {
-                EventHandler handler = OnCheckUpdateCompletedEventHandler;
-                EventHandler handler2;
+                EventHandler current = OnCheckUpdateCompletedEventHandler;
+                EventHandler expected;
                 do
                 {
-                    handler2 = handler;
-                    EventHandler value2 = (EventHandler)Delegate.Remove(handler2, value);
-                    handler = Interlocked.CompareExchange(ref OnCheckUpdateCompletedEventHandler, value2, handler2);
+                    expected = current;
+                    EventHandler updated = (EventHandler)Delegate.Remove(expected, value);
+                    current = Interlocked.CompareExchange(ref OnCheckUpdateCompletedEventHandler, updated, expected);
                 }
-                while ((object)handler != handler2);
+                while ((object)current != expected);
             }
         }
 
