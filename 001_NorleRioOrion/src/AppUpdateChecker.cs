@@ -352,12 +352,12 @@ namespace NorleRio.Orion
 
                 // Only the second and third outputs are used here: the oldest software version and
                 // the oldest ink-system config version across the matching printers.
-                string dummy1, dummyOldestInProcessFirmwareVersion, dummy3, dummy4;
-                GetOldestPrinterFirmwareAndSoftwareVersion(printerProductId, out dummy1, out dummyOldestInProcessFirmwareVersion, out dummy3, out dummy4);
+                string oldestFirmwareVersion, oldestSoftwareVersion, oldestInkSystemConfigVersion, oldestPrintheadSoftwareVersion;
+                GetOldestPrinterFirmwareAndSoftwareVersion(printerProductId, out oldestFirmwareVersion, out oldestSoftwareVersion, out oldestInkSystemConfigVersion, out oldestPrintheadSoftwareVersion);
 
                 piUpdate.OldDetailedVersionData = detailedVersionData;
                 piUpdate.DetailedVersionData = null;
-                piUpdate.OldestInstalledVersion = dummyOldestInProcessFirmwareVersion;
+                piUpdate.OldestInstalledVersion = oldestSoftwareVersion;
 
                 _productItems.Add(piUpdate);
 
@@ -373,7 +373,7 @@ namespace NorleRio.Orion
                     piUpdate.OldDetailedVersionData = detailedVersionData;
                     piUpdate.DetailedVersionData = null;
 
-                    piUpdate.OldestInstalledVersion = dummy3;
+                    piUpdate.OldestInstalledVersion = oldestInkSystemConfigVersion;
 
                     _productItems.Add(piUpdate);
                 }
@@ -734,10 +734,10 @@ namespace NorleRio.Orion
                 string dep = pi.Dependent;
                 if (!string.IsNullOrEmpty(dep))
                 {
-                    ProductItemVersionDataModel pi2 = newVersionData.GetProductItemVersionData(dep);
-                    if (pi2 != null)
+                    ProductItemVersionDataModel dependentItem = newVersionData.GetProductItemVersionData(dep);
+                    if (dependentItem != null)
                     {
-                        dependentItems.Add(pi2);
+                        dependentItems.Add(dependentItem);
 
                     }
                     GetDependentProductItem(pi.Dependent, newVersionData, dependentItems);
