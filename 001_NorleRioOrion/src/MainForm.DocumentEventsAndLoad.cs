@@ -140,8 +140,6 @@ namespace NorleRio.Orion
                 // The contextual group visibility and the enabled states below are still updated.
                 if (!this.mainRibbon.Minimized)
                 {
-                    Control.ControlCollection ctrls = this.Controls;
-
                     if (current_focus == this._printNodePanel)
                     {
                         this.ribbonTab_Home.Selected = true;

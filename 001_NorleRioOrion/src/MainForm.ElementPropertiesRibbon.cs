@@ -38,10 +38,9 @@ namespace NorleRio.Orion
 				}
 			}
 
-			foreach (var font in _trueTypeFontList)
+			foreach (var fontButton in _trueTypeFontList)
 			{
-				ribbonBtn = font;
-				ribbonComboBox_Font.Items.Add(ribbonBtn);
+				ribbonComboBox_Font.Items.Add(fontButton);
 			}
 
 		}

@@ -408,9 +408,8 @@ namespace NorleRio.Orion
             ribbonComboBox_Font_WidthX.Items.Clear();
             foreach (double widthX in fontWidthXList)
             {
-                double d = widthX;
-                RibbonButton button = new RibbonButton(d.ToString());
-                button.Tag = d;
+                RibbonButton button = new RibbonButton(widthX.ToString());
+                button.Tag = widthX;
                 ribbonComboBox_Font_WidthX.Items.Add(button);
             }
         }

@@ -168,12 +168,10 @@ namespace NorleRio.Orion
 
             foreach (KeyValuePair<string, string> item in constDictionary)
             {
-                KeyValuePair<string, string> temp = item;
-
-                RibbonButton newButton = new RibbonButton(temp.Value + " - " + temp.Key);
+                RibbonButton newButton = new RibbonButton(item.Value + " - " + item.Key);
                 // For constants and counter IDs the key is the tag, so the selection is restored
                 // by comparing key strings.
-                newButton.Tag = temp.Key;
+                newButton.Tag = item.Key;
 
                 ribbonComboBox_Data_Embed.Items.Add(newButton);
             }
@@ -183,16 +181,14 @@ namespace NorleRio.Orion
 
             foreach (KeyValuePair<string, string> item in constDictionary)
             {
-                KeyValuePair<string, string> temp = item;
-
-                string displayString = temp.Key;
+                string displayString = item.Key;
 
                 // A counter ID with an empty description is shown by its key alone.
-                if (!string.IsNullOrEmpty(temp.Value))
-                    displayString += " - " + temp.Value;
+                if (!string.IsNullOrEmpty(item.Value))
+                    displayString += " - " + item.Value;
 
                 RibbonButton newButton = new RibbonButton(displayString);
-                newButton.Tag = temp.Key;
+                newButton.Tag = item.Key;
 
                 ribbonComboBox_Data_Embed.Items.Add(newButton);
             }
@@ -877,18 +873,17 @@ namespace NorleRio.Orion
                 foreach (PrinterModel printer in printers)
                 {
                     // Printer may have been removed or hidden from list
-                    PrinterModel itemInManager = printer;
                     // Printers are matched to the manager by serial number; the selector may
                     // return printers that were removed or hidden from the manager's list.
-                    PrinterModel printerInManager = printerManager.GetItem(itemInManager.SerialNo);
+                    PrinterModel printerInManager = printerManager.GetItem(printer.SerialNo);
 
                     if (printerInManager == null)
                     {
                         // Create a temporary printer record
-                        printerManager.AddTemporaryItem(itemInManager);
+                        printerManager.AddTemporaryItem(printer);
 
                         // Get temporary printer record
-                        printerInManager = printerManager.GetItem(itemInManager.SerialNo);
+                        printerInManager = printerManager.GetItem(printer.SerialNo);
 
                         // Record the temporary printer
                         tempPrinterList.Add(printerInManager);
@@ -934,8 +929,7 @@ namespace NorleRio.Orion
                 // the manager for the whole upgrade run.
                 foreach (PrinterModel printer in tempPrinterList)
                 {
-                    PrinterModel printerInManager = printer;
-                    printerManager.RemoveItem(printerInManager, false);
+                    printerManager.RemoveItem(printer, false);
                 }
             }
         }

@@ -59,8 +59,7 @@ namespace NorleRio.Orion
                     }
                     else
                     {
-                        string fmt = "ORION_ERROR_FILENOTFOUND";
-                        errorMsg = ThisUtils.GetResourceString(fmt, file);
+                        errorMsg = ThisUtils.GetResourceString("ORION_ERROR_FILENOTFOUND", file);
                         GeneralUtility.ShowError(this, errorMsg);
                     }
                 }

@@ -65,9 +65,8 @@ namespace NorleRio.Orion
 
             // DOD Font type
             var fonts = Host.FontManagerInstance.GetBitmapFontListForPrinterType(FontPrinterTypeEnum.DODFont, false, false, 16);
-            foreach (IFont f in fonts)
+            foreach (IFont font in fonts)
             {
-                IFont font = f;
                 FontItem item = new FontItem(font);
                 comboBox_DODFontType.Items.Add(item);
             }
@@ -76,9 +75,8 @@ namespace NorleRio.Orion
 
             // CIJ Font type
             fonts = Host.FontManagerInstance.GetBitmapFontListForPrinterType(FontPrinterTypeEnum.DODFont, true, true, 32);
-            foreach (IFont f in fonts)
+            foreach (IFont font in fonts)
             {
-                IFont font = f;
                 FontItem item = new FontItem(font);
                 comboBox_CIJFontType.Items.Add(item);
             }
