@@ -92,7 +92,7 @@ namespace NorleRio.Orion
 
         private void NotifyCheckUpdateStarted()
         {
-            if ((object)OnCheckUpdateStartedEventHandler != null)
+            if (OnCheckUpdateStartedEventHandler != null)
             {
                 EventArgs e = new EventArgs();
                 OnCheckUpdateStartedEventHandler(this, e);
@@ -131,7 +131,7 @@ namespace NorleRio.Orion
 
         private void NotifyCheckUpdateCompleted()
         {
-            if ((object)OnCheckUpdateCompletedEventHandler != null)
+            if (OnCheckUpdateCompletedEventHandler != null)
             {
                 // Listeners receive an object array of [promptUser, availableUpdates]. The list is
                 // the live field and is cleared when the next check starts.

@@ -159,7 +159,7 @@ namespace NorleRio.Orion
             {
                 // The counter itself and any counter that would form a trigger cycle with it are
                 // left out, so no counter can trigger itself.
-                if ((object)printheadData.CounterElements[i] != (object)counter)
+                if (printheadData.CounterElements[i] != counter)
                 {
                     if (!printheadData.IsCounterRecursivelyReferencedAsTrigger(printheadData.CounterElements[i], counter))
                     {
@@ -434,8 +434,8 @@ namespace NorleRio.Orion
             }
 
             Size graphicScaleSize = graphic.GraphicSize;
-            ribbonNumericBox_Graphic_ScaleWidth.Tag = (int)graphicScaleSize.Width;
-            ribbonNumericBox_Graphic_ScaleHeight.Tag = (int)graphicScaleSize.Height;
+            ribbonNumericBox_Graphic_ScaleWidth.Tag = graphicScaleSize.Width;
+            ribbonNumericBox_Graphic_ScaleHeight.Tag = graphicScaleSize.Height;
 
             ribbonData_Graphic_UpdateGraphicScaleRange();
         }

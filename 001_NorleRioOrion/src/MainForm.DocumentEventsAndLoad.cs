@@ -23,7 +23,7 @@ namespace NorleRio.Orion
                 PrinterModel printer = sender as PrinterModel;
                 // Only an open printer configuration editor tab is reloaded. Any other view for
                 // the printer is left as it is.
-                if ((_mdiContainer.GetTabDocumentView(printer) as PrinterConfigurationEditorForm) is PrinterConfigurationEditorForm tabView)
+                if (_mdiContainer.GetTabDocumentView(printer) is PrinterConfigurationEditorForm tabView)
                 {
                     tabView.ReloadData();
                 }
@@ -491,7 +491,7 @@ namespace NorleRio.Orion
 
             if (Host.Settings.TestElementPropertyEditor == true)
             {
-                this.ShowElementProperties(element as ElementModel, editor);
+                this.ShowElementProperties(element, editor);
             }
 
             // These element types are edited in their own dialog, so the Properties tab is not
@@ -712,7 +712,7 @@ namespace NorleRio.Orion
                 //make sure to handle changes...
                 Host.PrintNodeManagerInstance.DataChangeEventHandler += this.PrintNodeManagerInstance_DataChangeEventHandler;
                 Host.PrinterManagerInstance.DataChangeEventHandler += this.PrinterManagerInstance_DataChangeEventHandler;
-                ((Control)(object)tempPanel).Enter += this.MainForm_FocusedControlChanged;//For some reason, the Leave event will not fire on child controls
+                ((Control)tempPanel).Enter += this.MainForm_FocusedControlChanged;//For some reason, the Leave event will not fire on child controls
 
                 this.navigatorDockingTab.SelectedTab = this.printNodesTabPage;
                 
@@ -720,7 +720,7 @@ namespace NorleRio.Orion
                 this._messageExporerPanel = tempPanel;
                 
                 tempPanel.PlugIn(this.messageExplorerTabPage.Controls, this._mdiContainer);
-                ((Control)(object)tempPanel).Enter += this.MainForm_FocusedControlChanged;//For some reason, the Leave event will not fire on child controls
+                ((Control)tempPanel).Enter += this.MainForm_FocusedControlChanged;//For some reason, the Leave event will not fire on child controls
                
                 Host.Settings.SettingChangedEventHandler += new PropertiesChangedHandler(HostSettings_SettingChangedEventHandler);
                 // Calls the settings handler once with nulls, so the current settings are applied

@@ -193,7 +193,7 @@ namespace NorleRio.Orion
                     {
                         // A layout that fails to restore is reported and then deleted, so the same
                         // error does not come back on every start.
-                        C1DockingTab.RestoreLayout((Form)this, fileName);
+                        C1DockingTab.RestoreLayout(this, fileName);
 
                         // After the restore, a docking tab that is no longer visible also has its
                         // host panel hidden, so no empty panel is left docked.

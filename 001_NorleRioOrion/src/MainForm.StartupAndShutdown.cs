@@ -797,7 +797,7 @@ namespace NorleRio.Orion
 
                     if (cmdArgs.Length > 0)
                     {
-                        arg += string.Format(" /args=[{0}]", cmdArgs.ToString());
+                        arg += string.Format(" /args=[{0}]", cmdArgs);
                     }
 
                     Process.Start(Host.DownloadedUpdateFile, arg);

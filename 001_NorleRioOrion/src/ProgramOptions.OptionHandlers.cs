@@ -502,7 +502,7 @@ namespace NorleRio.Orion
         /// </summary>
         private bool ValidateUDPAddress(bool promptFix)
         {
-            string[] ipArr = ipAddressControl_UDPGroup.Text.ToString().Split('.');
+            string[] ipArr = ipAddressControl_UDPGroup.Text.Split('.');
             int ip0 = 0;
             // An empty text still yields one element, so ipArr[0] is always present; an empty
             // first field leaves ip0 at 0 and falls into the "starts with zero" error below.

@@ -596,7 +596,7 @@ namespace NorleRio.Orion
                         settingFilename, font.FontFaceName + ".FNT", null, "Save Font File");
                     if (!string.IsNullOrEmpty(outputFile))
                     {
-                        font.SaveNativeFontToFile(outputFile, (short)0);
+                        font.SaveNativeFontToFile(outputFile, 0);
                         GeneralUtility.ShowInformation(this, "Font File generated successfully.\n\r\n\r" + outputFile);
                     }
                 }
