@@ -223,7 +223,7 @@ namespace NorleRio.Orion
             {
                 // Character 8 is backspace and the comma is the decimal separator. Any other key
                 // that is not numeric or a shortcut is swallowed by setting Handled.
-                if (e.KeyChar == 8 || e.KeyChar == ',' || GeneralUtility.IsNumericKeyCharOrShortcutChar(e.KeyChar))
+                if (e.KeyChar == (char)Keys.Back || e.KeyChar == ',' || GeneralUtility.IsNumericKeyCharOrShortcutChar(e.KeyChar))
                 {
                     // allow back space and numeric key input
                     return;

@@ -283,7 +283,7 @@ namespace NorleRio.Orion
             if (!Host.Settings.EnablePortChange)
             {
                 // Port change is disabled, so the port is pinned to 4000 and the control locked.
-                upDown_TcpPort.Value = 4000; // Force PIP reselect the port when port change is disabled
+                upDown_TcpPort.Value = AppSettings.DEFAULT_TCP_PORT; // Force PIP reselect the port when port change is disabled
                 upDown_TcpPort.Enabled = false;
             }
 

@@ -482,8 +482,8 @@ namespace NorleRio.Orion
                 label_UDPPort.Enabled = false;
                 upDown_UDPPort.Enabled = false;
                 // Restore default settings
-                ipAddressControl_UDPGroup.Text = "239.77.69.66";
-                upDown_UDPPort.Value = 46810;
+                ipAddressControl_UDPGroup.Text = AppSettings.DEFAULT_MULTICASTGROUP_IP;
+                upDown_UDPPort.Value = AppSettings.DEFAULT_MULTICASTGROUP_PORT;
             }
         }
 
@@ -600,7 +600,7 @@ namespace NorleRio.Orion
             int port = (int)upDown_TcpPort.Value;
             if (port < upDown_TcpPort.Minimum || port > upDown_TcpPort.Maximum)
             {
-                upDown_TcpPort.Value = 4000; // Restore default port
+                upDown_TcpPort.Value = AppSettings.DEFAULT_TCP_PORT; // Restore default port
             }
             // Clearing the text of a NumericUpDown leaves Value unchanged, so the field is filled
             // again from Value.
@@ -615,7 +615,7 @@ namespace NorleRio.Orion
             int port = (int)upDown_UDPPort.Value;
             if (port < upDown_UDPPort.Minimum || port > upDown_UDPPort.Maximum)
             {
-                upDown_UDPPort.Value = 46810; // Restore default port
+                upDown_UDPPort.Value = AppSettings.DEFAULT_MULTICASTGROUP_PORT; // Restore default port
             }
 
             if (upDown_UDPPort.Text == String.Empty)

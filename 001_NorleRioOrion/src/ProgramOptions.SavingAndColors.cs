@@ -176,7 +176,7 @@ namespace NorleRio.Orion
             {
                 // Custom settings that equal the default group and port are saved as not
                 // customized, so later changes to the defaults still apply to this user.
-                if (this.ipAddressControl_UDPGroup.Text == "239.77.69.66" && this.upDown_UDPPort.Value == 46810)
+                if (this.ipAddressControl_UDPGroup.Text == AppSettings.DEFAULT_MULTICASTGROUP_IP && this.upDown_UDPPort.Value == AppSettings.DEFAULT_MULTICASTGROUP_PORT)
                 {
                     // although the check box is checked, they are default values
                     checkBox_CustomizedUDPSettings.Checked = false;
@@ -190,8 +190,8 @@ namespace NorleRio.Orion
             }
             else
             {
-                Host.Settings.MulticastIp = "239.77.69.66";
-                Host.Settings.MulticastPort = 46810;
+                Host.Settings.MulticastIp = AppSettings.DEFAULT_MULTICASTGROUP_IP;
+                Host.Settings.MulticastPort = AppSettings.DEFAULT_MULTICASTGROUP_PORT;
             }
             // Index 0 is the "any interface" entry and is saved as an empty name.
             if (this.comboBox_UDPInterfaceCard.SelectedIndex <= 0)
