@@ -29,7 +29,7 @@ namespace NorleRio.Orion
 	/// </summary>
 	public partial class MainForm : C1RibbonForm, IMessageFilter
 	{
-		#region Toggle Panel Control
+		#region SquidCheck Log
 
 		/// <summary>
 		/// MainForm_Tools_SquidCheckLog RibbonButton Click event handler
@@ -52,9 +52,9 @@ namespace NorleRio.Orion
 			BringServerModuleToForeground(module);
 		}
 
-		#endregion // Toggle Panel Control
+		#endregion // SquidCheck Log
 
-		#region SquidCheck Feature
+		#region Server Start
 
 		/// <summary>
 		/// Start Auto Data Server
@@ -370,6 +370,6 @@ namespace NorleRio.Orion
 
 		#endregion // Server Module
 
-		#endregion // SquidCheck Feature
+		#endregion // Server Start
 	}
 }
