@@ -63,7 +63,6 @@ namespace NorleRio.Orion
 
 			List<IFont> supportedFonts = textElement.PrintheadData.GetSupportedBitmapFontList(textElement);
 			FontManager.SortFontList(supportedFonts);
-			Image OFImage = ThisUtils.GetResourceImage("OrionFont");
 
 			// Walks the sorted list backwards and inserts each new entry at index 0, so the combo
 			// ends up in sorted order. An entry whose face name and font type match one already
