@@ -57,7 +57,6 @@ namespace NorleRio.Orion.UIDbMessageServer
         /// </summary>
         private bool ClearPrinterMessages(PrinterModel printer)
         {
-            bool flag = false;
             IList<PrinterModel> selectedPrinters = null;
             if (printer != null)
             {
@@ -71,23 +70,23 @@ namespace NorleRio.Orion.UIDbMessageServer
             if (selectedPrinters.Count > 0)
             {
                 StringBuilder builder = new StringBuilder();
-                foreach (PrinterModel model in selectedPrinters)
+                foreach (PrinterModel selectedPrinter in selectedPrinters)
                 {
                     if (builder.Length > 0)
                     {
                         builder.Append("\n");
                     }
-                    builder.Append("* " + model.DisplayInfoName);
+                    builder.Append("* " + selectedPrinter.DisplayInfoName);
                 }
                 if (GeneralUtility.YesToPrompt(this, ThisUtils.GetResourceString("DBSERVER_PROMPT_FILECLEAN", new object[] { builder.ToString() }), false, null))
                 {
-                    foreach (PrinterModel model2 in selectedPrinters)
+                    foreach (PrinterModel selectedPrinter in selectedPrinters)
                     {
-                        Host.PrinterConnectionPanelInstance.FileClean(model2);
+                        Host.PrinterConnectionPanelInstance.FileClean(selectedPrinter);
                     }
                 }
             }
-            return flag;
+            return false;
         }
 
         private void InitializeDatabaseServer()
@@ -167,13 +166,11 @@ namespace NorleRio.Orion.UIDbMessageServer
         {
             // Logging to the server log is skipped before the server object exists, but text can
             // still go to the window.
-            bool flag = this._databaseServer == null;
-            if (!flag)
+            if (this._databaseServer != null)
             {
                 this._databaseServer.LogData(text, false);
             }
-            bool flag2 = logToWindow;
-            if (flag2)
+            if (logToWindow)
             {
                 this.LogDataToRTF(text, Color.Indigo, true);
             }
@@ -181,8 +178,7 @@ namespace NorleRio.Orion.UIDbMessageServer
 
         private void PrinterConnnection_BeginJobExecutionHandler(object sender, DataEventArgs e)
         {
-            bool flag = !base.InvokeRequired;
-            if (!flag)
+            if (base.InvokeRequired)
             {
                 // Connection events arrive on other threads; BeginInvoke re-enters this same
                 // handler on the UI thread without blocking the sender.
@@ -191,8 +187,7 @@ namespace NorleRio.Orion.UIDbMessageServer
             else
             {
                 PrinterConnectionModel printerConn = sender as PrinterConnectionModel;
-                flag = printerConn != null;
-                if (flag)
+                if (printerConn != null)
                 {
                     this.UpdatePrinterCommunicationIcon(printerConn.Printer, true);
                 }
@@ -201,8 +196,7 @@ namespace NorleRio.Orion.UIDbMessageServer
 
         private void PrinterConnection_PrinterConnectionInitializeErrorHandler(object sender, EventArgs e)
         {
-            bool flag = !base.InvokeRequired;
-            if (!flag)
+            if (base.InvokeRequired)
             {
                 base.BeginInvoke(new EventHandler(this.PrinterConnection_PrinterConnectionInitializeErrorHandler), new object[] { sender, e });
             }
@@ -212,20 +206,17 @@ namespace NorleRio.Orion.UIDbMessageServer
                 // 0 holds the connection and element 1 the error text, so at least two entries are
                 // required.
                 object[] data = sender as object[];
-                flag = (data != null) && (data.Length >= 2);
-                if (flag)
+                if ((data != null) && (data.Length >= 2))
                 {
                     PrinterConnectionModel printerConn = data[0] as PrinterConnectionModel;
-                    flag = printerConn != null;
-                    if (flag)
+                    if (printerConn != null)
                     {
-                        PrinterMonitorData data2 = this.GetPrinterMonitorData(printerConn.Printer);
-                        flag = data2 != null;
-                        if (flag)
+                        PrinterMonitorData monitorData = this.GetPrinterMonitorData(printerConn.Printer);
+                        if (monitorData != null)
                         {
                             // The error text is stored before the UI refresh and the monitor
                             // removal so the status row shows why the printer dropped out.
-                            data2.ErrorMessage = data[1].ToString();
+                            monitorData.ErrorMessage = data[1].ToString();
                             this.UpdatePrintStatusDataUI(printerConn.Printer);
                             this.RemovePrinterMonitor(printerConn.Printer, true, false);
                         }
@@ -236,16 +227,14 @@ namespace NorleRio.Orion.UIDbMessageServer
 
         private void PrinterConnection_PrinterDisconnectedHandler(object sender, EventArgs e)
         {
-            bool flag = !base.InvokeRequired;
-            if (!flag)
+            if (base.InvokeRequired)
             {
                 base.BeginInvoke(new EventHandler(this.PrinterConnection_PrinterDisconnectedHandler), new object[] { sender, e });
             }
             else
             {
                 PrinterConnectionModel printerConn = sender as PrinterConnectionModel;
-                flag = printerConn != null;
-                if (flag)
+                if (printerConn != null)
                 {
                     this.UpdatePrinterStatusIcon(printerConn.Printer);
                 }
@@ -257,35 +246,29 @@ namespace NorleRio.Orion.UIDbMessageServer
 
         private void PrinterConnnection_JobExecutionCompletedHandler(object sender, DataEventArgs e)
         {
-            bool flag = !base.InvokeRequired;
-            if (!flag)
+            if (base.InvokeRequired)
             {
                 base.BeginInvoke(new EventHandler<DataEventArgs>(this.PrinterConnnection_JobExecutionCompletedHandler), new object[] { sender, e });
             }
             else
             {
                 PrinterConnectionModel printerConn = sender as PrinterConnectionModel;
-                flag = printerConn != null;
-                if (flag)
+                if (printerConn != null)
                 {
                     this.UpdatePrinterCommunicationIcon(printerConn.Printer, false);
                     this.UpdatePrinterStatusIcon(printerConn.Printer);
-                    flag = e != null;
-                    if (flag)
+                    if (e != null)
                     {
                         PrinterConnectionModel.PrinterJob job = e.Data as PrinterConnectionModel.PrinterJob;
                         // A job that did not succeed is reported when it did not fail or its
                         // command result is -1; a failure with any other result stays silent and
                         // keeps the monitor.
-                        flag = ((job != null) && (job.CompleteType != ProcessCompleteTypeEnum.Success)) && (((int) job.CommandResult == -1) || (job.CompleteType != ProcessCompleteTypeEnum.Failure));
-                        if (flag)
+                        if (((job != null) && (job.CompleteType != ProcessCompleteTypeEnum.Success)) && (((int) job.CommandResult == -1) || (job.CompleteType != ProcessCompleteTypeEnum.Failure)))
                         {
-                            flag = !string.IsNullOrWhiteSpace(job.CommandResultUIMessage);
-                            if (flag)
+                            if (!string.IsNullOrWhiteSpace(job.CommandResultUIMessage))
                             {
                                 PrinterMonitorData printerMonitorData = this.GetPrinterMonitorData(printerConn.Printer);
-                                flag = printerMonitorData != null;
-                                if (flag)
+                                if (printerMonitorData != null)
                                 {
                                     printerMonitorData.ErrorMessage = job.CommandResultUIMessage;
                                     this.UpdatePrintStatusDataUI(printerConn.Printer);
@@ -293,8 +276,7 @@ namespace NorleRio.Orion.UIDbMessageServer
                             }
                             // A job marked IgnoreError keeps its printer monitor even after
                             // reporting, so later jobs on the same printer are still watched.
-                            flag = job.IgnoreError;
-                            if (!flag)
+                            if (!job.IgnoreError)
                             {
                                 this.RemovePrinterMonitor(printerConn.Printer, true, false);
                             }
@@ -306,16 +288,14 @@ namespace NorleRio.Orion.UIDbMessageServer
 
         private void PrinterConnnection_PrinterConnectedHandler(object sender, EventArgs e)
         {
-            bool flag = !base.InvokeRequired;
-            if (!flag)
+            if (base.InvokeRequired)
             {
                 base.BeginInvoke(new EventHandler(this.PrinterConnnection_PrinterConnectedHandler), new object[] { sender, e });
             }
             else
             {
                 PrinterConnectionModel printerConn = sender as PrinterConnectionModel;
-                flag = printerConn != null;
-                if (flag)
+                if (printerConn != null)
                 {
                     this.UpdatePrinterStatusIcon(printerConn.Printer);
                 }
@@ -336,7 +316,7 @@ namespace NorleRio.Orion.UIDbMessageServer
 
         private bool SendOrExportMessages(PrinterModel printer, bool exportToUSB, MessageExportModeEnum exportMode)
         {
-            bool flag = false;
+            bool result = false;
             IList<PrinterModel> selectedPrinters = null;
             if (printer != null)
             {
@@ -402,15 +382,15 @@ namespace NorleRio.Orion.UIDbMessageServer
                             return false;
                         }
                     }
-                    flag = this.PrepareAndSendOrExportMessages(dataIds, dataIdToPrint, selectedPrinters, operation, exportToUSB, exportMode);
+                    result = this.PrepareAndSendOrExportMessages(dataIds, dataIdToPrint, selectedPrinters, operation, exportToUSB, exportMode);
                 }
             }
-            return flag;
+            return result;
         }
 
         private bool PrepareAndSendOrExportMessages(IList<string> dataIds, string dataIdToPrint, IList<PrinterModel> printers, PrinterMessagesOperationEnum operation, bool exportToUSB, MessageExportModeEnum exportMode)
         {
-            bool flag = false;
+            bool result = false;
             IList<MessageModel> messages = null;
             MessageModel messageToPrint = null;
             string messageFolder = PrintNodeManager.StorageAgent.CreateMessageTempFolder();
@@ -467,7 +447,7 @@ namespace NorleRio.Orion.UIDbMessageServer
                     this.SendMessagesToPrinters(messageFolder, messages, dbDataList, messageToPrint, printers);
                 }
                 this.PushOperationLogData(string.Format("* {0} message {1} handled.\r\n", action, dataIdText), true);
-                flag = true;
+                result = true;
             }
             catch (OperationCanceledException)
             {
@@ -510,7 +490,7 @@ namespace NorleRio.Orion.UIDbMessageServer
                 }
                 Cursor.Current = Cursors.Default;
             }
-            return flag;
+            return result;
         }
 
         private IList<MessageModel> PrepareMessages(IList<string> dataIds, string dataIdToPrint, IList<PrinterModel> printers, string messageFileFolder, List<PropertyList> dbDataList, List<string> blobFilesList, out MessageModel messageToPrint)
