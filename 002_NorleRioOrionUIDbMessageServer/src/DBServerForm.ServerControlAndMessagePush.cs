@@ -261,9 +261,9 @@ namespace NorleRio.Orion.UIDbMessageServer
                     {
                         PrinterConnectionModel.PrinterJob job = e.Data as PrinterConnectionModel.PrinterJob;
                         // A job that did not succeed is reported when it did not fail or its
-                        // command result is -1; a failure with any other result stays silent and
-                        // keeps the monitor.
-                        if (((job != null) && (job.CompleteType != ProcessCompleteTypeEnum.Success)) && (((int) job.CommandResult == -1) || (job.CompleteType != ProcessCompleteTypeEnum.Failure)))
+                        // command result is Unknown; a failure with any other result stays silent
+                        // and keeps the monitor.
+                        if (((job != null) && (job.CompleteType != ProcessCompleteTypeEnum.Success)) && ((job.CommandResult == TcpFtpCommandResultEnum.Unknown) || (job.CompleteType != ProcessCompleteTypeEnum.Failure)))
                         {
                             if (!string.IsNullOrWhiteSpace(job.CommandResultUIMessage))
                             {
