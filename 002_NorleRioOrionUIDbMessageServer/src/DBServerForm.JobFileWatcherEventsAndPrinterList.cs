@@ -26,7 +26,7 @@ namespace NorleRio.Orion.UIDbMessageServer
             else
             {
                 object[] args = (e as NorleRio.Orion.Model.DataEventArgs).Data as object[];
-                var dbServerManager = args[0] as DBServerJobFileWatcherManager;
+                var jfwManager = args[0] as DBServerJobFileWatcherManager;
                 string message = ThisUtils.GetResourceString("DBSERVER_LOG_JFWSTOPPED");
                 LogData(message, Color.DarkRed, true);
             }
@@ -248,11 +248,11 @@ namespace NorleRio.Orion.UIDbMessageServer
             // through to the grid's default drawing.
             if (!((e.Row == 0 || e.Col != PrinterListGrid_CommStatusColumn) && e.Col != PrinterListGrid_PrinterStatusColumn))
             {
-                Rectangle rrt = e.Bounds;
+                Rectangle cellBounds = e.Bounds;
                 // Shrinking by one pixel on each side keeps the white fill inside the grid lines,
                 // so the border drawn next is not painted over.
-                rrt.Inflate(-1, -1);
-                e.Graphics.FillRectangle(Brushes.White, rrt);
+                cellBounds.Inflate(-1, -1);
+                e.Graphics.FillRectangle(Brushes.White, cellBounds);
                 e.DrawCell(DrawCellFlags.Border | DrawCellFlags.Content);
             }
         }
@@ -357,17 +357,17 @@ namespace NorleRio.Orion.UIDbMessageServer
                 {
                     // Row 0 is the header. The selection goes to the first row whose printer is
                     // online, or to row 1 when none is online.
-                    int shined = 1;
+                    int selectedRow = 1;
                     for (int i = 1; i < this.printersFlexGrid.Rows.Count; i++)
                     {
                         PrinterModel tempPrinter = this.printersFlexGrid.Rows[i].UserData as PrinterModel;
                         if (PrinterDetector.IsPrinterOnline(tempPrinter.SerialNo))
                         {
-                            shined = i;
+                            selectedRow = i;
                             break;
                         }
                     }
-                    this.printersFlexGrid.Rows[shined].Selected = true;
+                    this.printersFlexGrid.Rows[selectedRow].Selected = true;
                 }
 
                 int sortedColumn = Host.Settings.GetFormListViewSortColumn(this.Name, this.printersFlexGrid.Name);

@@ -697,14 +697,14 @@ namespace NorleRio.Orion.UIDbMessageServer
                         // The request text is split on spaces, keeping quoted parts together. A
                         // REMOTE_MESSAGE request whose second token names a known printer starts
                         // monitoring it automatically, up to the configured count.
-                        string[] splittedSourceAddress = GeneralUtility.SplitString(datas[1].ToString(), ' ', '"', false);
-                        if (splittedSourceAddress != null && splittedSourceAddress.Length >= 2)
+                        string[] requestParts = GeneralUtility.SplitString(datas[1].ToString(), ' ', '"', false);
+                        if (requestParts != null && requestParts.Length >= 2)
                         {
-                            if (splittedSourceAddress[0].Equals("REMOTE_MESSAGE", StringComparison.OrdinalIgnoreCase))
+                            if (requestParts[0].Equals("REMOTE_MESSAGE", StringComparison.OrdinalIgnoreCase))
                             {
                                 if (_setting.AutoStartMonitoring && _printerMonitorDataList.Count < Host.Settings.AutoMonitorPrinterCount)
                                 {
-                                    PrinterModel printer = _printerManager.GetItem(splittedSourceAddress[1]);
+                                    PrinterModel printer = _printerManager.GetItem(requestParts[1]);
                                     if (printer != null)
                                     {
                                         this.AddPrinterMonitor(printer);
@@ -753,12 +753,12 @@ namespace NorleRio.Orion.UIDbMessageServer
                     Color textColor = GetLogColor(msg, Color.Blue);
                     this.LogData(logString, textColor, true);
 
-                    string[] splittedSourceAddress = GeneralUtility.SplitString(datas[1].ToString(), ' ', '"', false);
-                    if (splittedSourceAddress != null && splittedSourceAddress.Length >= 2)
+                    string[] requestParts = GeneralUtility.SplitString(datas[1].ToString(), ' ', '"', false);
+                    if (requestParts != null && requestParts.Length >= 2)
                     {
-                        if (splittedSourceAddress[0].Equals("REMOTE_MESSAGE", StringComparison.OrdinalIgnoreCase))
+                        if (requestParts[0].Equals("REMOTE_MESSAGE", StringComparison.OrdinalIgnoreCase))
                         {
-                            PrinterModel printer = _printerManager.GetItem(splittedSourceAddress[1]);
+                            PrinterModel printer = _printerManager.GetItem(requestParts[1]);
                             if (printer != null)
                             {
                                 PrinterMonitorData monitorData = GetPrinterMonitorData(printer);

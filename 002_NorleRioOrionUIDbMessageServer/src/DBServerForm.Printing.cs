@@ -754,10 +754,10 @@ namespace NorleRio.Orion.UIDbMessageServer
 
         private Bitmap CreatePrintPreviewFailureBitmap(int width, int height, int headNo)
         {
-            Bitmap b2 = null;
-            using (Bitmap b1 = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format24bppRgb))
+            Bitmap monoBitmap = null;
+            using (Bitmap colorBitmap = new Bitmap(width, height, System.Drawing.Imaging.PixelFormat.Format24bppRgb))
             {
-                using (Graphics g = Graphics.FromImage(b1))
+                using (Graphics g = Graphics.FromImage(colorBitmap))
                 {
                     SolidBrush backgroundBrush = new SolidBrush(Color.White);
                     SolidBrush textBrush = new SolidBrush(Color.Black);
@@ -771,10 +771,10 @@ namespace NorleRio.Orion.UIDbMessageServer
 
                     // The failure image is converted to a 1-bpp bitmap, presumably so it matches
                     // the head preview images it stands in for. The 24-bpp source is disposed.
-                    b2 = MonoBitmapDotMatrixHelper.ConvertGrayscaleBitmapToBitmap1bpp(b1);
+                    monoBitmap = MonoBitmapDotMatrixHelper.ConvertGrayscaleBitmapToBitmap1bpp(colorBitmap);
                 }
             }
-            return b2;
+            return monoBitmap;
         }
 
         #endregion
