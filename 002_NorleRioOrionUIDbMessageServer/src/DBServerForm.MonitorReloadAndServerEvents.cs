@@ -628,7 +628,6 @@ namespace NorleRio.Orion.UIDbMessageServer
                 if (ev != null)
                 {
                     object[] datas = ev.Data as object[];
-                    TcpClient tcpClient = sender as TcpClient;
 
                     string logString = ThisUtils.GetResourceString("DBSERVER_LOG_TCPCONNECTED", datas[0], datas[1]);
                     this.LogData(logString, Color.Black, true);
