@@ -578,8 +578,8 @@ namespace NorleRio.Orion.UIMessageEditor
                 {
                     // This raster mode is listed only when a host setting allows it.
                     if (mode == MessageModel.PrinterData.RasterModeEnum.CIJ_9x7C && !Host.Settings.AllowRasterMode9x7C) continue;
-                    string s = MessageModel.PrinterData.GetRasterModeDispayString(mode);
-                    RibbonButton rbtn = new RibbonButton(s);
+                    string modeName = MessageModel.PrinterData.GetRasterModeDispayString(mode);
+                    RibbonButton rbtn = new RibbonButton(modeName);
                     rbtn.Tag = mode;
                     // The enum value -1 is placed first in the list, whatever its position in the
                     // enum.

@@ -257,14 +257,14 @@ namespace NorleRio.Orion.UIMessageEditor
             int maximum = ribbonTrackBar_ZoomFactor.Maximum;
 
             // The zoom is clamped to 10–500 before it is mapped.
-            int low = (int)Math.Round(zoomFactor, 0);
-            if (low < 10) low = 10;
-            if (low > 500) low = 500;
+            int zoom = (int)Math.Round(zoomFactor, 0);
+            if (zoom < 10) zoom = 10;
+            if (zoom > 500) zoom = 500;
             int value = 100;
-            if (low <= 100)
-                value = (int)Math.Round((0.5 * (low - 10) / (100 - 10) + 0) * (maximum - minimum), 0);
+            if (zoom <= 100)
+                value = (int)Math.Round((0.5 * (zoom - 10) / (100 - 10) + 0) * (maximum - minimum), 0);
             else
-                value = (int)Math.Round((0.5 * (low - 100) / (500 - 100) + 0.5) * (maximum - minimum), 0);
+                value = (int)Math.Round((0.5 * (zoom - 100) / (500 - 100) + 0.5) * (maximum - minimum), 0);
             return value;
         }
 
@@ -284,11 +284,11 @@ namespace NorleRio.Orion.UIMessageEditor
             float zoomFactor = 100f;
             // This is the fraction of the slider range. With Maximum 100, a value of 75 gives
             // 0.75.
-            float left = (1f * value) / (maximum - minimum);
-            if (left > 0.5)
-                zoomFactor = 100f + ((left - 0.5f) * 2f * (500 - 100));
+            float fraction = (1f * value) / (maximum - minimum);
+            if (fraction > 0.5)
+                zoomFactor = 100f + ((fraction - 0.5f) * 2f * (500 - 100));
             else
-                zoomFactor = 10f + (left * 2f * (100 - 10));
+                zoomFactor = 10f + (fraction * 2f * (100 - 10));
 
             return zoomFactor;
         }
@@ -402,10 +402,10 @@ namespace NorleRio.Orion.UIMessageEditor
             }
 
             comboBox.SelectedItem = null;
-            double value1 = value;
+            double shownValue = value;
             if (digits > 0)
-                value1 = Math.Round(value, digits);
-            comboBox.Text = value1.ToString();
+                shownValue = Math.Round(value, digits);
+            comboBox.Text = shownValue.ToString();
         }
 
 

@@ -429,8 +429,8 @@ namespace NorleRio.Orion.UIMessageEditor
             for (int i = 0; i < this.ribbonComboBox_Font.Items.Count; i++)
             {
                 RibbonButton button = this.ribbonComboBox_Font.Items[i] as RibbonButton;
-                IFont font2 = button.Tag as IFont;
-                if ((font2.FontType == font.FontType) && (font2.FontFaceName == font.FontFaceName))
+                IFont itemFont = button.Tag as IFont;
+                if ((itemFont.FontType == font.FontType) && (itemFont.FontFaceName == font.FontFaceName))
                 {
                     this.ribbonComboBox_Font.SelectedItem = button;
                     break;
@@ -445,8 +445,8 @@ namespace NorleRio.Orion.UIMessageEditor
             // Free-typed widths are allowed only for TrueType fonts, when the setting is on and
             // the text is not special. Otherwise item 0 is offered only for static elements or
             // printers with that counter feature.
-            bool flag = Host.Settings.TtfFlexibleWidthX && font.FontType == FontTypeEnum.TrueType && !TextBitmapGenerator.IsSpecialText(textElement.Data);
-            if (!flag)
+            bool flexibleWidthX = Host.Settings.TtfFlexibleWidthX && font.FontType == FontTypeEnum.TrueType && !TextBitmapGenerator.IsSpecialText(textElement.Data);
+            if (!flexibleWidthX)
             {
                 this.ribbonComboBox_Font_WidthX.DropDownStyle = RibbonComboBoxStyle.DropDownList;
                 this.ribbonComboBox_Font_WidthX.Items[0].Visible = textElement.IsStaticElement(false) || textElement.PrintheadData.Printhead.Printer.IsFeatureSupported(PrinterFeatureEnum.BarcodeStringCounterIncreaseTimes);
@@ -561,14 +561,14 @@ namespace NorleRio.Orion.UIMessageEditor
 
             // Finds the in-range height nearest to applyValue, starting from the lower bound. For
             // example, with heights 7, 9 and 12 and applyValue 10, the result is 9.
-            int distance = defaultApplyHeight;
+            int nearestHeight = defaultApplyHeight;
             for (int i = 0; i < fontHeightList.Length; i++)
             {
                 if (fontHeightList[i] >= defaultApplyHeight && fontHeightList[i] <= allowedMaxHeight)
                 {
-                    if (Math.Abs(distance - applyValue) > Math.Abs(fontHeightList[i] - applyValue))
+                    if (Math.Abs(nearestHeight - applyValue) > Math.Abs(fontHeightList[i] - applyValue))
                     {
-                        distance = fontHeightList[i];
+                        nearestHeight = fontHeightList[i];
                     }
                 }
             }
@@ -586,7 +586,7 @@ namespace NorleRio.Orion.UIMessageEditor
                     // fonts snap to the nearest height, or to the first item.
                     if (applyValue == 0 || currentFont.FontType != FontTypeEnum.TrueType)
                     {
-                        selectedItem = RibbonData_GetRibbonComboBoxItemByTag(ribbonComboBox_Font_Height, distance);
+                        selectedItem = RibbonData_GetRibbonComboBoxItemByTag(ribbonComboBox_Font_Height, nearestHeight);
                         if (selectedItem == null) selectedItem = (RibbonButton)this.ribbonComboBox_Font_Height.Items[0];
                         ribbonComboBox_Font_Height.SelectedItem = selectedItem;
                     }

@@ -22,33 +22,32 @@ namespace NorleRio.Orion.UIMessageEditor
                 font = ribbonComboBox_Font.SelectedItem.Tag as IFont;
             }
 
-            System.Drawing.FontFamily ff = null;
-            bool b1 = false, b2 = false, bN = false, bB = false, bU = false, bS = false;
+            System.Drawing.FontFamily fontFamily = null;
+            bool hasBold = false, hasItalic = false, hasBoldItalic = false, hasRegular = false, hasUnderline = false, hasStrikeout = false;
             if (font != null && font.FontType == FontTypeEnum.TrueType)
             {
-                TrueTypeFont TTF = (TrueTypeFont)font;
-                ff = TTF.Family;
+                TrueTypeFont trueTypeFont = (TrueTypeFont)font;
+                fontFamily = trueTypeFont.Family;
 
                 if (Host.Settings.SupportSpecialFontStyles)
                 {
-                    b1 = ff.IsStyleAvailable(FontStyle.Bold);
-                    b2 = ff.IsStyleAvailable(FontStyle.Italic);
-                    bN = ff.IsStyleAvailable(FontStyle.Regular);
-                    bB = ff.IsStyleAvailable(FontStyle.Regular);
-                    bU = ff.IsStyleAvailable(FontStyle.Underline);
-                    bS = ff.IsStyleAvailable(FontStyle.Strikeout);
+                    hasBold = fontFamily.IsStyleAvailable(FontStyle.Bold);
+                    hasItalic = fontFamily.IsStyleAvailable(FontStyle.Italic);
+                    hasBoldItalic = fontFamily.IsStyleAvailable(FontStyle.Regular);
+                    hasRegular = fontFamily.IsStyleAvailable(FontStyle.Regular);
+                    hasUnderline = fontFamily.IsStyleAvailable(FontStyle.Underline);
+                    hasStrikeout = fontFamily.IsStyleAvailable(FontStyle.Strikeout);
                 }
                 else
                 {
                     // Without special style support, each style counts as available only when a
-                    // separate font file exists. The flags mean regular (bB), bold (b1), italic
-                    // (b2) and bold italic (bN).
-                    bB = FreeTypeAPI.ExistsTrueTypeFontFile(TTF.FontFaceName, false, false);
-                    b1 = FreeTypeAPI.ExistsTrueTypeFontFile(TTF.FontFaceName, true, false);
-                    b2 = FreeTypeAPI.ExistsTrueTypeFontFile(TTF.FontFaceName, false, true);
-                    bN = FreeTypeAPI.ExistsTrueTypeFontFile(TTF.FontFaceName, true, true);
-                    bU = true;
-                    bS = true;
+                    // separate font file exists.
+                    hasRegular = FreeTypeAPI.ExistsTrueTypeFontFile(trueTypeFont.FontFaceName, false, false);
+                    hasBold = FreeTypeAPI.ExistsTrueTypeFontFile(trueTypeFont.FontFaceName, true, false);
+                    hasItalic = FreeTypeAPI.ExistsTrueTypeFontFile(trueTypeFont.FontFaceName, false, true);
+                    hasBoldItalic = FreeTypeAPI.ExistsTrueTypeFontFile(trueTypeFont.FontFaceName, true, true);
+                    hasUnderline = true;
+                    hasStrikeout = true;
                 }
             }
 
@@ -59,10 +58,10 @@ namespace NorleRio.Orion.UIMessageEditor
                 // Bold can only be toggled when a bold face (bold or bold italic) and a non-bold
                 // face (regular or italic) both exist. Otherwise it is forced to whichever side
                 // exists.
-                ribbonButton_Font_Bold.Enabled = (b1 || bN) && (bB || b2);
+                ribbonButton_Font_Bold.Enabled = (hasBold || hasBoldItalic) && (hasRegular || hasItalic);
                 if (!ribbonButton_Font_Bold.Enabled)
                 {
-                    ribbonButton_Font_Bold.Pressed = b1 || bN;
+                    ribbonButton_Font_Bold.Pressed = hasBold || hasBoldItalic;
                     // The forced state feeds the italic decision below, so the two buttons never
                     // describe a face without a file.
                     bold = ribbonButton_Font_Bold.Pressed;
@@ -72,40 +71,40 @@ namespace NorleRio.Orion.UIMessageEditor
                 {
                     // With bold on, italic toggles only between bold and bold italic, so both
                     // faces must exist.
-                    ribbonButton_Font_Italic.Enabled = bN && b1;
-                    if (!ribbonButton_Font_Italic.Enabled) ribbonButton_Font_Italic.Pressed = bN;
+                    ribbonButton_Font_Italic.Enabled = hasBoldItalic && hasBold;
+                    if (!ribbonButton_Font_Italic.Enabled) ribbonButton_Font_Italic.Pressed = hasBoldItalic;
                 }
                 else
                 {
-                    ribbonButton_Font_Italic.Enabled = b2 && bB;
-                    if (!ribbonButton_Font_Italic.Enabled) ribbonButton_Font_Italic.Pressed = b2;
+                    ribbonButton_Font_Italic.Enabled = hasItalic && hasRegular;
+                    if (!ribbonButton_Font_Italic.Enabled) ribbonButton_Font_Italic.Pressed = hasItalic;
                 }
             }
             else
             {
                 // Mirror of the bold branch with the roles swapped. Italic is resolved first, then
                 // bold within the chosen italic state.
-                ribbonButton_Font_Italic.Enabled = (b2 || bN) && (bB || b1);
+                ribbonButton_Font_Italic.Enabled = (hasItalic || hasBoldItalic) && (hasRegular || hasBold);
                 if (!ribbonButton_Font_Italic.Enabled)
                 {
-                    ribbonButton_Font_Italic.Pressed = b2 || bN;
+                    ribbonButton_Font_Italic.Pressed = hasItalic || hasBoldItalic;
                     italic = ribbonButton_Font_Italic.Pressed;
                 }
 
                 if (italic)
                 {
-                    ribbonButton_Font_Bold.Enabled = bN && b2;
-                    if (!ribbonButton_Font_Bold.Enabled) ribbonButton_Font_Bold.Pressed = bN;
+                    ribbonButton_Font_Bold.Enabled = hasBoldItalic && hasItalic;
+                    if (!ribbonButton_Font_Bold.Enabled) ribbonButton_Font_Bold.Pressed = hasBoldItalic;
                 }
                 else
                 {
-                    ribbonButton_Font_Bold.Enabled = b1 && bB;
-                    if (!ribbonButton_Font_Bold.Enabled) ribbonButton_Font_Bold.Pressed = b1;
+                    ribbonButton_Font_Bold.Enabled = hasBold && hasRegular;
+                    if (!ribbonButton_Font_Bold.Enabled) ribbonButton_Font_Bold.Pressed = hasBold;
                 }
             }
 
-            ribbonButton_Font_Underline.Enabled = bU;
-            ribbonButton_Font_Strikeout.Enabled = bS;
+            ribbonButton_Font_Underline.Enabled = hasUnderline;
+            ribbonButton_Font_Strikeout.Enabled = hasStrikeout;
 
             if (!ribbonButton_Font_Underline.Enabled && ribbonButton_Font_Underline.Pressed)
                 ribbonButton_Font_Underline.Pressed = false;
@@ -156,7 +155,7 @@ namespace NorleRio.Orion.UIMessageEditor
         private void RibbonData_UpdateTextFontCharLineSpace(TextElementModel textElement, string textToUse)
         {
             int fontHeight = RibbonData_GetRibbonComboBoxSelectedValue(ribbonComboBox_Font_Height, 0);
-            string text1 = " ";
+            string displayText = " ";
             int minLineSpace = -fontHeight;
             int maxLineSpace = fontHeight * 2;
             int lines = 0;
@@ -165,15 +164,15 @@ namespace NorleRio.Orion.UIMessageEditor
             // blank sample text.
             if (textElement != null && (!(textElement is BarcodeElementModel) && !(textElement is ShiftElementModel) && !(textElement is DatetimeElementModel) && !(textElement is CounterElementModel)))
             {
-                string text2 = textToUse;
+                string dataText = textToUse;
                 // A null textToUse means the element's stored data is measured. Otherwise the
                 // caller's pending text is measured as is.
                 if (textToUse == null)
                 {
-                    text2 = textElement.Data;
-                    text1 = textElement.GetDisplayData(text2, Host.Settings.ElementDisplayFormat);
+                    dataText = textElement.Data;
+                    displayText = textElement.GetDisplayData(dataText, Host.Settings.ElementDisplayFormat);
                 }
-                else text1 = textToUse;
+                else displayText = textToUse;
 
                 Size size = textElement.PrintheadData.GetSubstrateJetBound().Size;
                 int heightToUse = size.Height;
@@ -182,13 +181,13 @@ namespace NorleRio.Orion.UIMessageEditor
                 if (textElement.Rotation != 0 && textElement.Rotation != 180)
                     heightToUse = size.Width;
 
-                lines = GeneralUtility.GetTextLines(text1);
+                lines = GeneralUtility.GetTextLines(displayText);
                 if (lines > 1)
                 {
-                    int num = 0;
+                    int overflowHeight = 0;
                     if (textElement.TrimWhitespace)
                     {
-                        num = textElement.FontData.Height * lines + textElement.LineSpace * (lines - 1) - textElement.Bound.Height;
+                        overflowHeight = textElement.FontData.Height * lines + textElement.LineSpace * (lines - 1) - textElement.Bound.Height;
                     }
                     // Largest line gap that still lets all lines fit the jet height. For example,
                     // height 32, font 10 and 3 lines give (32 - 30) / 2 = 1. Integer division
@@ -203,7 +202,7 @@ namespace NorleRio.Orion.UIMessageEditor
                     }
                 }
 
-                VariableLengthLines = textElement.PrintheadData.ContainsVariableLengthLines(text2);
+                VariableLengthLines = textElement.PrintheadData.ContainsVariableLengthLines(dataText);
             }
 
             bool isLineSpaceMax = false;
@@ -220,16 +219,16 @@ namespace NorleRio.Orion.UIMessageEditor
             // further down.
             ribbonNumericBox_Font_LineSpace.Maximum = maxLineSpace >= -fontHeight ? maxLineSpace : 128;
 
-            bool isSpecialText = TextBitmapGenerator.IsSpecialText(text1);
-            bool bodyBlenabled;
+            bool isSpecialText = TextBitmapGenerator.IsSpecialText(displayText);
+            bool spacingEnabled;
             // TrueType special text disables both spacings. Otherwise spacing needs paragraph
             // text, a static element, or printer support for multi-line TrueType messages.
             if (textElement != null && (textElement.FontData.FontType != FontTypeEnum.TrueType || !isSpecialText))
-                bodyBlenabled = (textElement is ParaTextElementModel) || textElement.IsStaticElement(false) || textElement.PrintheadData.Printhead.Printer.IsFeatureSupported(PrinterFeatureEnum.TrueTypeFontMultiLineMessage);
+                spacingEnabled = (textElement is ParaTextElementModel) || textElement.IsStaticElement(false) || textElement.PrintheadData.Printhead.Printer.IsFeatureSupported(PrinterFeatureEnum.TrueTypeFontMultiLineMessage);
             else
-                bodyBlenabled = false;
+                spacingEnabled = false;
 
-            ribbonNumericBox_Font_CharacterSpace.Enabled = bodyBlenabled && !(textElement is BarcodeElementModel);
+            ribbonNumericBox_Font_CharacterSpace.Enabled = spacingEnabled && !(textElement is BarcodeElementModel);
             bool enabled = false;
             if (textElement != null)
             {
@@ -242,10 +241,10 @@ namespace NorleRio.Orion.UIMessageEditor
 
             // Disabled boxes show 0, which matches what RibbonData_GetTextElementProperty writes
             // back for them.
-            int num1 = ribbonNumericBox_Font_CharacterSpace.Enabled ? textElement.CharacterSpace : 0;
-            SafeSetRibbonNumericBoxValue(ribbonNumericBox_Font_CharacterSpace, num1);
+            int spaceValue = ribbonNumericBox_Font_CharacterSpace.Enabled ? textElement.CharacterSpace : 0;
+            SafeSetRibbonNumericBoxValue(ribbonNumericBox_Font_CharacterSpace, spaceValue);
 
-            num1 = ribbonNumericBox_Font_LineSpace.Enabled ? textElement.LineSpace : 0;
+            spaceValue = ribbonNumericBox_Font_LineSpace.Enabled ? textElement.LineSpace : 0;
             if (ribbonNumericBox_Font_LineSpace.Enabled)
             {
                 // A negative line space is clamped to the new maximum. When reloading from the
@@ -254,22 +253,22 @@ namespace NorleRio.Orion.UIMessageEditor
                 if (ribbonNumericBox_Font_LineSpace.Value < 0)
                 {
                     if (maxLineSpace < ribbonNumericBox_Font_LineSpace.Value)
-                        num1 = maxLineSpace;
+                        spaceValue = maxLineSpace;
 
                     if (textToUse == null)
                     {
                         if (ribbonNumericBox_Font_LineSpace.Maximum >= 0)
                         {
-                            num1 = 0;
+                            spaceValue = 0;
                         }
                         else if(isLineSpaceMax)
                         {
-                            num1 = (int)ribbonNumericBox_Font_LineSpace.Maximum;
+                            spaceValue = (int)ribbonNumericBox_Font_LineSpace.Maximum;
                         }
                     }
                 }
             }
-            SafeSetRibbonNumericBoxValue(ribbonNumericBox_Font_LineSpace, num1);
+            SafeSetRibbonNumericBoxValue(ribbonNumericBox_Font_LineSpace, spaceValue);
         }
 
         private void RibbonData_GetTextElementProperty(TextElementModel text)
@@ -528,10 +527,10 @@ namespace NorleRio.Orion.UIMessageEditor
             }
 
             // #3a. Reload the message if printing is forced or it is the message currently being printed
-            string tempStr = _printer.PrinterConnection.StatusData.PrintingMessage;
+            string printingMessage = _printer.PrinterConnection.StatusData.PrintingMessage;
             // Compares the name of the message the printer is currently printing, so saving the
             // live message refreshes it on the printer.
-            if (forceSendToPrint || tempStr == _message.MessageName)
+            if (forceSendToPrint || printingMessage == _message.MessageName)
             {
                 // One reload job is used where supported. Otherwise an update followed by a
                 // rebuild achieves the same, and these two must stay in this order.
