@@ -581,9 +581,8 @@ namespace NorleRio.Orion.UIMessageEditor
                     string modeName = MessageModel.PrinterData.GetRasterModeDispayString(mode);
                     RibbonButton rbtn = new RibbonButton(modeName);
                     rbtn.Tag = mode;
-                    // The enum value -1 is placed first in the list, whatever its position in the
-                    // enum.
-                    if ((int)mode == -1)
+                    // None is placed first in the list, whatever its position in the enum.
+                    if (mode == MessageModel.PrinterData.RasterModeEnum.None)
                         ribbonComboBox_RasterMode.Items.Insert(0, rbtn);
                     else
                         ribbonComboBox_RasterMode.Items.Add(rbtn);
