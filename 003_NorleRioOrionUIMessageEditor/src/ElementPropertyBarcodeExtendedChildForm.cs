@@ -154,17 +154,17 @@ namespace NorleRio.Orion.UIMessageEditor
                 case BarcodeSymbologyEnum.MicroQRCode:
                 case BarcodeSymbologyEnum.GS1QRCode:
                     {
-                        var v = (string)(GeneralUtility.GetStringValueComboBoxSelectedValue(qrVersionComboBox,
+                        var version = (string)(GeneralUtility.GetStringValueComboBoxSelectedValue(qrVersionComboBox,
                             QRCodeVersion.Auto.ToString()));
                         // Micro QR keeps its version in a separate property from the other QR
                         // types.
                         if (symbology == BarcodeSymbologyEnum.MicroQRCode)
                         {
-                            _barcodeElement.MicroQRCodeVersion = v;
+                            _barcodeElement.MicroQRCodeVersion = version;
                         }
                         else
                         {
-                            _barcodeElement.QRCodeVersion = v;
+                            _barcodeElement.QRCodeVersion = version;
                         }
 
                         // GS1 QR always stores Byte encoding. The encoding combo is disabled for
@@ -269,12 +269,12 @@ namespace NorleRio.Orion.UIMessageEditor
 					GeneralUtility.SetNumericUpDownIntValue(pdf417SegmentIndexNumericUpDown, barcode.PDF417SegmentIndex);
 				}
 			} else if (this.qrPanel == _visiblePanel) {
-				var d = barcode.QRCodeEncodingMode;
+				var encodingMode = barcode.QRCodeEncodingMode;
 
 				// encoding mode
 				if (barcode.BarcodeSymbology == BarcodeSymbologyEnum.GS1QRCode)
-					d = QRCodeEncoding.Byte.ToString();
-				GeneralUtility.SetComboBoxSelectedStringValue(qrEncodingComboBox, d, 0);
+					encodingMode = QRCodeEncoding.Byte.ToString();
+				GeneralUtility.SetComboBoxSelectedStringValue(qrEncodingComboBox, encodingMode, 0);
 				// The encoding label and combo are disabled only for GS1 QR, whose encoding is
 				// fixed to Byte.
 				qrEncodingLabel.Enabled = qrEncodingComboBox.Enabled = (barcode.BarcodeSymbology != BarcodeSymbologyEnum.GS1QRCode);
@@ -397,7 +397,7 @@ namespace NorleRio.Orion.UIMessageEditor
 		}
 		protected void InitializeQRPanel(BarcodeElementModel barcode) {
 			List<StringValueComboBoxItem> items = new List<StringValueComboBoxItem>();
-			var m = (barcode.BarcodeSymbology == BarcodeSymbologyEnum.MicroQRCode);
+			var isMicroQR = (barcode.BarcodeSymbology == BarcodeSymbologyEnum.MicroQRCode);
 			
 			// encoding mode
 			if (qrEncodingComboBox.Items.Count == 0) {
@@ -412,9 +412,9 @@ namespace NorleRio.Orion.UIMessageEditor
 			// one shared combo correct when the symbology switches.
 			var levelH = QRCodeErrorCorrectionLevel.H.ToString();
 			var isLevelHInList = qrECLevelComboBox.Items.Contains(levelH);
-			if (m && isLevelHInList) {
+			if (isMicroQR && isLevelHInList) {
 				qrECLevelComboBox.Items.Remove(levelH);
-			} else if (!m && !isLevelHInList) {
+			} else if (!isMicroQR && !isLevelHInList) {
 				qrECLevelComboBox.Items.Add(levelH);
 			}
 			// Selection is reset to the first level here. SetControlData_Core later selects the
@@ -425,13 +425,13 @@ namespace NorleRio.Orion.UIMessageEditor
 			var jetCount = 0;
 			if (barcode != null)
 				jetCount = barcode.PrintheadData.Jets / barcode.BarcodeNarrowBar;
-			var versionValueList = Enum.GetValues(m ? typeof(MicroQRCodeVersion) : typeof(QRCodeVersion)).Cast<int>().ToList();
+			var versionValueList = Enum.GetValues(isMicroQR ? typeof(MicroQRCodeVersion) : typeof(QRCodeVersion)).Cast<int>().ToList();
 			// The loop walks down and stops before index 0, so "Auto" is always kept however few
 			// jets there are.
 			for (int i = versionValueList.Count - 1; i > 0; i--) {	// the last value (i == 0) is "Auto"
 				// 1. filter the versions by jet count
 				var itemValue = versionValueList[i];	// the version
-				if (m) {	// MicroQR: https://zh.wikipedia.org/wiki/QR%E7%A0%81
+				if (isMicroQR) {	// MicroQR: https://zh.wikipedia.org/wiki/QR%E7%A0%81
 					// A Micro QR symbol has 9 + 2 × version modules per side. For example, version
 					// 4 needs 17 modules.
 					if (9 + itemValue * 2 > jetCount && jetCount > 0)
@@ -448,27 +448,27 @@ namespace NorleRio.Orion.UIMessageEditor
 			if (qrVersionComboBox.Items.Count != versionValueList.Count) {
 				items.Clear();
 				// merge the 'Auto' from enum
-				string desc1 = null;
+				string versionDesc = null;
 				foreach (var itemValue in versionValueList) {
-					if (m) {
+					if (isMicroQR) {
 						if (itemValue == 0)
-							desc1 = MicroQRCodeVersion.Auto.ToString();
+							versionDesc = MicroQRCodeVersion.Auto.ToString();
 						else
-							desc1 = string.Format("{0} - {1}", itemValue.ToString(), string.Format("{0}X{0}", 9 + itemValue * 2));
+							versionDesc = string.Format("{0} - {1}", itemValue.ToString(), string.Format("{0}X{0}", 9 + itemValue * 2));
 					} else {
 						if (itemValue == 0)
-							desc1 = QRCodeVersion.Auto.ToString();
+							versionDesc = QRCodeVersion.Auto.ToString();
 						else
-							desc1 = string.Format("{0} - {1}", itemValue.ToString(), string.Format("{0}X{0}", 17 + itemValue * 4));
+							versionDesc = string.Format("{0} - {1}", itemValue.ToString(), string.Format("{0}X{0}", 17 + itemValue * 4));
 					}
 					
-					var d = new StringValueComboBoxItem();
-					d.Desc = desc1;
-					if (m)
-						d.Value = ((MicroQRCodeVersion)itemValue).ToString();
+					var versionItem = new StringValueComboBoxItem();
+					versionItem.Desc = versionDesc;
+					if (isMicroQR)
+						versionItem.Value = ((MicroQRCodeVersion)itemValue).ToString();
 					else
-						d.Value = ((QRCodeVersion)itemValue).ToString();
-					items.Add(d);
+						versionItem.Value = ((QRCodeVersion)itemValue).ToString();
+					items.Add(versionItem);
 				}
 				GeneralUtility.LoadComboBoxStringValueList(
 					this.qrVersionComboBox,
@@ -482,10 +482,10 @@ namespace NorleRio.Orion.UIMessageEditor
 			}
 			
 			// format
-			var s1 = barcode != null && barcode.IsStaticElement(false);
+			var isStatic = barcode != null && barcode.IsStaticElement(false);
 			// The format list depends on whether the element is static and on the printer. It is
 			// reloaded whenever its length changes.
-			var formatItemList = DataMatrixHelper.GenerateDataMatrixFormatList(s1, barcode.PrintheadData.PrinterData.Printer);
+			var formatItemList = DataMatrixHelper.GenerateDataMatrixFormatList(isStatic, barcode.PrintheadData.PrinterData.Printer);
 			if (dataMatrixFormatComboBox.Items.Count != formatItemList.Length) {
 				dataMatrixFormatComboBox.Items.Clear();
 				dataMatrixFormatComboBox.Items.AddRange(formatItemList);

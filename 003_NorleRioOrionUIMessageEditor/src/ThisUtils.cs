@@ -43,8 +43,8 @@ namespace NorleRio.Orion.UIMessageEditor
 		
 		public static Image GetResourceImage(string name)
 		{
-			object obj1 = ThisResourceManager.GetObject(name);
-			return ((obj1 == null) || !(obj1 is Image)) ? null : obj1 as Image;
+			object resource = ThisResourceManager.GetObject(name);
+			return ((resource == null) || !(resource is Image)) ? null : resource as Image;
 		}
 
 		/// <summary>
