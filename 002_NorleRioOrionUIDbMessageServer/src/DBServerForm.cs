@@ -703,10 +703,10 @@ namespace NorleRio.Orion.UIDbMessageServer
                 // PrinterMonitorData. Any other layout or a null along the way yields an empty
                 // name.
                 TabPage tp = pictureBox.Parent.Parent as TabPage;
-                PrinterMonitorData m = tp.Tag as PrinterMonitorData;
-                if (m != null && !string.IsNullOrEmpty(m.PrintingMessage))
+                PrinterMonitorData monitorData = tp.Tag as PrinterMonitorData;
+                if (monitorData != null && !string.IsNullOrEmpty(monitorData.PrintingMessage))
                 {
-                    msgName = m.PrintingMessage;
+                    msgName = monitorData.PrintingMessage;
                 }
             }
             catch { }
