@@ -217,11 +217,11 @@ namespace NorleRio.Orion.UIMessageEditor
 				GeneralUtility.SetComboBoxSelectedStringValue(dataMatrixFormatComboBox, barcode.DataMatrixFormat, 0);
 
 				// mirror
-				var f = barcode.PrintheadData.Printhead.Printer.IsFeatureSupported(PrinterFeatureEnum.BarcodeTextDataMirror);
+				var supportsMirror = barcode.PrintheadData.Printhead.Printer.IsFeatureSupported(PrinterFeatureEnum.BarcodeTextDataMirror);
 				// When the printer lacks the mirror feature, the box is hidden and unchecked, so
 				// GetControlData stores false.
-				dataMatrixMirrorCheckBox.Visible = f;
-				dataMatrixMirrorCheckBox.Checked = f && barcode.DataMatrixMirror;
+				dataMatrixMirrorCheckBox.Visible = supportsMirror;
+				dataMatrixMirrorCheckBox.Checked = supportsMirror && barcode.DataMatrixMirror;
 			} else if (this.gs1128Panel == _visiblePanel) {
 				// GS1-128 Format
 				GS1128BarcodeTypeEnum gs1128BarcodeType = GS1128BarcodeTypeEnum.Standard;
@@ -387,8 +387,8 @@ namespace NorleRio.Orion.UIMessageEditor
 				};
 				List<StringValueComboBoxItem> items = new List<StringValueComboBoxItem>();
 				for (int i = 0; i < appIndicatorsSymbologiesValues.Length; i++) {
-					StringValueComboBoxItem d = new StringValueComboBoxItem(ThisUtils.GetResourceString(l10nKeyArray[i]), appIndicatorsSymbologiesValues[i]);
-					items.Add(d);
+					StringValueComboBoxItem symbologyItem = new StringValueComboBoxItem(ThisUtils.GetResourceString(l10nKeyArray[i]), appIndicatorsSymbologiesValues[i]);
+					items.Add(symbologyItem);
 				}
 				GeneralUtility.LoadComboBoxStringValueList(
 					this.gs1128FormatComboBox,

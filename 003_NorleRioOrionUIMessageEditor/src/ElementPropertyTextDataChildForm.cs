@@ -474,13 +474,13 @@ namespace NorleRio.Orion.UIMessageEditor
         {
             string text = GetTextBoxText(dataTextBox, _textElement.FontData.Font);
         
-            StringBuilder b = new StringBuilder(text);
+            StringBuilder builder = new StringBuilder(text);
             if (_textElement != null && !(_textElement is BarcodeElementModel && _textElement.SupportMultiLine))
             {
                 // Remove all return at end if it is not multiline
-                while (b.Length > 0 && b[b.Length - 1] == '\n') b.Remove(b.Length - 1, 1);
+                while (builder.Length > 0 && builder[builder.Length - 1] == '\n') builder.Remove(builder.Length - 1, 1);
             }
-            return b.ToString();
+            return builder.ToString();
         }
 
         private void SetTextData(string data)
