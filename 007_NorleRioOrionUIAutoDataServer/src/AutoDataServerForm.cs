@@ -872,7 +872,7 @@ namespace NorleRio.Orion.UIAutoDataServer
         {
             bool bWait = false;
             bool bWaitAutoDataQueueAvailability = false;
-            string tmpStr = string.Empty;
+            string messageText = string.Empty;
 
             timer_AutoDataServer.Enabled = false;
 
@@ -889,15 +889,15 @@ namespace NorleRio.Orion.UIAutoDataServer
                         {
                             if (_printerDataFromSelectedTemplateMessage.Count == 1)
                             {
-                                tmpStr = ThisUtils.GetResourceString("AUTODATA_SERVER_WAITING_FOR_PRINTER_SINGLE");
-                                LogData("   " + tmpStr, Color.Blue, false);
-                                toolStripStatusLabel_Status.Text = tmpStr;
+                                messageText = ThisUtils.GetResourceString("AUTODATA_SERVER_WAITING_FOR_PRINTER_SINGLE");
+                                LogData("   " + messageText, Color.Blue, false);
+                                toolStripStatusLabel_Status.Text = messageText;
                             }
                             else
                             {
-                                tmpStr = ThisUtils.GetResourceString("AUTODATA_SERVER_WAITING_FOR_PRINTER_MULTI", _printerDataFromSelectedTemplateMessage[i].PrinterId);
-                                LogData("   " + tmpStr, Color.Blue, false);
-                                toolStripStatusLabel_Status.Text = string.Format(tmpStr, _printerDataFromSelectedTemplateMessage[i].PrinterId);
+                                messageText = ThisUtils.GetResourceString("AUTODATA_SERVER_WAITING_FOR_PRINTER_MULTI", _printerDataFromSelectedTemplateMessage[i].PrinterId);
+                                LogData("   " + messageText, Color.Blue, false);
+                                toolStripStatusLabel_Status.Text = string.Format(messageText, _printerDataFromSelectedTemplateMessage[i].PrinterId);
                             }
 
                             _dictWaitingDisplayed[_printerDataFromSelectedTemplateMessage[i].PrinterId] = true;
@@ -942,14 +942,14 @@ namespace NorleRio.Orion.UIAutoDataServer
                         {
                             if (_printerDataFromSelectedTemplateMessage.Count == 1)
                             {
-                                tmpStr = ThisUtils.GetResourceString("AUTODATA_SERVER_WAITING_FOR_RESPONSE_SINGLE");
+                                messageText = ThisUtils.GetResourceString("AUTODATA_SERVER_WAITING_FOR_RESPONSE_SINGLE");
                             }
                             else
                             {
-                                tmpStr = ThisUtils.GetResourceString("AUTODATA_SERVER_WAITING_FOR_RESPONSE_MULTI");
+                                messageText = ThisUtils.GetResourceString("AUTODATA_SERVER_WAITING_FOR_RESPONSE_MULTI");
                             }
 
-                            LogData("   " + tmpStr, Color.Blue);
+                            LogData("   " + messageText, Color.Blue);
 
                             bWait = true;
                             timer_AutoDataServer.Enabled = true;
@@ -986,18 +986,18 @@ namespace NorleRio.Orion.UIAutoDataServer
 
                         if (_printerDataFromSelectedTemplateMessage.Count == 1)
                         {
-                            tmpStr = ThisUtils.GetResourceString("AUTODATA_SERVER_RESENDING_RECORD_SINGLE_SIMPLE", _latestRecord);
-                            LogData(tmpStr, Color.Green, false);
+                            messageText = ThisUtils.GetResourceString("AUTODATA_SERVER_RESENDING_RECORD_SINGLE_SIMPLE", _latestRecord);
+                            LogData(messageText, Color.Green, false);
 
-                            tmpStr = ThisUtils.GetResourceString("AUTODATA_SERVER_RESENDING_RECORD_SINGLE_COMPLEX", _latestRecord, _recordsSentThisPass + 1, _listRecordsToSend.Count);
-                            toolStripStatusLabel_Status.Text = tmpStr;
+                            messageText = ThisUtils.GetResourceString("AUTODATA_SERVER_RESENDING_RECORD_SINGLE_COMPLEX", _latestRecord, _recordsSentThisPass + 1, _listRecordsToSend.Count);
+                            toolStripStatusLabel_Status.Text = messageText;
                         }
                         else
                         {
-                            tmpStr = ThisUtils.GetResourceString("AUTODATA_SERVER_RESENDING_RECORD_MULTI_SIMPLE", _latestRecord);
-                            LogData(tmpStr, Color.Green, false);
-                            tmpStr = ThisUtils.GetResourceString("AUTODATA_SERVER_RESENDING_RECORD_MULTI_COMPLEX", _latestRecord, _recordsSentThisPass + 1, _listRecordsToSend.Count);
-                            toolStripStatusLabel_Status.Text = tmpStr;
+                            messageText = ThisUtils.GetResourceString("AUTODATA_SERVER_RESENDING_RECORD_MULTI_SIMPLE", _latestRecord);
+                            LogData(messageText, Color.Green, false);
+                            messageText = ThisUtils.GetResourceString("AUTODATA_SERVER_RESENDING_RECORD_MULTI_COMPLEX", _latestRecord, _recordsSentThisPass + 1, _listRecordsToSend.Count);
+                            toolStripStatusLabel_Status.Text = messageText;
                         }
                         #region Send the records
                         // Record numbers are 1-based, so record n is table row n - 1. A record
@@ -1025,13 +1025,13 @@ namespace NorleRio.Orion.UIAutoDataServer
                                     {
                                         if (_printerDataFromSelectedTemplateMessage.Count == 1)
                                         {
-                                            tmpStr = ThisUtils.GetResourceString("AUTODATA_SERVER_PRINTER_DATA_SINGLE", autoDataCmd);
-                                            LogData("   " + tmpStr, Color.Green, false);
+                                            messageText = ThisUtils.GetResourceString("AUTODATA_SERVER_PRINTER_DATA_SINGLE", autoDataCmd);
+                                            LogData("   " + messageText, Color.Green, false);
                                         }
                                         else
                                         {
-                                            tmpStr = ThisUtils.GetResourceString("AUTODATA_SERVER_PRINTER_DATA_MULTI", printer.Id, autoDataCmd);
-                                            LogData("   " + tmpStr, Color.Green, false);
+                                            messageText = ThisUtils.GetResourceString("AUTODATA_SERVER_PRINTER_DATA_MULTI", printer.Id, autoDataCmd);
+                                            LogData("   " + messageText, Color.Green, false);
                                         }
                                     }
 
@@ -1083,12 +1083,12 @@ namespace NorleRio.Orion.UIAutoDataServer
                                     {
                                         using (StreamReader sr = File.OpenText(_autoDataServer.AutoDataRecordLog))
                                         {
-                                            string s = string.Empty;
-                                            while ((s = sr.ReadLine()) != null)
+                                            string loggedRecord = string.Empty;
+                                            while ((loggedRecord = sr.ReadLine()) != null)
                                             {
                                                 // Exact, case-sensitive match of the whole line
                                                 // against the joined field string of every printer.
-                                                if(strLogRecord == s)
+                                                if(strLogRecord == loggedRecord)
                                                 {
                                                     LogData(ThisUtils.GetResourceString("AUTODATA_SERVER_SKIPPING_DUPLICATE_RECORD", _latestRecord), Color.Blue, false);
                                                     ++_recordsSentThisPass;
@@ -1114,17 +1114,17 @@ namespace NorleRio.Orion.UIAutoDataServer
 
                             if (_printerDataFromSelectedTemplateMessage.Count == 1)
                             {
-                                tmpStr = ThisUtils.GetResourceString("AUTODATA_SERVER_SEND_AUTODATA_RECORD_SINGLE_SIMPLE", _latestRecord);
-                                LogData(tmpStr, Color.Green, false);
-                                tmpStr = ThisUtils.GetResourceString("AUTODATA_SERVER_SEND_AUTODATA_RECORD_SINGLE_COMPLEX", _latestRecord, _recordsSentThisPass + 1, _listRecordsToSend.Count);
-                                toolStripStatusLabel_Status.Text = tmpStr;
+                                messageText = ThisUtils.GetResourceString("AUTODATA_SERVER_SEND_AUTODATA_RECORD_SINGLE_SIMPLE", _latestRecord);
+                                LogData(messageText, Color.Green, false);
+                                messageText = ThisUtils.GetResourceString("AUTODATA_SERVER_SEND_AUTODATA_RECORD_SINGLE_COMPLEX", _latestRecord, _recordsSentThisPass + 1, _listRecordsToSend.Count);
+                                toolStripStatusLabel_Status.Text = messageText;
                             }
                             else
                             {
-                                tmpStr = ThisUtils.GetResourceString("AUTODATA_SERVER_SEND_AUTODATA_RECORD_MULTI_SIMPLE", _latestRecord);
-								LogData(tmpStr, Color.Green, false);
-                                tmpStr = ThisUtils.GetResourceString("AUTODATA_SERVER_SEND_AUTODATA_RECORD_MULTI_COMPLEX", _latestRecord, _recordsSentThisPass + 1, _listRecordsToSend.Count);
-                                toolStripStatusLabel_Status.Text = tmpStr;
+                                messageText = ThisUtils.GetResourceString("AUTODATA_SERVER_SEND_AUTODATA_RECORD_MULTI_SIMPLE", _latestRecord);
+								LogData(messageText, Color.Green, false);
+                                messageText = ThisUtils.GetResourceString("AUTODATA_SERVER_SEND_AUTODATA_RECORD_MULTI_COMPLEX", _latestRecord, _recordsSentThisPass + 1, _listRecordsToSend.Count);
+                                toolStripStatusLabel_Status.Text = messageText;
                             }
 
                             //Log when the same record is about to be sent twice in a row
@@ -1155,13 +1155,13 @@ namespace NorleRio.Orion.UIAutoDataServer
                                     {
                                         if (_printerDataFromSelectedTemplateMessage.Count == 1)
                                         {
-                                            tmpStr = ThisUtils.GetResourceString("AUTODATA_SERVER_PRINTER_DATA_SINGLE", autoDataCmd);
-                                            LogData("   " + tmpStr, Color.Green, false);
+                                            messageText = ThisUtils.GetResourceString("AUTODATA_SERVER_PRINTER_DATA_SINGLE", autoDataCmd);
+                                            LogData("   " + messageText, Color.Green, false);
                                         }
                                         else
                                         {
-                                            tmpStr = ThisUtils.GetResourceString("AUTODATA_SERVER_PRINTER_DATA_MULTI", printer.Id, autoDataCmd);
-                                            LogData("   " + tmpStr, Color.Green, false);
+                                            messageText = ThisUtils.GetResourceString("AUTODATA_SERVER_PRINTER_DATA_MULTI", printer.Id, autoDataCmd);
+                                            LogData("   " + messageText, Color.Green, false);
                                         }
                                     }
 
@@ -1225,8 +1225,8 @@ namespace NorleRio.Orion.UIAutoDataServer
                             {
                                 bPrinterAcknowledgmentReceived = false;
                                 timer_AutoDataServer.Enabled = false;
-                                tmpStr = ThisUtils.GetResourceString("AUTODATA_SERVER_WAITING_FOR_RECORD_TO_BE_PRINTED", _latestRecord);
-                                toolStripStatusLabel_Status.Text = tmpStr;
+                                messageText = ThisUtils.GetResourceString("AUTODATA_SERVER_WAITING_FOR_RECORD_TO_BE_PRINTED", _latestRecord);
+                                toolStripStatusLabel_Status.Text = messageText;
                                 bWaitingForPrintAcknowledgment = true;
                                 do
                                 {
@@ -1401,15 +1401,15 @@ namespace NorleRio.Orion.UIAutoDataServer
                             {
                                 if (_recordsSentTotal == 1)
                                 {
-                                    tmpStr = ThisUtils.GetResourceString("AUTODATA_SERVER_FINISHED_SENDING_RECORD");
+                                    messageText = ThisUtils.GetResourceString("AUTODATA_SERVER_FINISHED_SENDING_RECORD");
                                 }
                                 else
                                 {
-                                    tmpStr = ThisUtils.GetResourceString("AUTODATA_SERVER_FINISHED_SENDING_RECORDS", _recordsSentTotal);
+                                    messageText = ThisUtils.GetResourceString("AUTODATA_SERVER_FINISHED_SENDING_RECORDS", _recordsSentTotal);
                                 }
 
-                                LogData(tmpStr, Color.Green, true);
-                                toolStripStatusLabel_Status.Text = tmpStr;
+                                LogData(messageText, Color.Green, true);
+                                toolStripStatusLabel_Status.Text = messageText;
                                 StopAutoDataServer(true);
 
                                 _setting.RemoveDatabaseHistoryFile();
@@ -1855,19 +1855,19 @@ namespace NorleRio.Orion.UIAutoDataServer
                     {
                         if (string.IsNullOrEmpty(job.CommandResultUIMessage))
                         {
-                            string tmpStr = ThisUtils.GetResourceString("AUTODATA_SERVER_NO_RESPONSE_FROM_PRINTER", printerId);
-                            LogData("   " + tmpStr, Color.Red);
+                            string messageText = ThisUtils.GetResourceString("AUTODATA_SERVER_NO_RESPONSE_FROM_PRINTER", printerId);
+                            LogData("   " + messageText, Color.Red);
                             _stopCausedBy = "Error";
                         }
                         else if (job.CommandResultUIMessage.ToUpperInvariant().StartsWith("CONNECTED TO"))
                         {
-                            string tmpStr = ThisUtils.GetResourceString("AUTODATA_SERVER_PRINTER_ACCEPTED_CONNECTION", printerId);
-                            LogData("   " + tmpStr, Color.Green);
+                            string messageText = ThisUtils.GetResourceString("AUTODATA_SERVER_PRINTER_ACCEPTED_CONNECTION", printerId);
+                            LogData("   " + messageText, Color.Green);
                         }
                         else
                         {
-                            string tmpStr = ThisUtils.GetResourceString("AUTODATA_SERVER_UNEXPECTED_RESPONSE_FROM_PRINTER", printerId, job.CommandResultUIMessage);
-                            LogData("   " + tmpStr, Color.Red);
+                            string messageText = ThisUtils.GetResourceString("AUTODATA_SERVER_UNEXPECTED_RESPONSE_FROM_PRINTER", printerId, job.CommandResultUIMessage);
+                            LogData("   " + messageText, Color.Red);
                             _stopCausedBy = "Error";
                         }
 

@@ -437,8 +437,8 @@ namespace NorleRio.Orion.UIAutoDataServer
 #region Select Target if necessary
          if (selectTarget) {
             myTitle = ThisUtils.GetResourceString("AUTODATA_SERVER_SELECT_TARGET_PRINTER");
-            string title2 = ThisUtils.GetResourceString("AUTODATA_SERVER_SELECT_TARGET_PRINTER_DESC");
-            string title3 = string.Empty;
+            string description = ThisUtils.GetResourceString("AUTODATA_SERVER_SELECT_TARGET_PRINTER_DESC");
+            string optionText = string.Empty;
             string[] printerIds = new string[printers.Count];
             bool selectContinuousPrinters = false;
             for (int i = 0; i < printers.Count; i++) {
@@ -447,7 +447,7 @@ namespace NorleRio.Orion.UIAutoDataServer
 
             using (PrintersSelectorForm frm = new PrintersSelectorForm()) {
                frm.SetData(new object[] { printerIds, selectContinuousPrinters });
-               if (frm.SelectDataUI(this, myTitle, title2, title3, false, null, null, false, false, true, false, true)) {
+               if (frm.SelectDataUI(this, myTitle, description, optionText, false, null, null, false, false, true, false, true)) {
                   object[] resultData = frm.GetData() as object[];
                   printerIds = resultData[0] as string[];
                   selectContinuousPrinters = (bool)resultData[1];
