@@ -23,8 +23,8 @@ namespace NorleRio.Orion.UIRESTApiServer
         private static PrintNodeModel _lastPrintNode;
         private static bool _lastMessageReady;
         private static readonly object _lastMessageLock = new object();
-        private static RESTApiServerForm m;
-        private static RESTApiServer n;
+        private static RESTApiServerForm _guiForm;
+        private static RESTApiServer _hostServer;
 
         public static string SendAutoData(long index, string id, string jsonData, out HttpStatusCode statusCode)
         {
@@ -1173,36 +1173,36 @@ namespace NorleRio.Orion.UIRESTApiServer
                 // objectType is matched without regard to case. Unknown types become the base
                 // object, which conversion later rejects as unsupported, recorded as a warning.
                 var objType = (string)jo["objectType"];
-                OBTemplateObject obt;
+                OBTemplateObject templateObject;
 
                 switch (objType.ToLower())
                 {
                     case "text":
-                        obt = new OBText();
+                        templateObject = new OBText();
                         break;
                     case "line":
-                        obt = new OBLine();
+                        templateObject = new OBLine();
                         break;
                     case "box":
-                        obt = new OBBox();
+                        templateObject = new OBBox();
                         break;
                     case "image":
                     case "picture":
-                        obt = new OBImage();
+                        templateObject = new OBImage();
                         break;
                     case "barcode":
-                        obt = new OBBarcode();
+                        templateObject = new OBBarcode();
                         break;
                     default:
-                        obt = new OBTemplateObject();
+                        templateObject = new OBTemplateObject();
                         break;
                 }
 
                 // The populate step fills the concrete subtype's own properties from the same
                 // JSON.
-                serializer.Populate(jo.CreateReader(), obt);
+                serializer.Populate(jo.CreateReader(), templateObject);
                 
-                return obt;
+                return templateObject;
             }
 
             public override void WriteJson(JsonWriter writer, OBTemplateObject value, JsonSerializer serializer)
@@ -1511,8 +1511,8 @@ namespace NorleRio.Orion.UIRESTApiServer
             return string.Format("{0}\t/{1}{2}", isPost ? "POST" : "GET", "bartender", endPoint);
         }
 
-        public static RESTApiServerForm GuiForm { get => m; set => m = value; }
-        public static RESTApiServer HostServer { private get => n; set => n = value; }
+        public static RESTApiServerForm GuiForm { get => _guiForm; set => _guiForm = value; }
+        public static RESTApiServer HostServer { private get => _hostServer; set => _hostServer = value; }
 
         public static long GetRequestIndex()
         {

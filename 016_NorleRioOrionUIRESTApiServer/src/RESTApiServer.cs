@@ -379,13 +379,13 @@ namespace NorleRio.Orion.UIRESTApiServer
                     // Destination is named after the printer-side message name, not the local
                     // file. The send handler derives the name it reports from it.
                     string messageFileDest = Host.ORION_PRINTER_FTP_MESSAGE_FOLDER + messageName + ".orion";
-                    object[] jobParams2 = new object[2] { messageFilename, messageFileDest};
-                    lastJob = new PrinterConnectionModel.PrinterJob(PrinterConnectionModel.PrinterJobTypeEnum.SendMessageFile, (object)jobParams2);
+                    object[] messageJobParams = new object[2] { messageFilename, messageFileDest};
+                    lastJob = new PrinterConnectionModel.PrinterJob(PrinterConnectionModel.PrinterJobTypeEnum.SendMessageFile, (object)messageJobParams);
                     // Index 3 tells the send handler whether to mark the printer done. It is true
                     // only when no build job follows, so that the printer is released by whichever
                     // job runs last.
-                    jobParams2 = new object[5]{messageFilename, messageFileDest, printer.Id, !(printerMsgFile.PrintIt), clientIndex};
-                    lastJob.InputParams = jobParams2;
+                    messageJobParams = new object[5]{messageFilename, messageFileDest, printer.Id, !(printerMsgFile.PrintIt), clientIndex};
+                    lastJob.InputParams = messageJobParams;
                     lastJob.JobCompletedEvent += new EventHandler(MessageSendingJob_JobCompletedEvent);
                     jobs.Add(lastJob);
                     // use this job to wait completion
@@ -408,8 +408,8 @@ namespace NorleRio.Orion.UIRESTApiServer
                         PrinterConnectionModel.PrinterJob buildJob = lastJob;
                         // The build-stage job always marks the printer done. Its handler also
                         // deletes the local file at index 0.
-                        jobParams2 = new object[5] { messageFilename, messageFileDest, printer.Id, true, clientIndex};
-                        buildJob.InputParams = jobParams2;
+                        messageJobParams = new object[5] { messageFilename, messageFileDest, printer.Id, true, clientIndex};
+                        buildJob.InputParams = messageJobParams;
                         
                         lastJob.JobCompletedEvent += new EventHandler(MessageBuildJob_JobCompletedEvent);
                         jobs.Add(lastJob);
@@ -521,10 +521,10 @@ namespace NorleRio.Orion.UIRESTApiServer
                     printerId = inputParams[4] as string;
 
                     // since font name is mapped to printer in printer, should caption original font name
-                    string f2 = FileIOUtility.GetFileNameFromFullPath(inputParams[1] as string);
-                    if (!f2.Equals(fontFilename, StringComparison.InvariantCultureIgnoreCase))
+                    string printerFontFilename = FileIOUtility.GetFileNameFromFullPath(inputParams[1] as string);
+                    if (!printerFontFilename.Equals(fontFilename, StringComparison.InvariantCultureIgnoreCase))
                     {
-                        fontFilename = fontFilename + "(" + f2 + ")";
+                        fontFilename = fontFilename + "(" + printerFontFilename + ")";
                     }
                 }
 
@@ -1098,16 +1098,16 @@ namespace NorleRio.Orion.UIRESTApiServer
                                 if (!lastJobs[i].Succeeded || !lastJobs[i].IsCommandResultSuccess)
                                 {
                                     if (errorMsg.Length > 0) errorMsg.Append("\r\n");
-                                    string s = lastJobs[i].CommandResultUIMessage;
-                                    if (string.IsNullOrEmpty(s))
+                                    string jobMessage = lastJobs[i].CommandResultUIMessage;
+                                    if (string.IsNullOrEmpty(jobMessage))
                                     {
                                         // Cancelled jobs may carry no result text.
-                                        s = "aborted.";
+                                        jobMessage = "aborted.";
                                     }
                                     // errorMessageID is a format string with one placeholder, e.g.
                                     // STR_APISERVER_ERROR_MSGSENDFAIL, filled with the job's
                                     // message.
-                                    errorMsg.Append(printerId + ": " + String.Format(errorMessageID, s));
+                                    errorMsg.Append(printerId + ": " + String.Format(errorMessageID, jobMessage));
                                 }
                                 doneFlags[i] = true;
                             }

@@ -416,16 +416,16 @@ namespace NorleRio.Orion.UIRESTApiServer
                 serverLogRichTextBox.SelectionColor = color;
 
                 // extracted log for very long one
-                string log2 = log;
+                string shownLog = log;
                 if (log.Length > 2048)
                 {
                     // A log longer than 2048 characters keeps its first 1530 and last 512
                     // characters with an ellipsis line between them. Only the on-screen copy is
                     // cut; the file log already received the full text.
-                    log2 = GeneralUtility.Left(log, 1530) + Environment.NewLine + "..." + Environment.NewLine + Environment.NewLine + log.Substring(log.Length - 512);
+                    shownLog = GeneralUtility.Left(log, 1530) + Environment.NewLine + "..." + Environment.NewLine + Environment.NewLine + log.Substring(log.Length - 512);
                 }
 
-                serverLogRichTextBox.SelectedText = String.Format("{0}{1}{2}", ts, log2, Environment.NewLine);
+                serverLogRichTextBox.SelectedText = String.Format("{0}{1}{2}", ts, shownLog, Environment.NewLine);
 
                 serverLogRichTextBox.ScrollToCaret();
                 serverLogRichTextBox.SelectionIndent = 0;
