@@ -85,11 +85,8 @@ namespace NorleRio.Orion.UIDbMessageServer
 
         private void UpdateControlStatus()
         {
-            Label lbl = this.startPosLabel;
-            NumericUpDown nud = this.startPositionNumericUpDown;
-            Label lbl2 = this.lengthLabel;
             // The position and length controls are usable only while part matching is chosen.
-            this.lengthNumericUpDown.Enabled = lbl2.Enabled = nud.Enabled = lbl.Enabled = this.partDataIdRadioButton.Checked;
+            this.lengthNumericUpDown.Enabled = this.lengthLabel.Enabled = this.startPositionNumericUpDown.Enabled = this.startPosLabel.Enabled = this.partDataIdRadioButton.Checked;
         }
 
         #region IDataSelectorUI Members
