@@ -109,7 +109,7 @@ namespace NorleRio.Orion.UIMessageEditor
                 calendarDateForm.SetData(target);
                 if (calendarDateForm.SelectDataUI(this, false))
                 {
-                    target = ((DateTime)(object)calendarDateForm.GetData()).Date;
+                    target = ((DateTime)calendarDateForm.GetData()).Date;
                     // Month offset is a calendar-month difference, e.g. picking March next year
                     // from November gives (Y+1)*12+3 - (Y*12+11) = 4; the day of the month is
                     // ignored.
@@ -134,7 +134,7 @@ namespace NorleRio.Orion.UIMessageEditor
                 calendarDateForm.SetData(target);
                 if (calendarDateForm.SelectDataUI(this, true))
                 {
-                    target = ((DateTime)(object)calendarDateForm.GetData()).Date;
+                    target = ((DateTime)calendarDateForm.GetData()).Date;
                     // Both dates are truncated to midnight, so Days is an exact whole-day count
                     // and can be negative for past dates. The printed date adds the month offset
                     // after the days, so it is taken off the picked date first.
