@@ -380,7 +380,7 @@ namespace NorleRio.Orion.UIRESTApiServer
                     // file. The send handler derives the name it reports from it.
                     string messageFileDest = Host.ORION_PRINTER_FTP_MESSAGE_FOLDER + messageName + ".orion";
                     object[] messageJobParams = new object[2] { messageFilename, messageFileDest};
-                    lastJob = new PrinterConnectionModel.PrinterJob(PrinterConnectionModel.PrinterJobTypeEnum.SendMessageFile, (object)messageJobParams);
+                    lastJob = new PrinterConnectionModel.PrinterJob(PrinterConnectionModel.PrinterJobTypeEnum.SendMessageFile, messageJobParams);
                     // Index 3 tells the send handler whether to mark the printer done. It is true
                     // only when no build job follows, so that the printer is released by whichever
                     // job runs last.
