@@ -315,21 +315,21 @@ namespace NorleRio.Orion.UIAutoDataServer
             // The suffix after the last "~" is a print quantity. Mode 1 appends "^" instead. A
             // quantity is appended only for values from 2 to 65535. Example: a fixed quantity of 5
             // turns "A~7~" into "A~7~5". A quantity of 1 or one outside the range appends nothing.
-            if (_setting.PrintModeOption == 1)
+            if (_setting.PrintModeOption == (int)AutoDataServerSetting.PrintModeOptions.SingleRecordRepeat)
             {
                 //For printers that support print quantity, it must be 1 
                 strAutoData.Append("^");
             }
             else
             {
-                if (_setting.PrintQuantityOption == 2)
+                if (_setting.PrintQuantityOption == (int)AutoDataServerSetting.PrintQuantityOptions.Multiple)
                 {
                     if (_setting.PrintQuantityUserValue > 1 && _setting.PrintQuantityUserValue < 65536)
                     {
                         strAutoData.Append(_setting.PrintQuantityUserValue.ToString());
                     }
                 }
-                else if(_setting.PrintQuantityOption == 3)
+                else if(_setting.PrintQuantityOption == (int)AutoDataServerSetting.PrintQuantityOptions.Field)
                 {
                     // Stays 1 when the quantity column is missing or does not parse as an integer,
                     // so nothing is appended in that case.
@@ -1390,7 +1390,7 @@ namespace NorleRio.Orion.UIAutoDataServer
 
                             // Mode 3 loops: the pass index goes back to 0 and the timer keeps
                             // running. Other modes stop the server and delete the history file.
-                            if (_setting.PrintModeOption == 3)
+                            if (_setting.PrintModeOption == (int)AutoDataServerSetting.PrintModeOptions.SequentialRepeat)
                             {
                                 LogData(ThisUtils.GetResourceString("AUTODATA_SERVER_STARTING_NEXT_LOOP") , Color.Blue);
                                 _recordsSentThisPass = 0;
@@ -2282,9 +2282,9 @@ namespace NorleRio.Orion.UIAutoDataServer
             if (string.IsNullOrEmpty(setting.SelectedRecords) ||
                 setting.PrintQuantityOption < 1 ||
                 setting.PrintQuantityOption > 3 ||
-                (setting.PrintQuantityOption == 2 &&
+                (setting.PrintQuantityOption == (int)AutoDataServerSetting.PrintQuantityOptions.Multiple &&
                 (setting.PrintQuantityUserValue < 2 || setting.PrintQuantityUserValue > 65535)) ||
-                (setting.PrintQuantityOption == 3 &&
+                (setting.PrintQuantityOption == (int)AutoDataServerSetting.PrintQuantityOptions.Field &&
                 string.IsNullOrEmpty(setting.PrintQuantityFieldValue)) ||
                 setting.StatusUpdateInterval < 1 ||
                 setting.StatusUpdateInterval > 300 ||
