@@ -821,14 +821,14 @@ namespace NorleRio.Orion.UIRESTApiServer
             }
             else if (obj is OBBox)
             {
-                OBBox bo = obj as OBBox;
+                OBBox box = obj as OBBox;
                
                 // Box thickness uses vertical dpi for all four sides.
-                int lineThickness = (int)Math.Round(bo.Thickness * unitConvertFactor * printheadData.DpiY);
+                int lineThickness = (int)Math.Round(box.Thickness * unitConvertFactor * printheadData.DpiY);
                 if (lineThickness <= 0)
                     lineThickness = 1;
-                int width = width = (int)Math.Round(bo.Size.Width * unitConvertFactor * printheadData.DpiX);
-                int heigth = (int)Math.Round(bo.Size.Height * unitConvertFactor * printheadData.DpiY);
+                int width = (int)Math.Round(box.Size.Width * unitConvertFactor * printheadData.DpiX);
+                int heigth = (int)Math.Round(box.Size.Height * unitConvertFactor * printheadData.DpiY);
                 if (width < lineThickness)
                     width = lineThickness;
                 if (heigth < lineThickness)
