@@ -38,7 +38,7 @@ namespace NorleRio.Orion.MessageConverter
 				{
 					if (streamReader != null)
 					{
-						((System.IDisposable)streamReader).Dispose();
+						streamReader.Dispose();
 					}
 				}
 			}
@@ -46,16 +46,14 @@ namespace NorleRio.Orion.MessageConverter
 			{
 				// Rethrowing the caught variable resets the stack trace to this line. The
 				// exception still reaches the caller, and nothing is parsed.
-				System.Exception value = ex;
-				throw value;
+				throw ex;
 			}
 			string text = string.Empty;
 			int num = 0;
 			try
 			{
-				foreach (string item2 in array)
+				foreach (string text2 in array)
 				{
-					string text2 = item2;
 					if (string.IsNullOrEmpty(text2))
 					{
 						continue;
@@ -433,12 +431,11 @@ namespace NorleRio.Orion.MessageConverter
 						}
 						if (GetItemDataValue(text2, "Ratio", out text4))
 						{
-							string a = text4;
 							// Only the exact strings "2", "2.5" and "3" are kept. Anything else
 							// becomes "2".
-							if (a == "2" || a == "2.5" || a == "3")
+							if (text4 == "2" || text4 == "2.5" || text4 == "3")
 							{
-								dynamicBarcodeElement.Ratio = a;
+								dynamicBarcodeElement.Ratio = text4;
 							}
 							else
 							{
@@ -508,10 +505,9 @@ namespace NorleRio.Orion.MessageConverter
 						}
 						if (GetItemDataValue(text2, ";IM;QR Code Error Level", out text5))
 						{
-							string a = text5;
-							if (a == "L" || a == "M" || a == "Q" || a == "H")
+							if (text5 == "L" || text5 == "M" || text5 == "Q" || text5 == "H")
 							{
-								bitmapBarcodeElement.QRECLevel = a;
+								bitmapBarcodeElement.QRECLevel = text5;
 							}
 							else
 							{
@@ -521,16 +517,15 @@ namespace NorleRio.Orion.MessageConverter
 						}
 						if (GetItemDataValue(text2, ";IM;QR Code Mode", out text5))
 						{
-							string a = text5;
 							// The file's "8-Bit" mode is renamed to the barcode library's "Byte".
 							// Any value other than 8-Bit or Kanji becomes "Auto".
-							if (a == "8-Bit")
+							if (text5 == "8-Bit")
 							{
 								bitmapBarcodeElement.QRMode = "Byte";
 							}
-							else if (a == "Kanji")
+							else if (text5 == "Kanji")
 							{
-								bitmapBarcodeElement.QRMode = a;
+								bitmapBarcodeElement.QRMode = text5;
 							}
 							else
 							{
@@ -633,10 +628,9 @@ namespace NorleRio.Orion.MessageConverter
 						}
 						if (GetItemDataValue(text2, ";IM;Ratio", out text5))
 						{
-							string a = text5;
-							if (a == "2" || a == "2.5" || a == "3")
+							if (text5 == "2" || text5 == "2.5" || text5 == "3")
 							{
-								bitmapBarcodeElement.Ratio = a;
+								bitmapBarcodeElement.Ratio = text5;
 							}
 							else
 							{
@@ -1643,10 +1637,9 @@ namespace NorleRio.Orion.MessageConverter
 					}
 					if (GetItemDataValue(text2, "Text Width", out text11))
 					{
-						string text12 = text11;
 						float num7 = 1f;
 						// The stored string uses culture formatting, as it is read back later.
-						if (!float.TryParse(text12, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out num7))
+						if (!float.TryParse(text11, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out num7))
 						{
 							num7 = 1f;
 						}
@@ -1687,8 +1680,7 @@ namespace NorleRio.Orion.MessageConverter
 			}
 			catch (System.Exception ex2)
 			{
-				System.Exception value = ex2;
-				throw value;
+				throw ex2;
 			}
 			// Second pass for bitmap text. The font name is expected to contain "[" and then
 			// "(charset)". The charset number chooses a code page, the whole file is reread in it,
@@ -1780,23 +1772,21 @@ namespace NorleRio.Orion.MessageConverter
 						{
 							if (streamReader != null)
 							{
-								((System.IDisposable)streamReader).Dispose();
+								streamReader.Dispose();
 							}
 						}
 					}
 					catch (System.Exception ex2)
 					{
-						System.Exception value = ex2;
-						throw value;
+						throw ex2;
 					}
 					// Finds this element's header by exact text, then takes the first Text Data
 					// line after it. If that section has no such line, a later section's line
 					// could be picked up.
 					string text14 = string.Format(";IM;[BMP Text {0}]", bitmapTextList[i].Index);
 					bool flag3 = false;
-					foreach (string item3 in array)
+					foreach (string text2 in array)
 					{
-						string text2 = item3;
 						if (string.IsNullOrEmpty(text2))
 						{
 							continue;
