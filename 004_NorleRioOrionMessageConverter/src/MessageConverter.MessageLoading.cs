@@ -11,15 +11,15 @@ namespace NorleRio.Orion.MessageConverter
 		/// <summary>
 		/// Parses the file line by line as an INI-like format. A "[...]" or ";IM;[...]" header, or
 		/// a "^Z" line, starts a section. Key lines are routed by the current section name held in
-		/// text. Each element is built in a field and only added to its list when the next header
+		/// currentSection. Each element is built in a field and only added to its list when the next header
 		/// arrives. Some lists and fields are shared with the rest of the partial class and are not
 		/// cleared here, so a second load appends to them.
 		/// </summary>
 		private void LoadImageMasterMessage(string filename)
 		{
-			var array = new System.Collections.Generic.List<string>();
-			bool flag = false;
-			bool flag2 = false;
+			var lines = new System.Collections.Generic.List<string>();
+			bool createdByImageMaster = false;
+			bool printerModified = false;
 			try
 			{
 				// Code page 1252 is used for the first pass. Bitmap text whose font names a
@@ -28,10 +28,10 @@ namespace NorleRio.Orion.MessageConverter
 				System.IO.StreamReader streamReader = new System.IO.StreamReader(filename, System.Text.Encoding.GetEncoding(1252));
 				try
 				{
-					string item;
-					while ((item = streamReader.ReadLine()) != null)
+					string line;
+					while ((line = streamReader.ReadLine()) != null)
 					{
-						array.Add(item);
+						lines.Add(line);
 					}
 				}
 				finally
@@ -48,38 +48,38 @@ namespace NorleRio.Orion.MessageConverter
 				// exception still reaches the caller, and nothing is parsed.
 				throw ex;
 			}
-			string text = string.Empty;
-			int num = 0;
+			string currentSection = string.Empty;
+			int currentIndex = 0;
 			try
 			{
-				foreach (string text2 in array)
+				foreach (string line in lines)
 				{
-					if (string.IsNullOrEmpty(text2))
+					if (string.IsNullOrEmpty(line))
 					{
 						continue;
 					}
-					// Only this marker sets flag. Without it the import still completes, but the
+					// Only this marker sets createdByImageMaster. Without it the import still completes, but the
 					// not-created-by warning is shown at the end.
-					if (text2.ToUpperInvariant().StartsWith("IMAGEMASTER CREATED"))
+					if (line.ToUpperInvariant().StartsWith("IMAGEMASTER CREATED"))
 					{
-						flag = true;
+						createdByImageMaster = true;
 						continue;
 					}
-					// Sets flag2, which makes the [GLOBAL DATA] header stop the whole parse.
-					if (text2.StartsWith(";Modified ImageMaster File") || text2.StartsWith(";PZ Pilot Modified ImageMaster File"))
+					// Sets printerModified, which makes the [GLOBAL DATA] header stop the whole parse.
+					if (line.StartsWith(";Modified ImageMaster File") || line.StartsWith(";PZ Pilot Modified ImageMaster File"))
 					{
-						flag2 = true;
+						printerModified = true;
 						continue;
 					}
 					// Flushes the element collected under the previous section before the new
 					// header is handled. The "^Z" line counts as a header, so the last section of
 					// a file ending in "^Z" is committed. A section still open when the file ends
 					// without "^Z" is never added.
-					if (text2.StartsWith("[") || text2.StartsWith(";IM;[") || text2 == "^Z")
+					if (line.StartsWith("[") || line.StartsWith(";IM;[") || line == "^Z")
 					{
-						if (!string.IsNullOrEmpty(text))
+						if (!string.IsNullOrEmpty(currentSection))
 						{
-							if (text == "Auto Data")
+							if (currentSection == "Auto Data")
 							{
 								// An element is committed only with Index > 0. If Index is at or
 								// past the list's Count it is appended, otherwise it is inserted
@@ -99,7 +99,7 @@ namespace NorleRio.Orion.MessageConverter
 									}
 								}
 							}
-							else if (text == "Dynamic Barcode")
+							else if (currentSection == "Dynamic Barcode")
 							{
 								if (dynamicBarcodeElement != null && dynamicBarcodeElement.Index > 0)
 								{
@@ -113,7 +113,7 @@ namespace NorleRio.Orion.MessageConverter
 									}
 								}
 							}
-							else if (text == "Bitmap Barcode")
+							else if (currentSection == "Bitmap Barcode")
 							{
 								if (bitmapBarcodeElement != null && bitmapBarcodeElement.Index > 0)
 								{
@@ -127,7 +127,7 @@ namespace NorleRio.Orion.MessageConverter
 									}
 								}
 							}
-							else if (text == "Bitmap Text")
+							else if (currentSection == "Bitmap Text")
 							{
 								if (bitmapTextElement != null && bitmapTextElement.Index > 0)
 								{
@@ -141,7 +141,7 @@ namespace NorleRio.Orion.MessageConverter
 									}
 								}
 							}
-							else if (text == "Counter")
+							else if (currentSection == "Counter")
 							{
 								if (counterElement != null && counterElement.Index > 0)
 								{
@@ -155,7 +155,7 @@ namespace NorleRio.Orion.MessageConverter
 									}
 								}
 							}
-							else if (text == "Graphic Data")
+							else if (currentSection == "Graphic Data")
 							{
 								if (graphicElement != null && graphicElement.Index > 0)
 								{
@@ -169,7 +169,7 @@ namespace NorleRio.Orion.MessageConverter
 									}
 								}
 							}
-							else if (text == "Printhead")
+							else if (currentSection == "Printhead")
 							{
 								// Printhead settings follow the same Index > 0 commit rule as the
 								// elements.
@@ -185,7 +185,7 @@ namespace NorleRio.Orion.MessageConverter
 									}
 								}
 							}
-							else if (text == "Shift Data")
+							else if (currentSection == "Shift Data")
 							{
 								if (shiftElement != null && shiftElement.Index > 0)
 								{
@@ -199,7 +199,7 @@ namespace NorleRio.Orion.MessageConverter
 									}
 								}
 							}
-							else if (text == "Text")
+							else if (currentSection == "Text")
 							{
 								if (textElement != null && textElement.Index > 0)
 								{
@@ -216,154 +216,154 @@ namespace NorleRio.Orion.MessageConverter
 						}
 						// After the pending element is flushed, "^Z" carries no section of its
 						// own.
-						if (text2 == "^Z")
+						if (line == "^Z")
 						{
 							continue;
 						}
-						if (text2.StartsWith("[AUTO DATA "))
+						if (line.StartsWith("[AUTO DATA "))
 						{
-							text = "Auto Data";
+							currentSection = "Auto Data";
 							// The number sits between the prefix and the closing bracket. Example:
 							// "[AUTO DATA 3]" gives Substring(11, 13 - 1 - 11), which is "3". A
 							// line without a trailing "]", or one with a non-numeric body, throws
 							// a FormatException out of the method.
-							num = System.Convert.ToInt32(text2.Substring(11, text2.Length - 1 - 11));
+							currentIndex = System.Convert.ToInt32(line.Substring(11, line.Length - 1 - 11));
 							autoDataElement = new AutoDataElement();
-							autoDataElement.Index = num;
+							autoDataElement.Index = currentIndex;
 							continue;
 						}
-						if (text2.StartsWith("[BarCode "))
+						if (line.StartsWith("[BarCode "))
 						{
-							text = "Dynamic Barcode";
-							num = System.Convert.ToInt32(text2.Substring(9, text2.Length - 1 - 9));
+							currentSection = "Dynamic Barcode";
+							currentIndex = System.Convert.ToInt32(line.Substring(9, line.Length - 1 - 9));
 							dynamicBarcodeElement = new DynamicBarcodeElement();
-							dynamicBarcodeElement.Index = num;
+							dynamicBarcodeElement.Index = currentIndex;
 							continue;
 						}
-						if (text2.StartsWith(";IM;[BMP Barcode "))
+						if (line.StartsWith(";IM;[BMP Barcode "))
 						{
-							text = "Bitmap Barcode";
-							num = System.Convert.ToInt32(text2.Substring(17, text2.Length - 1 - 17));
+							currentSection = "Bitmap Barcode";
+							currentIndex = System.Convert.ToInt32(line.Substring(17, line.Length - 1 - 17));
 							bitmapBarcodeElement = new BitmapBarcodeElement();
-							bitmapBarcodeElement.Index = num;
+							bitmapBarcodeElement.Index = currentIndex;
 							continue;
 						}
-						if (text2.StartsWith(";IM;[BMP Text "))
+						if (line.StartsWith(";IM;[BMP Text "))
 						{
-							text = "Bitmap Text";
-							num = System.Convert.ToInt32(text2.Substring(14, text2.Length - 1 - 14));
+							currentSection = "Bitmap Text";
+							currentIndex = System.Convert.ToInt32(line.Substring(14, line.Length - 1 - 14));
 							bitmapTextElement = new BitmapTextElement();
-							bitmapTextElement.Index = num;
+							bitmapTextElement.Index = currentIndex;
 							continue;
 						}
-						if (text2.StartsWith("[Counter "))
+						if (line.StartsWith("[Counter "))
 						{
-							text = "Counter";
-							num = System.Convert.ToInt32(text2.Substring(9, text2.Length - 1 - 9));
+							currentSection = "Counter";
+							currentIndex = System.Convert.ToInt32(line.Substring(9, line.Length - 1 - 9));
 							counterElement = new CounterElement();
-							counterElement.Index = num;
+							counterElement.Index = currentIndex;
 							continue;
 						}
 						// Daily counter, global, graphic, line and shift sections have no index in
-						// the header, so num is reset to 0. For graphics and shifts, num then
+						// the header, so currentIndex is reset to 0. For graphics and shifts, currentIndex then
 						// tracks the highest per-key index seen.
-						if (text2 == "[DAILY COUNTER]")
+						if (line == "[DAILY COUNTER]")
 						{
-							text = "Daily Counter";
-							num = 0;
+							currentSection = "Daily Counter";
+							currentIndex = 0;
 							dailyCounterElement = new DailyCounterElement();
 							continue;
 						}
-						if (text2 == "[GLOBAL DATA]")
+						if (line == "[GLOBAL DATA]")
 						{
-							text = "Global Data";
-							num = 0;
+							currentSection = "Global Data";
+							currentIndex = 0;
 							globalDataSettings = new GlobalDataSettings();
 							// A file marked as modified gets this placeholder name, and parsing
 							// stops here. Every section after [GLOBAL DATA] is ignored. The bitmap
 							// text rereading and the creator check still run.
-							if (flag2)
+							if (printerModified)
 							{
 								globalDataSettings.PrettyFileName = "{Error: PrinterModifiedMessage}";
 								break;
 							}
 							continue;
 						}
-						if (text2 == "[GRAPHIC DATA]")
+						if (line == "[GRAPHIC DATA]")
 						{
-							text = "Graphic Data";
-							num = 0;
+							currentSection = "Graphic Data";
+							currentIndex = 0;
 							continue;
 						}
-						if (text2.StartsWith("[HEAD "))
+						if (line.StartsWith("[HEAD "))
 						{
-							text = "Printhead";
-							num = System.Convert.ToInt32(text2.Substring(6, text2.Length - 1 - 6));
+							currentSection = "Printhead";
+							currentIndex = System.Convert.ToInt32(line.Substring(6, line.Length - 1 - 6));
 							printheadSettings = new PrintheadSettings();
-							printheadSettings.Index = num;
+							printheadSettings.Index = currentIndex;
 							continue;
 						}
-						if (text2 == "[LINE DATA]")
+						if (line == "[LINE DATA]")
 						{
-							text = "Line Data";
-							num = 0;
+							currentSection = "Line Data";
+							currentIndex = 0;
 							continue;
 						}
-						if (text2 == "[SHIFT DATA]")
+						if (line == "[SHIFT DATA]")
 						{
-							text = "Shift Data";
-							num = 0;
+							currentSection = "Shift Data";
+							currentIndex = 0;
 							continue;
 						}
-						if (text2.StartsWith("[Text "))
+						if (line.StartsWith("[Text "))
 						{
-							text = "Text";
-							num = System.Convert.ToInt32(text2.Substring(6, text2.Length - 1 - 6));
+							currentSection = "Text";
+							currentIndex = System.Convert.ToInt32(line.Substring(6, line.Length - 1 - 6));
 							textElement = new TextElement();
-							textElement.Index = num;
+							textElement.Index = currentIndex;
 							continue;
 						}
 						continue;
 					}
 					// Lines before the first recognised header, or under an unrecognised one, are
-					// skipped because text is still empty.
-					if (string.IsNullOrEmpty(text))
+					// skipped because currentSection is still empty.
+					if (string.IsNullOrEmpty(currentSection))
 					{
 						continue;
 					}
-					if (text == "Auto Data" && autoDataElement != null)
+					if (currentSection == "Auto Data" && autoDataElement != null)
 					{
-						string text3;
+						string dataValue;
 						// GetItemDataValue is called with (line, key, out string) or (line, key,
 						// min, max, default, out int). The ranged form is relied on to put a value
 						// in the field's range. Keys are tested in order and the first match wins,
 						// so a key that is a prefix of a later one may shadow it, depending on how
 						// the helper matches keys.
-						if (GetItemDataValue(text2, "Field ID", out text3))
+						if (GetItemDataValue(line, "Field ID", out dataValue))
 						{
-							autoDataElement.FieldID = text3;
+							autoDataElement.FieldID = dataValue;
 							continue;
 						}
-						if (GetItemDataValue(text2, "Field Length", 1, 255, 45, out int value))
+						if (GetItemDataValue(line, "Field Length", 1, 255, 45, out int value))
 						{
 							autoDataElement.FieldLength = value;
 							continue;
 						}
 						continue;
 					}
-					if (text == "Dynamic Barcode" && dynamicBarcodeElement != null)
+					if (currentSection == "Dynamic Barcode" && dynamicBarcodeElement != null)
 					{
-						string text4;
-						if (GetItemDataValue(text2, "Cons-Smalls", out text4))
+						string dataValue;
+						if (GetItemDataValue(line, "Cons-Smalls", out dataValue))
 						{
 							// Any value other than ON or OFF falls back to OFF. The same
 							// normalisation is used for PIATS and Print Enable.
-							string a = text4.ToUpperInvariant();
-							if (!(a == "OFF"))
+							string upperValue = dataValue.ToUpperInvariant();
+							if (!(upperValue == "OFF"))
 							{
-								if (a == "ON")
+								if (upperValue == "ON")
 								{
-									dynamicBarcodeElement.ConsSmalls = a;
+									dynamicBarcodeElement.ConsSmalls = upperValue;
 								}
 								else
 								{
@@ -372,51 +372,51 @@ namespace NorleRio.Orion.MessageConverter
 							}
 							else
 							{
-								dynamicBarcodeElement.ConsSmalls = a;
+								dynamicBarcodeElement.ConsSmalls = upperValue;
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, "Data", out text4))
+						if (GetItemDataValue(line, "Data", out dataValue))
 						{
-							dynamicBarcodeElement.Data = text4;
+							dynamicBarcodeElement.Data = dataValue;
 							continue;
 						}
-						if (GetItemDataValue(text2, "DataMatrix Mode", out text4))
+						if (GetItemDataValue(line, "DataMatrix Mode", out dataValue))
 						{
-							dynamicBarcodeElement.DataMatrixMode = text4;
+							dynamicBarcodeElement.DataMatrixMode = dataValue;
 							continue;
 						}
-						if (GetItemDataValue(text2, "DataMatrix Size", out text4))
+						if (GetItemDataValue(line, "DataMatrix Size", out dataValue))
 						{
-							dynamicBarcodeElement.DataMatrixSize = text4;
+							dynamicBarcodeElement.DataMatrixSize = dataValue;
 							continue;
 						}
-						if (GetItemDataValue(text2, "DataMatrix Mirror", out text4))
+						if (GetItemDataValue(line, "DataMatrix Mirror", out dataValue))
 						{
 							// Any non-zero integer means mirrored. A non-numeric value throws, and
 							// the whole load is aborted.
-							long num2 = System.Convert.ToInt64(text4);
-							dynamicBarcodeElement.DataMatrixMirror = (num2 != 0L);
+							long mirror = System.Convert.ToInt64(dataValue);
+							dynamicBarcodeElement.DataMatrixMirror = (mirror != 0L);
 							continue;
 						}
-						if (GetItemDataValue(text2, "Height", 16, 512, 64, out int value))
+						if (GetItemDataValue(line, "Height", 16, 512, 64, out int value))
 						{
 							dynamicBarcodeElement.Height = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, "NB", 1, 9, 2, out value))
+						if (GetItemDataValue(line, "NB", 1, 9, 2, out value))
 						{
 							dynamicBarcodeElement.NarrowBar = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, "PIATS", out text4))
+						if (GetItemDataValue(line, "PIATS", out dataValue))
 						{
-							string a = text4.ToUpperInvariant();
-							if (!(a == "OFF"))
+							string upperValue = dataValue.ToUpperInvariant();
+							if (!(upperValue == "OFF"))
 							{
-								if (a == "ON")
+								if (upperValue == "ON")
 								{
-									dynamicBarcodeElement.PIATS = a;
+									dynamicBarcodeElement.PIATS = upperValue;
 								}
 								else
 								{
@@ -425,17 +425,17 @@ namespace NorleRio.Orion.MessageConverter
 							}
 							else
 							{
-								dynamicBarcodeElement.PIATS = a;
+								dynamicBarcodeElement.PIATS = upperValue;
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, "Ratio", out text4))
+						if (GetItemDataValue(line, "Ratio", out dataValue))
 						{
 							// Only the exact strings "2", "2.5" and "3" are kept. Anything else
 							// becomes "2".
-							if (text4 == "2" || text4 == "2.5" || text4 == "3")
+							if (dataValue == "2" || dataValue == "2.5" || dataValue == "3")
 							{
-								dynamicBarcodeElement.Ratio = text4;
+								dynamicBarcodeElement.Ratio = dataValue;
 							}
 							else
 							{
@@ -443,71 +443,71 @@ namespace NorleRio.Orion.MessageConverter
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, "Spread Factor", 0, 6, 1, out value))
+						if (GetItemDataValue(line, "Spread Factor", 0, 6, 1, out value))
 						{
 							dynamicBarcodeElement.SpreadFactor = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, "Type", out text4))
+						if (GetItemDataValue(line, "Type", out dataValue))
 						{
-							dynamicBarcodeElement.Type = text4;
+							dynamicBarcodeElement.Type = dataValue;
 							continue;
 						}
 						// Overloads that take a number and a bool are given a length limit, 64
 						// here. Their exact behaviour is not visible from this method.
-						if (GetItemDataValue(text2, ";IM;Database Field", 64, out text4, true))
+						if (GetItemDataValue(line, ";IM;Database Field", 64, out dataValue, true))
 						{
-							dynamicBarcodeElement.FieldName = text4;
+							dynamicBarcodeElement.FieldName = dataValue;
 							continue;
 						}
 						continue;
 					}
-					if (text == "Bitmap Barcode" && bitmapBarcodeElement != null)
+					if (currentSection == "Bitmap Barcode" && bitmapBarcodeElement != null)
 					{
-						string text5;
+						string dataValue;
 						// Columns allows 0 to 30 while Spread Factor below allows 1 to 6. The
 						// ranges differ between the dynamic and bitmap barcode variants, for
 						// example Spread Factor 0 to 6 earlier.
-						if (GetItemDataValue(text2, ";IM;Columns", 0, 30, 1, out int value))
+						if (GetItemDataValue(line, ";IM;Columns", 0, 30, 1, out int value))
 						{
 							bitmapBarcodeElement.PDF417Columns = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Data", out text5))
+						if (GetItemDataValue(line, ";IM;Data", out dataValue))
 						{
-							bitmapBarcodeElement.Data = text5;
+							bitmapBarcodeElement.Data = dataValue;
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Data Length", 0, 1835, 0, out value))
+						if (GetItemDataValue(line, ";IM;Data Length", 0, 1835, 0, out value))
 						{
 							bitmapBarcodeElement.PDF417DataLength = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Error Level", 0, 8, 2, out value))
+						if (GetItemDataValue(line, ";IM;Error Level", 0, 8, 2, out value))
 						{
 							bitmapBarcodeElement.PDF417ErrorLevel = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Graphic Filename", out text5))
+						if (GetItemDataValue(line, ";IM;Graphic Filename", out dataValue))
 						{
-							bitmapBarcodeElement.GraphicFileName = text5;
+							bitmapBarcodeElement.GraphicFileName = dataValue;
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Height", 16, 512, 64, out value))
+						if (GetItemDataValue(line, ";IM;Height", 16, 512, 64, out value))
 						{
 							bitmapBarcodeElement.Height = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;NB", 1, 9, 2, out value))
+						if (GetItemDataValue(line, ";IM;NB", 1, 9, 2, out value))
 						{
 							bitmapBarcodeElement.NarrowBar = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;QR Code Error Level", out text5))
+						if (GetItemDataValue(line, ";IM;QR Code Error Level", out dataValue))
 						{
-							if (text5 == "L" || text5 == "M" || text5 == "Q" || text5 == "H")
+							if (dataValue == "L" || dataValue == "M" || dataValue == "Q" || dataValue == "H")
 							{
-								bitmapBarcodeElement.QRECLevel = text5;
+								bitmapBarcodeElement.QRECLevel = dataValue;
 							}
 							else
 							{
@@ -515,17 +515,17 @@ namespace NorleRio.Orion.MessageConverter
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;QR Code Mode", out text5))
+						if (GetItemDataValue(line, ";IM;QR Code Mode", out dataValue))
 						{
 							// The file's "8-Bit" mode is renamed to the barcode library's "Byte".
 							// Any value other than 8-Bit or Kanji becomes "Auto".
-							if (text5 == "8-Bit")
+							if (dataValue == "8-Bit")
 							{
 								bitmapBarcodeElement.QRMode = "Byte";
 							}
-							else if (text5 == "Kanji")
+							else if (dataValue == "Kanji")
 							{
-								bitmapBarcodeElement.QRMode = text5;
+								bitmapBarcodeElement.QRMode = dataValue;
 							}
 							else
 							{
@@ -533,11 +533,11 @@ namespace NorleRio.Orion.MessageConverter
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;QR Code Version", out text5))
+						if (GetItemDataValue(line, ";IM;QR Code Version", out dataValue))
 						{
 							// Maps the file's "N (SxS)" labels to QRCodeVersion names. An unlisted
 							// label, including any version above 27, leaves QRVersion unchanged.
-							switch (text5)
+							switch (dataValue)
 							{
 							case "0 (Auto)":
 								bitmapBarcodeElement.QRVersion = QRCodeVersion.Auto.ToString();
@@ -626,11 +626,11 @@ namespace NorleRio.Orion.MessageConverter
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Ratio", out text5))
+						if (GetItemDataValue(line, ";IM;Ratio", out dataValue))
 						{
-							if (text5 == "2" || text5 == "2.5" || text5 == "3")
+							if (dataValue == "2" || dataValue == "2.5" || dataValue == "3")
 							{
-								bitmapBarcodeElement.Ratio = text5;
+								bitmapBarcodeElement.Ratio = dataValue;
 							}
 							else
 							{
@@ -638,22 +638,22 @@ namespace NorleRio.Orion.MessageConverter
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Rows", 0, 90, 0, out value))
+						if (GetItemDataValue(line, ";IM;Rows", 0, 90, 0, out value))
 						{
 							bitmapBarcodeElement.PDF417Rows = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Spread Factor", 1, 6, 1, out value))
+						if (GetItemDataValue(line, ";IM;Spread Factor", 1, 6, 1, out value))
 						{
 							bitmapBarcodeElement.SpreadFactor = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Truncate", out text5))
+						if (GetItemDataValue(line, ";IM;Truncate", out dataValue))
 						{
-							string a = text5.ToUpperInvariant();
-							if (a == "TRUE" || a == "FALSE")
+							string upperValue = dataValue.ToUpperInvariant();
+							if (upperValue == "TRUE" || upperValue == "FALSE")
 							{
-								bitmapBarcodeElement.PDF417Truncate = a;
+								bitmapBarcodeElement.PDF417Truncate = upperValue;
 							}
 							else
 							{
@@ -661,59 +661,59 @@ namespace NorleRio.Orion.MessageConverter
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Type", out text5))
+						if (GetItemDataValue(line, ";IM;Type", out dataValue))
 						{
-							bitmapBarcodeElement.Type = text5;
+							bitmapBarcodeElement.Type = dataValue;
 							continue;
 						}
 						continue;
 					}
-					if (text == "Bitmap Text" && bitmapTextElement != null)
+					if (currentSection == "Bitmap Text" && bitmapTextElement != null)
 					{
-						string text6;
-						if (GetItemDataValue(text2, ";IM;Font File Name", out text6))
+						string dataValue;
+						if (GetItemDataValue(line, ";IM;Font File Name", out dataValue))
 						{
-							bitmapTextElement.FontFileName = text6;
+							bitmapTextElement.FontFileName = dataValue;
 							continue;
 						}
 						// The font size index has no upper bound. Only a negative value is out of
 						// range.
-						if (GetItemDataValue(text2, ";IM;Font Size Index", 0, int.MaxValue, 0, out int value))
+						if (GetItemDataValue(line, ";IM;Font Size Index", 0, int.MaxValue, 0, out int value))
 						{
 							bitmapTextElement.FontSizeIndex = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Graphic Filename", out text6))
+						if (GetItemDataValue(line, ";IM;Graphic Filename", out dataValue))
 						{
-							bitmapTextElement.GraphicFileName = text6;
+							bitmapTextElement.GraphicFileName = dataValue;
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Text Data", out text6))
+						if (GetItemDataValue(line, ";IM;Text Data", out dataValue))
 						{
-							bitmapTextElement.TextData = text6;
+							bitmapTextElement.TextData = dataValue;
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Text Width", out text6))
+						if (GetItemDataValue(line, ";IM;Text Width", out dataValue))
 						{
-							bitmapTextElement.Width = text6;
+							bitmapTextElement.Width = dataValue;
 							continue;
 						}
 						continue;
 					}
-					if (text == "Counter" && counterElement != null)
+					if (currentSection == "Counter" && counterElement != null)
 					{
-						string text7;
-						if (GetItemDataValue(text2, "Current", 0, 9999999, 1, out int value))
+						string dataValue;
+						if (GetItemDataValue(line, "Current", 0, 9999999, 1, out int value))
 						{
 							counterElement.Current = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, "Direction", out text7))
+						if (GetItemDataValue(line, "Direction", out dataValue))
 						{
-							string a = text7.ToUpperInvariant();
-							if (a == "UP" || a == "DN")
+							string upperValue = dataValue.ToUpperInvariant();
+							if (upperValue == "UP" || upperValue == "DN")
 							{
-								counterElement.Direction = a;
+								counterElement.Direction = upperValue;
 							}
 							else
 							{
@@ -721,12 +721,12 @@ namespace NorleRio.Orion.MessageConverter
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, "Leading Char", out text7))
+						if (GetItemDataValue(line, "Leading Char", out dataValue))
 						{
-							string a = text7.ToUpperInvariant();
-							if (a == "NONE" || a == "ZERO")
+							string upperValue = dataValue.ToUpperInvariant();
+							if (upperValue == "NONE" || upperValue == "ZERO")
 							{
-								counterElement.LeadingCharacter = a;
+								counterElement.LeadingCharacter = upperValue;
 							}
 							else
 							{
@@ -734,36 +734,36 @@ namespace NorleRio.Orion.MessageConverter
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, "PCell", out text7))
+						if (GetItemDataValue(line, "PCell", out dataValue))
 						{
-							string a = text7.ToUpperInvariant();
+							string upperValue = dataValue.ToUpperInvariant();
 							// The counter photocell accepts A and 1 to 4. The daily counter below
 							// accepts only A.
-							if (!(a == "A") && !(a == "1") && !(a == "2") && !(a == "3") && !(a == "4"))
+							if (!(upperValue == "A") && !(upperValue == "1") && !(upperValue == "2") && !(upperValue == "3") && !(upperValue == "4"))
 							{
 								counterElement.PCell = "A";
 							}
 							else
 							{
-								counterElement.PCell = a;
+								counterElement.PCell = upperValue;
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, "Start", 0, 9999999, 1, out value))
+						if (GetItemDataValue(line, "Start", 0, 9999999, 1, out value))
 						{
 							counterElement.Start = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, "Status", out text7))
+						if (GetItemDataValue(line, "Status", out dataValue))
 						{
-							string a = text7.ToUpperInvariant();
+							string upperValue = dataValue.ToUpperInvariant();
 							// RECAL is kept only for ordinary counters. The daily counter forces
 							// everything to RUN.
-							if (!(a == "RUN"))
+							if (!(upperValue == "RUN"))
 							{
-								if (a == "RECAL")
+								if (upperValue == "RECAL")
 								{
-									counterElement.Status = a;
+									counterElement.Status = upperValue;
 								}
 								else
 								{
@@ -772,36 +772,36 @@ namespace NorleRio.Orion.MessageConverter
 							}
 							else
 							{
-								counterElement.Status = a;
+								counterElement.Status = upperValue;
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, "Step", 0, 65535, 1, out value))
+						if (GetItemDataValue(line, "Step", 0, 65535, 1, out value))
 						{
 							counterElement.Step = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, "Stop", 0, 9999999, 9999, out value))
+						if (GetItemDataValue(line, "Stop", 0, 9999999, 9999, out value))
 						{
 							counterElement.Stop = value;
 							continue;
 						}
 						continue;
 					}
-					if (text == "Daily Counter" && dailyCounterElement != null)
+					if (currentSection == "Daily Counter" && dailyCounterElement != null)
 					{
-						string text8;
-						if (GetItemDataValue(text2, "Current", 0, 9999999, 1, out int value))
+						string dataValue;
+						if (GetItemDataValue(line, "Current", 0, 9999999, 1, out int value))
 						{
 							dailyCounterElement.Current = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, "Direction", out text8))
+						if (GetItemDataValue(line, "Direction", out dataValue))
 						{
-							string a = text8.ToUpperInvariant();
-							if (a == "UP" || a == "DN")
+							string upperValue = dataValue.ToUpperInvariant();
+							if (upperValue == "UP" || upperValue == "DN")
 							{
-								dailyCounterElement.Direction = a;
+								dailyCounterElement.Direction = upperValue;
 							}
 							else
 							{
@@ -809,12 +809,12 @@ namespace NorleRio.Orion.MessageConverter
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, "Leading Char", out text8))
+						if (GetItemDataValue(line, "Leading Char", out dataValue))
 						{
-							string a = text8.ToUpperInvariant();
-							if (a == "NONE" || a == "ZERO")
+							string upperValue = dataValue.ToUpperInvariant();
+							if (upperValue == "NONE" || upperValue == "ZERO")
 							{
-								dailyCounterElement.LeadingCharacter = a;
+								dailyCounterElement.LeadingCharacter = upperValue;
 							}
 							else
 							{
@@ -822,48 +822,48 @@ namespace NorleRio.Orion.MessageConverter
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, "PCell", out text8))
+						if (GetItemDataValue(line, "PCell", out dataValue))
 						{
-							string a = text8.ToUpperInvariant();
-							if (!(a == "A"))
+							string upperValue = dataValue.ToUpperInvariant();
+							if (!(upperValue == "A"))
 							{
 								dailyCounterElement.PCell = "A";
 							}
 							else
 							{
-								dailyCounterElement.PCell = a;
+								dailyCounterElement.PCell = upperValue;
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, "Reset Hour", 0, 23, 0, out value))
+						if (GetItemDataValue(line, "Reset Hour", 0, 23, 0, out value))
 						{
 							dailyCounterElement.ResetHour = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, "Reset Min", 0, 59, 0, out value))
+						if (GetItemDataValue(line, "Reset Min", 0, 59, 0, out value))
 						{
 							dailyCounterElement.ResetMinute = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, "Status", out text8))
+						if (GetItemDataValue(line, "Status", out dataValue))
 						{
-							string a = text8.ToUpperInvariant();
-							if (!(a == "RUN"))
+							string upperValue = dataValue.ToUpperInvariant();
+							if (!(upperValue == "RUN"))
 							{
 								dailyCounterElement.Status = "RUN";
 							}
 							else
 							{
-								dailyCounterElement.Status = a;
+								dailyCounterElement.Status = upperValue;
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, "Step", 0, 65535, 1, out value))
+						if (GetItemDataValue(line, "Step", 0, 65535, 1, out value))
 						{
 							dailyCounterElement.Step = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, "Width", 1, 7, 3, out value))
+						if (GetItemDataValue(line, "Width", 1, 7, 3, out value))
 						{
 							// The width is stored as the largest value with that many digits.
 							// Example: Width 3 gives Stop = 10^3 - 1 = 999, and the allowed range
@@ -873,17 +873,17 @@ namespace NorleRio.Orion.MessageConverter
 						}
 						continue;
 					}
-					if (text == "Global Data" && globalDataSettings != null)
+					if (currentSection == "Global Data" && globalDataSettings != null)
 					{
-						string text9;
+						string dataValue;
 						// The key contains a typographic apostrophe, which must match the file
 						// byte for byte after decoding with code page 1252.
-						if (GetItemDataValue(text2, "Don’t Print Until AutoData Received", out text9))
+						if (GetItemDataValue(line, "Don’t Print Until AutoData Received", out dataValue))
 						{
-							long num3 = System.Convert.ToInt64(text9);
-							if (num3 == 1L)
+							long dontPrint = System.Convert.ToInt64(dataValue);
+							if (dontPrint == 1L)
 							{
-								globalDataSettings.DontPrintUntilAutoDataReceived = (int)num3;
+								globalDataSettings.DontPrintUntilAutoDataReceived = (int)dontPrint;
 							}
 							else
 							{
@@ -891,54 +891,54 @@ namespace NorleRio.Orion.MessageConverter
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, "dtFormat1", out text9))
+						if (GetItemDataValue(line, "dtFormat1", out dataValue))
 						{
 							// DateFormat, ExpOffset, DateDatabaseField and StartOfDayHour are
 							// indexed 0 to 3. They are assumed to be created with at least four
 							// slots by GlobalDataSettings.
-							globalDataSettings.DateFormat[0] = text9.ToUpperInvariant();
+							globalDataSettings.DateFormat[0] = dataValue.ToUpperInvariant();
 							continue;
 						}
-						if (GetItemDataValue(text2, "dtFormat2", out text9))
+						if (GetItemDataValue(line, "dtFormat2", out dataValue))
 						{
-							globalDataSettings.DateFormat[1] = text9.ToUpperInvariant();
+							globalDataSettings.DateFormat[1] = dataValue.ToUpperInvariant();
 							continue;
 						}
-						if (GetItemDataValue(text2, "dtFormat3", out text9))
+						if (GetItemDataValue(line, "dtFormat3", out dataValue))
 						{
-							globalDataSettings.DateFormat[2] = text9.ToUpperInvariant();
+							globalDataSettings.DateFormat[2] = dataValue.ToUpperInvariant();
 							continue;
 						}
-						if (GetItemDataValue(text2, "dtFormat4", out text9))
+						if (GetItemDataValue(line, "dtFormat4", out dataValue))
 						{
-							globalDataSettings.DateFormat[3] = text9.ToUpperInvariant();
+							globalDataSettings.DateFormat[3] = dataValue.ToUpperInvariant();
 							continue;
 						}
-						if (GetItemDataValue(text2, "Encoder Divider", 1, 100, 1, out int value))
+						if (GetItemDataValue(line, "Encoder Divider", 1, 100, 1, out int value))
 						{
 							globalDataSettings.EncoderDivider = value;
 							continue;
 						}
 						// Both spellings of the timeout key are accepted. Whichever comes later in
 						// the file wins.
-						if (GetItemDataValue(text2, "Encoder Time Out", 1, 60000, 5000, out value))
+						if (GetItemDataValue(line, "Encoder Time Out", 1, 60000, 5000, out value))
 						{
 							globalDataSettings.EncoderTimeOut = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, "Encoder Timeout", 1, 60000, 5000, out value))
+						if (GetItemDataValue(line, "Encoder Timeout", 1, 60000, 5000, out value))
 						{
 							globalDataSettings.EncoderTimeOut = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, "EXP Offset1", out text9))
+						if (GetItemDataValue(line, "EXP Offset1", out dataValue))
 						{
-							long num3 = System.Convert.ToInt64(text9);
+							long offset = System.Convert.ToInt64(dataValue);
 							// Offsets are accepted in 0 to 9999 or 30000 to 39999. Any other value
 							// becomes 0, and a non-numeric value throws.
-							if ((num3 >= 0L && num3 <= 9999L) || (num3 >= 30000L && num3 <= 39999L))
+							if ((offset >= 0L && offset <= 9999L) || (offset >= 30000L && offset <= 39999L))
 							{
-								globalDataSettings.ExpOffset[0] = (int)num3;
+								globalDataSettings.ExpOffset[0] = (int)offset;
 							}
 							else
 							{
@@ -946,12 +946,12 @@ namespace NorleRio.Orion.MessageConverter
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, "EXP Offset2", out text9))
+						if (GetItemDataValue(line, "EXP Offset2", out dataValue))
 						{
-							long num3 = System.Convert.ToInt64(text9);
-							if ((num3 >= 0L && num3 <= 9999L) || (num3 >= 30000L && num3 <= 39999L))
+							long offset = System.Convert.ToInt64(dataValue);
+							if ((offset >= 0L && offset <= 9999L) || (offset >= 30000L && offset <= 39999L))
 							{
-								globalDataSettings.ExpOffset[1] = (int)num3;
+								globalDataSettings.ExpOffset[1] = (int)offset;
 							}
 							else
 							{
@@ -959,12 +959,12 @@ namespace NorleRio.Orion.MessageConverter
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, "EXP Offset3", out text9))
+						if (GetItemDataValue(line, "EXP Offset3", out dataValue))
 						{
-							long num3 = System.Convert.ToInt64(text9);
-							if ((num3 >= 0L && num3 <= 9999L) || (num3 >= 30000L && num3 <= 39999L))
+							long offset = System.Convert.ToInt64(dataValue);
+							if ((offset >= 0L && offset <= 9999L) || (offset >= 30000L && offset <= 39999L))
 							{
-								globalDataSettings.ExpOffset[2] = (int)num3;
+								globalDataSettings.ExpOffset[2] = (int)offset;
 							}
 							else
 							{
@@ -972,12 +972,12 @@ namespace NorleRio.Orion.MessageConverter
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, "EXP Offset4", out text9))
+						if (GetItemDataValue(line, "EXP Offset4", out dataValue))
 						{
-							long num3 = System.Convert.ToInt64(text9);
-							if ((num3 >= 0L && num3 <= 9999L) || (num3 >= 30000L && num3 <= 39999L))
+							long offset = System.Convert.ToInt64(dataValue);
+							if ((offset >= 0L && offset <= 9999L) || (offset >= 30000L && offset <= 39999L))
 							{
-								globalDataSettings.ExpOffset[3] = (int)num3;
+								globalDataSettings.ExpOffset[3] = (int)offset;
 							}
 							else
 							{
@@ -985,62 +985,62 @@ namespace NorleRio.Orion.MessageConverter
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Database Field1", out text9))
+						if (GetItemDataValue(line, ";IM;Database Field1", out dataValue))
 						{
-							globalDataSettings.DateDatabaseField[0] = text9;
+							globalDataSettings.DateDatabaseField[0] = dataValue;
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Database Field2", out text9))
+						if (GetItemDataValue(line, ";IM;Database Field2", out dataValue))
 						{
-							globalDataSettings.DateDatabaseField[1] = text9;
+							globalDataSettings.DateDatabaseField[1] = dataValue;
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Database Field3", out text9))
+						if (GetItemDataValue(line, ";IM;Database Field3", out dataValue))
 						{
-							globalDataSettings.DateDatabaseField[2] = text9;
+							globalDataSettings.DateDatabaseField[2] = dataValue;
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Database Field4", out text9))
+						if (GetItemDataValue(line, ";IM;Database Field4", out dataValue))
 						{
-							globalDataSettings.DateDatabaseField[3] = text9;
+							globalDataSettings.DateDatabaseField[3] = dataValue;
 							continue;
 						}
-						if (GetItemDataValue(text2, "Pretty File Name", 32, out text9, true))
+						if (GetItemDataValue(line, "Pretty File Name", 32, out dataValue, true))
 						{
-							globalDataSettings.PrettyFileName = text9;
+							globalDataSettings.PrettyFileName = dataValue;
 							continue;
 						}
-						if (GetItemDataValue(text2, "Start of Day Minute", 0, 59, 0, out value))
+						if (GetItemDataValue(line, "Start of Day Minute", 0, 59, 0, out value))
 						{
 							globalDataSettings.StartOfDayMinute = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, "Start of Day1", 0, 23, 0, out value))
+						if (GetItemDataValue(line, "Start of Day1", 0, 23, 0, out value))
 						{
 							globalDataSettings.StartOfDayHour[0] = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, "Start of Day2", 0, 23, 0, out value))
+						if (GetItemDataValue(line, "Start of Day2", 0, 23, 0, out value))
 						{
 							globalDataSettings.StartOfDayHour[1] = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, "Start of Day3", 0, 23, 0, out value))
+						if (GetItemDataValue(line, "Start of Day3", 0, 23, 0, out value))
 						{
 							globalDataSettings.StartOfDayHour[2] = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, "Start of Day4", 0, 23, 0, out value))
+						if (GetItemDataValue(line, "Start of Day4", 0, 23, 0, out value))
 						{
 							globalDataSettings.StartOfDayHour[3] = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Box Right", 0, 24000, 2400, out value))
+						if (GetItemDataValue(line, ";IM;Box Right", 0, 24000, 2400, out value))
 						{
 							globalDataSettings.BoxRight = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Element X Adjustment", 0, 24000, 0, out value))
+						if (GetItemDataValue(line, ";IM;Element X Adjustment", 0, 24000, 0, out value))
 						{
 							// The element X adjustment is used only while ObjectXAdjustment is
 							// still -1. An explicit ";IM;Object X Adjustment" line overrides it in
@@ -1051,10 +1051,10 @@ namespace NorleRio.Orion.MessageConverter
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Head Side", out text9))
+						if (GetItemDataValue(line, ";IM;Head Side", out dataValue))
 						{
-							string a = text9.ToUpperInvariant();
-							if (a == "LEFT")
+							string upperValue = dataValue.ToUpperInvariant();
+							if (upperValue == "LEFT")
 							{
 								globalDataSettings.HeadOnTheLeft = true;
 							}
@@ -1064,73 +1064,73 @@ namespace NorleRio.Orion.MessageConverter
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Margin", 0, 24000, 0, out value))
+						if (GetItemDataValue(line, ";IM;Margin", 0, 24000, 0, out value))
 						{
 							globalDataSettings.Margin = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Margin Opposite", 0, 24000, 2400, out value))
+						if (GetItemDataValue(line, ";IM;Margin Opposite", 0, 24000, 2400, out value))
 						{
 							globalDataSettings.MarginOpposite = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Object X Adjustment", 0, 24000, 0, out value))
+						if (GetItemDataValue(line, ";IM;Object X Adjustment", 0, 24000, 0, out value))
 						{
 							globalDataSettings.ObjectXAdjustment = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Printer Type", out text9))
+						if (GetItemDataValue(line, ";IM;Printer Type", out dataValue))
 						{
-							globalDataSettings.PrinterType = text9;
+							globalDataSettings.PrinterType = dataValue;
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Showing Heads", 0, 1, 0, out value))
+						if (GetItemDataValue(line, ";IM;Showing Heads", 0, 1, 0, out value))
 						{
 							globalDataSettings.ShowingHeads = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Substrate Type", out text9))
+						if (GetItemDataValue(line, ";IM;Substrate Type", out dataValue))
 						{
-							globalDataSettings.SubstrateType = text9.ToUpperInvariant();
+							globalDataSettings.SubstrateType = dataValue.ToUpperInvariant();
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Substrate Bitmap", out text9))
+						if (GetItemDataValue(line, ";IM;Substrate Bitmap", out dataValue))
 						{
-							globalDataSettings.SubstrateBitmap = text9.ToUpperInvariant();
+							globalDataSettings.SubstrateBitmap = dataValue.ToUpperInvariant();
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Database Filename", out text9))
+						if (GetItemDataValue(line, ";IM;Database Filename", out dataValue))
 						{
-							globalDataSettings.DatabaseFilename = text9;
+							globalDataSettings.DatabaseFilename = dataValue;
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Database Table", 64, out text9, true))
+						if (GetItemDataValue(line, ";IM;Database Table", 64, out dataValue, true))
 						{
-							globalDataSettings.DatabaseTable = text9;
+							globalDataSettings.DatabaseTable = dataValue;
 							continue;
 						}
 						continue;
 					}
-					if (text == "Graphic Data")
+					if (currentSection == "Graphic Data")
 					{
-						string text9;
+						string dataValue;
 						// Graphic lines carry their own index, as in "Graphic N=file". A higher N
 						// commits the previous graphic and starts a new one. Later attribute lines
-						// only apply when their N equals the current num. Indexes must therefore
+						// only apply when their N equals currentIndex. Indexes must therefore
 						// rise through the file, and a lower or repeated N reuses the current
 						// element.
-						if (text2.StartsWith("Graphic "))
+						if (line.StartsWith("Graphic "))
 						{
-							int num2 = text2.IndexOf('=', 8);
-							int num4 = 0;
-							if (num2 > 8)
+							int equalsPos = line.IndexOf('=', 8);
+							int keyIndex = 0;
+							if (equalsPos > 8)
 							{
-								num4 = System.Convert.ToInt32(text2.Substring(8, num2 - 8));
+								keyIndex = System.Convert.ToInt32(line.Substring(8, equalsPos - 8));
 								// The last graphic in the section is committed by the flush at the
 								// next header, with the same Index > 0 rule.
-								if (num4 > num)
+								if (keyIndex > currentIndex)
 								{
-									if (num > 0 && graphicElement != null && graphicElement.Index > 0)
+									if (currentIndex > 0 && graphicElement != null && graphicElement.Index > 0)
 									{
 										if (graphicList.Count <= graphicElement.Index)
 										{
@@ -1141,24 +1141,24 @@ namespace NorleRio.Orion.MessageConverter
 											graphicList.Insert(graphicElement.Index, graphicElement);
 										}
 									}
-									num = num4;
+									currentIndex = keyIndex;
 									graphicElement = new GraphicElement();
-									graphicElement.Index = num;
+									graphicElement.Index = currentIndex;
 								}
-								graphicElement.GraphicFileName = text2.Substring(num2 + 1);
+								graphicElement.GraphicFileName = line.Substring(equalsPos + 1);
 								continue;
 							}
 						}
-						else if (text2.StartsWith(";IM;Graphic "))
+						else if (line.StartsWith(";IM;Graphic "))
 						{
-							int num2 = text2.IndexOf('=', 12);
-							int num4 = 0;
-							if (num2 > 12)
+							int equalsPos = line.IndexOf('=', 12);
+							int keyIndex = 0;
+							if (equalsPos > 12)
 							{
-								num4 = System.Convert.ToInt32(text2.Substring(12, num2 - 12));
-								if (num4 > num)
+								keyIndex = System.Convert.ToInt32(line.Substring(12, equalsPos - 12));
+								if (keyIndex > currentIndex)
 								{
-									if (num > 0 && graphicElement != null && graphicElement.Index > 0)
+									if (currentIndex > 0 && graphicElement != null && graphicElement.Index > 0)
 									{
 										if (graphicList.Count <= graphicElement.Index)
 										{
@@ -1169,88 +1169,88 @@ namespace NorleRio.Orion.MessageConverter
 											graphicList.Insert(graphicElement.Index, graphicElement);
 										}
 									}
-									num = num4;
+									currentIndex = keyIndex;
 									graphicElement = new GraphicElement();
-									graphicElement.Index = num;
+									graphicElement.Index = currentIndex;
 								}
-								graphicElement.GraphicFileName = text2.Substring(num2 + 1);
+								graphicElement.GraphicFileName = line.Substring(equalsPos + 1);
 								continue;
 							}
 						}
-						else if (text2.StartsWith(";IM;Egl Fmt Graphic "))
+						else if (line.StartsWith(";IM;Egl Fmt Graphic "))
 						{
-							int num2 = text2.IndexOf('=', 20);
-							int num4 = 0;
-							if (num2 > 20)
+							int equalsPos = line.IndexOf('=', 20);
+							int keyIndex = 0;
+							if (equalsPos > 20)
 							{
-								num4 = System.Convert.ToInt32(text2.Substring(20, num2 - 20));
+								keyIndex = System.Convert.ToInt32(line.Substring(20, equalsPos - 20));
 								// An attribute line for a graphic other than the current one falls
 								// through to the continue at the end of the section and is
 								// dropped. If no "Graphic N" line has come first, graphicElement
 								// may still be null here.
-								if (num4 == num)
+								if (keyIndex == currentIndex)
 								{
-									graphicElement.EagleFormattedGraphic = System.Convert.ToInt32(text2.Substring(num2 + 1));
+									graphicElement.EagleFormattedGraphic = System.Convert.ToInt32(line.Substring(equalsPos + 1));
 									continue;
 								}
 							}
 						}
-						else if (text2.StartsWith(";IM;Flip Graphic "))
+						else if (line.StartsWith(";IM;Flip Graphic "))
 						{
-							int num2 = text2.IndexOf('=', 17);
-							int num4 = 0;
-							if (num2 > 17)
+							int equalsPos = line.IndexOf('=', 17);
+							int keyIndex = 0;
+							if (equalsPos > 17)
 							{
-								num4 = System.Convert.ToInt32(text2.Substring(17, num2 - 17));
-								if (num4 == num)
+								keyIndex = System.Convert.ToInt32(line.Substring(17, equalsPos - 17));
+								if (keyIndex == currentIndex)
 								{
-									graphicElement.FlipGraphic = System.Convert.ToInt32(text2.Substring(num2 + 1));
+									graphicElement.FlipGraphic = System.Convert.ToInt32(line.Substring(equalsPos + 1));
 									continue;
 								}
 							}
 						}
-						else if (text2.StartsWith(";IM;Height Graphic "))
+						else if (line.StartsWith(";IM;Height Graphic "))
 						{
-							int num2 = text2.IndexOf('=', 19);
-							int num4 = 0;
-							if (num2 > 19)
+							int equalsPos = line.IndexOf('=', 19);
+							int keyIndex = 0;
+							if (equalsPos > 19)
 							{
-								num4 = System.Convert.ToInt32(text2.Substring(19, num2 - 19));
-								if (num4 == num)
+								keyIndex = System.Convert.ToInt32(line.Substring(19, equalsPos - 19));
+								if (keyIndex == currentIndex)
 								{
-									graphicElement.Height = System.Convert.ToInt32(text2.Substring(num2 + 1));
+									graphicElement.Height = System.Convert.ToInt32(line.Substring(equalsPos + 1));
 									continue;
 								}
 							}
 						}
-						else if (text2.StartsWith(";IM;Original Graphic "))
+						else if (line.StartsWith(";IM;Original Graphic "))
 						{
-							int num2 = text2.IndexOf('=', 21);
-							int num4 = 0;
-							if (num2 > 21)
+							int equalsPos = line.IndexOf('=', 21);
+							int keyIndex = 0;
+							if (equalsPos > 21)
 							{
-								num4 = System.Convert.ToInt32(text2.Substring(21, num2 - 21));
-								if (num4 == num)
+								keyIndex = System.Convert.ToInt32(line.Substring(21, equalsPos - 21));
+								if (keyIndex == currentIndex)
 								{
-									graphicElement.OriginalGraphicFileName = text2.Substring(num2 + 1);
+									graphicElement.OriginalGraphicFileName = line.Substring(equalsPos + 1);
 									continue;
 								}
 							}
 						}
-						else if (text2.StartsWith(";IM;Rotate Graphic "))
+						else if (line.StartsWith(";IM;Rotate Graphic "))
 						{
-							int num2 = text2.IndexOf('=', 19);
-							int num4 = 0;
-							if (num2 > 19)
+							int equalsPos = line.IndexOf('=', 19);
+							int keyIndex = 0;
+							if (equalsPos > 19)
 							{
-								num4 = System.Convert.ToInt32(text2.Substring(19, num2 - 19));
-								if (num4 == num)
+								keyIndex = System.Convert.ToInt32(line.Substring(19, equalsPos - 19));
+								if (keyIndex == currentIndex)
 								{
-									long num5 = System.Convert.ToInt64(text2.Substring(num2 + 1));
+									long rotation = System.Convert.ToInt64(line.Substring(equalsPos + 1));
 									// Rotation must be 1 to 3. Anything else means 0.
-									if (num5 >= 1L && num5 <= 3L)
+									if (rotation >= 1L && rotation <= 3L)
 									{
-										graphicElement.Rotation = (int)num5;
+										graphicElement.Rotation = (int)rotation;
 										continue;
 									}
 									graphicElement.Rotation = 0;
@@ -1258,21 +1258,21 @@ namespace NorleRio.Orion.MessageConverter
 								}
 							}
 						}
-						else if (text2.StartsWith(";IM;Tint Graphic "))
+						else if (line.StartsWith(";IM;Tint Graphic "))
 						{
-							int num2 = text2.IndexOf('=', 17);
-							int num4 = 0;
-							if (num2 > 17)
+							int equalsPos = line.IndexOf('=', 17);
+							int keyIndex = 0;
+							if (equalsPos > 17)
 							{
-								num4 = System.Convert.ToInt32(text2.Substring(17, num2 - 17));
-								if (num4 == num)
+								keyIndex = System.Convert.ToInt32(line.Substring(17, equalsPos - 17));
+								if (keyIndex == currentIndex)
 								{
-									long num5 = System.Convert.ToInt64(text2.Substring(num2 + 1));
+									long tint = System.Convert.ToInt64(line.Substring(equalsPos + 1));
 									// Tint must be 1 to 99. Anything else means full strength,
 									// 100.
-									if (num5 >= 1L && num5 <= 99L)
+									if (tint >= 1L && tint <= 99L)
 									{
-										graphicElement.TintPercentage = (int)num5;
+										graphicElement.TintPercentage = (int)tint;
 										continue;
 									}
 									graphicElement.TintPercentage = 100;
@@ -1280,35 +1280,35 @@ namespace NorleRio.Orion.MessageConverter
 								}
 							}
 						}
-						else if (text2.StartsWith(";IM;Width Graphic "))
+						else if (line.StartsWith(";IM;Width Graphic "))
 						{
-							int num2 = text2.IndexOf('=', 18);
-							int num4 = 0;
-							if (num2 > 18)
+							int equalsPos = line.IndexOf('=', 18);
+							int keyIndex = 0;
+							if (equalsPos > 18)
 							{
-								num4 = System.Convert.ToInt32(text2.Substring(18, num2 - 18));
-								if (num4 == num)
+								keyIndex = System.Convert.ToInt32(line.Substring(18, equalsPos - 18));
+								if (keyIndex == currentIndex)
 								{
-									graphicElement.Width = System.Convert.ToInt32(text2.Substring(num2 + 1));
+									graphicElement.Width = System.Convert.ToInt32(line.Substring(equalsPos + 1));
 									continue;
 								}
 							}
 						}
-						else if (text2.StartsWith(";IM;XPercent Graphic "))
+						else if (line.StartsWith(";IM;XPercent Graphic "))
 						{
-							int num2 = text2.IndexOf('=', 21);
-							int num4 = 0;
-							if (num2 > 21)
+							int equalsPos = line.IndexOf('=', 21);
+							int keyIndex = 0;
+							if (equalsPos > 21)
 							{
-								num4 = System.Convert.ToInt32(text2.Substring(21, num2 - 21));
-								if (num4 == num)
+								keyIndex = System.Convert.ToInt32(line.Substring(21, equalsPos - 21));
+								if (keyIndex == currentIndex)
 								{
-									float num6 = System.Convert.ToSingle(text2.Substring(num2 + 1), System.Globalization.CultureInfo.InvariantCulture);
+									float percent = System.Convert.ToSingle(line.Substring(equalsPos + 1), System.Globalization.CultureInfo.InvariantCulture);
 									// Scale percentages must be 1 to 999. Anything else resets to
 									// 100.
-									if (num6 >= 1.0 && num6 <= 999.0)
+									if (percent >= 1.0 && percent <= 999.0)
 									{
-										graphicElement.XScale = num6;
+										graphicElement.XScale = percent;
 										continue;
 									}
 									graphicElement.XScale = 100f;
@@ -1316,19 +1316,19 @@ namespace NorleRio.Orion.MessageConverter
 								}
 							}
 						}
-						else if (text2.StartsWith(";IM;YPercent Graphic "))
+						else if (line.StartsWith(";IM;YPercent Graphic "))
 						{
-							int num2 = text2.IndexOf('=', 21);
-							int num4 = 0;
-							if (num2 > 21)
+							int equalsPos = line.IndexOf('=', 21);
+							int keyIndex = 0;
+							if (equalsPos > 21)
 							{
-								num4 = System.Convert.ToInt32(text2.Substring(21, num2 - 21));
-								if (num4 == num)
+								keyIndex = System.Convert.ToInt32(line.Substring(21, equalsPos - 21));
+								if (keyIndex == currentIndex)
 								{
-									float num6 = System.Convert.ToSingle(text2.Substring(num2 + 1), System.Globalization.CultureInfo.InvariantCulture);
-									if (num6 >= 1.0 && num6 <= 999.0)
+									float percent = System.Convert.ToSingle(line.Substring(equalsPos + 1), System.Globalization.CultureInfo.InvariantCulture);
+									if (percent >= 1.0 && percent <= 999.0)
 									{
-										graphicElement.YScale = num6;
+										graphicElement.YScale = percent;
 										continue;
 									}
 									graphicElement.YScale = 100f;
@@ -1336,52 +1336,52 @@ namespace NorleRio.Orion.MessageConverter
 								}
 							}
 						}
-						else if (text2.StartsWith(";IM;Extra Graphics Head "))
+						else if (line.StartsWith(";IM;Extra Graphics Head "))
 						{
-							int num2 = text2.IndexOf('=', 24);
-							int num4 = 0;
-							if (num2 > 24)
+							int equalsPos = line.IndexOf('=', 24);
+							int keyIndex = 0;
+							if (equalsPos > 24)
 							{
-								num4 = System.Convert.ToInt32(text2.Substring(24, num2 - 24));
+								keyIndex = System.Convert.ToInt32(line.Substring(24, equalsPos - 24));
 								// Heads are numbered from 1 in the file. N = 0, or N beyond the
 								// array, throws and aborts the load.
-								graphics_extraGraphicsHead[num4 - 1] = text2.Substring(num2 + 1);
+								graphics_extraGraphicsHead[keyIndex - 1] = line.Substring(equalsPos + 1);
 								continue;
 							}
 						}
-						else if (GetItemDataValue(text2, ";IM;Number of Extra Graphics", out text9))
+						else if (GetItemDataValue(line, ";IM;Number of Extra Graphics", out dataValue))
 						{
-							graphics_extraGraphicsNumber = text9;
+							graphics_extraGraphicsNumber = dataValue;
 							continue;
 						}
-						else if (text2.StartsWith(";IM;Database Field Graphic "))
+						else if (line.StartsWith(";IM;Database Field Graphic "))
 						{
-							int num2 = text2.IndexOf('=', 27);
-							int num4 = 0;
-							if (num2 > 27)
+							int equalsPos = line.IndexOf('=', 27);
+							int keyIndex = 0;
+							if (equalsPos > 27)
 							{
-								num4 = System.Convert.ToInt32(text2.Substring(27, num2 - 27));
-								if (num4 == num)
+								keyIndex = System.Convert.ToInt32(line.Substring(27, equalsPos - 27));
+								if (keyIndex == currentIndex)
 								{
-									graphicElement.FieldName = text2.Substring(num2 + 1);
+									graphicElement.FieldName = line.Substring(equalsPos + 1);
 									continue;
 								}
 							}
 						}
 						continue;
 					}
-					if (text == "Printhead" && printheadSettings != null)
+					if (currentSection == "Printhead" && printheadSettings != null)
 					{
-						string text10;
-						if (GetItemDataValue(text2, "Message Data", out text10))
+						string dataValue;
+						if (GetItemDataValue(line, "Message Data", out dataValue))
 						{
-							printheadSettings.MessageData_Print = text10;
+							printheadSettings.MessageData_Print = dataValue;
 							continue;
 						}
-						if (GetItemDataValue(text2, "Pre-Build", out text10))
+						if (GetItemDataValue(line, "Pre-Build", out dataValue))
 						{
-							string a = text10.ToUpperInvariant();
-							if (!(a == "ON"))
+							string upperValue = dataValue.ToUpperInvariant();
+							if (!(upperValue == "ON"))
 							{
 								printheadSettings.PreBuild = "OFF";
 							}
@@ -1391,14 +1391,14 @@ namespace NorleRio.Orion.MessageConverter
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, "Print Enable", out text10))
+						if (GetItemDataValue(line, "Print Enable", out dataValue))
 						{
-							string a = text10.ToUpperInvariant();
-							if (!(a == "OFF"))
+							string upperValue = dataValue.ToUpperInvariant();
+							if (!(upperValue == "OFF"))
 							{
-								if (a == "ON")
+								if (upperValue == "ON")
 								{
-									printheadSettings.PrintEnable = a;
+									printheadSettings.PrintEnable = upperValue;
 								}
 								else
 								{
@@ -1407,26 +1407,26 @@ namespace NorleRio.Orion.MessageConverter
 							}
 							else
 							{
-								printheadSettings.PrintEnable = a;
+								printheadSettings.PrintEnable = upperValue;
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, "Print Head Delay", 2, 28999, 2, out int value))
+						if (GetItemDataValue(line, "Print Head Delay", 2, 28999, 2, out int value))
 						{
 							printheadSettings.PrintDelay = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, "Repeat Length", 0, 99999, 0, out value))
+						if (GetItemDataValue(line, "Repeat Length", 0, 99999, 0, out value))
 						{
 							printheadSettings.RepeatLength = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, "Repeat Mode", out text10))
+						if (GetItemDataValue(line, "Repeat Mode", out dataValue))
 						{
-							string a = text10.ToUpperInvariant();
+							string upperValue = dataValue.ToUpperInvariant();
 							// Both "CNT#" and "CNT #" select count mode. Any other value selects
 							// false.
-							if (!(a == "CNT#") && !(a == "CNT #"))
+							if (!(upperValue == "CNT#") && !(upperValue == "CNT #"))
 							{
 								printheadSettings.RepeatMode = false;
 							}
@@ -1436,46 +1436,46 @@ namespace NorleRio.Orion.MessageConverter
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, "Repeat Quantity", 0, 9999, 0, out value))
+						if (GetItemDataValue(line, "Repeat Quantity", 0, 9999, 0, out value))
 						{
 							printheadSettings.RepeatQuantity = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Head Jet Count", 128, 512, 128, out value))
+						if (GetItemDataValue(line, ";IM;Head Jet Count", 128, 512, 128, out value))
 						{
 							printheadSettings.MaximumJetCount = value;
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Head X Size", out text10))
+						if (GetItemDataValue(line, ";IM;Head X Size", out dataValue))
 						{
-							printheadSettings.PrintheadWidth = System.Convert.ToSingle(text10, System.Globalization.CultureInfo.InvariantCulture);
+							printheadSettings.PrintheadWidth = System.Convert.ToSingle(dataValue, System.Globalization.CultureInfo.InvariantCulture);
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Head Y Size", out text10))
+						if (GetItemDataValue(line, ";IM;Head Y Size", out dataValue))
 						{
-							printheadSettings.PrintheadHeight = System.Convert.ToSingle(text10, System.Globalization.CultureInfo.InvariantCulture);
+							printheadSettings.PrintheadHeight = System.Convert.ToSingle(dataValue, System.Globalization.CultureInfo.InvariantCulture);
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Do not print message data", out text10))
+						if (GetItemDataValue(line, ";IM;Do not print message data", out dataValue))
 						{
 							// The older key only fills the field when it is still empty. The newer
 							// key below always overwrites it, so the newer one wins in either
 							// order.
 							if (string.IsNullOrEmpty(printheadSettings.MessageData_DoNotPrint))
 							{
-								printheadSettings.MessageData_DoNotPrint = text10;
+								printheadSettings.MessageData_DoNotPrint = dataValue;
 							}
 							continue;
 						}
-						if (GetItemDataValue(text2, ";IM;Message Data Not To Print", out text10))
+						if (GetItemDataValue(line, ";IM;Message Data Not To Print", out dataValue))
 						{
-							printheadSettings.MessageData_DoNotPrint = text10;
+							printheadSettings.MessageData_DoNotPrint = dataValue;
 							continue;
 						}
-						if (GetItemDataValue(text2, "Conveyor Direction", out text10))
+						if (GetItemDataValue(line, "Conveyor Direction", out dataValue))
 						{
-							string a = text10.ToUpperInvariant();
-							if (a == "R-L")
+							string upperValue = dataValue.ToUpperInvariant();
+							if (upperValue == "R-L")
 							{
 								printheadSettings.ConveyorDirectionRightToLeft = true;
 							}
@@ -1487,17 +1487,17 @@ namespace NorleRio.Orion.MessageConverter
 						}
 						continue;
 					}
-					if (text == "Line Data")
+					if (currentSection == "Line Data")
 					{
-						string text10;
-						if (GetItemDataValue(text2, "Product Width A", out text10))
+						string dataValue;
+						if (GetItemDataValue(line, "Product Width A", out dataValue))
 						{
-							float num6 = System.Convert.ToSingle(text10, System.Globalization.CultureInfo.InvariantCulture);
-							double value2 = (double)num6;
+							float width = System.Convert.ToSingle(dataValue, System.Globalization.CultureInfo.InvariantCulture);
+							double productWidth = (double)width;
 							// Product width is accepted from 0.1 to 120. Anything else becomes 12.
-							if (value2 >= 0.1 && value2 <= 120.0)
+							if (productWidth >= 0.1 && productWidth <= 120.0)
 							{
-								lineData_productWidth = value2;
+								lineData_productWidth = productWidth;
 							}
 							else
 							{
@@ -1507,20 +1507,20 @@ namespace NorleRio.Orion.MessageConverter
 						}
 						continue;
 					}
-					if (text == "Shift Data")
+					if (currentSection == "Shift Data")
 					{
 						// Shifts follow the graphic scheme, but "Reset HourN" starts a new shift
 						// when N rises. Minute, name and number lines only apply to the current N.
-						if (text2.StartsWith("Reset Hour"))
+						if (line.StartsWith("Reset Hour"))
 						{
-							int num2 = text2.IndexOf('=', 10);
-							int num4 = 0;
-							if (num2 > 10)
+							int equalsPos = line.IndexOf('=', 10);
+							int keyIndex = 0;
+							if (equalsPos > 10)
 							{
-								num4 = System.Convert.ToInt32(text2.Substring(10, num2 - 10));
-								if (num4 > num)
+								keyIndex = System.Convert.ToInt32(line.Substring(10, equalsPos - 10));
+								if (keyIndex > currentIndex)
 								{
-									if (num > 0 && shiftElement != null && shiftElement.Index > 0)
+									if (currentIndex > 0 && shiftElement != null && shiftElement.Index > 0)
 									{
 										if (shiftList.Count <= shiftElement.Index)
 										{
@@ -1531,33 +1531,33 @@ namespace NorleRio.Orion.MessageConverter
 											shiftList.Insert(shiftElement.Index, shiftElement);
 										}
 									}
-									num = num4;
+									currentIndex = keyIndex;
 									shiftElement = new ShiftElement();
-									shiftElement.Index = num;
+									shiftElement.Index = currentIndex;
 								}
-								long num5 = System.Convert.ToInt64(text2.Substring(num2 + 1));
-								if (num5 >= 0L && num5 <= 23L)
+								long hour = System.Convert.ToInt64(line.Substring(equalsPos + 1));
+								if (hour >= 0L && hour <= 23L)
 								{
-									shiftElement.ResetHour = (int)num5;
+									shiftElement.ResetHour = (int)hour;
 									continue;
 								}
 								shiftElement.ResetHour = 0;
 								continue;
 							}
 						}
-						else if (text2.StartsWith("Reset Min"))
+						else if (line.StartsWith("Reset Min"))
 						{
-							int num2 = text2.IndexOf('=', 9);
-							int num4 = 0;
-							if (num2 > 9)
+							int equalsPos = line.IndexOf('=', 9);
+							int keyIndex = 0;
+							if (equalsPos > 9)
 							{
-								num4 = System.Convert.ToInt32(text2.Substring(9, num2 - 9));
-								if (num4 == num)
+								keyIndex = System.Convert.ToInt32(line.Substring(9, equalsPos - 9));
+								if (keyIndex == currentIndex)
 								{
-									long num5 = System.Convert.ToInt64(text2.Substring(num2 + 1));
-									if (num5 >= 0L && num5 <= 59L)
+									long minute = System.Convert.ToInt64(line.Substring(equalsPos + 1));
+									if (minute >= 0L && minute <= 59L)
 									{
-										shiftElement.ResetMinute = (int)num5;
+										shiftElement.ResetMinute = (int)minute;
 										continue;
 									}
 									shiftElement.ResetMinute = 0;
@@ -1565,16 +1565,16 @@ namespace NorleRio.Orion.MessageConverter
 								}
 							}
 						}
-						else if (text2.StartsWith("Name"))
+						else if (line.StartsWith("Name"))
 						{
-							int num2 = text2.IndexOf('=', 4);
-							int num4 = 0;
-							if (num2 > 4)
+							int equalsPos = line.IndexOf('=', 4);
+							int keyIndex = 0;
+							if (equalsPos > 4)
 							{
-								num4 = System.Convert.ToInt32(text2.Substring(4, num2 - 4));
-								if (num4 == num)
+								keyIndex = System.Convert.ToInt32(line.Substring(4, equalsPos - 4));
+								if (keyIndex == currentIndex)
 								{
-									shiftElement.ShiftName = text2.Substring(num2 + 1);
+									shiftElement.ShiftName = line.Substring(equalsPos + 1);
 									// Shift names are cut to 20 characters.
 									if (shiftElement.ShiftName.Length > 20)
 									{
@@ -1585,38 +1585,38 @@ namespace NorleRio.Orion.MessageConverter
 								}
 							}
 						}
-						else if (text2.StartsWith("Number"))
+						else if (line.StartsWith("Number"))
 						{
-							int num2 = text2.IndexOf('=', 6);
-							int num4 = 0;
-							if (num2 > 6)
+							int equalsPos = line.IndexOf('=', 6);
+							int keyIndex = 0;
+							if (equalsPos > 6)
 							{
-								num4 = System.Convert.ToInt32(text2.Substring(6, num2 - 6));
-								if (num4 == num)
+								keyIndex = System.Convert.ToInt32(line.Substring(6, equalsPos - 6));
+								if (keyIndex == currentIndex)
 								{
-									long num5 = System.Convert.ToInt64(text2.Substring(num2 + 1));
-									if (num5 >= 1L && num5 <= 65535L)
+									long number = System.Convert.ToInt64(line.Substring(equalsPos + 1));
+									if (number >= 1L && number <= 65535L)
 									{
-										shiftElement.ShiftNumber = (int)num5;
+										shiftElement.ShiftNumber = (int)number;
 										continue;
 									}
 									// An out-of-range shift number falls back to the shift's own
 									// index N.
-									shiftElement.ShiftNumber = num4;
+									shiftElement.ShiftNumber = keyIndex;
 									continue;
 								}
 							}
 						}
 						continue;
 					}
-					if (text != "Text" || textElement == null)
+					if (currentSection != "Text" || textElement == null)
 					{
 						continue;
 					}
-					string text11;
-					if (GetItemDataValue(text2, "Current", out text11))
+					string textValue;
+					if (GetItemDataValue(line, "Current", out textValue))
 					{
-						textElement.Current = text11;
+						textElement.Current = textValue;
 						// The current text value is cut to 99 characters.
 						if (textElement.Current.Length > 99)
 						{
@@ -1625,40 +1625,40 @@ namespace NorleRio.Orion.MessageConverter
 						}
 						continue;
 					}
-					if (GetItemDataValue(text2, "Font File Name", out text11))
+					if (GetItemDataValue(line, "Font File Name", out textValue))
 					{
-						textElement.FontFileName = text11;
+						textElement.FontFileName = textValue;
 						continue;
 					}
-					if (GetItemDataValue(text2, "Text Data", 512, out text11, false))
+					if (GetItemDataValue(line, "Text Data", 512, out textValue, false))
 					{
-						textElement.TextData = text11;
+						textElement.TextData = textValue;
 						continue;
 					}
-					if (GetItemDataValue(text2, "Text Width", out text11))
+					if (GetItemDataValue(line, "Text Width", out textValue))
 					{
-						float num7 = 1f;
+						float textWidth = 1f;
 						// The stored string uses culture formatting, as it is read back later.
-						if (!float.TryParse(text11, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out num7))
+						if (!float.TryParse(textValue, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out textWidth))
 						{
-							num7 = 1f;
+							textWidth = 1f;
 						}
-						if (num7 >= 0.5f && num7 <= 9f)
+						if (textWidth >= 0.5f && textWidth <= 9f)
 						{
-							textElement.TextWidth = num7.ToString();
+							textElement.TextWidth = textWidth.ToString();
 							continue;
 						}
 						// Out-of-range widths are stored as the literal "1." rather than
-						// num7.ToString().
+						// textWidth.ToString().
 						textElement.TextWidth = "1.";
 						continue;
 					}
-					if (GetItemDataValue(text2, ";IM;Prompt from IM", out text11))
+					if (GetItemDataValue(line, ";IM;Prompt from IM", out textValue))
 					{
-						long num3 = System.Convert.ToInt64(text11);
-						if (num3 == 1L)
+						long prompt = System.Convert.ToInt64(textValue);
+						if (prompt == 1L)
 						{
-							textElement.PromptFromIM = (int)num3;
+							textElement.PromptFromIM = (int)prompt;
 						}
 						else
 						{
@@ -1666,21 +1666,21 @@ namespace NorleRio.Orion.MessageConverter
 						}
 						continue;
 					}
-					if (GetItemDataValue(text2, ";IM;User Data", 128, out text11, true))
+					if (GetItemDataValue(line, ";IM;User Data", 128, out textValue, true))
 					{
-						textElement.UserData = text11;
+						textElement.UserData = textValue;
 						continue;
 					}
-					if (GetItemDataValue(text2, ";IM;Database Field", 64, out text11, true))
+					if (GetItemDataValue(line, ";IM;Database Field", 64, out textValue, true))
 					{
-						textElement.FieldName = text11;
+						textElement.FieldName = textValue;
 						continue;
 					}
 				}
 			}
-			catch (System.Exception ex2)
+			catch (System.Exception ex)
 			{
-				throw ex2;
+				throw ex;
 			}
 			// Second pass for bitmap text. The font name is expected to contain "[" and then
 			// "(charset)". The charset number chooses a code page, the whole file is reread in it,
@@ -1691,81 +1691,81 @@ namespace NorleRio.Orion.MessageConverter
 				if (bitmapTextList[i].FontFileName.Contains("["))
 				{
 					string fontFileName = bitmapTextList[i].FontFileName;
-					int num8 = fontFileName.IndexOf("[");
-					int num9 = fontFileName.IndexOf("(", num8);
-					int num10 = fontFileName.IndexOf(")", num9);
-					string value3 = fontFileName.Substring(num9 + 1, num10 - num9 - 1);
-					int num11 = 0;
-					int num12 = 0;
-					if (!string.IsNullOrEmpty(value3))
+					int bracketPos = fontFileName.IndexOf("[");
+					int openParenPos = fontFileName.IndexOf("(", bracketPos);
+					int closeParenPos = fontFileName.IndexOf(")", openParenPos);
+					string charsetText = fontFileName.Substring(openParenPos + 1, closeParenPos - openParenPos - 1);
+					int charset = 0;
+					int codePage = 0;
+					if (!string.IsNullOrEmpty(charsetText))
 					{
-						num11 = System.Convert.ToInt32(value3);
+						charset = System.Convert.ToInt32(charsetText);
 					}
 					// Maps Windows font charset numbers to code pages. Unknown charsets and an
 					// empty value fall back to 1252.
-					switch (num11)
+					switch (charset)
 					{
 					case 0:
-						num12 = 1252;
+						codePage = 1252;
 						break;
 					case 128:
-						num12 = 932;
+						codePage = 932;
 						break;
 					case 129:
-						num12 = 949;
+						codePage = 949;
 						break;
 					case 130:
-						num12 = 1361;
+						codePage = 1361;
 						break;
 					case 134:
-						num12 = 936;
+						codePage = 936;
 						break;
 					case 136:
-						num12 = 950;
+						codePage = 950;
 						break;
 					case 161:
-						num12 = 1253;
+						codePage = 1253;
 						break;
 					case 162:
-						num12 = 1254;
+						codePage = 1254;
 						break;
 					case 163:
-						num12 = 1258;
+						codePage = 1258;
 						break;
 					case 177:
-						num12 = 1255;
+						codePage = 1255;
 						break;
 					case 178:
-						num12 = 1256;
+						codePage = 1256;
 						break;
 					case 186:
-						num12 = 1257;
+						codePage = 1257;
 						break;
 					case 204:
-						num12 = 1251;
+						codePage = 1251;
 						break;
 					case 222:
-						num12 = 874;
+						codePage = 874;
 						break;
 					case 238:
-						num12 = 1250;
+						codePage = 1250;
 						break;
 					default:
-						num12 = 1252;
+						codePage = 1252;
 						break;
 					}
-					// array is reused. The first-pass lines are no longer needed because all
+					// lines is reused. The first-pass lines are no longer needed because all
 					// parsing above is done.
-					array.Clear();
+					lines.Clear();
 					try
 					{
-						System.IO.StreamReader streamReader = new System.IO.StreamReader(filename, System.Text.Encoding.GetEncoding(num12));
+						System.IO.StreamReader streamReader = new System.IO.StreamReader(filename, System.Text.Encoding.GetEncoding(codePage));
 						try
 						{
-							string item;
-							while ((item = streamReader.ReadLine()) != null)
+							string line;
+							while ((line = streamReader.ReadLine()) != null)
 							{
-								array.Add(item);
+								lines.Add(line);
 							}
 						}
 						finally
@@ -1776,32 +1776,32 @@ namespace NorleRio.Orion.MessageConverter
 							}
 						}
 					}
-					catch (System.Exception ex2)
+					catch (System.Exception ex)
 					{
-						throw ex2;
+						throw ex;
 					}
 					// Finds this element's header by exact text, then takes the first Text Data
 					// line after it. If that section has no such line, a later section's line
 					// could be picked up.
-					string text14 = string.Format(";IM;[BMP Text {0}]", bitmapTextList[i].Index);
-					bool flag3 = false;
-					foreach (string text2 in array)
+					string header = string.Format(";IM;[BMP Text {0}]", bitmapTextList[i].Index);
+					bool headerFound = false;
+					foreach (string line in lines)
 					{
-						if (string.IsNullOrEmpty(text2))
+						if (string.IsNullOrEmpty(line))
 						{
 							continue;
 						}
-						if (!flag3 && text2.Equals(text14))
+						if (!headerFound && line.Equals(header))
 						{
-							flag3 = true;
+							headerFound = true;
 							continue;
 						}
-						if (flag3)
+						if (headerFound)
 						{
-							string text15;
-							if (GetItemDataValue(text2, ";IM;Text Data", out text15))
+							string textData;
+							if (GetItemDataValue(line, ";IM;Text Data", out textData))
 							{
-								bitmapTextList[i].TextData = text15;
+								bitmapTextList[i].TextData = textData;
 								break;
 							}
 							continue;
@@ -1811,11 +1811,11 @@ namespace NorleRio.Orion.MessageConverter
 			}
 			// The warning is only shown when the creator marker line was never seen. The import
 			// result is kept either way.
-			if (!flag)
+			if (!createdByImageMaster)
 			{
-				string resourceString = ThisUtils.GetResourceString("MESSAGECONVERTER_MESSAGENOTCREATEDBYIMAGEMASTER", System.IO.Path.GetFileNameWithoutExtension(filename));
-				string resourceString2 = ThisUtils.GetResourceString("MESSAGECONVERTER_WARNING");
-				MessageBox.Show(resourceString, resourceString2, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				string warningText = ThisUtils.GetResourceString("MESSAGECONVERTER_MESSAGENOTCREATEDBYIMAGEMASTER", System.IO.Path.GetFileNameWithoutExtension(filename));
+				string warningTitle = ThisUtils.GetResourceString("MESSAGECONVERTER_WARNING");
+				MessageBox.Show(warningText, warningTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			}
 		}
 	}
