@@ -30,8 +30,8 @@ namespace NorleRio.Orion.MessageConverter
     {
       bool isValid = true;
 
-      bool _graphicsLocationFound = false;
-      bool _removeMissingImages = false;
+      bool graphicsLocationFound = false;
+      bool removeMissingImages = false;
 
       // Get the folder containing the message file
       var messageFolder = String.IsNullOrEmpty(filename) ? null : Path.GetDirectoryName(filename);
@@ -131,7 +131,7 @@ namespace NorleRio.Orion.MessageConverter
         }
       }
 
-      string FileExtension = String.Empty;
+      string printerFolderSuffix = String.Empty;
 
       if (String.IsNullOrEmpty(filename))
       {
@@ -157,10 +157,10 @@ namespace NorleRio.Orion.MessageConverter
         // already cleared isValid.
         if (ImageMasterMessagePath != string.Empty && messageFolder != string.Empty && messageFolder.Substring(0, messageFolder.Length - 1) == ImageMasterMessagePath.Substring(0, ImageMasterMessagePath.Length - 1))
         {
-          _graphicsLocationFound = true;
-          FileExtension = messageFolder.Substring(messageFolder.Length - 1);
+          graphicsLocationFound = true;
+          printerFolderSuffix = messageFolder.Substring(messageFolder.Length - 1);
           _mainGraphicsFolder = ImageMasterGraphicsPath;
-          _mainGraphicsFolder = _mainGraphicsFolder.Replace(@"~", FileExtension[0].ToString());
+          _mainGraphicsFolder = _mainGraphicsFolder.Replace(@"~", printerFolderSuffix[0].ToString());
         }
         else
         {
@@ -223,10 +223,10 @@ namespace NorleRio.Orion.MessageConverter
         }
 
         // Verify this printer/head configuration is supported
-        foreach (PropertyList _allowedObject in _allowedPrinterList)
+        foreach (PropertyList allowedPrinter in _allowedPrinterList)
         {
           isValid = false;
-          if (globalDataSettings.PrinterType == _allowedObject.GetProperty("PrinterName"))
+          if (globalDataSettings.PrinterType == allowedPrinter.GetProperty("PrinterName"))
           {
             isValid = true;
             break;
@@ -397,7 +397,7 @@ namespace NorleRio.Orion.MessageConverter
         }
         foreach (var item in textList)
         {
-          bool _foundFont = false;
+          bool foundFont = false;
 
           // Check if there is a mapping between an ImageMaster built-in font
           // and it's Orion font analog
@@ -412,7 +412,7 @@ namespace NorleRio.Orion.MessageConverter
               {
                 LogData(String.Format(@"         #{0}: Replacing ImageMaster V600 font ""{1}"" with Orion font ""{2}""", item.Index, item.FontFileName, sourceFont.Value), false);
                 item.FontFileName = sourceFont.Value;
-                _foundFont = true;
+                foundFont = true;
                 break;
               }
             }
@@ -425,12 +425,12 @@ namespace NorleRio.Orion.MessageConverter
               {
                 LogData(String.Format(@"         #{0}: Replacing ImageMaster Ranger font ""{1}"" with Orion font ""{2}""", item.Index, item.FontFileName.ToString(), sourceFont.Value.ToString()), false);
                 item.FontFileName = sourceFont.Value;
-                _foundFont = true;
+                foundFont = true;
                 break;
               }
             }
           }
-          if (_foundFont == false)
+          if (foundFont == false)
           {
             foreach (KeyValuePair<string, string> sourceFont in xlateCustomFontList)
             {
@@ -438,14 +438,14 @@ namespace NorleRio.Orion.MessageConverter
               {
                 LogData(String.Format(@"         #{0}: Replacing ImageMaster custom font ""{1}"" with Orion custom font ""{2}""", item.Index, item.FontFileName, sourceFont.Value), false);
                 item.FontFileName = sourceFont.Value;
-                _foundFont = true;
+                foundFont = true;
                 break;
               }
             }
           }
           // This branch only logs. It uses an exact-case match, so a font that differs only in
           // case is not logged here but still passes the check below.
-          if (_foundFont == false && bitmapFontList.Find(f => f.FontFileName == item.FontFileName) != null)
+          if (foundFont == false && bitmapFontList.Find(f => f.FontFileName == item.FontFileName) != null)
           {
             LogData(String.Format(@"         #{0}: ImageMaster font ""{1}"" = Orion font ""{2}""", item.Index, item.FontFileName, item.FontFileName), false);
           }
@@ -535,7 +535,7 @@ namespace NorleRio.Orion.MessageConverter
 
             // The main graphics folder is used unless it is missing while the alternate folder
             // exists.
-            if (_graphicsLocationFound == true)
+            if (graphicsLocationFound == true)
             {
               if (_mainGraphicsFolder != string.Empty)
               {
@@ -653,7 +653,7 @@ namespace NorleRio.Orion.MessageConverter
           {
             if (graphicElement.GraphicFileName != string.Empty)
             {
-              if (_graphicsLocationFound == true)
+              if (graphicsLocationFound == true)
               {
                 if (_mainGraphicsFolder != string.Empty)
                 {
@@ -777,7 +777,7 @@ namespace NorleRio.Orion.MessageConverter
                                             graphicElement.Index, Path.Combine(graphicLocationUsed, graphicElement.GraphicFileName), graphicLocationUsed), false);
 
                       isValid = true;
-                      _removeMissingImages = true;
+                      removeMissingImages = true;
                     }
                     else
                     {
@@ -806,7 +806,7 @@ namespace NorleRio.Orion.MessageConverter
           }
         }
       }
-      if (isValid == true && _IgnoreGraphicImportErrors == 1 && _removeMissingImages == true)
+      if (isValid == true && _IgnoreGraphicImportErrors == 1 && removeMissingImages == true)
       {
         // Since the user chose to ignore the missing state of certain
         // image files, after processing all of them the graphics list
