@@ -841,7 +841,7 @@ namespace NorleRio.Orion.UI
             }
             else if (type == MessageBoxIcon.Information || type == MessageBoxIcon.None)
             {
-                //workaroud:[NORLERIODEV-926] Just make sure after saving successfully, the message become un-dirty
+                //workaroud: Just make sure after saving successfully, the message become un-dirty
                 canceled = false;
                 this.ShowInformation(text);
             }

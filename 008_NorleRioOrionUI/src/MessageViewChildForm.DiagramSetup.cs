@@ -481,7 +481,7 @@ namespace NorleRio.Orion.UI
             _printheadAreaTop = 0;
             // The printhead data element offsets must be updated before the loop, because each
             // head's top and bottom are read from them below.
-            _printheadAreaBottom = _message.UpdatePrintheadDataElementOffset(_substrate); // fix issue #37
+            _printheadAreaBottom = _message.UpdatePrintheadDataElementOffset(_substrate);
 
             Grid grid = diagram.LaneGrid;
             grid.RowHeaders.Clear();
