@@ -673,30 +673,30 @@ namespace NorleRio.Orion.UI
                 element.EndBatchSetProperties();
 
                 // Apply user saved preference
-                String[] w1 = null, w3 = null, m1 = null, m3 = null, f1 = null, f2 = null, ap1 = null, ap2 = null, ts1 = null, ts2 = null;
-                String s3 = null;
-                Int32 ti1 = 0;
-                Int32 ti2 = 1;
-                String ts3 = null;
-                Boolean ts4 = false, ts5 = false, ts6 = false;
+                String[] weekday1Char = null, weekday3Char = null, weekdayNames = null, month1Char = null, month3Char = null, monthNames = null, ampm1Char = null, ampm2Char = null, hour1Char = null, timeDigits = null;
+                String custom1CharDayString = null;
+                Int32 firstWeekOfYearNumber = 0;
+                Int32 firstWeekdayNumber = 1;
+                String firstWeekdayName = null;
+                Boolean enableDateDigit = false, enableWeekDigit = false, enableTimeDigit = false;
                 // The strings are passed by ref in the order the settings method expects, which is
                 // not the order of the setters below. Keep each pairing as written.
-                Host.Settings.GetUserSavedDatetimeCustomData(out ap1, out ap2, out ti1, out ti2, out ts3, out w1, out w3, out m1, out m3, out f1, out f2, out s3, out ts1, out ts2, out ts4, out ts5, out ts6);
+                Host.Settings.GetUserSavedDatetimeCustomData(out ampm1Char, out ampm2Char, out firstWeekOfYearNumber, out firstWeekdayNumber, out firstWeekdayName, out weekday1Char, out weekday3Char, out weekdayNames, out month1Char, out month3Char, out monthNames, out custom1CharDayString, out hour1Char, out timeDigits, out enableDateDigit, out enableWeekDigit, out enableTimeDigit);
                 element.BeginBatchSetProperties();
-                element.Set1CharAMPM(ap1);
-                element.Set2CharAMPM(ap2);
-                element.Set1CharHours(ts1);
-                element.SetMonths(f2);
-                element.Set1CharMonths(m3);
-                element.Set3CharMonths(f1);
-                element.SetWeekdays(m1);
-                element.Set1CharWeekdays(w1);
-                element.Set3CharWeekdays(w3);
-                element.Custom1CharDayString = s3;
-                element.FirstWeekofYearNumber = ti1;
-                element.FirstWeekdayName = ts3;
-                element.FirstWeekdayNumber = ti2;
-                element.SetTimeDigitReplacement(ts2, ts4, ts5, ts6);
+                element.Set1CharAMPM(ampm1Char);
+                element.Set2CharAMPM(ampm2Char);
+                element.Set1CharHours(hour1Char);
+                element.SetMonths(monthNames);
+                element.Set1CharMonths(month1Char);
+                element.Set3CharMonths(month3Char);
+                element.SetWeekdays(weekdayNames);
+                element.Set1CharWeekdays(weekday1Char);
+                element.Set3CharWeekdays(weekday3Char);
+                element.Custom1CharDayString = custom1CharDayString;
+                element.FirstWeekofYearNumber = firstWeekOfYearNumber;
+                element.FirstWeekdayName = firstWeekdayName;
+                element.FirstWeekdayNumber = firstWeekdayNumber;
+                element.SetTimeDigitReplacement(timeDigits, enableDateDigit, enableWeekDigit, enableTimeDigit);
 
                 element.EndBatchSetProperties();
 

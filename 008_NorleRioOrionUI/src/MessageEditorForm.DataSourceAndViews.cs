@@ -59,12 +59,12 @@ namespace NorleRio.Orion.UI
                         printheadDataProps = UndoManager.BeginBatchRecord(ActionTypeEnum.ACTION_CHANGEPROPERTIES);
 
                         //The element type will be changed from SM to EV
-                        foreach (ElementModel element1 in externVerifyEleList)
-                            element1.ExternalVerification = ElementModel.ExternalVerificationEnum.None;
+                        foreach (ElementModel verificationElement in externVerifyEleList)
+                            verificationElement.ExternalVerification = ElementModel.ExternalVerificationEnum.None;
 
                         //This is just used for log, but actual property will not changed
-                        foreach (ElementModel element1 in squidCheckEleList)
-                            element1.SquidCheck = false;
+                        foreach (ElementModel squidCheckElement in squidCheckEleList)
+                            squidCheckElement.SquidCheck = false;
                     }
 
                     // The new value is set after the others are cleared and before the batch ends,
@@ -91,11 +91,11 @@ namespace NorleRio.Orion.UI
         /// </summary>
         public bool ChangePrinterDataSource()
         {
-            bool raw = false;
+            bool applied = false;
             MessageModel.PrintheadData printheadData = GetCurrentPrintheadData();
 
             if (printheadData == null)
-                return raw;
+                return applied;
 
             MessageModel.PrinterData printerData = printheadData.PrinterData;
             DataSourceModel ds = printerData.DataSource;
@@ -137,7 +137,7 @@ namespace NorleRio.Orion.UI
                         {
                             if (!this.YesToPrompt(ThisUtils.GetResourceString("MESSAGEEDITOR_CONFIRM_ON_DELETE_DATASOURCE"), false))
                             {
-                                return raw;
+                                return applied;
                             }
                         }
 
@@ -151,15 +151,15 @@ namespace NorleRio.Orion.UI
 
                     // Every other printer that used the same old source follows the change, so
                     // they never point at different versions of one shared source.
-                    foreach (MessageModel.PrinterData printerData1 in _message.PrintersData)
+                    foreach (MessageModel.PrinterData otherPrinterData in _message.PrintersData)
                     {
                         //Reset the datasource if the printerdata uses the old DS
-                        if (printerData1 != printerData &&
-                            printerData1.DataSource != null &&
-                            printerData1.DataSource.Equals(oldDS))
+                        if (otherPrinterData != printerData &&
+                            otherPrinterData.DataSource != null &&
+                            otherPrinterData.DataSource.Equals(oldDS))
                         {
-                            printerData1.DataSource = ds;
-                            removedCount += printerData1.UpdateDBField();
+                            otherPrinterData.DataSource = ds;
+                            removedCount += otherPrinterData.UpdateDBField();
                         }
                     }
 
@@ -170,11 +170,11 @@ namespace NorleRio.Orion.UI
                         this.ShowWarning(ThisUtils.GetResourceString("MESSAGEEDITOR_INFO_SOMEDBFIELDNOTFOUND"));
                     }
 
-                    raw = true;
+                    applied = true;
                 }
             }
 
-            return raw;
+            return applied;
         }
 
         /// <summary>

@@ -156,56 +156,56 @@ namespace NorleRio.Orion.UI
             DatetimeElementModel element = GetActiveElement() as DatetimeElementModel;
             if (element != null)
             {
-                String[] am = element.Get1CharAMPM();
-                String[] pm = element.Get2CharAMPM();
+                String[] ampm1Char = element.Get1CharAMPM();
+                String[] ampm2Char = element.Get2CharAMPM();
 
-                String[] cws = element.Get1CharWeekdays();
-                String[] shws = element.Get3CharWeekdays();
-                String[] alws = element.GetWeekdays();
+                String[] weekday1Char = element.Get1CharWeekdays();
+                String[] weekday3Char = element.Get3CharWeekdays();
+                String[] weekdayNames = element.GetWeekdays();
 
-                String[] cms = element.Get1CharMonths();
-                String[] shms = element.Get3CharMonths();
-                String[] alms = element.GetMonths();
+                String[] month1Char = element.Get1CharMonths();
+                String[] month3Char = element.Get3CharMonths();
+                String[] monthNames = element.GetMonths();
 
-                String cus = element.Custom1CharDayString;
+                String custom1CharDayString = element.Custom1CharDayString;
 
-                String[] ch = element.Get1CharHours();
+                String[] hour1Char = element.Get1CharHours();
 
-                String[] tr = null;
+                String[] timeDigits = null;
 
-                int firstYW = element.FirstWeekofYearNumber;
-                int firstWeek = element.FirstWeekdayNumber;
-                String firstWeekname = element.FirstWeekdayName;
+                int firstWeekOfYearNumber = element.FirstWeekofYearNumber;
+                int firstWeekdayNumber = element.FirstWeekdayNumber;
+                String firstWeekdayName = element.FirstWeekdayName;
                 // These flags are filled by reference together with the digit replacement table
                 // and passed through the dialog unchanged in meaning.
-                bool tenCa=false, tenBa=false, tenOa = false;
-                tr = element.GetTimeDigitReplacement(out tenCa, out tenBa, out tenOa);
+                bool enableDateDigit=false, enableWeekDigit=false, enableTimeDigit = false;
+                timeDigits = element.GetTimeDigitReplacement(out enableDateDigit, out enableWeekDigit, out enableTimeDigit);
                 using (CustomDateEditor ced = new CustomDateEditor())
                 {
-                    ced.SetData(am, pm, firstYW, firstWeek, firstWeekname, cws, shws, alws, cms, shms, alms, cus, ch, tr,
-                                 tenCa, tenBa, tenOa);
+                    ced.SetData(ampm1Char, ampm2Char, firstWeekOfYearNumber, firstWeekdayNumber, firstWeekdayName, weekday1Char, weekday3Char, weekdayNames, month1Char, month3Char, monthNames, custom1CharDayString, hour1Char, timeDigits,
+                                 enableDateDigit, enableWeekDigit, enableTimeDigit);
                     ced.ShowDialog(this);
                     if (ced.DialogResult == DialogResult.OK)
                     {
-                        ced.GetData(out am, out pm, out firstYW, out firstWeek, out firstWeekname, out cws, out shws,
-                                    out alws,
-                                    out cms, out shms, out alms, out cus, out ch, out tr, out tenCa, out tenBa,
-                                    out tenOa);
+                        ced.GetData(out ampm1Char, out ampm2Char, out firstWeekOfYearNumber, out firstWeekdayNumber, out firstWeekdayName, out weekday1Char, out weekday3Char,
+                                    out weekdayNames,
+                                    out month1Char, out month3Char, out monthNames, out custom1CharDayString, out hour1Char, out timeDigits, out enableDateDigit, out enableWeekDigit,
+                                    out enableTimeDigit);
                         element.BeginBatchSetProperties();
-                        element.Set1CharAMPM(am);
-                        element.Set2CharAMPM(pm);
-                        element.Set1CharHours(ch);
-                        element.FirstWeekofYearNumber = firstYW;
-                        element.FirstWeekdayNumber = firstWeek;
-                        element.FirstWeekdayName = firstWeekname;
-                        element.Set1CharWeekdays(cws);
-                        element.Set3CharWeekdays(shws);
-                        element.SetWeekdays(alws);
-                        element.Set1CharMonths(cms);
-                        element.Set3CharMonths(shms);
-                        element.SetMonths(alms);
-                        element.Custom1CharDayString = cus;
-                        element.SetTimeDigitReplacement(tr, tenCa, tenBa, tenOa);
+                        element.Set1CharAMPM(ampm1Char);
+                        element.Set2CharAMPM(ampm2Char);
+                        element.Set1CharHours(hour1Char);
+                        element.FirstWeekofYearNumber = firstWeekOfYearNumber;
+                        element.FirstWeekdayNumber = firstWeekdayNumber;
+                        element.FirstWeekdayName = firstWeekdayName;
+                        element.Set1CharWeekdays(weekday1Char);
+                        element.Set3CharWeekdays(weekday3Char);
+                        element.SetWeekdays(weekdayNames);
+                        element.Set1CharMonths(month1Char);
+                        element.Set3CharMonths(month3Char);
+                        element.SetMonths(monthNames);
+                        element.Custom1CharDayString = custom1CharDayString;
+                        element.SetTimeDigitReplacement(timeDigits, enableDateDigit, enableWeekDigit, enableTimeDigit);
                         element.EndBatchSetProperties();
                         changed = true;
                     }
@@ -630,14 +630,14 @@ namespace NorleRio.Orion.UI
         private void SortElementsEmbeddedAhead_HandleElement(List<ElementModel> sourceList, List<ElementModel> targetList, ElementModel current)
         {
             List<ElementModel> inner = current.PrintheadData.GetEmbeddedElementList(current, null);
-            foreach (ElementModel begin2 in inner)
+            foreach (ElementModel embedded in inner)
             {
                 // Only elements from the input list are placed. Removing each one from the source
                 // list once placed keeps it from being added twice when it is reached again by
                 // another path.
-                if (sourceList.IndexOf(begin2) >= 0)
+                if (sourceList.IndexOf(embedded) >= 0)
                 {
-                    SortElementsEmbeddedAhead_HandleElement(sourceList, targetList, begin2);
+                    SortElementsEmbeddedAhead_HandleElement(sourceList, targetList, embedded);
                 }
             }
             // embedded elements should be added before parent elements
