@@ -38,9 +38,8 @@ namespace NorleRio.Orion.UI
                     int startPrintheadIndex = Int32.MaxValue;
                     int endPrintheadIndex = 0;
                     int printheadCount = 0;
-                    foreach (ElementModel eachElement in elementsToProcess)
+                    foreach (ElementModel element in elementsToProcess)
                     {
-                        ElementModel element = eachElement;
                         int index = view.GetPrintheadDataIndex(element.PrintheadData);
                         if (startPrintheadIndex > index) startPrintheadIndex = index;
                         if (endPrintheadIndex < index) endPrintheadIndex = index;
@@ -80,9 +79,8 @@ namespace NorleRio.Orion.UI
                     rootElement.SetAttribute("StartPrintheadIndex", startPrintheadIndex.ToString());
                     rootElement.SetAttribute("EndPrintheadIndex", endPrintheadIndex.ToString());
                     rootElement.SetAttribute("MessageFolder", folder);
-                    foreach (PropertyList pl in xmlSetting.Sections)
+                    foreach (PropertyList sectionSourceProp in xmlSetting.Sections)
                     {
-                        PropertyList sectionSourceProp = pl;
                         XmlElement node = sectionSourceProp.SaveXmlElement(xd);
                         rootElement.AppendChild(node);
                     }
@@ -90,9 +88,8 @@ namespace NorleRio.Orion.UI
                     #region element info xmls
                     xmlSetting.Reset();
                     int minPrintheadIndex = 65535;
-                    foreach (ElementModel eachElement in elementsToProcess)
+                    foreach (ElementModel element in elementsToProcess)
                     {
-                        ElementModel element = eachElement;
                         PropertyList elementSourceProp = element.SaveData(true);             
                         int printheadDataIndex = view.GetPrintheadDataIndex(element.PrintheadData);
                         // The range was already fixed above and is written to the XML, so these
@@ -148,9 +145,8 @@ namespace NorleRio.Orion.UI
                     // the active element's. This keeps one bitmap from mixing resolutions.
                     string dpiSingleValue = string.Format("{0}x{1}", Math.Round(activeElement.PrintheadData.DpiX, 0), Math.Round(activeElement.PrintheadData.DpiY, 0));
                     List<ElementModel> elementsSameDpi = new List<ElementModel>();
-                    foreach (ElementModel eachElement in elements)
+                    foreach (ElementModel element in elements)
                     {
-                        ElementModel element = eachElement;
                         if (dpiSingleValue == string.Format("{0}x{1}", Math.Round(element.PrintheadData.DpiX, 0), Math.Round(element.PrintheadData.DpiY, 0)))
                         {
                             elementsSameDpi.Add(element);
@@ -326,7 +322,7 @@ namespace NorleRio.Orion.UI
                     }
                     #endregion
 
-                    UndoManager.BeginBatchRecord(ActionTypeEnum.AddElement, null, (object)xmlStr, null);
+                    UndoManager.BeginBatchRecord(ActionTypeEnum.AddElement, null, xmlStr, null);
                     List<ElementModel> addedList = new List<ElementModel>();
                     foreach (XmlNode xn in rootSourceElement.ChildNodes)
                     {
@@ -723,10 +719,8 @@ namespace NorleRio.Orion.UI
             if (elements != null && elements.Count > 0)
             {
                 int unlockedCount = 0;
-                ElementModel element;
-                foreach (ElementModel ele in elements)
+                foreach (ElementModel element in elements)
                 {
-                    element = ele;
                     if (!element.Locked) unlockedCount++;
                 }
 
@@ -754,9 +748,8 @@ namespace NorleRio.Orion.UI
 
                     UndoManager.BeginBatchRecord(ActionTypeEnum.DeleteElement, null, null, null);
                     int count = 0;
-                    foreach (ElementModel ele in elements)
+                    foreach (ElementModel element in elements)
                     {
-                        element = ele;
                         if (includeLockedElement || !element.Locked)
                         {
                             element.PrintheadData.DeleteElement(element);
@@ -864,15 +857,12 @@ namespace NorleRio.Orion.UI
                 {
                     action = UndoManager.BeginBatchRecord(ActionTypeEnum.UpdateElement, null, null, null);
 
-                    ElementModel item;
-                    foreach (ElementModel oldItem in oldSquidChecks)
+                    foreach (ElementModel item in oldSquidChecks)
                     {
-                        item = oldItem;
                         item.SquidCheck = false;
                     }
-                    foreach (ElementModel oldItem in oldVerifications)
+                    foreach (ElementModel item in oldVerifications)
                     {
-                        item = oldItem;
                         item.ExternalVerification = ElementModel.ExternalVerificationEnum.None;
                     }
                 }

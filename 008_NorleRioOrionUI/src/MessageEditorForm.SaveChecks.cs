@@ -305,8 +305,7 @@ namespace NorleRio.Orion.UI
                             }
 
                             string error_count = ThisUtils.GetResourceString("MESSAGEEDITOR_ERROR_INVALIDSHIFTSTARTTIME", shiftElement.Id, sb);
-                            bool ynp = GeneralUtility.YesToPrompt(this, error_count, true);
-                            if (ynp)
+                            if (GeneralUtility.YesToPrompt(this, error_count, true))
                             {
                                 shiftElement.SetStartTime(time);
                             }
