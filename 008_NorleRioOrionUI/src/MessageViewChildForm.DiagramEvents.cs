@@ -588,17 +588,17 @@ namespace NorleRio.Orion.UI
                 {
                     OrionElementNode node = GetElementNode(elements[i]);
                     double elementCenterYPosition = (node.Bounds.Top + node.Bounds.Bottom) / 2;
-                    MessageModel.PrintheadData pdTmp = node.Element.PrintheadData;
+                    MessageModel.PrintheadData pdOfElement = node.Element.PrintheadData;
                     MessageModel.PrintheadData pdFromPosition = GetPrintheadDataByYPosition(elementCenterYPosition);
-                    if (pdFromPosition == pdTmp)   // the element on the mouse is in the same printhead as his original one
+                    if (pdFromPosition == pdOfElement)   // the element on the mouse is in the same printhead as his original one
                     {
                         Point jetLocationDif = Point.Empty;
                         Point jetLocation = node.Element.Location;
-                        if (!printheadOldJetLocationDif.TryGetValue(pdTmp, out jetLocationDif))
+                        if (!printheadOldJetLocationDif.TryGetValue(pdOfElement, out jetLocationDif))
                         {
-                            Point pdLocation = DocumentLocationToPrintheadJetLocation(pdTmp, node.Bounds.Location);
+                            Point pdLocation = DocumentLocationToPrintheadJetLocation(pdOfElement, node.Bounds.Location);
                             jetLocationDif = new Point(pdLocation.X - jetLocation.X, pdLocation.Y - jetLocation.Y);
-                            printheadOldJetLocationDif.Add(pdTmp, jetLocationDif);
+                            printheadOldJetLocationDif.Add(pdOfElement, jetLocationDif);
                         }
 
                         if (jetLocationDif != Point.Empty)
@@ -609,7 +609,7 @@ namespace NorleRio.Orion.UI
                     }
                     else
                     {
-                        PointF jetLocationOld = PrintheadJetLocationToDocumentLocation(pdTmp, node.Element.Location);
+                        PointF jetLocationOld = PrintheadJetLocationToDocumentLocation(pdOfElement, node.Element.Location);
                         if (jetLocationOld != node.Bounds.Location)
                         {
                             // Elements that moved into another printhead are repositioned
@@ -710,11 +710,11 @@ namespace NorleRio.Orion.UI
                         // element.
                         List<ElementModel> elementListAll = GetElementUnderMouse(new Point(e.X, e.Y));
 
-                        foreach (ElementModel e1 in elementListAll)
+                        foreach (ElementModel candidate in elementListAll)
                         {
-                            if (msgEditor.IsDataSourceColumnAllowedOnElement(dscInfo, e1))
+                            if (msgEditor.IsDataSourceColumnAllowedOnElement(dscInfo, candidate))
                             {
-                                element = e1;
+                                element = candidate;
                                 break;
                             }
                         }

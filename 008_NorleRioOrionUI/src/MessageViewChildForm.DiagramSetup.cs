@@ -21,11 +21,11 @@ namespace NorleRio.Orion.UI
         protected void SetupDiagramProperties()
         {
             // setup diagram
-            AeroEffect _overlayAEffect = new AeroEffect() {
+            AeroEffect overlayEffect = new AeroEffect() {
                 Opacity = WORKSPACE_MARGIN_X
             };
             diagram.NodeEffects.Clear();
-            diagram.NodeEffects.Add(_overlayAEffect);
+            diagram.NodeEffects.Add(overlayEffect);
             diagram.EnableShadowEffects = false;
 
             diagram.UndoManager.UndoEnabled = false;
@@ -148,29 +148,29 @@ namespace NorleRio.Orion.UI
                     x2Top.X,
                     _substrateNode.Bounds.Bottom - 1);
 
-                using (System.Drawing.Pen pt = new System.Drawing.Pen(Color.FromArgb(80, Color.Red), 4))
+                using (System.Drawing.Pen pen = new System.Drawing.Pen(Color.FromArgb(80, Color.Red), 4))
                 {
-                    e.Graphics.DrawLine(pt, x2Top, x2Bottom);
+                    e.Graphics.DrawLine(pen, x2Top, x2Bottom);
                 }
             }
         }
 
         public string GetCopyOffsetString(MessageModel.PrintheadData printheadData)
         {
-            string _measureUnit = String.Empty;
+            string offsetText = String.Empty;
             MeasureUnitEnum measureUnit = Host.Settings.MeasureUnit;
             if( measureUnit == MeasureUnitEnum.Centimeters ) {
                 // The offset is stored in inches. It is shown as 2.54 times the value in cm, or
                 // 25.4 times in mm.
-                _measureUnit = ThisUtils.GetResourceString( "MEASUREMENT_VALUE_CM" 
+                offsetText = ThisUtils.GetResourceString( "MEASUREMENT_VALUE_CM" 
                                                             , Math.Round(printheadData.CopyOffset * 2.54f, 2) 
                                                             );
             } else if( measureUnit == MeasureUnitEnum.Millimeters ) {
-                _measureUnit = ThisUtils.GetResourceString( "MEASUREMENT_VALUE_MM" 
+                offsetText = ThisUtils.GetResourceString( "MEASUREMENT_VALUE_MM" 
                                                             , Math.Round(printheadData.CopyOffset * 25.4f, 1) 
                                                             );
             } else {
-                _measureUnit = ThisUtils.GetResourceString( "MEASUREMENT_VALUE_INCH" 
+                offsetText = ThisUtils.GetResourceString( "MEASUREMENT_VALUE_INCH" 
                                                             , Math.Round(printheadData.CopyOffset, 2) 
                                                             );
             }
@@ -180,7 +180,7 @@ namespace NorleRio.Orion.UI
             int offset = (int)Math.Round(printheadData.CopyOffset * printheadData.DpiX, 0);
 
             return ThisUtils.GetResourceString( "MESSAGEVIEWCHILDFORM_COPYOFFSET"
-                                                , _measureUnit
+                                                , offsetText
                                                 , offset );
         }
 
@@ -195,11 +195,11 @@ namespace NorleRio.Orion.UI
         {
             MessageModel.PrintheadData copyOfPrintheadData = null;
             // This finds the first head that copies this one. Only that head's view is redrawn.
-            foreach (MessageModel.PrintheadData printheadData2 in printheadData.PrinterData.PrintheadData)
+            foreach (MessageModel.PrintheadData otherPrintheadData in printheadData.PrinterData.PrintheadData)
             {
-                if (printheadData2.IsCopyOfHead && printheadData2.CopyOfHead == printheadData.Printhead.Index)
+                if (otherPrintheadData.IsCopyOfHead && otherPrintheadData.CopyOfHead == printheadData.Printhead.Index)
                 {
-                    copyOfPrintheadData = printheadData2;
+                    copyOfPrintheadData = otherPrintheadData;
                     break;
                 }
             }
@@ -241,10 +241,10 @@ namespace NorleRio.Orion.UI
             // Boundary lines are drawn only when the copy is actually shifted.
             if (offset.Width != 0)
             {
-                using (System.Drawing.Pen p2 = new System.Drawing.Pen(Color.IndianRed, 2))
+                using (System.Drawing.Pen pen = new System.Drawing.Pen(Color.IndianRed, 2))
                 {
-                    g.DrawLine(p2, rectCopyOf.Left, rectCopyOf.Top, rectCopyOf.Left, rectCopyOf.Bottom);
-                    g.DrawLine(p2, rectCopyOf.Right, rectCopyOf.Top, rectCopyOf.Right, rectCopyOf.Bottom);
+                    g.DrawLine(pen, rectCopyOf.Left, rectCopyOf.Top, rectCopyOf.Left, rectCopyOf.Bottom);
+                    g.DrawLine(pen, rectCopyOf.Right, rectCopyOf.Top, rectCopyOf.Right, rectCopyOf.Bottom);
                 }
             }
             

@@ -262,62 +262,62 @@ namespace NorleRio.Orion.UI {
                 PrintheadTypeModel printheadType = element.PrintheadData.Printhead.GetPrintheadType();
                 // This reads the CheckState set above for the span item, so this block must stay
                 // after the mixed-state loop. A mixed selection also counts as checked here.
-                bool lpaIsVisible = supportPhSpan && allowPrintheadSpanToolStripMenuItem.CheckState == CheckState.Checked;
+                bool spanItemsVisible = supportPhSpan && allowPrintheadSpanToolStripMenuItem.CheckState == CheckState.Checked;
                 List<MessageModel.PrintheadData> splitElementPDList = new List<MessageModel.PrintheadData>();
                 if (elements.Count == 1) {
-                    int plaInnerItemCount = element.PrintheadData.GetEmbeddedItemCount(element.Data, true);
+                    int embeddedItemCount = element.PrintheadData.GetEmbeddedItemCount(element.Data, true);
                     // An element can be split when it is static, when it has no embedded items and
                     // splitting dynamic elements is allowed by the settings or the printhead type,
                     // or when it already belongs to a span.
-                    if (element.IsStaticElement(true) || (plaInnerItemCount == 0
+                    if (element.IsStaticElement(true) || (embeddedItemCount == 0
                         && (Host.Settings.AllowSplitDynaElement || printheadType.SupportSplitElement))
                         || !string.IsNullOrEmpty(element.SpanId))
                         splitElementPDList = GetSplitElementPrintheadDataList(element);
                 }
                 // Splitting needs at least two printheads under the element.
-                createSplitElementToolStripMenuItem.Visible = lpaIsVisible && splitElementPDList.Count > 1;
-                snapToPrintheadBottomToolStripMenuItem.Visible = lpaIsVisible;
-                snapToPrintheadTopToolStripMenuItem.Visible = lpaIsVisible;
-                elementPrintheadSpanSeparatorToolStripMenuItem.Visible = lpaIsVisible;
+                createSplitElementToolStripMenuItem.Visible = spanItemsVisible && splitElementPDList.Count > 1;
+                snapToPrintheadBottomToolStripMenuItem.Visible = spanItemsVisible;
+                snapToPrintheadTopToolStripMenuItem.Visible = spanItemsVisible;
+                elementPrintheadSpanSeparatorToolStripMenuItem.Visible = spanItemsVisible;
                 #endregion
 
                 #region Update fonts and font size
 
-                List<IFont> fontsInUse = new List<IFont>();
+                List<IFont> bitmapFonts = new List<IFont>();
                 List<int> fontHeightInUse = new List<int>();
-                List<IFont> bitmapFontsInUse = new List<IFont>();
+                List<IFont> fontsInUse = new List<IFont>();
                 List<double> fontWidthInUse = new List<double>();
                 bool supportTTF;
-                int allowedLineCount = GetSupportedFontListForElements(elements, fontsInUse,
-                    out supportTTF, bitmapFontsInUse, fontHeightInUse, fontWidthInUse);
+                int allowedLineCount = GetSupportedFontListForElements(elements, bitmapFonts,
+                    out supportTTF, fontsInUse, fontHeightInUse, fontWidthInUse);
                 //build font size menu
                 for (int i = elementFontTypeToolStripMenuItem.DropDownItems.Count - 1; i >= 0; i--) {
                     if (elementFontTypeToolStripMenuItem.DropDownItems[i] != trueTypeFontToolStripMenuItem
                         && elementFontTypeToolStripMenuItem.DropDownItems[i] != trueTypeFontSeparatorToolStripMenuItem)
                         elementFontTypeToolStripMenuItem.DropDownItems.RemoveAt(i);
                 }
-                if (fontsInUse.Count > 0) {
+                if (bitmapFonts.Count > 0) {
                     // Sorting must come first. The loop below assumes that fonts with the same
                     // face name sit next to each other.
-                    FontManager.SortFontList(fontsInUse);
-                    for (int i = 0; i < fontsInUse.Count; i++) {
-                        ToolStripMenuItem fontMenu = new ToolStripMenuItem(fontsInUse[i].FontFaceName);
-                        fontMenu.Tag = fontsInUse[i];
+                    FontManager.SortFontList(bitmapFonts);
+                    for (int i = 0; i < bitmapFonts.Count; i++) {
+                        ToolStripMenuItem fontMenu = new ToolStripMenuItem(bitmapFonts[i].FontFaceName);
+                        fontMenu.Tag = bitmapFonts[i];
                         elementFontTypeToolStripMenuItem.DropDownItems.Add(fontMenu);
                         //font height
                         int j = i;
                         // Adds every size of the current face as a sub-item. The scan stops at the
                         // first different face, and j is left on that face.
-                        for (; j < fontsInUse.Count; j++) {
-                            if (fontsInUse[j].FontFaceName == fontsInUse[i].FontFaceName) {
-                                ToolStripMenuItem fontHeightMenu = new ToolStripMenuItem(fontsInUse[j].FontPixelSize.ToString());
-                                fontHeightMenu.Tag = fontsInUse[j];
+                        for (; j < bitmapFonts.Count; j++) {
+                            if (bitmapFonts[j].FontFaceName == bitmapFonts[i].FontFaceName) {
+                                ToolStripMenuItem fontHeightMenu = new ToolStripMenuItem(bitmapFonts[j].FontPixelSize.ToString());
+                                fontHeightMenu.Tag = bitmapFonts[j];
                                 fontHeightMenu.Click += elementFontBitmapFontSizeItem_Click;
                                 fontMenu.DropDownItems.Add(fontHeightMenu);
                                 // A face and its size are checked when that font is among the
                                 // fonts passed in the list.
-                                foreach (IFont tf in bitmapFontsInUse) {
-                                    if (tf == fontsInUse[j]) {
+                                foreach (IFont usedFont in fontsInUse) {
+                                    if (usedFont == bitmapFonts[j]) {
                                         fontHeightMenu.Checked = true;
                                         fontMenu.Checked = true;
                                     }
@@ -362,13 +362,13 @@ namespace NorleRio.Orion.UI {
                     fontMenu.Image = fontMenu.Checked ? null : elementFontWidthXToolStripMenuItem.Image;
                 }
                 #endregion
-                trueTypeFontSeparatorToolStripMenuItem.Visible = fontsInUse.Count > 0 && supportTTF;
+                trueTypeFontSeparatorToolStripMenuItem.Visible = bitmapFonts.Count > 0 && supportTTF;
                 trueTypeFontToolStripMenuItem.Visible = supportTTF;
                 // The font menus appear when there is at least one font to list or true type fonts
                 // are supported.
-                elementFontTypeToolStripMenuItem.Visible = fontsInUse.Count > 0 ? true : supportTTF;
-                elementFontSeparatorToolStripMenuItem.Visible = fontsInUse.Count > 0 ? true : supportTTF;
-                elementFontWidthXToolStripMenuItem.Visible = fontsInUse.Count > 0 ? true : supportTTF;
+                elementFontTypeToolStripMenuItem.Visible = bitmapFonts.Count > 0 ? true : supportTTF;
+                elementFontSeparatorToolStripMenuItem.Visible = bitmapFonts.Count > 0 ? true : supportTTF;
+                elementFontWidthXToolStripMenuItem.Visible = bitmapFonts.Count > 0 ? true : supportTTF;
                 elementConfigurePrinterToolStripSeparator.Visible = parentMessageEditForm != null && parentMessageEditForm.AllowConfigurePrinter;
                 elementConfigurePrinterToolStripMenuItem.Visible = parentMessageEditForm != null && parentMessageEditForm.AllowConfigurePrinter;
             }

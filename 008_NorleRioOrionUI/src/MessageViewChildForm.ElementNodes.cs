@@ -163,33 +163,33 @@ namespace NorleRio.Orion.UI
                 }
                 else if (element is BarcodeElementModel)
                 {
-                    var e1 = element as BarcodeElementModel;
-                    if (e1.BarcodeSetting.AllowResizeWidth)
+                    var barcodeElement = element as BarcodeElementModel;
+                    if (barcodeElement.BarcodeSetting.AllowResizeWidth)
                     {
                         ah |= AdjustmentHandles.ResizeMiddleLeft | AdjustmentHandles.ResizeMiddleRight;
                     }
-                    if (e1.BarcodeSetting.AllowResizeHeight)
+                    if (barcodeElement.BarcodeSetting.AllowResizeHeight)
                     {
                         ah |= AdjustmentHandles.ResizeTopCenter | AdjustmentHandles.ResizeBottomCenter;
                     }
                 }
                 else if (element is ParaTextElementModel)
                 {
-                    var e2 = element as ParaTextElementModel;
-                    if (e2.AllowSetHeight)
+                    var paraTextElement = element as ParaTextElementModel;
+                    if (paraTextElement.AllowSetHeight)
                     {
                         ah |= AdjustmentHandles.ResizeTopCenter | AdjustmentHandles.ResizeBottomCenter | AdjustmentHandles.ResizeMiddleLeft | AdjustmentHandles.ResizeMiddleRight;
                     }
                     else
                     {
-                        if (e2.Rotation == 90 || e2.Rotation == 270) ah |= AdjustmentHandles.ResizeTopCenter | AdjustmentHandles.ResizeBottomCenter;
+                        if (paraTextElement.Rotation == 90 || paraTextElement.Rotation == 270) ah |= AdjustmentHandles.ResizeTopCenter | AdjustmentHandles.ResizeBottomCenter;
                         else ah |= AdjustmentHandles.ResizeMiddleLeft | AdjustmentHandles.ResizeMiddleRight;
                     }
                 }
                 else if (element is TextElementModel)
                 {
-                    var e3 = element as TextElementModel;
-                    IFont font = e3.GetFont();
+                    var textElement = element as TextElementModel;
+                    IFont font = textElement.GetFont();
                     int[] sizes = Host.FontManagerInstance.GetFontSizes(font);
                     ah |= AdjustmentHandles.ResizeMiddleLeft | AdjustmentHandles.ResizeMiddleRight;
                     // Height handles are offered only when the font can scale (file font) or comes
@@ -491,10 +491,10 @@ namespace NorleRio.Orion.UI
                     oldList.SetProperty("Y Position", p0.Y);
                     newList.SetProperty("Y Position", element.Location.Y);
                 }
-                ActionItem Action = new NorleRio.Orion.Model.ActionItem(NorleRio.Orion.Model.ActionTypeEnum.Location, element, oldList.SaveXml(), newList.SaveXml(), element.PrintheadData);
+                ActionItem action = new NorleRio.Orion.Model.ActionItem(NorleRio.Orion.Model.ActionTypeEnum.Location, element, oldList.SaveXml(), newList.SaveXml(), element.PrintheadData);
                 // The undo action stores the original and corrected positions as XML property
                 // lists.
-                this._undoManager.AddAction(Action);
+                this._undoManager.AddAction(action);
             }
             
             node.LayerIndex = 1;

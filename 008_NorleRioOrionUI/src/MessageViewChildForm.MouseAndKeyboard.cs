@@ -343,16 +343,16 @@ namespace NorleRio.Orion.UI
                     }
                     else if (diagram.Selection.Items.Count == 1)
                     {
-                        GraphicElementModel GraphicElement = element as GraphicElementModel;
-                        if (GraphicElement != null)
+                        GraphicElementModel graphicElement = element as GraphicElementModel;
+                        if (graphicElement != null)
                         {
                             e.Handled = true;
-                            Size originalSize = GraphicElement.GraphicSize;
+                            Size originalSize = graphicElement.GraphicSize;
                             Size newSize = originalSize;
                             // At 90 or 270 degrees the stored GraphicSize is swapped relative to
                             // what is shown on screen. The arrow keys are worked out in screen
                             // terms here and the result is swapped back before it is stored.
-                            if (GraphicElement.Rotation == 90 || GraphicElement.Rotation == 270)
+                            if (graphicElement.Rotation == 90 || graphicElement.Rotation == 270)
                             {
                                 newSize.Width = originalSize.Height;
                                 newSize.Height = originalSize.Width;
@@ -361,9 +361,9 @@ namespace NorleRio.Orion.UI
                             // The size shrinks only while it stays at or above the minimum
                             // resizing size, and grows only while the bound's right or bottom edge
                             // plus one pixel stays inside the substrate jet bound.
-                            SizeF minSize = GraphicElement.GetResizingMinSize(Size.Empty);
-                            RectangleF bound = GraphicElement.Bound;
-                            Size maxSize = GraphicElement.PrintheadData.GetSubstrateJetBound().Size;
+                            SizeF minSize = graphicElement.GetResizingMinSize(Size.Empty);
+                            RectangleF bound = graphicElement.Bound;
+                            Size maxSize = graphicElement.PrintheadData.GetSubstrateJetBound().Size;
 
                             if (e.KeyCode == Keys.Left)
                             {
@@ -383,7 +383,7 @@ namespace NorleRio.Orion.UI
                             }
 
                             Size realNewSize = newSize;
-                            if (GraphicElement.Rotation == 90 || GraphicElement.Rotation == 270)
+                            if (graphicElement.Rotation == 90 || graphicElement.Rotation == 270)
                             {
                                 realNewSize.Width = newSize.Height;
                                 realNewSize.Height = newSize.Width;
@@ -391,9 +391,9 @@ namespace NorleRio.Orion.UI
 
                             // The model is assigned and listeners are notified only on a real
                             // change, so a key press at a limit has no effect at all.
-                            if (realNewSize != GraphicElement.GraphicSize)
+                            if (realNewSize != graphicElement.GraphicSize)
                             {
-                                GraphicElement.GraphicSize = realNewSize;
+                                graphicElement.GraphicSize = realNewSize;
                                 NotifySelectionChangedEventHandler(this, true);
                             }
                         }

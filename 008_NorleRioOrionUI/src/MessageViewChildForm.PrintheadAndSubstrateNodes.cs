@@ -122,25 +122,25 @@ namespace NorleRio.Orion.UI
                 groupNode.Constraints.DisableMirroring = true;
                 groupNode.ClipChildren = false;
                 groupNode.MinimumSize = new SizeF(0.1F, 0.1F);
-                RectangleF rnBound = nodes[0].Bounds;
+                RectangleF groupBound = nodes[0].Bounds;
                 OrionElementNode orionNode;
 
                 foreach (DiagramNode dn in nodes)
                 {
                     orionNode = (OrionElementNode)dn;
-                    rnBound = RectangleF.Union(rnBound, orionNode.Bounds);
+                    groupBound = RectangleF.Union(groupBound, orionNode.Bounds);
                 }
 
-                groupNode.Bounds = rnBound;
-                RectangleF orNode;
+                groupNode.Bounds = groupBound;
+                RectangleF nodeBound;
 
                 foreach (DiagramNode dn in nodes)
                 {
                     orionNode = (OrionElementNode)dn;
                     groupNode.Add(orionNode);
-                    orNode = orionNode.Bounds;
-                    orNode.Offset(-rnBound.Left, -rnBound.Top);
-                    orionNode.Bounds = orNode;
+                    nodeBound = orionNode.Bounds;
+                    nodeBound.Offset(-groupBound.Left, -groupBound.Top);
+                    orionNode.Bounds = nodeBound;
                     orionNode.HandlesStyle = HandlesStyle.Custom;
                 }
 
@@ -661,16 +661,16 @@ namespace NorleRio.Orion.UI
 
             List<OrionElementNode> nodes = GetElementNodes();
             Point pos;
-            foreach (OrionElementNode tmpNode in nodes)
+            foreach (OrionElementNode elementNode in nodes)
             {
-                ElementModel element = tmpNode.Element;
+                ElementModel element = elementNode.Element;
                 pos = element.Location;
-                UpdateElementNodeJetLocation(tmpNode, element.Location);
+                UpdateElementNodeJetLocation(elementNode, element.Location);
                 // When the location did not change, the image is redrawn directly; otherwise the
                 // location update is expected to refresh the node.
                 if (pos == element.Location)
                 {
-                    tmpNode.UpdateElementImage(null, true);
+                    elementNode.UpdateElementImage(null, true);
                 }
             }
 

@@ -182,13 +182,13 @@ namespace NorleRio.Orion.UI {
         {
             // Selection-changed handling is suspended while clearing and the previous suspend
             // state is restored, so nested calls keep the outer state.
-            bool tmp = this._suspendSelectionChangedEventHandler;
+            bool wasSuspended = this._suspendSelectionChangedEventHandler;
             this._suspendSelectionChangedEventHandler = true;
             if (diagram.Selection != null && diagram.Selection.Items.Count > 0)
             {
                 diagram.Selection.Clear();
             }
-             this._suspendSelectionChangedEventHandler = tmp;
+             this._suspendSelectionChangedEventHandler = wasSuspended;
         }
 
         private void ResetSelection(List<OrionElementNode> newSelection)
@@ -200,7 +200,7 @@ namespace NorleRio.Orion.UI {
 
         private void ResetSelection(List<DiagramItem> newSelection)
         {
-            bool tmp = this._suspendSelectionChangedEventHandler;
+            bool wasSuspended = this._suspendSelectionChangedEventHandler;
             this._suspendSelectionChangedEventHandler = true;
             if (diagram.Selection != null && diagram.Selection.Items.Count > 0)
             {
@@ -213,7 +213,7 @@ namespace NorleRio.Orion.UI {
                 }
             }
             //as we canceld synchronization, reset now
-            this._suspendSelectionChangedEventHandler = tmp;
+            this._suspendSelectionChangedEventHandler = wasSuspended;
 
             MessageModel.PrintheadData printheadData = null;
             if (diagram.ActiveItem is OrionElementNode)
