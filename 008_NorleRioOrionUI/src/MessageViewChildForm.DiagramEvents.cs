@@ -743,7 +743,7 @@ namespace NorleRio.Orion.UI
                 // opening messages and image files are ignored.
                 if (fileList.Count > 0)
                 {
-                    Host.NotifyMessageFilesDropped((object)this, fileList);
+                    Host.NotifyMessageFilesDropped(this, fileList);
                     return;
                 }
                 else

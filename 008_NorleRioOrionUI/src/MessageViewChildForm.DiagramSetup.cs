@@ -712,13 +712,13 @@ namespace NorleRio.Orion.UI
             string dpiPurposedPrinthead = Math.Round(realDpi / printheadData.DotScale, 0).ToString();
             if (Host.Settings.UseEncoderDividerDpi) dpiPurposedPrinthead =
                 dpiPurposedPrinthead +
-                    "(" + Math.Round(((float)printheadData.DpiX), 3) + ")";
+                    "(" + Math.Round(printheadData.DpiX, 3) + ")";
             return ThisUtils.GetResourceString(@"MESSAGEVIEWCHILDFORM_PRINTHEADINFO_LANE"
                 , printhead.Printer.PrinterType.Id
                 , printerSerialNo
                 , printhead.Index
                 , dpiPurposedPrinthead
-                , Math.Round(((float)printheadData.DpiY / printheadData.DotScale), 0)
+                , Math.Round((printheadData.DpiY / printheadData.DotScale), 0)
                 , printheadData.Jets
                 );
         }

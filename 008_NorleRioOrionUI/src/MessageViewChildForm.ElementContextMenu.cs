@@ -47,16 +47,13 @@ namespace NorleRio.Orion.UI {
                 // With a single candidate there is nothing to choose between, so no entries are
                 // built and the submenu stays hidden.
                 if (elementsUnderMouse.Count > 1) {
-                    foreach (ElementModel theElement in elementsUnderMouse) {
-                        // The loop variable is copied into a local before it is used for the Tag
-                        // and the thumbnail.
-                        ElementModel element1 = theElement;
-                        ToolStripMenuItem menuItem = new ToolStripMenuItem(element1.Id);
-                        menuItem.Tag = element1;
+                    foreach (ElementModel elementUnderMouse in elementsUnderMouse) {
+                        ToolStripMenuItem menuItem = new ToolStripMenuItem(elementUnderMouse.Id);
+                        menuItem.Tag = elementUnderMouse;
                         // The active element is checked, disabled and placed first, and it gets no
                         // Click handler. The handler also ignores checked items, so choosing it
                         // cannot reselect the current element.
-                        if (element1 == element) {
+                        if (elementUnderMouse == element) {
                             menuItem.Checked = true;
                             menuItem.Enabled = false;
                             selectToolStripMenuItem.DropDownItems.Insert(0, menuItem); //add active element at the beginning of the menu
@@ -69,7 +66,7 @@ namespace NorleRio.Orion.UI {
                         menuItem.ImageScaling = ToolStripItemImageScaling.None;
                         // The thumbnail is scaled to 120 pixels wide. ImageScaling is None so the
                         // menu keeps that size instead of shrinking it to the default icon size.
-                        menuItem.Image = GetThumbnailImage(GetElementNode(element1).Image, 120); //width of menu image
+                        menuItem.Image = GetThumbnailImage(GetElementNode(elementUnderMouse).Image, 120); //width of menu image
                     }
                 }
                 // At least two entries are needed before choosing between overlapping elements
@@ -349,10 +346,9 @@ namespace NorleRio.Orion.UI {
                 foreach (ToolStripMenuItem fontMenu in elementFontWidthXToolStripMenuItem.DropDownItems) {
                     fontMenu.Checked = false;
                     foreach (double charWidth in fontWidthInUse) {
-                        double theCharWidth = charWidth;
                         // Comparing doubles exactly works because the widths in use come from the
                         // values these tags assign.
-                        if (theCharWidth == (double)fontMenu.Tag) {
+                        if (charWidth == (double)fontMenu.Tag) {
                             fontMenu.Image = null;
                             fontMenu.Checked = true;
                             break;
@@ -651,11 +647,10 @@ namespace NorleRio.Orion.UI {
             ToolStripMenuItem leftMenu = elementMoveToLeftMostFlatBoxToolStripMenuItem;
             ToolStripMenuItem rightMenu = elementMoveToRightMostFlatBoxToolStripMenuItem;
 
-            bool flatboxEnabled;
             // The flat box targets make sense only when the substrate has a second width greater
             // than zero.
             elementMoveToCenterFlatBoxToolStripMenuItem.Visible =
-                rightMenu.Visible = leftMenu.Visible = flatboxEnabled = _substrate.Width2 > 0;
+                rightMenu.Visible = leftMenu.Visible = _substrate.Width2 > 0;
         }
 
         #region Move Element in xAxis

@@ -225,9 +225,7 @@ namespace NorleRio.Orion.UI
                         to++;
                     }
 
-                    RectangleF r;
-                    r = new RectangleF();
-                    r = rect;
+                    RectangleF r = rect;
                     // Each jet gets rect.Height / jets of the band. With 8 jets over 16 units, jet
                     // 3 starts 6 units below the top.
                     r.Y = rect.Top + from * rect.Height / jets;
@@ -261,9 +259,7 @@ namespace NorleRio.Orion.UI
             // is divided by the data's jet count.
             int m = jetsBase - overlayDisplay;
 
-            RectangleF r;
-            r = new RectangleF();
-            r = rect;
+            RectangleF r = rect;
             r.Y = rect.Top + m * rect.Height / jets;
             // The +1 makes the band one jet taller than the overlay count; the next line clips it
             // to the bottom of the head band.
@@ -649,26 +645,24 @@ namespace NorleRio.Orion.UI
 
         private void UpdateImageForElementList(IList<ElementModel> elements)
         {
-            // The caller's list is copied because elements0 is consumed level by level below.
-            List<ElementModel> elements0 = new List<ElementModel>();
-            elements0.AddRange(elements);
+            // The caller's list is copied because currentLevel is consumed level by level below.
+            List<ElementModel> currentLevel = new List<ElementModel>();
+            currentLevel.AddRange(elements);
             List<OrionElementNode> nodes = new List<OrionElementNode>();
-            foreach (ElementModel element in elements0)
+            foreach (ElementModel element in currentLevel)
             {
-                ElementModel element0 = element;
-                OrionElementNode node0 = this.GetElementNode(element0);
-                if(node0!=null && nodes.IndexOf(node0)<0) nodes.Add(node0);
+                OrionElementNode node = this.GetElementNode(element);
+                if(node!=null && nodes.IndexOf(node)<0) nodes.Add(node);
             }
-            List<ElementModel> elements1 = new List<ElementModel>();
-            while(elements0.Count>0)
+            List<ElementModel> nextLevel = new List<ElementModel>();
+            while(currentLevel.Count>0)
             {
-                elements1.Clear();
-                foreach (ElementModel element0 in elements0)
+                nextLevel.Clear();
+                foreach (ElementModel levelElement in currentLevel)
                 {
-                    List<ElementModel> refElements = element0.PrintheadData.GetReferencedElementList(element0);
-                    foreach (ElementModel element1 in refElements)
+                    List<ElementModel> refElements = levelElement.PrintheadData.GetReferencedElementList(levelElement);
+                    foreach (ElementModel element in refElements)
                     {
-                        ElementModel element = element1;
                         OrionElementNode node = this.GetElementNode(element);
                         // The loop ends when a level brings no new elements; an element already
                         // present is only moved, not expanded again.
@@ -678,19 +672,18 @@ namespace NorleRio.Orion.UI
                         }
                         else
                         {
-                            elements1.Add(element);
+                            nextLevel.Add(element);
                         }
                         nodes.Add(node);
                     }
                 }
-                elements0.Clear();
-                elements0.AddRange(elements1);
+                currentLevel.Clear();
+                currentLevel.AddRange(nextLevel);
             }
 
             foreach (OrionElementNode node in nodes)
             {
-                OrionElementNode node0 = node;
-                node0.UpdateElementImage(null, true);
+                node.UpdateElementImage(null, true);
             }
         }
 
@@ -753,19 +746,17 @@ namespace NorleRio.Orion.UI
                         !string.IsNullOrEmpty(element.DoNotPrintCondition)) elements.Add(element);
                 }
             }
-            List<ElementModel> elements1 = new List<ElementModel>();
-            elements1.AddRange(elements);
-            foreach (ElementModel element0 in elements)
+            List<ElementModel> elementsToUpdate = new List<ElementModel>();
+            elementsToUpdate.AddRange(elements);
+            foreach (ElementModel element in elements)
             {
-                ElementModel element = element0;
                 foreach (ElementModel e in printheadData.GetRecursivedReferenceElementList(element))
                 {
-                    if (!elements1.Contains(e)) elements1.Add(e);
+                    if (!elementsToUpdate.Contains(e)) elementsToUpdate.Add(e);
                 }
             }
-            foreach (ElementModel element0 in elements1)
+            foreach (ElementModel element in elementsToUpdate)
             {
-                ElementModel element = element0;
                 this.ForceUpdateElementNode(this.GetElementNode(element));
             }
         }

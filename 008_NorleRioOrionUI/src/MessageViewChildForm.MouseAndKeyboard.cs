@@ -422,8 +422,7 @@ namespace NorleRio.Orion.UI
                             ActionItem action = _undoManager.BeginBatchRecord(ActionTypeEnum.Reposition, elements);
                             foreach (ElementModel element in elements)
                             {
-                                ElementModel m = element;
-                                Point location = m.Location;
+                                Point location = element.Location;
                                 if (e.KeyCode == Keys.Left)
                                 {
                                     location.X -= moveValue;
@@ -452,7 +451,7 @@ namespace NorleRio.Orion.UI
                                     // 2^24 - 1.
                                     location.X = 16777215;
                                 }
-                                m.Location = location;
+                                element.Location = location;
                             }
                             if (action.ChildActions.Count > 0)
                                 _undoManager.EndBatchRecord();

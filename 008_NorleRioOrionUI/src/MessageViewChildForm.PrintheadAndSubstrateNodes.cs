@@ -459,7 +459,7 @@ namespace NorleRio.Orion.UI
                 }
                 else
                 {
-                    ActionItem s1 = _undoManager.BeginBatchRecord(ActionTypeEnum.Modify, _substrate, memoryData.SaveXml(), fileData.SaveXml());
+                    _undoManager.BeginBatchRecord(ActionTypeEnum.Modify, _substrate, memoryData.SaveXml(), fileData.SaveXml());
                     UpdateSubstrateNodeWithNewProperties(fileData, memoryData);
                     _undoManager.EndBatchRecord();
                 }

@@ -652,8 +652,7 @@ namespace NorleRio.Orion.UI {
             StringBuilder errorBuffer = new StringBuilder();
             foreach (string error in errors)
             {
-                string s1 = error;
-                errorBuffer.Append("* " + s1 + "\n");
+                errorBuffer.Append("* " + error + "\n");
             }
 
 
@@ -668,8 +667,7 @@ namespace NorleRio.Orion.UI {
                 StringBuilder warningBuffer = new StringBuilder();
                 foreach (string warning in warnings)
                 {
-                    string s1 = warning;
-                    warningBuffer.Append("* " + s1 + "\n");
+                    warningBuffer.Append("* " + warning + "\n");
                 }
                 if (warningBuffer.Length > 0)
                 {

@@ -364,13 +364,11 @@ namespace NorleRio.Orion.UI
             else
             {
                 RectangleF boundsOfContentToZoom = RectangleF.Empty;
-                DiagramNode node;
 
                 if (view == MessageViewZoomEnum.MessageView)
                 {
-                    foreach (DiagramNode tempNode in diagram.Nodes)
+                    foreach (DiagramNode node in diagram.Nodes)
                     {
-                        node = tempNode as DiagramNode;
                         if (node is OrionElementNode )
                         {
                             boundsOfContentToZoom = RectangleF.Union(boundsOfContentToZoom, node.Bounds);
@@ -390,14 +388,14 @@ namespace NorleRio.Orion.UI
                     List<OrionElementNode> elementNodes = GetSelectedElementNodes(true);
                     if (elementNodes.Count > 0)
                     {
-                        foreach (OrionElementNode node0 in elementNodes)
+                        foreach (OrionElementNode elementNode in elementNodes)
                         {
                             // The first selected node seeds the rectangle, so the union covers
                             // only the selected nodes.
                             if (boundsOfContentToZoom.IsEmpty)
-                                boundsOfContentToZoom = node0.Bounds;
+                                boundsOfContentToZoom = elementNode.Bounds;
                             else
-                                boundsOfContentToZoom = RectangleF.Union(boundsOfContentToZoom, node0.Bounds);
+                                boundsOfContentToZoom = RectangleF.Union(boundsOfContentToZoom, elementNode.Bounds);
                         }
                     }
                     else  // none element selected, zoom to the substrate
@@ -409,10 +407,9 @@ namespace NorleRio.Orion.UI
                 else if (view == MessageViewZoomEnum.PrintheadView)
                 {
                     boundsOfContentToZoom = _substrateNode.Bounds;
-                    foreach ( OrionPrintheadNode node0 in _printheadNodes)
+                    foreach ( OrionPrintheadNode printheadNode in _printheadNodes)
                     {
-                        node = node0;
-                        boundsOfContentToZoom = RectangleF.Union(boundsOfContentToZoom, node.Bounds);
+                        boundsOfContentToZoom = RectangleF.Union(boundsOfContentToZoom, printheadNode.Bounds);
                     }
                 }
                 else if (view == MessageViewZoomEnum.WholeLayoutView)
@@ -429,9 +426,8 @@ namespace NorleRio.Orion.UI
                     }
 
                     boundsOfContentToZoom = _substrateNode.Bounds;
-                    foreach (DiagramNode node0 in nodesToZoom)
+                    foreach (DiagramNode node in nodesToZoom)
                     {
-                        node = node0 as DiagramNode;
                         boundsOfContentToZoom = RectangleF.Union(boundsOfContentToZoom, node.Bounds);
                     }
 
