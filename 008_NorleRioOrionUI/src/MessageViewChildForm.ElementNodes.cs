@@ -493,11 +493,11 @@ namespace NorleRio.Orion.UI
                 this._undoManager.AddAction(action);
             }
             
-            node.LayerIndex = 1;
+            node.LayerIndex = LAYERINDEX_ELEMENT;
             // A negative ZIndex keeps the node below the others. Other values are offset by 5 so
             // handles drawn by lower items stay beneath element nodes.
-            if (element.ZIndex < 0) node.ZIndex = -1;
-            else node.ZIndex = element.ZIndex + 5;//to show handles on top, don't set zindex to which bellow zero
+            if (element.ZIndex < 0) node.ZIndex = ZINDEX_ELEMENT;
+            else node.ZIndex = element.ZIndex + ZINDEX_ELEMENT_BOTTOM;//to show handles on top, don't set zindex to which bellow zero
 
 
             // Element locations are in printhead jet units; convert to document coordinates before

@@ -654,17 +654,17 @@ namespace NorleRio.Orion.UI
             {
                 Layer layer = new Layer();
                 layer.Title = "BACKGROUND";
-                layer.ZIndex = 0;
+                layer.ZIndex = ZINDEX_LAYER_BACKGROUND;
                 diagram.Layers.Add(layer);
 
                 layer = new Layer();
                 layer.Title = "ELEMENT";
-                layer.ZIndex = 1;
+                layer.ZIndex = ZINDEX_LAYER_ELEMENT;
                 diagram.Layers.Add(layer);
 
                 layer = new Layer();
                 layer.Title = "PRINTHEAD";
-                layer.ZIndex = 2;
+                layer.ZIndex = ZINDEX_LAYER_PRINTHEAD;
                 diagram.Layers.Add(layer);
             }
         }

@@ -48,7 +48,7 @@ namespace NorleRio.Orion.UI
         {
             // The model Z order is the diagram node Z index less 5, so the model keeps its own
             // zero-based order apart from the diagram's lower-ranked items.
-            node.Element.ZIndex = node.ZIndex - 5;
+            node.Element.ZIndex = node.ZIndex - ZINDEX_ELEMENT_BOTTOM;
         }
 
         /// <summary>
@@ -61,7 +61,7 @@ namespace NorleRio.Orion.UI
             {
                 // Uses the same offset of 5 as the single-node overload; both must change
                 // together.
-                node.Element.SetPropertySilent("Z", node.ZIndex - 5);
+                node.Element.SetPropertySilent("Z", node.ZIndex - ZINDEX_ELEMENT_BOTTOM);
             }
         }
 
