@@ -375,10 +375,10 @@ namespace NorleRio.Orion.UI
         public void OpenMessageFileUI()
         {
             // open message file (.ormsg)
-            string title3 = ThisUtils.GetResourceString("PRINTNODEPANEL_SELECT_MESSAGE_TO_OPEN_TITLE");
+            string title = ThisUtils.GetResourceString("PRINTNODEPANEL_SELECT_MESSAGE_TO_OPEN_TITLE");
             string extensionName = PrintNodeManager.StorageAgent.GetMessageExtensionName();
             string filter = ThisUtils.GetResourceString("PRINTNODEPANEL_ORIONMESSAGEFILTER", extensionName);
-            string openFile = FileIOUtility.OpenFileDialog(this, filter, null, extensionName, title3);
+            string openFile = FileIOUtility.OpenFileDialog(this, filter, null, extensionName, title);
             if (!string.IsNullOrEmpty(openFile))
             {
                 this.LoadMessageFile(openFile);
@@ -499,10 +499,10 @@ namespace NorleRio.Orion.UI
 
         public void OpenMessage(PrintNodeModel printNode)
         {
-            string title2 = ThisUtils.GetResourceString("PRINTNODEPANEL_SELECT_MESSAGE_TO_OPEN_TITLE");
+            string title = ThisUtils.GetResourceString("PRINTNODEPANEL_SELECT_MESSAGE_TO_OPEN_TITLE");
             string printNodeId = null;
             List<string> messageNames = null;
-            if (this.SelectMessage(printNode, title2, true, false, string.Empty, out printNodeId, out messageNames))
+            if (this.SelectMessage(printNode, title, true, false, string.Empty, out printNodeId, out messageNames))
             {
                 foreach (string messageName in messageNames)
                 {

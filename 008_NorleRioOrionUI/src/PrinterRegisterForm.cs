@@ -671,11 +671,11 @@ namespace NorleRio.Orion.UI
 				}
 				else if (col == PrinterHeadsColumnIndex || col == PrinterJetsColumnIndex ) //Numbers - (Heads and Jets)
 				{
-					int num1 = 0;
-					int num2 = 0;
-					int.TryParse(((ListViewItem)x).SubItems[col].Text, out num1);
-					int.TryParse(((ListViewItem)y).SubItems[col].Text, out num2);
-					result = num1.CompareTo(num2);
+					int count1 = 0;
+					int count2 = 0;
+					int.TryParse(((ListViewItem)x).SubItems[col].Text, out count1);
+					int.TryParse(((ListViewItem)y).SubItems[col].Text, out count2);
+					result = count1.CompareTo(count2);
 				}
 
 				if (!_increasing)
