@@ -2300,8 +2300,6 @@ namespace NorleRio.Orion.UI
             else
             {
                 List<PrintNodeModel> items = e.ItemsAffected;
-                PrintNodeModel item;
-                Exception ex;
                 switch (e.DataChangeFlag)
                 {
                     case DataChangeFlagEnum.Inserted:
@@ -2310,15 +2308,13 @@ namespace NorleRio.Orion.UI
                             // BeginUpdate and EndUpdate are paired in finally, so an exception
                             // while adding nodes still re-enables drawing.
                             this.printNodesTreeView.BeginUpdate();
-                            foreach (PrintNodeModel itm in items)
+                            foreach (PrintNodeModel item in items)
                             {
-                                item = itm;
                                 this.AddItem(item);
                             }
                         }
-                        catch (Exception e2)
+                        catch (Exception ex)
                         {
-                            ex = e2;
                             this.LogError("PrintNodeDataChangeEventHandler.ItemAdded", ex);
                             GeneralUtility.ShowError(this, ex.Message);
                         }
@@ -2332,15 +2328,13 @@ namespace NorleRio.Orion.UI
                         try
                         {
                             this.printNodesTreeView.BeginUpdate();
-                            foreach (PrintNodeModel itm in items)
+                            foreach (PrintNodeModel item in items)
                             {
-                                item = itm;
                                 this.RemoveItem(item);
                             }
                         }
-                        catch (Exception e3)
+                        catch (Exception ex)
                         {
-                            ex = e3;
                             this.LogError("PrintNodeDataChangeEventHandler.ItemRemoved", ex);
                             GeneralUtility.ShowError(this, ex.Message);
                         }
@@ -2351,17 +2345,15 @@ namespace NorleRio.Orion.UI
                         break;
 
                     case DataChangeFlagEnum.Updated:
-                        foreach (PrintNodeModel itm in items)
+                        foreach (PrintNodeModel item in items)
                         {
-                            item = itm;
                             try
                             {
                                 this.printNodesTreeView.BeginUpdate();
                                 this.UpdateItem(item);
                             }
-                            catch (Exception e4)
+                            catch (Exception ex)
                             {
-                                ex = e4;
                                 this.LogError("PrintNodeDataChangeEventHandler.ItemUpdated", ex);
                                 GeneralUtility.ShowError(this, ex.Message);
                             }
@@ -2594,19 +2586,16 @@ namespace NorleRio.Orion.UI
         {
             if (nodes == null) return null;
 
-            TreeNode node;
-            foreach (object obj2 in nodes)
+            foreach (TreeNode node in nodes)
             {
-                node = (TreeNode)obj2;
                 // The search is breadth-first within each level before descending, so a match at a
                 // shallower depth wins.
                 if (node.Tag == tagObject) return node;
             }
 
             TreeNode rfrNode = null;
-            foreach (object obj3 in nodes)
+            foreach (TreeNode node in nodes)
             {
-                node = (TreeNode)obj3;
                 rfrNode = this.SelectNodeByTagObjectSub(node.Nodes, tagObject);
                 if (rfrNode != null) return rfrNode;
             }
