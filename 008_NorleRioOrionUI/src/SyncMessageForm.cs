@@ -112,20 +112,17 @@ namespace NorleRio.Orion.UI
         #region Common functions
         private void InitializePrintheadsMapping()
         {
-            PrintheadModel printhead;
             foreach (SubstrateModel substrate in _message.Substrates)
             {
-                foreach (PrintheadModel printhead2 in substrate.Printheads)
+                foreach (PrintheadModel printhead in substrate.Printheads)
                 {
-                    printhead = printhead2;
                     _messagePrintheads.Add(printhead);
                 }
             }
             foreach (SubstrateModel substrate in _printNode.Substrates)
             {
-                foreach (PrintheadModel printhead2 in substrate.Printheads)
+                foreach (PrintheadModel printhead in substrate.Printheads)
                 {
-                    printhead = printhead2;
                     _printNodePrintheads.Add(printhead);
                 }
             }
@@ -305,10 +302,8 @@ namespace NorleRio.Orion.UI
                 if (messagePrintheads.Count > 0)
                 {
                     StringBuilder sb = new StringBuilder();
-                    PrintheadModel printhead;
-                    foreach(PrintheadModel printhead2 in messagePrintheads)
+                    foreach(PrintheadModel printhead in messagePrintheads)
                     {
-                        printhead = printhead2;
                         if (sb.Length > 0) sb.Append("\n");
                         sb.Append("* " + GetPrintheadDisplayName(printhead));
                     }
