@@ -2635,9 +2635,9 @@ namespace NorleRio.Orion.UI
         {
             foreach (ListViewItem lvi in printerListView.Items)
             {
-                PrinterModel printer1 = lvi.Tag as PrinterModel;
+                PrinterModel rowPrinter = lvi.Tag as PrinterModel;
                 // Rows are matched by the Id held in Tag, ignoring case.
-                if (printer1 != null && printer1.Id.Equals(printer.Id, StringComparison.OrdinalIgnoreCase))
+                if (rowPrinter != null && rowPrinter.Id.Equals(printer.Id, StringComparison.OrdinalIgnoreCase))
                 {
                     return lvi;
                 }

@@ -169,12 +169,12 @@ namespace NorleRio.Orion.UI
         /// </summary>
         public bool SetData(DataSourceModel dataSource)
         {
-            string str1 = dataSource.Properties.GetProperty("auth_method", string.Empty);
+            string authMethodText = dataSource.Properties.GetProperty("auth_method", string.Empty);
 
             // Enum.TryParse writes its out value even when it fails, so the fallback to None after
             // a failed parse is what sets the result for a missing or unknown stored value.
             _authMethod = AuthMethodEnum.None;
-            if (!Enum.TryParse(str1, out _authMethod)) _authMethod = AuthMethodEnum.None;
+            if (!Enum.TryParse(authMethodText, out _authMethod)) _authMethod = AuthMethodEnum.None;
 
             _authURL = dataSource.Properties.GetProperty("auth_url", string.Empty);
             _clientId = dataSource.Properties.GetProperty("client_id", string.Empty);

@@ -925,36 +925,36 @@ namespace NorleRio.Orion.UI
                                 // case; any other braced text is written as literal text. 'n'
                                 // stands for minutes because 'm' is already used for month, so it
                                 // maps to .NET 'm' while 'm' maps to 'M'.
-                                string c1 = cnt.ToLowerInvariant();
+                                string lowerToken = cnt.ToLowerInvariant();
                                 if (Array.IndexOf(op, cnt.ToLowerInvariant()) >= 0)
                                 {
-                                    if (c1[0] == 'y')
+                                    if (lowerToken[0] == 'y')
                                     {
                                         bd = new string('y', cnt.Length);
                                     }
-                                    else if (c1[0] == 'm')
+                                    else if (lowerToken[0] == 'm')
                                     {
                                         bd = new string('M', cnt.Length);
                                     }
-                                    else if (c1[0] == 'd')
+                                    else if (lowerToken[0] == 'd')
                                     {
                                         bd = new string('d', cnt.Length);
                                     }
-                                    else if (c1[0] == 'h')
+                                    else if (lowerToken[0] == 'h')
                                     {
                                         // Hours keep the case as typed, so {hh} gives the 12-hour
                                         // clock and {HH} the 24-hour one.
                                         bd = new string(cnt[0], cnt.Length);
                                     }
-                                    else if (c1[0] == 'n')
+                                    else if (lowerToken[0] == 'n')
                                     {
                                         bd = new string('m', cnt.Length);
                                     }
-                                    else if (c1[0] == 's')
+                                    else if (lowerToken[0] == 's')
                                     {
                                         bd = new string('s', cnt.Length);
                                     }
-                                    else if (c1[0] == 'f')
+                                    else if (lowerToken[0] == 'f')
                                     {
                                         bd = new string('f', cnt.Length);
                                     }

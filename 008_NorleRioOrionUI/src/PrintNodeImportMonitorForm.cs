@@ -589,8 +589,8 @@ namespace NorleRio.Orion.UI {
                         else if (job.JobType == ImportJobItemTypeEnum.UpdatePrinterList) this.DoUpdatePrinterListJob(job);
                         else if (job.JobType == ImportJobItemTypeEnum.UpdatePrintStationList) this.DoUpdatePrintNodeListJob(job);
                         job.Status = ImportJobStatusEnum.Done;
-                    }catch(Exception e1){
-                        ex = e1;
+                    }catch(Exception jobException){
+                        ex = jobException;
                         job.Status = ImportJobStatusEnum.Failed;
                     }
                     progress = (Int32)Math.Round(100f * (i+1) / jobList.Count, 0);

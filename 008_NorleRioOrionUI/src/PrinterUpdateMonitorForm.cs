@@ -129,10 +129,10 @@ namespace NorleRio.Orion.UI
                     // The version read from the package file is used only when the printer reports
                     // an ink-system file name. Otherwise the package's own Version stays. Errors
                     // are shown to the user and the fallback version is kept.
-                    string s3 = printer.GetInkSystemFileName();
+                    string inkSystemFileName = printer.GetInkSystemFileName();
 
                 
-                    if (!string.IsNullOrEmpty(s3))
+                    if (!string.IsNullOrEmpty(inkSystemFileName))
                     {
                         inkSystemConfigVersion = ProductVersionDataModel.GetInkSystemVersionForPrinter(inkSystemUpdateVersionData.LocalFilename, printer);
                     }
