@@ -2300,26 +2300,23 @@ namespace NorleRio.Orion.UI
                         case DataChangeFlagEnum.Add:
                             foreach (PrinterModel printer in printersAffected)
                             {
-                                PrinterModel myPrinter = printer;
-                                AddPrinterItem(myPrinter);
+                                AddPrinterItem(printer);
                             }
                             AutoResizePrinterListColumns();
                             break;
                         case DataChangeFlagEnum.Remove:
                             foreach (PrinterModel printer in printersAffected)
                             {
-                                PrinterModel myPrinter = printer;
-                                RemovePrinterItem(myPrinter);
+                                RemovePrinterItem(printer);
                             }
                             break;
                         case DataChangeFlagEnum.Update:
                             foreach (PrinterModel printer in printersAffected)
                             {
-                                PrinterModel myPrinter = printer;
                                 // A printer that became temporary leaves the list rather than
                                 // being updated.
-                                if (myPrinter.IsTemporary) RemovePrinterItem(myPrinter);
-                                else UpdatePrinterItem(myPrinter);
+                                if (printer.IsTemporary) RemovePrinterItem(printer);
+                                else UpdatePrinterItem(printer);
                             }
                             AutoResizePrinterListColumns();
                             break;

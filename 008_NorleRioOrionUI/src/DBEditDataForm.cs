@@ -474,15 +474,13 @@ namespace NorleRio.Orion.UI {
       /// </summary>
       private bool GetUIData(bool prompt) {
          InputTextBox invalidTextBox = null;
-         InputTextBox inputBox;
          try {
             this._keyData = this._keyDataTextBox.Text;
             if (string.IsNullOrWhiteSpace(this._keyData) && !IsAutoNumberColumn(this._keyDataTextBox)) {
                invalidTextBox = this._keyDataTextBox;
                throw new Exception(ThisUtils.GetResourceString("DBEDITDATA_ERROR_KEYDATABLANK"));
             }
-            foreach (InputTextBox itb in this._dataEntryTextBoxes) {
-               inputBox = itb;
+            foreach (InputTextBox inputBox in this._dataEntryTextBoxes) {
                if (!string.IsNullOrEmpty(inputBox.ErrorText)) {
                   invalidTextBox = inputBox;
                   throw new Exception(ThisUtils.GetResourceString("DBEDITDATA_ERROR_INVALIDINPUT", inputBox.ErrorText));
@@ -492,8 +490,7 @@ namespace NorleRio.Orion.UI {
             // Reset first so values from an earlier call do not carry over.
             this._rowData.Reset();
             string column;
-            foreach (InputTextBox itb in this._dataEntryTextBoxes) {
-               inputBox = itb;
+            foreach (InputTextBox inputBox in this._dataEntryTextBoxes) {
                if (!IsAutoNumberColumn(inputBox)) {
                   column = GetColumnNameFromInputBox(inputBox);
                   if (!string.IsNullOrEmpty(inputBox.Text)) {

@@ -1018,14 +1018,12 @@ namespace NorleRio.Orion.UI
             StringBuilder result = new StringBuilder();
             int randomCodeDataPos = 0;
             char first;
-            string bd;
             foreach (string part in outputFormatParts)
             {
-                bd = part;
-                first = bd[0];
+                first = part[0];
                 if (first == 'R')
                 {
-                    for (int i = 0; i < bd.Length - 1; i++)
+                    for (int i = 0; i < part.Length - 1; i++)
                     {
                         if (randomCodeDataPos < randomCodeData.Length)
                         {
@@ -1036,15 +1034,15 @@ namespace NorleRio.Orion.UI
                 }
                 else if (first == 'C')
                 {
-                    result.Append(counter.ToString(bd.Substring(1)));
+                    result.Append(counter.ToString(part.Substring(1)));
                 }
                 else if (first == 'D')
                 {
-                    result.Append(DateTime.Now.ToString(bd.Substring(1)));
+                    result.Append(DateTime.Now.ToString(part.Substring(1)));
                 }
                 else if (first == 'S')
                 {
-                    result.Append(bd.Substring(1));
+                    result.Append(part.Substring(1));
                 }
             }
             return result.ToString();

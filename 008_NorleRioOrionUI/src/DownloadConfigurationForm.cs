@@ -250,9 +250,8 @@ namespace NorleRio.Orion.UI
             int stepsDone = 0;
             int totalSteps = 0;
 
-            foreach (PrinterModel p in _printers)
+            foreach (PrinterModel printer in _printers)
             {
-                PrinterModel printer = (PrinterModel)p;
                 // Two steps are counted per printer (fetch, then store). A printer with no
                 // configuration file name still runs both steps below, so stepsDone can pass
                 // totalSteps and the percentage can go above 100; ProgressChanged then treats it
@@ -266,9 +265,8 @@ namespace NorleRio.Orion.UI
 
             try
             {
-                foreach (PrinterModel p in _printers)
+                foreach (PrinterModel printer in _printers)
                 {
-                    PrinterModel printer = (PrinterModel)p;
                     // For example, with 3 printers there are 6 steps; after the first printer is
                     // stored, stepsDone is 2 and progress is (int)(100 * 2 / 6) = 33.
                     int progress = (int)(100f * stepsDone / totalSteps);

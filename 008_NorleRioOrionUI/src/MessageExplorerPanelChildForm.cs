@@ -583,9 +583,8 @@ namespace NorleRio.Orion.UI
                 // GetReferencedElementList, the node is rebuilt.
                 List<TreeNode> searchResult = GetAllNodesByTagObject(printheadNode, element);
                 searchResult.Remove(elementNode);   // Remove the element node itself.
-                foreach (TreeNode tn in searchResult)
+                foreach (TreeNode referenceNode in searchResult)
                 {
-                    TreeNode referenceNode = tn;
                     if (referenceNode.Parent != null && referenceNode.Parent.Tag != null && referenceNode.Parent.Tag is ElementModel)
                     {
                         ElementModel referenceElement = referenceNode.Parent.Tag as ElementModel;
@@ -617,9 +616,8 @@ namespace NorleRio.Orion.UI
                 // Update element text and image
                 string elementNodeText = GenerateElementNodeTextUnderPrintStationStructure(element);
                 List<TreeNode> searchResult = GetAllNodesByTagObject(printheadNode, element);
-                foreach (TreeNode tn in searchResult)
+                foreach (TreeNode referenceNode in searchResult)
                 {
-                    TreeNode referenceNode = tn;
 
                     // The comparison is made against each node's own text, and the result is
                     // applied to every copy, embedded ones included.

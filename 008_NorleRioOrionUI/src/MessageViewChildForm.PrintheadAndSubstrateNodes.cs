@@ -123,20 +123,17 @@ namespace NorleRio.Orion.UI
                 groupNode.ClipChildren = false;
                 groupNode.MinimumSize = new SizeF(0.1F, 0.1F);
                 RectangleF groupBound = nodes[0].Bounds;
-                OrionElementNode orionNode;
 
-                foreach (DiagramNode dn in nodes)
+                foreach (OrionElementNode orionNode in nodes)
                 {
-                    orionNode = (OrionElementNode)dn;
                     groupBound = RectangleF.Union(groupBound, orionNode.Bounds);
                 }
 
                 groupNode.Bounds = groupBound;
                 RectangleF nodeBound;
 
-                foreach (DiagramNode dn in nodes)
+                foreach (OrionElementNode orionNode in nodes)
                 {
-                    orionNode = (OrionElementNode)dn;
                     groupNode.Add(orionNode);
                     nodeBound = orionNode.Bounds;
                     nodeBound.Offset(-groupBound.Left, -groupBound.Top);

@@ -161,12 +161,10 @@ namespace NorleRio.Orion.UI
             string folderName = FileIOUtility.NormalizeFolderName(folder);
             bool found = false;
 
-            string name;
             if (!found) 
             {
-                foreach (string dir in dirList)
+                foreach (string name in dirList)
                 {
-                    name = dir;
                     if (Directory.Exists(folderName + name))
                     {
                         found = true;
@@ -177,9 +175,8 @@ namespace NorleRio.Orion.UI
 
             if (!found) 
             {
-                foreach (string file in fileList)
+                foreach (string name in fileList)
                 {
-                    name = file;
                     if (File.Exists(folderName + name))
                     {
                         found = true;
@@ -390,15 +387,12 @@ namespace NorleRio.Orion.UI
             fileList.Add("PrintNodes.Setting");
 
             string folderName = _exportFolder;
-            string name;
-            foreach (string dir in dirList)
+            foreach (string name in dirList)
             {
-                name = dir;
                 if (!FileIOUtility.DeleteFolder(folderName + name)) throw new Exception("Failed to clear folder - " + folderName + name);
             }
-            foreach (string file in fileList)
+            foreach (string name in fileList)
             {
-                name = file;
                 if (!FileIOUtility.TryDeleteFile(folderName + name)) throw new Exception("Failed to clear folder - " + folderName + name);
             }
         }

@@ -843,8 +843,7 @@ namespace NorleRio.Orion.UI
 
                 foreach (PrinterCopyingFilesList fileList in copyingFilesLists)
                 {
-                    PrinterCopyingFilesList theList = fileList;
-                    foreach (PrinterCopyingFilesList.PrinterFileData fileData in theList.Files)
+                    foreach (PrinterCopyingFilesList.PrinterFileData fileData in fileList.Files)
                     {
                         string sourceFile = fileData.SourceFile;
                         string targetFile = copyToFolder + fileData.TargetFile;
@@ -875,10 +874,9 @@ namespace NorleRio.Orion.UI
             {
                 foreach (MessageModel message in messages)
                 {
-                    MessageModel msg = message;
-                    if (this._mdiContainer.GetTabPage(msg) == null)
+                    if (this._mdiContainer.GetTabPage(message) == null)
                     {
-                        msg.CloseMessage();
+                        message.CloseMessage();
                     }
                 }
                 // delete the temporary folder
@@ -1125,10 +1123,9 @@ namespace NorleRio.Orion.UI
                 // whatever the outcome.
                 foreach (MessageModel message in messages)
                 {
-                    MessageModel msg = message;
-                    if (this._mdiContainer.GetTabPage(msg) == null)
+                    if (this._mdiContainer.GetTabPage(message) == null)
                     {
-                        msg.CloseMessage();
+                        message.CloseMessage();
                     }
                 }
                 if (!string.IsNullOrEmpty(messageCopyingFolder))

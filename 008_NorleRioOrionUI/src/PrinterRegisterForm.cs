@@ -471,9 +471,8 @@ namespace NorleRio.Orion.UI
 				// Update unknow printers-to-be-added so their configuration can be downloaded.
 				List<PrinterModel> unknownList = new List<PrinterModel>();
 				bool pickedUp = false;
-				foreach (PrinterModel p in _selectedPrinters)
+				foreach (PrinterModel printer in _selectedPrinters)
 				{
-					PrinterModel printer = p;
 					PrinterModel printerInWork = _printerManager.GetItem(printer.Id);
 					if (printerInWork == null ||
 						(printerInWork != null && !printer.IsVirtual && printerInWork.IsStructureChanged(printer)) ||

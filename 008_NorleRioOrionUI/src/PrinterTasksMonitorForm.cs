@@ -458,31 +458,30 @@ namespace NorleRio.Orion.UI
             //重置所有未成功任务的状态
             foreach (PrinterConnectionModel.PrinterTaskItem printerTask in _printerTasks)
             {
-                PrinterConnectionModel.PrinterTaskItem curItem = printerTask;
-                ProcessCompleteTypeEnum bResult = curItem.GetTaskResult();
+                ProcessCompleteTypeEnum bResult = printerTask.GetTaskResult();
                 // On a retry, printers that already succeeded keep their rows and results. Only
                 // the other printers are reset, counted in _totalJobs, and queued again.
                 if (bResult != ProcessCompleteTypeEnum.CompleteWithSuccess)
                 {
-                    for (int taskIdx = 0; taskIdx < curItem.Jobs.Count; taskIdx++)
+                    for (int taskIdx = 0; taskIdx < printerTask.Jobs.Count; taskIdx++)
                     {
-                        curItem.Jobs[taskIdx].ResetJobForRestart();
+                        printerTask.Jobs[taskIdx].ResetJobForRestart();
                         // A null image key restores the plain "Item" icon. The empty string clears
                         // the result column, and because the jobs were just reset,
                         // SetJobIconStatus also clears the progress cell of jobs that count as not
                         // executed.
-                        SetJobIconStatus(curItem.Jobs[taskIdx], null, string.Empty, false);
+                        SetJobIconStatus(printerTask.Jobs[taskIdx], null, string.Empty, false);
                     }
 
-                    int index = GetRow(curItem.Jobs[0].JobId);
+                    int index = GetRow(printerTask.Jobs[0].JobId);
                     while (jobsFlexGrid.Rows[index].Node.Level > 0 && index > 1) index--;
                     if (index > 0)
                         jobsFlexGrid[index, 1] = string.Empty;
 
                     // Only the first job of each printer is shown as executing up front. Later
                     // jobs are marked when their JobStartedEvent fires.
-                    StartJobUI(curItem.Jobs[0]);
-                    _totalJobs += curItem.Jobs.Count;
+                    StartJobUI(printerTask.Jobs[0]);
+                    _totalJobs += printerTask.Jobs.Count;
                 }
             }
 
@@ -496,15 +495,14 @@ namespace NorleRio.Orion.UI
 
             foreach (PrinterConnectionModel.PrinterTaskItem printerTask in _printerTasks)
             {
-                PrinterConnectionModel.PrinterTaskItem curItem = printerTask;
-                ProcessCompleteTypeEnum bResult = curItem.GetTaskResult();
+                ProcessCompleteTypeEnum bResult = printerTask.GetTaskResult();
                 if (bResult != ProcessCompleteTypeEnum.CompleteWithSuccess)
                 {
                     //启动任务
-                    PrinterConnectionModel detectedConnection = curItem.Printer.PrinterConnection;
+                    PrinterConnectionModel detectedConnection = printerTask.Printer.PrinterConnection;
                     // All connections are given their jobs before any of them is started, so that
                     // every connection is loaded before execution begins.
-                    detectedConnection.AddJobs(curItem.Jobs);
+                    detectedConnection.AddJobs(printerTask.Jobs);
                     needPrintingConnections.Add(detectedConnection);
                 }
             }

@@ -229,13 +229,11 @@ namespace NorleRio.Orion.UI
 
             if (e != null && e.Node != null)
             {
-                TreeNode node;
                 if (e.Node.Parent == null)
                 {
                     // Checking a printer checks or unchecks all of its heads together.
-                    foreach (Object obj in e.Node.Nodes)
+                    foreach (TreeNode node in e.Node.Nodes)
                     {
-                        node = (TreeNode)obj;
                         node.Checked = e.Node.Checked;
                     }
                 }
@@ -249,9 +247,8 @@ namespace NorleRio.Orion.UI
                     PrintheadTypeModel ht = printer.Printheads[0].GetPrintheadType();
                     if (ht.MinHeadCount == printer.Heads)
                     {
-                        foreach (Object obj in parentNode.Nodes)
+                        foreach (TreeNode node in parentNode.Nodes)
                         {
-                            node = (TreeNode)obj;
                             if (node != e.Node)
                                 node.Checked = e.Node.Checked;
                         }
@@ -260,9 +257,8 @@ namespace NorleRio.Orion.UI
                     // Afterwards the printer's check box follows its heads. It is checked only
                     // when every head is checked.
                     bool allPrintheadsSelected = true;
-                    foreach (Object obj in parentNode.Nodes)
+                    foreach (TreeNode node in parentNode.Nodes)
                     {
-                        node = (TreeNode)obj;
                         if (!node.Checked)
                         {
                             allPrintheadsSelected = false;
@@ -735,10 +731,8 @@ namespace NorleRio.Orion.UI
 					throw new Exception(error);
 				}
 
-                PrintheadModel printhead;
-				foreach (PrintheadModel selectedPrinthead in selectedPrintheads)
+				foreach (PrintheadModel printhead in selectedPrintheads)
 				{
-					printhead = selectedPrinthead;
 					// The panel shows its own message when it refuses a head. The empty exception
 					// message makes the catch block skip a second dialog and only focus the tree.
 					if (_printNodesPanel != null && !_printNodesPanel.IsOKToAddPrintheadToSubstrate(_printNode, _targetSubstrate, printhead))
@@ -752,9 +746,8 @@ namespace NorleRio.Orion.UI
 
 				List <PrinterModel> printerList = new List<PrinterModel>();
 				bool hasOnline = false;
-				foreach (PrintheadModel selectedPrinthead in selectedPrintheads)
+				foreach (PrintheadModel printhead in selectedPrintheads)
 				{
-					printhead = selectedPrinthead;
 					// A printer needs its configuration fetched if the manager does not know it
 					// yet, or if its configuration file is not ready. If any such printer is not
 					// virtual, the user must agree to connect. Virtual printers only get an
@@ -797,9 +790,8 @@ namespace NorleRio.Orion.UI
 				// The space needed is the sum of the orifice heights of the chosen heads, measured
 				// with the same unit as the space left.
 				double totalHeight = 0;
-				foreach (PrintheadModel selectedPrinthead in selectedPrintheads)
+				foreach (PrintheadModel printhead in selectedPrintheads)
 				{
-					printhead = selectedPrinthead;
 					totalHeight += printhead.GetPrintheadType().OrificeHeight;
 				}
 
@@ -908,9 +900,8 @@ namespace NorleRio.Orion.UI
                     _selectedPrintheads = new List<PrintheadModel>();
                 else
                     _selectedPrintheads.Clear();
-				foreach (PrintheadModel selectedPrinthead in selectedPrintheads)
+				foreach (PrintheadModel printhead in selectedPrintheads)
 				{
-					printhead = selectedPrinthead;
 					PrinterModel printer = _printerManager.GetItem(printhead.Printer.Id);
 					System.Diagnostics.Debug.Assert(printer != null);
 					if (printer != null)

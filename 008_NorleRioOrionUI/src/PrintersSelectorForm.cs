@@ -614,15 +614,13 @@ namespace NorleRio.Orion.UI
             {
                 _selectedPrinterIds.Clear();
                 _selectedPrinters.Clear();
-                ListViewItem item;
                 PrinterModel printer;
                 if (_singleSelection)
                 {
                     // Single selection reads the highlighted row, while multi selection reads
                     // ticked rows. These match the CheckBoxes setting chosen in SelectDataUI.
-                    foreach (object o in printersListView.SelectedItems)
+                    foreach (ListViewItem item in printersListView.SelectedItems)
                     {
-                        item = (ListViewItem)o;
                         printer = item.Tag as PrinterModel;
                         if (printer != null)
                         {
@@ -633,9 +631,8 @@ namespace NorleRio.Orion.UI
                 }
                 else
                 {
-                    foreach (object o in printersListView.CheckedItems)
+                    foreach (ListViewItem item in printersListView.CheckedItems)
                     {
-                        item = (ListViewItem)o;
                         printer = item.Tag as PrinterModel;
                         if (printer != null)
                         {

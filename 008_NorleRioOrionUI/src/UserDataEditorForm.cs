@@ -385,13 +385,13 @@ namespace NorleRio.Orion.UI
             if (list.IndexOf(item) < 0) // item not in the list
             {
                 ret.Add(item);
-                foreach (UserData temp in _data)
+                foreach (UserData userData in _data)
                 {
-                    if ((temp != item) && (temp.Message == item.Message) && temp.PromptString == item.PromptString && temp.Name == item.Name &&
-                        temp.NumericOnly == item.NumericOnly && temp.PromptFromOrion == item.PromptFromOrion && temp.AllowBlank == item.AllowBlank &&
-                        temp.DataLength == item.DataLength && (list.IndexOf(temp) < 0))
+                    if ((userData != item) && (userData.Message == item.Message) && userData.PromptString == item.PromptString && userData.Name == item.Name &&
+                        userData.NumericOnly == item.NumericOnly && userData.PromptFromOrion == item.PromptFromOrion && userData.AllowBlank == item.AllowBlank &&
+                        userData.DataLength == item.DataLength && (list.IndexOf(userData) < 0))
                     {
-                        ret.Add(temp);
+                        ret.Add(userData);
                     }
                 }
             }
@@ -420,10 +420,9 @@ namespace NorleRio.Orion.UI
                 {
                     foreach (UserData userData in _data)
                     {
-                        UserData temp = userData;
-                        if (temp.Message == message && temp.Printhead == printhead)
+                        if (userData.Message == message && userData.Printhead == printhead)
                         {
-                            allSubstrateData.Add(temp);
+                            allSubstrateData.Add(userData);
                         }
                     }
                 }
@@ -438,25 +437,24 @@ namespace NorleRio.Orion.UI
                     inputPanel.Items.Add(header);
                     foreach (UserData ud in allSubstrateData)
                     {
-                        UserData temptemp = ud;
                         index++;
                         InputLabel label = new InputLabel();
-                        string prompt = temptemp.GetPromptString();
+                        string prompt = ud.GetPromptString();
                         label.Text = String.Format("{0}: ", prompt);
                         label.Break = BreakType.None;
                         label.VerticalAlign = InputContentAlignment.MiddleLeft;
                         label.AutoEllipsis = true;
-                        label.ToolTipText = String.Format("{0} - {1}.{2}", prompt, ThisUtils.GetResourceString("GLOBAL_PRINTHEADINFO", temptemp.Printhead.Printer.Id, temptemp.Printhead.Index), temptemp.Element.InfoName);
+                        label.ToolTipText = String.Format("{0} - {1}.{2}", prompt, ThisUtils.GetResourceString("GLOBAL_PRINTHEADINFO", ud.Printhead.Printer.Id, ud.Printhead.Index), ud.Element.InfoName);
                         label.Name = GenerateControlName(_promptLabelNamePrefix, messageIndex, index);
                         InputComponent textBox = null;
                         // A value list gives a combo box, editable with suggestions when free
                         // input is allowed and pick-only otherwise. Numeric-only without a list
                         // gets a mask of DataLength zeros, "0000" for 4, so each position takes
                         // one digit.
-                        if (temptemp.UserDataValueCount > 0)
+                        if (ud.UserDataValueCount > 0)
                         {
                             InputComboBox cb = new InputComboBox();
-                            if (temptemp.UserDataValueAllowInput)
+                            if (ud.UserDataValueAllowInput)
                             {
                                 cb.DropDownStyle = InputComboBoxStyle.DropDown;
                                 cb.AutoCompleteMode = InputAutoCompleteMode.SuggestAppend;
@@ -465,20 +463,20 @@ namespace NorleRio.Orion.UI
                             {
                                 cb.DropDownStyle = InputComboBoxStyle.DropDownList;
                             }
-                            cb.Items.AddText(temptemp.UserDataValueList);
-                            cb.MaxLength = (int)temptemp.DataLength;
+                            cb.Items.AddText(ud.UserDataValueList);
+                            cb.MaxLength = (int)ud.DataLength;
 
-                            if (temptemp.NumericOnly)
+                            if (ud.NumericOnly)
                             {
                                 cb.KeyPress += new KeyPressEventHandler(this.comboBox_KeyPress);
                             }
                             textBox = cb;
                         }
-                        else if (temptemp.NumericOnly)
+                        else if (ud.NumericOnly)
                         {
                             textBox = new InputMaskedTextBox()
                             {
-                                Mask = new string('0', (int)temptemp.DataLength),
+                                Mask = new string('0', (int)ud.DataLength),
                                 CutCopyMaskFormat = MaskFormat.ExcludePromptAndLiterals,
                                 HidePromptOnLeave = true,
                                 PromptChar = '#',
@@ -491,7 +489,7 @@ namespace NorleRio.Orion.UI
                         {
                             textBox = new InputTextBox()
                             {
-                                MaxLength = (int)temptemp.DataLength,
+                                MaxLength = (int)ud.DataLength,
                             };
                         }
 
@@ -501,16 +499,16 @@ namespace NorleRio.Orion.UI
                         // Starts from Data, else DefaultData, cut to DataLength; with DataLength
                         // 3, "12345" shows "123". A numeric-only value with any non-digit starts
                         // blank.
-                        string txt = String.IsNullOrEmpty(temptemp.Data) ? temptemp.DefaultData : temptemp.Data;
-                        if (txt.Length > temptemp.DataLength)
-                            txt = txt.Substring(0, (int)temptemp.DataLength);
-                        if (temptemp.NumericOnly && !GeneralUtility.IsStringAllDigits(txt))
+                        string txt = String.IsNullOrEmpty(ud.Data) ? ud.DefaultData : ud.Data;
+                        if (txt.Length > ud.DataLength)
+                            txt = txt.Substring(0, (int)ud.DataLength);
+                        if (ud.NumericOnly && !GeneralUtility.IsStringAllDigits(txt))
                             txt = String.Empty;
                         textBox.Text = txt;
                         textBox.Name = GenerateControlName(_dataEntryNamePrefix, messageIndex, index);
                         // Items claimed here go into relatedData, so later rows in this message
                         // link to this entry instead of owning their own.
-                        List<UserData> userDatas = GetAssociatedUserDataItems(temptemp, relatedData);
+                        List<UserData> userDatas = GetAssociatedUserDataItems(ud, relatedData);
                         foreach (UserData ss in userDatas)
                         {
                             if (relatedData.IndexOf(ss) < 0)
@@ -526,13 +524,13 @@ namespace NorleRio.Orion.UI
                         requiredLabel.HorizontalAlign = InputContentAlignment.MiddleLeft;
                         requiredLabel.VerticalAlign = InputContentAlignment.MiddleLeft;
                         // Hidden rather than removed, so every row keeps its four items.
-                        requiredLabel.Visibility = temptemp.AllowBlank ? Visibility.Hidden : Visibility.Visible;
+                        requiredLabel.Visibility = ud.AllowBlank ? Visibility.Hidden : Visibility.Visible;
                         requiredLabel.AutoEllipsis = false;
                         requiredLabel.Name = GenerateControlName(_requiredLabelNamePrefix, messageIndex, index);
 
                         InputLabel constraintLabel = new InputLabel();
-                        string constraintString = temptemp.NumericOnly ? "USERDATA_NUMERICONLY" : "USERDATA_ALPHANUMERIC";
-                        constraintLabel.Text = ThisUtils.GetResourceString(constraintString, temptemp.DataLength);
+                        string constraintString = ud.NumericOnly ? "USERDATA_NUMERICONLY" : "USERDATA_ALPHANUMERIC";
+                        constraintLabel.Text = ThisUtils.GetResourceString(constraintString, ud.DataLength);
                         // Break Row ends the row after the constraint label.
                         constraintLabel.Break = BreakType.Row;
                         constraintLabel.VerticalAlign = InputContentAlignment.MiddleLeft;
