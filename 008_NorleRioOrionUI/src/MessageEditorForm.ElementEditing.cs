@@ -233,7 +233,6 @@ namespace NorleRio.Orion.UI
             ShapeNode node = null;
             RectangleF bounds = RectangleF.Empty;
             Bitmap bitmap;
-            Exception err;
 
             // One preview page per substrate, titled with the substrate name.
             foreach (SubstrateModel substrate in _message.Substrates)
@@ -250,11 +249,10 @@ namespace NorleRio.Orion.UI
                     node.Image = bitmap;
                     node.ResizeToFitImage();
                 }
-                catch (Exception e)
+                catch (Exception err)
                 {
                     // If bitmap generation fails, the page is still added with the error text in
                     // its title. The page count then always matches the substrate count.
-                    err = e;
                     GeneralUtility.ShowError(this, err.Message);
                     page.Title = page.Title + " - " + err.Message;
                 }
@@ -307,9 +305,8 @@ namespace NorleRio.Orion.UI
                 else
                     previewControl.PrintPreviewEx();
             }
-            catch (Exception e)
+            catch (Exception err)
             {
-                err = e;
                 // Errors with an empty message are not shown.
                 if (!string.IsNullOrEmpty(err.Message))
                 {
