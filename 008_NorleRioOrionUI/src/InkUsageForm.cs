@@ -1287,7 +1287,7 @@ namespace NorleRio.Orion.UI
                                 // edit, or a decimal. Each is unboxed by its own type because a
                                 // boxed float cannot be cast straight to decimal.
                                 if (row[InkUsageGrid_ContainerPriceColumn] is float)
-                                    containerPrice = (decimal)(float)(float)row[InkUsageGrid_ContainerPriceColumn];
+                                    containerPrice = (decimal)(float)row[InkUsageGrid_ContainerPriceColumn];
                                 else
                                     containerPrice = (decimal)row[InkUsageGrid_ContainerPriceColumn];
 
