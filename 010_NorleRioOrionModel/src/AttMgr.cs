@@ -6,7 +6,7 @@ namespace NorleRio.Orion.Model
 {
     /// <summary>
     /// Names, categories and descriptions shown for the properties of the message model in a
-    /// property grid (the text after each use in MessageModel.6).
+    /// property grid (the text after each use in MessageModel.PrintheadDataMethods.cs).
     /// </summary>
     internal static class AttMgr
     {

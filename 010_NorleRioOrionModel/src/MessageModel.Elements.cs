@@ -9,7 +9,8 @@ namespace NorleRio.Orion.Model
 {
     public partial class MessageModel
     {
-        // Backing fields of the events and properties declared in MessageModel.4 and .5.
+        // Backing fields of the events and properties declared in MessageModel.PropertiesAndMapping.cs
+        // and MessageModel.DocumentAndPrintheadProperties.cs.
         private GeneralErrorEventHandler at;
         private OrionShowingInfoErrorWarningHandler au;
         private CancelEventHandler av;
