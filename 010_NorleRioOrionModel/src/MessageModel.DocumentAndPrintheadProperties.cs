@@ -507,28 +507,28 @@ namespace NorleRio.Orion.Model
         }
         public void NotifyDocumentModifiedFlagChanged(Object sender)
         {
-            if (ax != null)
+            if (_documentModifiedFlagChanged != null)
             {
-                ax(sender, null);
+                _documentModifiedFlagChanged(sender, null);
             }
         }
 
         public event CancelEventHandler DocumentSavingEventHander
         {
-            add { av += value; }
-            remove { av -= value; }
+            add { _documentSaving += value; }
+            remove { _documentSaving -= value; }
         }
 
         public event EventHandler DocumentSavedEventHander
         {
-            add { aw += value; }
-            remove { aw -= value; }
+            add { _documentSaved += value; }
+            remove { _documentSaved -= value; }
         }
         
         public event EventHandler DocumentModifiedFlagChangedEventHandler
         {
-            add { ax += value; }
-            remove { ax -= value; }
+            add { _documentModifiedFlagChanged += value; }
+            remove { _documentModifiedFlagChanged -= value; }
         }
 
         #endregion

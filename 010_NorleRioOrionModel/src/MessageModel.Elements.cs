@@ -11,13 +11,13 @@ namespace NorleRio.Orion.Model
     {
         // Backing fields of the events and properties declared in MessageModel.PropertiesAndMapping.cs
         // and MessageModel.DocumentAndPrintheadProperties.cs.
-        private GeneralErrorEventHandler at;
-        private OrionShowingInfoErrorWarningHandler au;
-        private CancelEventHandler av;
-        private EventHandler aw;
-        private EventHandler ax;
-        private string ay = string.Empty;
-        private PrintNodeModel az;
+        private GeneralErrorEventHandler _messageOpenWarning;
+        private OrionShowingInfoErrorWarningHandler _messageSaveErrorWarning;
+        private CancelEventHandler _documentSaving;
+        private EventHandler _documentSaved;
+        private EventHandler _documentModifiedFlagChanged;
+        private string _messageName = string.Empty;
+        private PrintNodeModel _printNode;
 
         /// <summary>
         /// The elements of one printhead of a message: the typed lists, the printhead's

@@ -455,28 +455,28 @@ namespace NorleRio.Orion.Model
 
         public event GeneralErrorEventHandler MessageOpenWarningHandler
         {
-            add { at += value; }
-            remove { at -= value; }
+            add { _messageOpenWarning += value; }
+            remove { _messageOpenWarning -= value; }
         }
 
         public void NotifyMessageOpenWarning(List<string> warningMessages)
         {
             // Fires only when there is a subscriber and at least one warning. All warnings go out
             // together in one event.
-            if (at != null && warningMessages != null && warningMessages.Count > 0)
+            if (_messageOpenWarning != null && warningMessages != null && warningMessages.Count > 0)
             {
                 string warnings = GeneralUtility.ConcatMultiItems(warningMessages, "* ", "\n", true);
                 string text = ThisUtils.GetResourceString("MODEL_MESSAGEMODEL_MESSAGEOPENWARNINGS",
                     new object[] { MessageName, warnings });
                 GeneralErrorEventArgs args = new GeneralErrorEventArgs(text, null);
-                at(this, args);
+                _messageOpenWarning(this, args);
             }
         }
 
         public event OrionShowingInfoErrorWarningHandler MessageSaveErrorWarningHandler
         {
-            add { au += value; }
-            remove { au -= value; }
+            add { _messageSaveErrorWarning += value; }
+            remove { _messageSaveErrorWarning -= value; }
         }
 
         /// <summary>
@@ -485,9 +485,9 @@ namespace NorleRio.Orion.Model
         /// </summary>
         public void NotifyShowMessageSaveErrorWarning(MessageBoxIcon type, string text, ref bool canceled)
         {
-            if (au != null)
+            if (_messageSaveErrorWarning != null)
             {
-                au(this, type, text, ref canceled);
+                _messageSaveErrorWarning(this, type, text, ref canceled);
             }
         }
 
@@ -497,8 +497,8 @@ namespace NorleRio.Orion.Model
 
         public string MessageName
         {
-            get { return ay; }
-            set { ay = value; }
+            get { return _messageName; }
+            set { _messageName = value; }
         }
 
         public string MessageFileFullName
@@ -513,8 +513,8 @@ namespace NorleRio.Orion.Model
 
         public PrintNodeModel PrintNode
         {
-            get { return az; }
-            set { az = value; }
+            get { return _printNode; }
+            set { _printNode = value; }
         }
 
         #endregion
