@@ -483,8 +483,8 @@ namespace NorleRio.Orion.Model
                             if (X1 + X2 == 0)
                                 X2 = 1;
                             float scale = (1.0f * X1 / (X1 + X2));
-                            float offset2 = scale * offset;
-                            loc.X += (int)Math.Round(offset2);
+                            float scaledOffset = scale * offset;
+                            loc.X += (int)Math.Round(scaledOffset);
                         }
 
                         // Point is a value type, so the adjusted copy has to be written back for
@@ -689,12 +689,12 @@ namespace NorleRio.Orion.Model
         public IList<string>  GetInuseOriginalGraphicFiles()
         {
             List<string> ltFiles = new List<string>();
-            IList<string> ltFiles2;
+            IList<string> printerFiles;
             foreach (PrinterData printerData in _printersData)
             {
-                ltFiles2 = printerData.GetGraphicElementSourceFilesList(this.MessageFileFolder);
+                printerFiles = printerData.GetGraphicElementSourceFilesList(this.MessageFileFolder);
 
-                foreach (string file in ltFiles2)
+                foreach (string file in printerFiles)
                 {
                     // Duplicates are dropped with a case-sensitive match, and first-seen order is
                     // kept.
@@ -847,8 +847,8 @@ namespace NorleRio.Orion.Model
         public IList<ElementModel> GetSquidCheckElementListInPrinthead(PrintheadData printheadData)
         {
             IList<ElementModel> ltElement = new List<ElementModel>();
-            List<ElementModel> ltElement2 = printheadData.GetElementList();
-            foreach (ElementModel element in ltElement2)
+            List<ElementModel> allElements = printheadData.GetElementList();
+            foreach (ElementModel element in allElements)
             {
                 if (element.SquidCheck)
                     ltElement.Add(element);
@@ -876,8 +876,8 @@ namespace NorleRio.Orion.Model
         public System.Collections.Generic.IList<ElementModel> GetExternalVerificationElementListInPrinthead(PrintheadData printheadData)
         {
             IList<ElementModel> ltElement = new List<ElementModel>();
-            List<ElementModel> ltElement2 = printheadData.GetElementList();
-            foreach (ElementModel element in ltElement2)
+            List<ElementModel> allElements = printheadData.GetElementList();
+            foreach (ElementModel element in allElements)
             {
                 if (element.ExternalVerification != ElementModel.ExternalVerificationEnum.None)
                     ltElement.Add(element);

@@ -102,7 +102,7 @@ namespace NorleRio.Orion.Model
         /// DOD printheads it multiplies by the dot pattern, so a type DPI of 100 x 100 with a 2 x 3
         /// pattern gives 200 x 300.
         /// </summary>
-        private void GetSubstrateBitmapDpi_0(SubstrateModel substrate, string printerId, out float dpiX, out float dpiY)
+        private void GetSubstrateBitmapDpiFromPrintheadType(SubstrateModel substrate, string printerId, out float dpiX, out float dpiY)
         {
             dpiX = Host.ScreenDpiX * 2f;
             dpiY = Host.ScreenDpiY * 2f;
@@ -692,8 +692,8 @@ namespace NorleRio.Orion.Model
             XmlDocument doc = new XmlDocument();
             doc.Load(fileName);
 
-            bool hasError = false;
-            // hasError marks that the XML was changed and must be saved.
+            bool upgraded = false;
+            // upgraded marks that the XML was changed and must be saved.
             XmlNodeList oldPrinters = doc.SelectNodes("//printers/printer[@type='Jetline7']");
             foreach (XmlNode oldPrinter in oldPrinters)
             {
@@ -702,7 +702,7 @@ namespace NorleRio.Orion.Model
                 {
                     // Orion 1.0 uses Jetline7 as printer type id which is now retired.
                     ePrinter.SetAttribute("type", "Jetline");
-                    hasError = true;
+                    upgraded = true;
                 }
             }
 
@@ -714,7 +714,7 @@ namespace NorleRio.Orion.Model
                 {
                     // Orion 1.0 uses Jetline7 as printer type id which is now retired.
                     eConfig.SetAttribute("value", "Jetline");
-                    hasError = true;
+                    upgraded = true;
                 }
             }
 
@@ -750,10 +750,10 @@ namespace NorleRio.Orion.Model
 
             // Upgrade message for Orion V2 font mapping
             if (this.UpdateFontForOrionV1(doc))
-                hasError = true;
+                upgraded = true;
 
             // The same V1-to-V2 font warning is added even when only the printer type was renamed.
-            if (hasError)
+            if (upgraded)
             {
                 doc.Save(fileName);
                 string msg = ThisUtils.GetResourceString("MODEL_MESSAGEMODEL_V1FONTTOV2", new object[0]);
@@ -826,7 +826,7 @@ namespace NorleRio.Orion.Model
                 return false;
 
             bool success = false;
-            bool up2p329 = false;
+            bool createdByOrionV1 = false;
             string lastOrionVersionWithV1 = v1Mapper.GetProperty("LastOrionVersionWithV1", "1.6.0.329");
 
             string path = "creator";
@@ -842,12 +842,12 @@ namespace NorleRio.Orion.Model
                     // Only files created by "Orion" at or below that version are upgraded.
                     if (GeneralUtility.CompareVersionString(version, lastOrionVersionWithV1) <= 0)
                     {
-                        up2p329 = true;
+                        createdByOrionV1 = true;
                     }
                 }
             }
 
-            if (up2p329)
+            if (createdByOrionV1)
             {
                 // Only native fonts are remapped. Fonts whose file name has no mapping are left
                 // unchanged.

@@ -409,23 +409,23 @@ namespace NorleRio.Orion.Model
 
 					// trick to make .NET DateTime.Parse function work
 					// "Jun  8 09:09" means "Jun 8, year 09:09"
-					StringBuilder dtjst = new StringBuilder(datetimeString);
+					StringBuilder datetimeBuilder = new StringBuilder(datetimeString);
 					// The trimmed date text must be at least 7 characters, or this indexer throws,
 					// and it is outside the try. Character 6 is the gap before the time or year,
 					// so the comma lets DateTime parse the text; FileDatetimeString keeps this
 					// comma form if parsing fails.
-					dtjst[6] = ',';
-					FileDatetimeString = dtjst.ToString();
+					datetimeBuilder[6] = ',';
+					FileDatetimeString = datetimeBuilder.ToString();
 					if (datetimeString.IndexOf(":") > 0)
 					{
 						// A time of day means the listing left out the year, so the current year
 						// is put in front of the time and seconds are added.
-						dtjst.Insert(6, ", " + DateTime.Now.Year.ToString("0000"));
-						dtjst.Append(":00");
+						datetimeBuilder.Insert(6, ", " + DateTime.Now.Year.ToString("0000"));
+						datetimeBuilder.Append(":00");
 					}
 					try
 					{
-						if (DateTime.TryParse(dtjst.ToString(), NorleRio.Orion.Utility.GeneralUtility.EnglishUSCultureInfo,
+						if (DateTime.TryParse(datetimeBuilder.ToString(), NorleRio.Orion.Utility.GeneralUtility.EnglishUSCultureInfo,
 							System.Globalization.DateTimeStyles.AdjustToUniversal, out dt))
 						{
 							// With the year assumed to be the current one, a result in the future
@@ -449,7 +449,7 @@ namespace NorleRio.Orion.Model
 					}
 					catch
 					{
-						FileDatetimeString = dtjst.ToString();
+						FileDatetimeString = datetimeBuilder.ToString();
 					}
 
 					// Size is read from just after the last space at or before column 41, through
@@ -493,21 +493,21 @@ namespace NorleRio.Orion.Model
 
 					// trick to make .NET DateTime.Parse function work
 					// "Jun  8 09:09" means "Jun 8, year 09:09"
-					StringBuilder dtjst = new StringBuilder(datetimeString);
+					StringBuilder datetimeBuilder = new StringBuilder(datetimeString);
 					// The trimmed date text must be at least 7 characters, or this indexer throws,
 					// and it is outside the try. Character 6 is the gap before the time or year,
 					// so the comma lets DateTime parse the text; FileDatetimeString keeps this
 					// comma form if parsing fails.
-					dtjst[6] = ',';
-					FileDatetimeString = dtjst.ToString();
+					datetimeBuilder[6] = ',';
+					FileDatetimeString = datetimeBuilder.ToString();
 					if (datetimeString.IndexOf(":") > 0)
 					{
-						dtjst.Insert(6, ", " + DateTime.Now.Year.ToString("0000"));
-						dtjst.Append(":00");
+						datetimeBuilder.Insert(6, ", " + DateTime.Now.Year.ToString("0000"));
+						datetimeBuilder.Append(":00");
 					}
 					try
 					{
-						if (DateTime.TryParse(dtjst.ToString(), NorleRio.Orion.Utility.GeneralUtility.EnglishUSCultureInfo,
+						if (DateTime.TryParse(datetimeBuilder.ToString(), NorleRio.Orion.Utility.GeneralUtility.EnglishUSCultureInfo,
 							System.Globalization.DateTimeStyles.AdjustToUniversal, out dt))
 						{
 							if (dt > DateTime.Now) dt = dt.AddYears(-1);
@@ -526,7 +526,7 @@ namespace NorleRio.Orion.Model
 					}
 					catch
 					{
-						FileDatetimeString = dtjst.ToString();
+						FileDatetimeString = datetimeBuilder.ToString();
 					}
 
 					// Size is read from just after the last space at or before column 47, through

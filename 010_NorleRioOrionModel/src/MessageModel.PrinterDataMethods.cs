@@ -574,9 +574,9 @@ namespace NorleRio.Orion.Model
                 nodeList = root.SelectNodes(xpath);
 
                 //could lead to duplicates if heads are out of sequence
-                foreach (XmlNode node2 in nodeList)
+                foreach (XmlNode headNode in nodeList)
                 {
-                    XmlElement e = node2 as XmlElement;
+                    XmlElement e = headNode as XmlElement;
                     int headIndex = 0;
                     // A missing or non-numeric index counts as head 0. Indexes with no matching
                     // head are skipped.
@@ -686,21 +686,21 @@ namespace NorleRio.Orion.Model
                 xs = new XmlSetting("fonts", "font", "prop", "index");
                 foreach (var e in _fontList)
                 {
-                    PropertyList props2 = e.SaveData();
-                    xs.AddItem(props2);
+                    PropertyList fontProps = e.SaveData();
+                    xs.AddItem(fontProps);
                 }
                 elementTemp = xs.SaveXmlElement(doc);
                 if (elementTemp != null) elementRoot.AppendChild(elementTemp);
 
                 // save each head
                 var headElementList = new Dictionary<PrintheadData, XmlElement>();
-                XmlElement one;
+                XmlElement headElement;
                 foreach (var headData in _printheadDataList)
                 {
                     PrintheadData pd = headData;
-                   one = pd.SaveData(doc, int.MaxValue);
-                  if (one != null) elementRoot.AppendChild(one);
-                    headElementList.Add(pd, one);                 
+                   headElement = pd.SaveData(doc, int.MaxValue);
+                  if (headElement != null) elementRoot.AppendChild(headElement);
+                    headElementList.Add(pd, headElement);                 
                 }
                 foreach (var headData in _printheadDataList)
                 {
@@ -911,7 +911,7 @@ namespace NorleRio.Orion.Model
                 // Clone is deep, so stripping props below leaves the source head's XML untouched.
                 XmlNode elements = elementsNode.Clone();
 
-                var printer1 = targetPrintheadData.PrinterData.Printer;
+                var targetPrinter = targetPrintheadData.PrinterData.Printer;
                 
                 //strip out any incompatible elements
                 List<string> removeList = new List<string>();
@@ -922,7 +922,7 @@ namespace NorleRio.Orion.Model
                 // copy.
                 if (squidCheckCountSource > 0)
                 {
-                    if (!targetPrintheadData.CopySquidCheck || !printer1.IsFeatureSupported(PrinterFeatureEnum.UserDefinedSquidIcon))
+                    if (!targetPrintheadData.CopySquidCheck || !targetPrinter.IsFeatureSupported(PrinterFeatureEnum.UserDefinedSquidIcon))
                     {
                         removeList.Add("SquidCheck");
                     }

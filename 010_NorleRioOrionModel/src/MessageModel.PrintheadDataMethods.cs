@@ -109,11 +109,11 @@ namespace NorleRio.Orion.Model
           return null;
 
         var collections = GetElementList();
-        foreach (var _model in collections)
+        foreach (var element in collections)
         {
-          if (_model.Name.Equals(elementName, System.StringComparison.InvariantCultureIgnoreCase))
+          if (element.Name.Equals(elementName, System.StringComparison.InvariantCultureIgnoreCase))
           {
-            return _model;
+            return element;
           }
         }
         return null;
@@ -123,11 +123,11 @@ namespace NorleRio.Orion.Model
       {
         List<ElementModel> retList = new List<ElementModel>();
         var collections = GetElementList();
-        foreach (var _model in collections)
+        foreach (var element in collections)
         {
-          if (_model.ElementType == type)
+          if (element.ElementType == type)
           {
-            retList.Add(_model);
+            retList.Add(element);
           }
         }
         return retList;
@@ -142,11 +142,11 @@ namespace NorleRio.Orion.Model
         if (!string.IsNullOrEmpty(elementName))
         {
           var allElements = GetElementList();
-          foreach (var _model in allElements)
+          foreach (var element in allElements)
           {
-            if (_model.Name.Equals(elementName, System.StringComparison.InvariantCultureIgnoreCase))
+            if (element.Name.Equals(elementName, System.StringComparison.InvariantCultureIgnoreCase))
             {
-              collections.Add(_model);
+              collections.Add(element);
             }
           }
         }

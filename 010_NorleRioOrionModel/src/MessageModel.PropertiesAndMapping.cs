@@ -105,10 +105,10 @@ namespace NorleRio.Orion.Model
         public static bool MessagesHaveSamePrintNodeStructure(List<MessageModel> messages)
         {
             // Match the 1st message with PrintNode first
-            MessageModel message1 = messages[0]; // message1 is guaranteed to be the Master message (upgrading PrintNode design)
+            MessageModel masterMessage = messages[0]; // masterMessage is guaranteed to be the Master message (upgrading PrintNode design)
             for (int iMessage = 1; iMessage < messages.Count; iMessage ++)
             {
-                if (!MessageMatchesPrintNodeStructure(messages[iMessage], message1.PrintNode, true))
+                if (!MessageMatchesPrintNodeStructure(messages[iMessage], masterMessage.PrintNode, true))
                     return false;
             }
             return true;
@@ -869,15 +869,15 @@ namespace NorleRio.Orion.Model
             List<PrintheadModel> printheadMap = new List<PrintheadModel> ();
 
             // First round match - Only exact match is looked for
-            int i1;
+            int destIndex;
             // Round one pairs a print-node printhead only with the same printhead as found by
             // List.Contains. A matched source is removed, so it can fill at most one slot.
-            for (i1 = 0; i1 < destPrintheads.Count; i1 ++)
+            for (destIndex = 0; destIndex < destPrintheads.Count; destIndex ++)
             {
-                if (srcPrintheads.Contains(destPrintheads[i1]))
+                if (srcPrintheads.Contains(destPrintheads[destIndex]))
                 {
-                    printheadMap.Add(destPrintheads[i1]);
-                    srcPrintheads.Remove(destPrintheads[i1]);
+                    printheadMap.Add(destPrintheads[destIndex]);
+                    srcPrintheads.Remove(destPrintheads[destIndex]);
                 }
                 else
                 {
@@ -890,19 +890,19 @@ namespace NorleRio.Orion.Model
             {
                 // Round two fills only the slots still null, using the first remaining source with
                 // the same printhead type id.
-                for (i1 = 0; i1 < destPrintheads.Count; i1 ++)
+                for (destIndex = 0; destIndex < destPrintheads.Count; destIndex ++)
                 {
-                    if (printheadMap[i1] == null)
+                    if (printheadMap[destIndex] == null)
                     {
-                        for (int i2 = 0; i2 < srcPrintheads.Count; i2 ++)
+                        for (int srcIndex = 0; srcIndex < srcPrintheads.Count; srcIndex ++)
                         {
                             if (PrintheadTypeManager.GetInstance().IsSamePrintheadTypeId(
-                                destPrintheads[i1].PrintheadTypeId, srcPrintheads[i2].PrintheadTypeId))
+                                destPrintheads[destIndex].PrintheadTypeId, srcPrintheads[srcIndex].PrintheadTypeId))
                             {
-                                printheadMap[i1] = srcPrintheads[i2];
+                                printheadMap[destIndex] = srcPrintheads[srcIndex];
                                 // The source is removed and the loop exits straight away, so the
                                 // shifted list is never walked with a stale index.
-                                srcPrintheads.Remove(srcPrintheads[i2]);
+                                srcPrintheads.Remove(srcPrintheads[srcIndex]);
                                 break;
                             }
                         }
@@ -917,20 +917,20 @@ namespace NorleRio.Orion.Model
             // 3rd round match - Only with same printer type are looked for
             if (srcPrintheads.Count > 0)
             {
-                for (i1 = 0; i1 < destPrintheads.Count; i1 ++)
+                for (destIndex = 0; destIndex < destPrintheads.Count; destIndex ++)
                 {
-                    if (printheadMap[i1] == null)
+                    if (printheadMap[destIndex] == null)
                     {
-                        for (int i2 = 0; i2 < srcPrintheads.Count; i2 ++)
+                        for (int srcIndex = 0; srcIndex < srcPrintheads.Count; srcIndex ++)
                         {
                             // Round three uses PrinterModel.PrinterTypeMatch with the flag true;
                             // round four below repeats it with false as the looser match. Sources
                             // still left after round four are not in the returned list.
-                            if (PrinterModel.PrinterTypeMatch(destPrintheads[i1].Printer, srcPrintheads[i2].Printer,
+                            if (PrinterModel.PrinterTypeMatch(destPrintheads[destIndex].Printer, srcPrintheads[srcIndex].Printer,
                                 true, 0))
                             {
-                                printheadMap[i1] = srcPrintheads[i2];
-                                srcPrintheads.Remove(srcPrintheads[i2]);
+                                printheadMap[destIndex] = srcPrintheads[srcIndex];
+                                srcPrintheads.Remove(srcPrintheads[srcIndex]);
                                 break;
                             }
                         }
@@ -941,17 +941,17 @@ namespace NorleRio.Orion.Model
             // 4th round match - Looser printer type match
             if (srcPrintheads.Count > 0)
             {
-                for (i1 = 0; i1 < destPrintheads.Count; i1 ++)
+                for (destIndex = 0; destIndex < destPrintheads.Count; destIndex ++)
                 {
-                    if (printheadMap[i1] == null)
+                    if (printheadMap[destIndex] == null)
                     {
-                        for (int i2 = 0; i2 < srcPrintheads.Count; i2 ++)
+                        for (int srcIndex = 0; srcIndex < srcPrintheads.Count; srcIndex ++)
                         {
-                            if (PrinterModel.PrinterTypeMatch(destPrintheads[i1].Printer, srcPrintheads[i2].Printer,
+                            if (PrinterModel.PrinterTypeMatch(destPrintheads[destIndex].Printer, srcPrintheads[srcIndex].Printer,
                                 false, 0))
                             {
-                                printheadMap[i1] = srcPrintheads[i2];
-                                srcPrintheads.Remove(srcPrintheads[i2]);
+                                printheadMap[destIndex] = srcPrintheads[srcIndex];
+                                srcPrintheads.Remove(srcPrintheads[srcIndex]);
                                 break;
                             }
                         }

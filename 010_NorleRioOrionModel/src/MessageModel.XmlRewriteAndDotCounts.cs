@@ -438,7 +438,7 @@ namespace NorleRio.Orion.Model
             long bmpDots;
             int multipleHits;
             bool isCpMax150DpiSkipEven = Host.Settings.CPMax150DpiSkipEven;
-            int substrateIndex, rowIndex, jetColumnIndex;
+            int printheadIndex, rowIndex, jetColumnIndex;
             int fillPixelsInMaxRow;
             Rectangle bmpRectangle;
             Bitmap printheadBmp;
@@ -453,9 +453,9 @@ namespace NorleRio.Orion.Model
 
             foreach (SubstrateModel substrate in this.Substrates)
             {
-                for (substrateIndex = 0; substrateIndex < substrate.Printheads.Count; substrateIndex++)
+                for (printheadIndex = 0; printheadIndex < substrate.Printheads.Count; printheadIndex++)
                 {
-                    printhead = substrate.Printheads[substrateIndex];
+                    printhead = substrate.Printheads[printheadIndex];
                     printheadType = printhead.GetPrintheadType();
                     printerType = printhead.Printer.PrinterType;
                     // Skipped heads are left out of the list entirely, so they take no part in
@@ -569,10 +569,10 @@ namespace NorleRio.Orion.Model
             PrintheadData printheadData, existingPrintheadData;
 
             // assign bmp data to copy of heads first
-            for (substrateIndex = 0; substrateIndex < allPrintheadBmpDotsDataList.Count; substrateIndex++)
+            for (printheadIndex = 0; printheadIndex < allPrintheadBmpDotsDataList.Count; printheadIndex++)
             {
-                printhead = allPrintheadBmpDotsDataList[substrateIndex].Printhead;
-                printheadData = GetPrintheadData(allPrintheadBmpDotsDataList[substrateIndex].Printhead);
+                printhead = allPrintheadBmpDotsDataList[printheadIndex].Printhead;
+                printheadData = GetPrintheadData(allPrintheadBmpDotsDataList[printheadIndex].Printhead);
                 if (printheadData.IsCopyOfHead)
                 {
                     existingPrintheadData = GetCopyOfHeadSourcePrintheadData(printhead);
@@ -581,7 +581,7 @@ namespace NorleRio.Orion.Model
                         existingPrintheadBmpDotData = PrintheadBmpDotData.GetDataByPrinthead(allPrintheadBmpDotsDataList, existingPrintheadData.Printhead);
                         if (existingPrintheadBmpDotData != null)
                         {
-                            allPrintheadBmpDotsDataList[substrateIndex].CopyDataFrom(existingPrintheadBmpDotData, false);
+                            allPrintheadBmpDotsDataList[printheadIndex].CopyDataFrom(existingPrintheadBmpDotData, false);
                         }
                     }
                 }
@@ -598,7 +598,7 @@ namespace NorleRio.Orion.Model
             // printer-then-head order built above.
             for (rowIndex = 0; rowIndex < allPrintheadBmpDotsDataList.Count; rowIndex = existingPrintheadListIndex, rowIndex++)
             {
-                substrateIndex = rowIndex;
+                printheadIndex = rowIndex;
                 existingPrintheadListIndex = rowIndex;
                 if (allPrintheadBmpDotsDataList[rowIndex].Printhead.Printer.Configuration.InkCombineBags)
                 {
@@ -608,7 +608,7 @@ namespace NorleRio.Orion.Model
                     }
                 }
                 minSubstrateWidth = double.MaxValue;
-                for (existingPrintheadIndex = substrateIndex; existingPrintheadIndex <= existingPrintheadListIndex; existingPrintheadIndex++)
+                for (existingPrintheadIndex = printheadIndex; existingPrintheadIndex <= existingPrintheadListIndex; existingPrintheadIndex++)
                 {
                     if (GetSubstrate(allPrintheadBmpDotsDataList[existingPrintheadIndex].Printhead).Width < minSubstrateWidth)
                     {
@@ -622,7 +622,7 @@ namespace NorleRio.Orion.Model
                 for (jetColumnIndex = 0; jetColumnIndex < allPrintheadBmpDotsDataList[rowIndex].BmpDotCounts.Length; jetColumnIndex++)
                 {
                     bmpDots = 0;
-                    for (combinedPrintheadIndex = substrateIndex; combinedPrintheadIndex <= existingPrintheadListIndex; combinedPrintheadIndex++)
+                    for (combinedPrintheadIndex = printheadIndex; combinedPrintheadIndex <= existingPrintheadListIndex; combinedPrintheadIndex++)
                     {
                         // Each head's dots are multiplied by its XHits here, because the counts
                         // stored above are raw pixel counts.
@@ -644,7 +644,7 @@ namespace NorleRio.Orion.Model
                         runningX500MLSpeeds[jetColumnIndex] = 0;
                     }
                 }
-                for (existingPrintheadIndex = substrateIndex; existingPrintheadIndex <= existingPrintheadListIndex; existingPrintheadIndex++)
+                for (existingPrintheadIndex = printheadIndex; existingPrintheadIndex <= existingPrintheadListIndex; existingPrintheadIndex++)
                 {
                     // finally assign the converted speeds back
                     allPrintheadBmpDotsDataList[existingPrintheadIndex].MaxSpeed = runningX500MLSpeeds;
@@ -710,7 +710,7 @@ namespace NorleRio.Orion.Model
 
             int fillPixels, multipleHits;
             bool isCpMax150DpiSkipEven = Host.Settings.CPMax150DpiSkipEven;
-            int substrateIndex;
+            int printheadIndex;
             PrintheadModel printhead;
             PrintheadTypeModel printheadType;
             Rectangle bmpRectangle;
@@ -723,9 +723,9 @@ namespace NorleRio.Orion.Model
 
             foreach (SubstrateModel substrate in Substrates)
             {
-                for (substrateIndex = 0; substrateIndex < substrate.Printheads.Count; substrateIndex++)
+                for (printheadIndex = 0; printheadIndex < substrate.Printheads.Count; printheadIndex++)
                 {
-                    printhead = substrate.Printheads[substrateIndex];
+                    printhead = substrate.Printheads[printheadIndex];
                     printheadType = printhead.GetPrintheadType();
                     // Unlike the speed alert, this does not require MaxSpeedAlert.
                     if (!printheadType.InkDropsPerMLAvailable) continue;
@@ -796,22 +796,22 @@ namespace NorleRio.Orion.Model
             int existingPrintheadListIndex;
 
             // assign bmp data to copy of heads first
-            for (substrateIndex = 0; substrateIndex < printheads.Count; substrateIndex++)
+            for (printheadIndex = 0; printheadIndex < printheads.Count; printheadIndex++)
             {
-                printheadData = GetPrintheadData(printheads[substrateIndex]);
+                printheadData = GetPrintheadData(printheads[printheadIndex]);
                 if (printheadData.IsCopyOfHead)
                 {
-                    existingPrintheadData = GetCopyOfHeadSourcePrintheadData(printheads[substrateIndex]);
+                    existingPrintheadData = GetCopyOfHeadSourcePrintheadData(printheads[printheadIndex]);
                     if (existingPrintheadData != null)
                     {
                         existingPrintheadListIndex = printheads.IndexOf(existingPrintheadData.Printhead);
                         if (existingPrintheadListIndex >= 0)
                         {
                             // The copy head gets the same array instance as its source.
-                            bmpDotCounts[substrateIndex] = bmpDotCounts[existingPrintheadListIndex];
+                            bmpDotCounts[printheadIndex] = bmpDotCounts[existingPrintheadListIndex];
                             if (bmpDotMaxRowCounts != null)
                             {
-                                bmpDotMaxRowCounts[substrateIndex] = bmpDotMaxRowCounts[existingPrintheadListIndex];
+                                bmpDotMaxRowCounts[printheadIndex] = bmpDotMaxRowCounts[existingPrintheadListIndex];
                             }
                         }
                     }
@@ -824,9 +824,9 @@ namespace NorleRio.Orion.Model
             {
                 // only count the 1st DPI for now
                 bmpDots = 0;
-                for (substrateIndex = 0; substrateIndex < printheads.Count; substrateIndex++)
+                for (printheadIndex = 0; printheadIndex < printheads.Count; printheadIndex++)
                 {
-                    bmpDots += bmpDotCounts[substrateIndex][0];
+                    bmpDots += bmpDotCounts[printheadIndex][0];
                 }
             }
             return bmpDots;
