@@ -279,21 +279,19 @@ namespace NorleRio.Orion.Model
                 // String of each data
                 foreach (PrintheadData printheadData in printheadDataList)
                 {
-                    PrintheadData printheadData0 = printheadData;
-
-                    if (printheadData0.PrintEnable)
+                    if (printheadData.PrintEnable)
                     {
                         // An empty printerId draws every enabled printhead. Otherwise only the
                         // printheads of the matching printer are drawn.
-                        if (string.IsNullOrEmpty(printerId) || printerId.Equals(printheadData0.PrinterData.PrinterId, StringComparison.OrdinalIgnoreCase))
+                        if (string.IsNullOrEmpty(printerId) || printerId.Equals(printheadData.PrinterData.PrinterId, StringComparison.OrdinalIgnoreCase))
                         {
-                            PrintheadData refPrinthead = printheadData0;
+                            PrintheadData refPrinthead = printheadData;
                             // A copy head draws the content of the head it copies, at its own
                             // position. If that head is not found, it draws itself.
-                            if (printheadData0.CopyOfHead > 0)
+                            if (printheadData.CopyOfHead > 0)
                             {
-                                refPrinthead = printheadData0.PrinterData.GetPrintheadData(printheadData0.CopyOfHead);
-                                if (refPrinthead == null) refPrinthead = printheadData0;
+                                refPrinthead = printheadData.PrinterData.GetPrintheadData(printheadData.CopyOfHead);
+                                if (refPrinthead == null) refPrinthead = printheadData;
                             }
 
 							Rectangle containingRect;
@@ -306,10 +304,10 @@ namespace NorleRio.Orion.Model
                                     // white background is removed first.
                                     img.MakeTransparent(Color.White);   // Background color
 
-                                    containingRect.X *= printheadData0.DotScale;
-                                    containingRect.Y *= printheadData0.DotScale;
-                                    containingRect.Width *= printheadData0.DotScale;
-                                    containingRect.Height *= printheadData0.DotScale;
+                                    containingRect.X *= printheadData.DotScale;
+                                    containingRect.Y *= printheadData.DotScale;
+                                    containingRect.Width *= printheadData.DotScale;
+                                    containingRect.Height *= printheadData.DotScale;
 
                                     Rectangle destRect = rect;
                                     // destRect starts from rect, whose X is 0, so X is the
@@ -319,8 +317,8 @@ namespace NorleRio.Orion.Model
                                     // ElementOffsetY is in screen pixels and is rescaled to bitmap
                                     // DPI. With an offset of 96, a 96 DPI screen, dpiY 192 and
                                     // zoom 0.64, Y = round(192 * 0.64) = 123.
-                                    destRect.Y = (int)Math.Round(((printheadData0.ElementOffsetY / Host.ScreenDpiY * dpiY + substratePrintOffset) * zoomFactor));
-                                    destRect.Height = (int)Math.Round((printheadData0.ElementOffsetY2 - printheadData0.ElementOffsetY) * dpiY / Host.ScreenDpiY * zoomFactor);
+                                    destRect.Y = (int)Math.Round(((printheadData.ElementOffsetY / Host.ScreenDpiY * dpiY + substratePrintOffset) * zoomFactor));
+                                    destRect.Height = (int)Math.Round((printheadData.ElementOffsetY2 - printheadData.ElementOffsetY) * dpiY / Host.ScreenDpiY * zoomFactor);
 
                                     graphics.DrawImage(img, destRect);
                                 }
@@ -343,19 +341,17 @@ namespace NorleRio.Orion.Model
                 // is.
                 foreach (PrintheadData printheadData in printheadDataList)
                 {
-                    PrintheadData printheadData0 = printheadData;
-
                     // A head's top line is skipped when it coincides with the previous head's
                     // bottom line, so shared boundaries are drawn once.
-                    if (lastData == null || lastData.ElementOffsetY2 != printheadData0.ElementOffsetY)
+                    if (lastData == null || lastData.ElementOffsetY2 != printheadData.ElementOffsetY)
                     {
-                        int y = (int)Math.Round(((printheadData0.ElementOffsetY * dpiY / Host.ScreenDpiY + substratePrintOffset) * zoomFactor));
+                        int y = (int)Math.Round(((printheadData.ElementOffsetY * dpiY / Host.ScreenDpiY + substratePrintOffset) * zoomFactor));
                         graphics.DrawLine(Pens.Red, 0, y, bitmap.Width, y);
                     }
 
-                    int y2 = (int)Math.Round(((printheadData0.ElementOffsetY2 * dpiY / Host.ScreenDpiY + substratePrintOffset) * zoomFactor));
+                    int y2 = (int)Math.Round(((printheadData.ElementOffsetY2 * dpiY / Host.ScreenDpiY + substratePrintOffset) * zoomFactor));
                     graphics.DrawLine(Pens.Red, 0, y2, bitmap.Width, y2);
-                    lastData = printheadData0;
+                    lastData = printheadData;
                 }
             }
             catch (Exception err)

@@ -285,9 +285,8 @@ namespace NorleRio.Orion.Model
                 string getString= string.Empty;
                 List<ElementModel> list = GetElementListWithDBField();
 
-                foreach (var one in list)
+                foreach (ElementModel e in list)
                 {
-                    ElementModel e = one;
                     if (e.ApplyDBFieldData(dbFieldData, graphicFolder, printDefaultForEmtpy, dbFieldDataInUse))
                     {
                         deleteList.Add(e);
@@ -307,9 +306,8 @@ namespace NorleRio.Orion.Model
 
                     // The list is a separate snapshot, so deleting elements from their head does
                     // not disturb this loop.
-                    foreach (var one in list)
+                    foreach (ElementModel e in list)
                     {
-                        ElementModel e = one;
                         e.ApplyDBFieldData_DoNotPrintCondition(editHelper, dbFieldData, dbFieldDataInUse, out getString, out notPring);
                         if (notPring)
                         {
@@ -317,21 +315,20 @@ namespace NorleRio.Orion.Model
                             string embeddedIdString = e.GetEmbeddedElementIdString();
                             // The id is stripped from the other elements before DeleteElement,
                             // while e.PrintheadData still leads to the head.
-                            foreach(var elementLeft in e.PrintheadData.GetElementList())
+                            foreach(ElementModel otherElement in e.PrintheadData.GetElementList())
                             {
-                                ElementModel e2 = elementLeft;
                                 // The object cast forces a reference comparison, so no == overload
                                 // on ElementModel is used.
-                                if ((object)e2 == (object)e) continue;
-                                string data = e2.Data;
+                                if ((object)otherElement == (object)e) continue;
+                                string data = otherElement.Data;
                                 if (data.Contains(embeddedIdString))
                                 {
                                     // Every occurrence of the id is removed.
                                     data = data.Replace(embeddedIdString, string.Empty);
-                                    e2.Data = data;
-                                    if (!deleteList.Contains(e2))
+                                    otherElement.Data = data;
+                                    if (!deleteList.Contains(otherElement))
                                     {
-                                        deleteList.Add(e2);
+                                        deleteList.Add(otherElement);
                                     }
                                 }
                             }
@@ -343,12 +340,11 @@ namespace NorleRio.Orion.Model
                     }
                 }
 
-                foreach (var bcElement in deleteList)
+                foreach (ElementModel element in deleteList)
                 {
-                    ElementModel e2 = bcElement;
                     // The bitmap is built only for the side effects of the call and is disposed at
                     // once.
-                    using (Bitmap bmp = e2.GetBitmapForPrinter(false))
+                    using (Bitmap bmp = element.GetBitmapForPrinter(false))
                     {
                     }
                 }
@@ -697,20 +693,18 @@ namespace NorleRio.Orion.Model
                 XmlElement headElement;
                 foreach (var headData in _printheadDataList)
                 {
-                    PrintheadData pd = headData;
-                   headElement = pd.SaveData(doc, int.MaxValue);
+                   headElement = headData.SaveData(doc, int.MaxValue);
                   if (headElement != null) elementRoot.AppendChild(headElement);
-                    headElementList.Add(pd, headElement);                 
+                    headElementList.Add(headData, headElement);                 
                 }
                 foreach (var headData in _printheadDataList)
                 {
-                    PrintheadData pd = headData;
-                    if (pd.CopyOfHead != 0)
+                    if (headData.CopyOfHead != 0)
                     {
-                        PrintheadData copyPD = GetPrintheadData(pd.CopyOfHead);
+                        PrintheadData copyPD = GetPrintheadData(headData.CopyOfHead);
                         if (copyPD != null)
                         {
-                            CopyPrintheadFromHead(pd,headElementList[pd], copyPD, headElementList[copyPD]);
+                            CopyPrintheadFromHead(headData,headElementList[headData], copyPD, headElementList[copyPD]);
                         }
                     }
                 }

@@ -609,14 +609,14 @@ namespace NorleRio.Orion.Model
             xAxisScale = yAxisScale = (float)this.Printhead.Jets / (float)srcJets;
             break;
           case MessageAutoScaleModeEnum.AutoScaleSameHeight:
-            xAxisScale = yAxisScale = (float)this.DpiY / (float)srcDpiY;
+            xAxisScale = yAxisScale = this.DpiY / srcDpiY;
             break;
           case MessageAutoScaleModeEnum.AutoScaleSameWidth:
-            xAxisScale = yAxisScale = (float)this.DpiX / (float)srcDpiX;
+            xAxisScale = yAxisScale = this.DpiX / srcDpiX;
             break;
           case MessageAutoScaleModeEnum.AutoScaleSameWidthHeight:
-            xAxisScale = (float)this.DpiX / (float)srcDpiX;
-            yAxisScale = (float)this.DpiY / (float)srcDpiY;
+            xAxisScale = this.DpiX / srcDpiX;
+            yAxisScale = this.DpiY / srcDpiY;
             break;
           case MessageAutoScaleModeEnum.AutoScaleOff:
             break;
@@ -726,14 +726,14 @@ namespace NorleRio.Orion.Model
             xAxisScale = yAxisScale = (float)this.Printhead.Jets / printheadData.Printhead.Jets;
             break;
           case MessageAutoScaleModeEnum.AutoScaleSameHeight:
-            xAxisScale = yAxisScale = (float)this.DpiY / printheadData.DpiY;
+            xAxisScale = yAxisScale = this.DpiY / printheadData.DpiY;
             break;
           case MessageAutoScaleModeEnum.AutoScaleSameWidth:
-            xAxisScale = yAxisScale = (float)this.DpiX / printheadData.DpiX;
+            xAxisScale = yAxisScale = this.DpiX / printheadData.DpiX;
             break;
           case MessageAutoScaleModeEnum.AutoScaleSameWidthHeight:
-            xAxisScale = (float)this.DpiX / printheadData.DpiX;
-            yAxisScale = (float)this.DpiY / printheadData.DpiY;
+            xAxisScale = this.DpiX / printheadData.DpiX;
+            yAxisScale = this.DpiY / printheadData.DpiY;
             break;
           case MessageAutoScaleModeEnum.AutoScaleOff:
             break;

@@ -425,10 +425,10 @@ namespace NorleRio.Orion.Model
                     // skipped without error.
                     expression = string.Format("head[@index='{0}']/elements/{1}[@index='{2}']",
                         userData.GetProperty("_head_"), userData.GetProperty("_element_"), userData.GetProperty("_index_"));
-                    XmlElement elmt = (XmlElement)printerElmt.SelectSingleNode(expression) as XmlElement;
+                    XmlElement elmt = (XmlElement)printerElmt.SelectSingleNode(expression);
                     if (elmt != null)
                     {
-                        XmlElement prop = (XmlElement)elmt.SelectSingleNode("prop[@name='Data']") as XmlElement;
+                        XmlElement prop = (XmlElement)elmt.SelectSingleNode("prop[@name='Data']");
                         prop.SetAttribute("value", userData.GetProperty("Data"));
                     }
                 }
@@ -799,23 +799,23 @@ namespace NorleRio.Orion.Model
             List<SubstrateModel> substratesCopy = new List<SubstrateModel> ();
             substratesCopy.AddRange(Substrates);
             SubstrateModel srcSubstrate = null;
-            SubstrateModel msgSubstrate;
+            SubstrateModel printNodeSubstrate;
             // Reorders the message substrates so that, for each print-node substrate in turn, a
             // message substrate with the same printhead count and the same first-printhead type
             // comes next. A taken entry is set to null in the copy, so each message substrate is
             // used at most once.
             for (int i = 0; i < printNode.Substrates.Count; i ++)
             {
-                msgSubstrate = printNode.Substrates[i];
+                printNodeSubstrate = printNode.Substrates[i];
                 srcSubstrate = null;
                 for (int j = 0; j < substratesCopy.Count; j ++)
                 {
                     if (substratesCopy[j] == null)
                         continue;
                     // Match check
-                    if (msgSubstrate.Printheads.Count == substratesCopy[j].Printheads.Count &&
-                        msgSubstrate.Printheads.Count > 0 &&
-                        typeMgr.IsSamePrintheadTypeId(msgSubstrate.Printheads[0].PrintheadTypeId,
+                    if (printNodeSubstrate.Printheads.Count == substratesCopy[j].Printheads.Count &&
+                        printNodeSubstrate.Printheads.Count > 0 &&
+                        typeMgr.IsSamePrintheadTypeId(printNodeSubstrate.Printheads[0].PrintheadTypeId,
                         substratesCopy[j].Printheads[0].PrintheadTypeId))
                     {
                         srcSubstrate = substratesCopy[j];
@@ -833,7 +833,7 @@ namespace NorleRio.Orion.Model
                         if (substratesCopy[j] == null)
                             continue;
                         // Match check
-                        if (msgSubstrate.Printheads.Count == substratesCopy[j].Printheads.Count)
+                        if (printNodeSubstrate.Printheads.Count == substratesCopy[j].Printheads.Count)
                         {
                             srcSubstrate = substratesCopy[j];
                             substratesCopy[j] = null;
@@ -856,15 +856,13 @@ namespace NorleRio.Orion.Model
             List<PrintheadModel> srcPrintheads = new List<PrintheadModel> ();
             foreach (SubstrateModel substrate in orderedSubstrates)
             {
-                msgSubstrate = substrate;
-                srcPrintheads.AddRange(msgSubstrate.Printheads);
+                srcPrintheads.AddRange(substrate.Printheads);
             }
 
             List<PrintheadModel> destPrintheads = new List<PrintheadModel> ();
             foreach (SubstrateModel substrate in printNode.Substrates)
             {
-                msgSubstrate = substrate;
-                destPrintheads.AddRange(msgSubstrate.Printheads);
+                destPrintheads.AddRange(substrate.Printheads);
             }
             List<PrintheadModel> printheadMap = new List<PrintheadModel> ();
 

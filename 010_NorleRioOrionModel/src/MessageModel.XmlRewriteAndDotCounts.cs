@@ -27,7 +27,6 @@ namespace NorleRio.Orion.Model
             XmlElement headXmlElement, propXmlElement, elementXmlElement, propGraphicXmlElement;
             XmlNodeList nodeList;
             StringBuilder staticElementsTextBuilder = new StringBuilder();
-            XmlNode node;
             string attributeValueString, elementGraphicFileRelatedFolderName;
             XmlElement nodeElement;
 
@@ -103,8 +102,7 @@ namespace NorleRio.Orion.Model
                                 nodeList = headXmlElement.SelectNodes(xpath);
                                 foreach (object rawNode in nodeList)
                                 {
-                                    node = rawNode as XmlNode;
-                                    nodeElement = node as XmlElement;
+                                    nodeElement = rawNode as XmlElement;
                                     if (nodeElement != null)
                                     {
                                         attributeValueString = GeneralUtility.ReplaceStringIgnoreCase(nodeElement.GetAttribute("value"), oldElementIdString, newElementIdString);
@@ -122,8 +120,7 @@ namespace NorleRio.Orion.Model
                                     foreach (object rawNode in nodeList)
                                     {
                                         // set trigger indexes
-                                        node = rawNode as XmlNode;
-                                        nodeElement = node as XmlElement;
+                                        nodeElement = rawNode as XmlElement;
                                         if (nodeElement != null)
                                         {
                                             nodeElement.SetAttribute("value", newElementId);
@@ -321,9 +318,8 @@ namespace NorleRio.Orion.Model
             // changes.
             if (newPrinter.PrinterTypeId != oldPrinter.PrinterTypeId || newPrinter.Heads != oldPrinter.Heads)
             {
-                foreach (object rawNode in nodes)
+                foreach (XmlNode node in nodes)
                 {
-                    XmlNode node = (XmlNode)rawNode;
                     element = node as XmlElement;
                     if (element.GetAttribute("name").Equals("Printer Type", StringComparison.OrdinalIgnoreCase)) element.SetAttribute("value", newPrinter.PrinterTypeId);
                     if (element.GetAttribute("name").Equals("Total Heads", StringComparison.OrdinalIgnoreCase)) element.SetAttribute("value", newPrinter.Heads.ToString());
@@ -335,9 +331,8 @@ namespace NorleRio.Orion.Model
             // update head jets and printhead type
             xpath = "./head";
             nodes = printerDataElement.SelectNodes(xpath);
-            foreach (object rawNode in nodes)
+            foreach (XmlNode node in nodes)
             {
-                XmlNode node = (XmlNode)rawNode;
                 headElement = node as XmlElement;
                 index = int.Parse(headElement.GetAttribute("index")) - 1;
                 if (index < newPrinter.Printheads.Count) headElement.SetAttribute("jets", newPrinter.Printheads[index].Jets.ToString());
@@ -395,9 +390,8 @@ namespace NorleRio.Orion.Model
             newGraphicFileName = ElementModel.GetElementOriginalGraphicFileRelatedFolderName(newPrinter.Id);
             xpath = "./head/elements/*/prop[@name='Source Graphic']";
             nodes = printerDataElement.SelectNodes(xpath);
-            foreach (object rawNode in nodes)
+            foreach (XmlNode node in nodes)
             {
-                XmlNode node = (XmlNode)rawNode;
                 element = node as XmlElement;
                 attributeValue = element.GetAttribute("value");
                 if (attributeValue.StartsWith(oldGraphicFileName, StringComparison.OrdinalIgnoreCase))
@@ -411,9 +405,8 @@ namespace NorleRio.Orion.Model
             newGraphicFileName = ElementModel.GetElementGraphicFileRelatedFolderName(newPrinter.Id);
             xpath = "./head/elements/*/prop[@name='Graphic']";
             nodes = printerDataElement.SelectNodes(xpath);
-            foreach (object rawNode in nodes)
+            foreach (XmlNode node in nodes)
             {
-                XmlNode node = (XmlNode)rawNode;
                 element = node as XmlElement;
                 attributeValue = element.GetAttribute("value");
                 if (attributeValue.StartsWith(oldGraphicFileName, StringComparison.OrdinalIgnoreCase))
@@ -660,15 +653,14 @@ namespace NorleRio.Orion.Model
             // estimates, meaning no dots, never lower it.
             foreach (PrintheadBmpDotData printheadDotCount in allPrintheadBmpDotsDataList)
             {
-                printheadBmpDotCount = printheadDotCount;
-                printer = printheadBmpDotCount.Printhead.Printer;
+                printer = printheadDotCount.Printhead.Printer;
                 if (!maxSpeedAlertLowestPrintheadMaxSpeedList.ContainsKey(printer))
                 {
-                    reportedMaxSpeed = printheadBmpDotCount.Printhead.GetPrintheadType().MaxSpeed;
+                    reportedMaxSpeed = printheadDotCount.Printhead.GetPrintheadType().MaxSpeed;
                     maxSpeedAlertLowestPrintheadMaxSpeedList.Add(printer, reportedMaxSpeed);
                 }
 
-                probablyMaxSpeed = printheadBmpDotCount.MaxSpeed[printheadBmpDotCount.DpiXIndex];
+                probablyMaxSpeed = printheadDotCount.MaxSpeed[printheadDotCount.DpiXIndex];
                 if (probablyMaxSpeed > 0f && probablyMaxSpeed < maxSpeedAlertLowestPrintheadMaxSpeedList[printer])
                 {
                     maxSpeedAlertLowestPrintheadMaxSpeedList[printer] = probablyMaxSpeed;
@@ -960,13 +952,12 @@ namespace NorleRio.Orion.Model
                                 xpath = "elements/*[prop[@name='Type' and @value='UserData']]";
                                 elementNodes = headElement.SelectNodes(xpath);
 
-                                foreach (object rawNode in elementNodes)
+                                foreach (XmlNode node in elementNodes)
                                 {
-                                    XmlNode node = (XmlNode)rawNode;
                                     XmlElement nodeElement = node as XmlElement;
 
                                     PropertyList userData = new PropertyList();
-                                    userData.LoadXmlNode((XmlNode)nodeElement, false);
+                                    userData.LoadXmlNode(nodeElement, false);
                                     userData.SetProperty("_head_", headIndex);
                                     userData.SetProperty("_element_", nodeElement.LocalName);
                                     userData.SetProperty("_index_", nodeElement.GetAttribute("index"));
@@ -993,9 +984,8 @@ namespace NorleRio.Orion.Model
                                 xpath = "elements/*[prop[@name='Name' and @value!='']]";
                                 elementNameNodes = headElement.SelectNodes(xpath);
 
-                                foreach (object rawNode in elementNameNodes)
+                                foreach (XmlNode node in elementNameNodes)
                                 {
-                                    XmlNode node = (XmlNode)rawNode;
                                     XmlElement nodeElement = node as XmlElement;
 
                                     PropertyList userData = new PropertyList();
@@ -1011,7 +1001,7 @@ namespace NorleRio.Orion.Model
                         if (printerConfiguration != null)
                         {
                             XmlElement printerConfigurationXML = printerElement.SelectSingleNode("configuration") as XmlElement;
-                            printerConfiguration.LoadXmlNode((XmlNode)printerConfigurationXML, false);
+                            printerConfiguration.LoadXmlNode(printerConfigurationXML, false);
                         }
 
                         if (printheadConfiguration != null)
