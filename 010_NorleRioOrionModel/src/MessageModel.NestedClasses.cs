@@ -60,17 +60,17 @@ namespace NorleRio.Orion.Model
 			public static string PROP_STATIC_ELEMENTS = "Static Elements";
 			public static string PROP_SUBSTRATE_JET_WIDTH = "Substrate Jet Width";
 			public static string PROP_SUBSTRATE_JET_HEIGHT = "Substrate Jet Height";
-			public static string PROP_ELEMENT_LEFT_MARGIN = "Element Left Margin"; // cq014973
-			public static string PROP_ELEMENT_RIGHT_MARGIN = "Element Right Margin"; // cq014973
-			public static string PROP_ELEMENT_TOP_MARGIN = "Element Top Margin"; // cq014973
-			public static string PROP_ELEMENT_BOTTOM_MARGIN = "Element Bottom Margin"; // cq014973
+			public static string PROP_ELEMENT_LEFT_MARGIN = "Element Left Margin";
+			public static string PROP_ELEMENT_RIGHT_MARGIN = "Element Right Margin";
+			public static string PROP_ELEMENT_TOP_MARGIN = "Element Top Margin";
+			public static string PROP_ELEMENT_BOTTOM_MARGIN = "Element Bottom Margin";
 			public static string PROP_PRINTHEAD_OFFSET_JETS = "Printhead Offset Jets";
 
 			public static string STATIC_ELEMENTS_BMP_FILENAE = "StaticElements";
 			public static string STATIC_ELEMENTS_EXT_BMP_FILENAE = "StaticElementsExt";
-			public static string PROP_COPY_OF_HEAD = "Copy Of Head"; // cq015115
-			public static string PROP_COPY_OFFSET = "Copy Offset"; // cq015115
-			public static string PROP_COPY_SQUIDCHECK = "Copy SquidCheck"; // cq015115
+			public static string PROP_COPY_OF_HEAD = "Copy Of Head";
+			public static string PROP_COPY_OFFSET = "Copy Offset";
+			public static string PROP_COPY_SQUIDCHECK = "Copy SquidCheck";
 			public static string PROP_VERTICALSPACE = "Vertical Space";
 
 			#endregion Constants
@@ -850,7 +850,6 @@ namespace NorleRio.Orion.Model
 						// empty, the result is "7x5" with no letter.
 						string typ = displayValue.Substring(displayValue.Length - 1, 1);
 						displayValue = displayValue.Substring(0, displayValue.Length - 1);
-						// cq32766
 						if (displayValue == "12x12") displayValue = "12x10";
 						else if (displayValue == "16x16") displayValue = "16x12";
 						else if (displayValue == "24x24") displayValue = "24x18";
