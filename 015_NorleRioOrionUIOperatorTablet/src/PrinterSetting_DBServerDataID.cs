@@ -164,12 +164,12 @@ namespace NorleRio.Orion.UIOperatorTablet
         public PrinterSetting_DBServerDataID(string dataIDtoPull)
             : this()
         {
-            //Message that went wrong (If any) is in _dataID, so Data ID supplied will be in the auto pass param 'dataIDtoPull'. Dec2012x
+            //Message that went wrong (If any) is in _dataID, so Data ID supplied will be in the auto pass param 'dataIDtoPull'.
             this._autoApply = true;
             this._dataID = dataIDtoPull;
         }
 
-        //Dec2012x: Designed to pass currentMessageName (UI field will be initialized without Remote Message prime)
+        //Designed to pass currentMessageName (UI field will be initialized without Remote Message prime)
         public PrinterSetting_DBServerDataID(string serverName, string serverIP, int tcpPort, string currentMessageName)
             : this()
         {
@@ -220,7 +220,7 @@ namespace NorleRio.Orion.UIOperatorTablet
             worker.RunWorkerAsync();
 
             //use global variable (_requestDone) instead of local variable since local variable is not BindingFlags.Public | BindingFlags.NonPublic
-            //Then I need pass the event to worker ... I don't want. Dec2012x
+            //Then I need pass the event to worker ... I don't want.
 
             ParentForm.Enabled = false;
             while (!_requestDoneSignal.WaitOne(100)) Application.DoEvents();
@@ -295,7 +295,7 @@ namespace NorleRio.Orion.UIOperatorTablet
             // and the list stays empty.
             List<PrinterJob> jobs = new List<PrinterJob>();
 
-            //Dec2012x, no following jobs issued if pass from printer installation wizard (these are first time saves anyway
+            //No following jobs issued if pass from printer installation wizard (these are first time saves anyway
             if (!string.IsNullOrEmpty(this._serverIP)) return jobs;
 
             if (!this._autoApply)
@@ -427,7 +427,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                     if (!_remoteServerModeOn) 
                     {
                         infoLabel.ForeColor = System.Drawing.Color.Red;
-                        //Don't block it by showing modal warning message, otherwise we can't read this._multicastIPAddress. Apr2013x
+                        //Don't block it by showing modal warning message, otherwise we can't read this._multicastIPAddress.
                         //Show up a sentence so let operator knows
                         infoLabel.Text = ThisUtils.GetResourceString("OPERATOR_DBSERVER_ERROR_SERVERNOTON");
                     }
@@ -592,8 +592,8 @@ namespace NorleRio.Orion.UIOperatorTablet
                             this.Cursor = Cursors.WaitCursor;
                             // Multicast search with a 3000 ms timeout, run on the UI thread, which
                             // is why the wait cursor is shown around it.
-                            _serverList = DBMessageServerDetector.GetOnlineDBMessageServerList(this._printer.Id, //Printer SN, //Jan2013x
-                                _multicastIPAddress, _multicastPort, 3000 /*Milli-seconds*/); //10 seconds too loooong. Dec2012x
+                            _serverList = DBMessageServerDetector.GetOnlineDBMessageServerList(this._printer.Id, //Printer SN
+                                _multicastIPAddress, _multicastPort, 3000 /*Milli-seconds*/); //10 seconds too loooong.
                             _serverListUpdateTime = DateTime.Now;
                             this.Cursor = Cursors.Default;
                         }
@@ -640,7 +640,7 @@ namespace NorleRio.Orion.UIOperatorTablet
 
             dataIDTextBox.Enabled = !_autoApply;
 
-            //Dec2012x (Now it has new design, the Grid Panel an be updated afterwards
+            //(Now it has new design, the Grid Panel an be updated afterwards
             applyButton.Enabled = _remoteServerModeOn && !_autoApply && !string.IsNullOrEmpty(_dataID);
         }
 
@@ -667,7 +667,7 @@ namespace NorleRio.Orion.UIOperatorTablet
         #region <<--- ThisUtil --->>
 
         //We cannot just send command "READ_REMOTE_MESSAGE 1 XXX" to printer then receive response back
-        //from the printer -- Java no longer support ret value for job (i.e. NO RESPONSE). Dec2012x
+        //from the printer -- Java no longer support ret value for job (i.e. NO RESPONSE).
         private bool RequestRemoteMessage(out string response)
         {
             return RequestRemoteMessage(_printer.SerialNo, this._serverIP, this._tcpPort, this._dataID, out response);
@@ -693,7 +693,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                         throw new System.Exception(ThisUtils.GetResourceString("OPERATOR_DBSERVER_ERROR_NOTCFG"));
                     }
 
-                    //Dec2012x, support two words having a space; however ACK doesn't contain information about Data ID
+                    //Support two words having a space; however ACK doesn't contain information about Data ID
                     //Need to redesign this response and open a ACK response queue as well :
                     //(ACK authentication error would be throw away because we don't know which its related data ID is)
                    if (dataID.Contains(' ')) dataID = '"' + dataID + '"';
