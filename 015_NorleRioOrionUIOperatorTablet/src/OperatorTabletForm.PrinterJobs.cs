@@ -246,7 +246,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                 FileIOUtility.TryDeleteFile(filenames[i]);
             }
 
-            List<PrinterJob> pjns = new List<PrinterJob>();
+            List<PrinterJob> previewJobs = new List<PrinterJob>();
             for (int headIndex = 0; _printer != null && headIndex < _connectedHeadCount; headIndex++)
             {
                 if (IsPrintheadInMessage(headIndex))
@@ -259,15 +259,15 @@ namespace NorleRio.Orion.UIOperatorTablet
                         // The job input holds the local file, the remote file, 3 and 1000.
                         // IgnoreError keeps a failed preview download from counting as a batch
                         // failure.
-                        PrinterJob pjn = new PrinterJob(PrinterJobTypeEnum.DownloadImageFile,
+                        PrinterJob previewJob = new PrinterJob(PrinterJobTypeEnum.DownloadImageFile,
                              new object[] { localFileName, remoteFileName, 3, 1000 });
-                        pjn.JobCompletedEvent += ReloadPrintPreviewJob_JobCompletedEvent;
-                        pjn.IgnoreError = true;
-                        pjns.Add(pjn);
+                        previewJob.JobCompletedEvent += ReloadPrintPreviewJob_JobCompletedEvent;
+                        previewJob.IgnoreError = true;
+                        previewJobs.Add(previewJob);
                     }
                 }
             }
-            return pjns;
+            return previewJobs;
         }
 
         private bool IsPrintheadInMessage(int index)

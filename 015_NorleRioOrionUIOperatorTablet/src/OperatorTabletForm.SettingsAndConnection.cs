@@ -247,7 +247,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                 using (PrinterSettingContainerForm frm = new PrinterSettingContainerForm())
                 {
                     bool isSettingChanged = false; 
-                    bool isCrashed = false;
+                    bool needRefreshMessage = false;
                     try
                     {
                         // The title resource key is built from the item key, so every key that
@@ -266,8 +266,8 @@ namespace NorleRio.Orion.UIOperatorTablet
                         }
                         // This is checked whether the dialog returned OK or not. When it is true,
                         // the full status reload replaces all the per-key refreshes below.
-                        isCrashed = panel.NeedRefreshMessage();
-                        if (isCrashed)
+                        needRefreshMessage = panel.NeedRefreshMessage();
+                        if (needRefreshMessage)
                         {
                             this.ReloadPrintStatus(true);
                         }
@@ -387,16 +387,16 @@ namespace NorleRio.Orion.UIOperatorTablet
             {
                 // Operator button
                 int top = 0;
-                Control []controlArray={homeRadioButton,messageRadioButton,settingRadioButton};
-                for (int i = 0; i < controlArray.Length ; i++)
+                Control []navigatorButtons={homeRadioButton,messageRadioButton,settingRadioButton};
+                for (int i = 0; i < navigatorButtons.Length ; i++)
                 {
                     // A gap goes before every entry except the first. A null entry adds one more
                     // gap, so it leaves an empty slot two gaps wide between its neighbours.
                     if (i > 0) top = top + spacePerButton;
-                    if (controlArray[i] != null)
+                    if (navigatorButtons[i] != null)
                     {
-                        controlArray[i].Height = buttonHeight;
-                        controlArray[i].Top = top;
+                        navigatorButtons[i].Height = buttonHeight;
+                        navigatorButtons[i].Top = top;
                         top += buttonHeight;
                     }
                     else
@@ -409,15 +409,15 @@ namespace NorleRio.Orion.UIOperatorTablet
                 buttonTableLayoutPanel.RowStyles[0].Height = top + spacePerButton;
 
                 // Others button
-                Control[]controlArray2={this.refreshButton, this.userDataButton, null, this.selectPrinterButton, this.logoutButton};
+                Control[]otherButtons={this.refreshButton, this.userDataButton, null, this.selectPrinterButton, this.logoutButton};
                 top = 0;
-                for (int i = 0; i < controlArray2.Length; i++)
+                for (int i = 0; i < otherButtons.Length; i++)
                 {
                     if (i > 0) top = top + spacePerButton;
-                    if (controlArray2[i] != null)
+                    if (otherButtons[i] != null)
                     {
-                        controlArray2[i].Height = buttonHeight;
-                        controlArray2[i].Top = top;
+                        otherButtons[i].Height = buttonHeight;
+                        otherButtons[i].Top = top;
                         top += buttonHeight;
                     }
                     else

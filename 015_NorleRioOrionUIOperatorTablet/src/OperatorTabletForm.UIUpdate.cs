@@ -91,13 +91,13 @@ namespace NorleRio.Orion.UIOperatorTablet
         void TcpConnection_TcpConnectCompletedEvent(object sender, TcpConnectionEventArgs e)
         {
             string requestingResultSubImgKey = IMGKEY_REQUEST_INFO;
-            bool requestingResult = false;
+            bool isError = false;
             if (e.Request.ResultType != TcpFtpCommandResultEnum.OK)
             {
                 requestingResultSubImgKey = IMGKEY_REQUEST_ERROR;
-                requestingResult = true;
+                isError = true;
             }
-            SetCommunicationStatus(null, requestingResultSubImgKey, e.UIMessage, requestingResult);
+            SetCommunicationStatus(null, requestingResultSubImgKey, e.UIMessage, isError);
         }
 
         #endregion
@@ -115,19 +115,19 @@ namespace NorleRio.Orion.UIOperatorTablet
         void TcpConnection_TcpRequestCompletedEvent(object sender, TcpConnectionEventArgs e)
         {
             string requestingResultSubImgKey = IMGKEY_REQUEST_INFO;
-            bool requestingResult = false;
+            bool isError = false;
             // Results below OK, and results from Timeout upward, count as errors. The one
             // exception is AlreadyRegistered, which is treated like success.
             if ((e.Request.ResultType < TcpFtpCommandResultEnum.OK || e.Request.ResultType >= TcpFtpCommandResultEnum.Timeout) && e.Request.ResultType != TcpFtpCommandResultEnum.AlreadyRegistered)
             {
                 requestingResultSubImgKey = IMGKEY_REQUEST_ERROR;
-                requestingResult = true;
+                isError = true;
             }
             // Commands in the filter list are kept off the status bar only when they succeed.
             // Their errors are still shown.
-            if (!requestingResult && Array.IndexOf(filterRequestCompleteCommands, e.Request.Command) >= 0)
+            if (!isError && Array.IndexOf(filterRequestCompleteCommands, e.Request.Command) >= 0)
                 return;
-            SetCommunicationStatus(null, requestingResultSubImgKey, e.UIMessage, requestingResult);
+            SetCommunicationStatus(null, requestingResultSubImgKey, e.UIMessage, isError);
         }
         #endregion
 
@@ -222,19 +222,19 @@ namespace NorleRio.Orion.UIOperatorTablet
 
             List<string> ret = new List<string>();
             UserFeatureEnum enumFeature;
-            foreach (string sz in allowedSettings)
+            foreach (string setting in allowedSettings)
             {
                 // A setting is hidden when it maps to a user feature "OpMode_<NAME>" that is
                 // disabled for this user. Settings without such an enum value are always allowed.
                 // A null printer gives an empty list.
-                if (Enum.TryParse<UserFeatureEnum>("OpMode_" + sz.ToUpperInvariant(), out enumFeature))
+                if (Enum.TryParse<UserFeatureEnum>("OpMode_" + setting.ToUpperInvariant(), out enumFeature))
                 {
                     if (!Host.IsUserFeatureEnabled(enumFeature))
                     {
                         continue;
                     }
                 }
-                ret.Add(sz);
+                ret.Add(setting);
             }
 
             return ret.ToArray();

@@ -589,9 +589,9 @@ namespace NorleRio.Orion.UIOperatorTablet
                     GeneralUtility.ShowInformation(this, ThisUtils.GetResourceString("OPERATOR_INFO_NOPREVIEWFILE"));
                 }
             }
-            catch (Exception ex1)
+            catch (Exception ex)
             {
-                GeneralUtility.ShowError(this, ex1.Message);
+                GeneralUtility.ShowError(this, ex.Message);
             }
             finally
             {
