@@ -440,7 +440,7 @@ namespace NorleRio.Orion.UIOperatorTablet
                 form.SetData(opmode);
                 if (form.SelectDataUI(this, new object[] { printer }))
                 {
-                    return (PrinterOperatorModeEnum)(object)form.GetData();
+                    return (PrinterOperatorModeEnum)form.GetData();
                 }
             }
             return (PrinterOperatorModeEnum)(-1);
