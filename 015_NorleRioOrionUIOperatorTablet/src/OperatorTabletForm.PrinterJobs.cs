@@ -206,8 +206,8 @@ namespace NorleRio.Orion.UIOperatorTablet
             // repeat print is 1. Otherwise the print status decides. For example, repeat mode,
             // trigger "manual", repeat flag 0 and print status 1 is not printing, so the rebuild
             // goes ahead.
-            bool message_printing_active = isRepeatModeMessage && isManual!= false && manualRepeatPrint == 1;
-            bool nomessage_printing_active = (!isRepeatModeMessage || !isManual) && printstatus == 1;
+            bool message_printing_active = isRepeatModeMessage && isManual!= false && manualRepeatPrint == (int)StartFlag.Start;
+            bool nomessage_printing_active = (!isRepeatModeMessage || !isManual) && printstatus == (int)StartFlag.Start;
             if (message_printing_active || nomessage_printing_active)
                 return;
 
