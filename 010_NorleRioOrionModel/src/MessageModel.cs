@@ -371,8 +371,8 @@ namespace NorleRio.Orion.Model {
             {
                 Cursor.Current = Cursors.WaitCursor;
 
-                var t1 = DateTime.Now;
-                DebugInfoCheckTime("SaveMessage Start", t1);
+                var startTime = DateTime.Now;
+                DebugInfoCheckTime("SaveMessage Start", startTime);
 
                 // Old previews and unused graphics and config folders are cleared first, so the
                 // files packed below reflect only the current content.
@@ -383,7 +383,7 @@ namespace NorleRio.Orion.Model {
 
                 RemoveUnusedPrinterConfigFolders();
 
-                DebugInfoCheckTime("RemoveOldFiles", t1);
+                DebugInfoCheckTime("RemoveOldFiles", startTime);
 
                 // A handler that sets Cancel aborts the save with OperationCanceledException
                 // before anything new is written.
@@ -397,50 +397,50 @@ namespace NorleRio.Orion.Model {
                     }
                 }
 
-                DebugInfoCheckTime("SaveMessage:MessageValidated", t1);
+                DebugInfoCheckTime("SaveMessage:MessageValidated", startTime);
 
                 SaveMessageGraphics();
-                DebugInfoCheckTime("SaveMessage:SaveGraphics", t1);
+                DebugInfoCheckTime("SaveMessage:SaveGraphics", startTime);
 
                 // A preview is written when forced, or when the setting does not suppress preview
                 // files.
                 if (forceSavePreview || !Host.Settings.NoPreviewFile)
                 {
                     SaveMessagePreview(null, null);
-                    DebugInfoCheckTime("SaveMessage:SaveMessagePreview", t1);
+                    DebugInfoCheckTime("SaveMessage:SaveMessagePreview", startTime);
                 }
 
                 string messageInfoFileName = _messageFileFolder + INFO_FILE_NAME;
                 _fileInfo.SaveData(messageInfoFileName);
-                DebugInfoCheckTime("SaveMessage:FileInfo.SaveData", t1);
+                DebugInfoCheckTime("SaveMessage:FileInfo.SaveData", startTime);
 
                 // Printer configuration, message XML and the data source list must all be in the
                 // temp folder before it is packed.
                 SaveMessagePrinterConfiguration();
-                DebugInfoCheckTime("SaveMessage:SaveMessagePrinterConfiguration", t1);
+                DebugInfoCheckTime("SaveMessage:SaveMessagePrinterConfiguration", startTime);
 
                 string messageFileName;
                 if (isMessageFileName) messageFileName = messageNameOrMessageFileName;
                 else messageFileName = StorageAgent.GetMessage(PrintNode.Id, messageNameOrMessageFileName);
                 string tempMessageFileName = _messageFileFolder + MESSAGE_FILE_NAME;
                 SaveData(tempMessageFileName, messageFileName, metaInfo);
-                DebugInfoCheckTime("SaveMessage:SaveMessageXmlData", t1);
+                DebugInfoCheckTime("SaveMessage:SaveMessageXmlData", startTime);
 
                 string dataSourceFileName = _messageFileFolder + MESSAGE_DATASOURCE_FILE_NAME;
                 SaveDataSourceList(dataSourceFileName);
-                DebugInfoCheckTime("SaveMessage:SaveDataSourceList", t1);
+                DebugInfoCheckTime("SaveMessage:SaveDataSourceList", startTime);
 
                 // Packing is the last step. The name, path and modified flags change only after it
                 // succeeds, so a failed save leaves them as they were.
                 StorageAgent.PackMessageFile(_messageFileFolder, messageFileName);
-                DebugInfoCheckTime("SaveMessage:PackMessageFile", t1);
+                DebugInfoCheckTime("SaveMessage:PackMessageFile", startTime);
 
                 MessageName = Path.GetFileNameWithoutExtension(messageFileName);
                 _messageFileFullName = messageFileName;
                 SetModifiedFlag(false);
                 SetNonUndoModifiedFlag(false);
 
-                DebugInfoCheckTime("SaveMessage:Done", t1);
+                DebugInfoCheckTime("SaveMessage:Done", startTime);
 
                 //Send a notification
                 try
@@ -719,13 +719,13 @@ namespace NorleRio.Orion.Model {
                                     try
                                     {
                                         var reader = new ZXing.BarcodeReader();
-                                        var r0 = reader.Decode(b);
+                                        var decodeResult = reader.Decode(b);
                                         // A failed decode stores an empty string. An exception
                                         // from the reader is swallowed and leaves the previous
                                         // decoded text as it was.
-                                        if (r0 != null)
+                                        if (decodeResult != null)
                                         {
-                                            barcodeElement.BarcodeDecodedText = r0.Text;
+                                            barcodeElement.BarcodeDecodedText = decodeResult.Text;
                                         }
                                         else
                                         {
@@ -841,38 +841,38 @@ namespace NorleRio.Orion.Model {
             // This builds the distinct printheads of the elements, kept sorted by their position
             // in the substrate's printhead list, so the jet offsets below stack them in substrate
             // order.
-            List<PrintheadData> pdList1 = new List<PrintheadData>();
+            List<PrintheadData> printheadDataList = new List<PrintheadData>();
             foreach (ElementModel e in elements)
             {
-                if (pdList1.IndexOf(e.PrintheadData) < 0)
+                if (printheadDataList.IndexOf(e.PrintheadData) < 0)
                 {
-                    int idx1 = substrate.Printheads.IndexOf(e.PrintheadData.Printhead);
-                    int idx2 = pdList1.Count; //put at end
-                    for (int i = 0; i < pdList1.Count; i++)
+                    int printheadPosition = substrate.Printheads.IndexOf(e.PrintheadData.Printhead);
+                    int insertIndex = printheadDataList.Count; //put at end
+                    for (int i = 0; i < printheadDataList.Count; i++)
                     {
-                        if (substrate.Printheads.IndexOf(pdList1[i].Printhead) > idx1)
+                        if (substrate.Printheads.IndexOf(printheadDataList[i].Printhead) > printheadPosition)
                         {
-                            idx2 = i; //put before position
+                            insertIndex = i; //put before position
                             break;
                         }
                     }
-                    pdList1.Insert(idx2, e.PrintheadData);
+                    printheadDataList.Insert(insertIndex, e.PrintheadData);
                 }
             }
             // Each printhead's rows start below those of the printheads before it in substrate
             // order. For example, printheads with 128 and 64 jets give offsets 0, 128 and 192.
-            int[] jetOffsets = new int[pdList1.Count];
+            int[] jetOffsets = new int[printheadDataList.Count];
             for (int i = 0; i < jetOffsets.Length; i++)
             {
                 if (i == 0) jetOffsets[i] = 0;
-                else jetOffsets[i] = jetOffsets[i - 1] + pdList1[i - 1].Jets;
+                else jetOffsets[i] = jetOffsets[i - 1] + printheadDataList[i - 1].Jets;
             }
 
             //Calculate Rectangle bounds
             Rectangle contentBounds = Rectangle.Empty;
             foreach (ElementModel e in elements)
             {
-                int printheadIndex = pdList1.IndexOf(e.PrintheadData);
+                int printheadIndex = printheadDataList.IndexOf(e.PrintheadData);
                 Rectangle eb = e.Bound;
                 eb.Offset(0, jetOffsets[printheadIndex]);
                 if (contentBounds == System.Drawing.Rectangle.Empty) contentBounds = eb;
@@ -888,8 +888,8 @@ namespace NorleRio.Orion.Model {
             {
                 if ((contentBounds.Y % 8) != 0)
                 {
-                    var r0 = new Rectangle(contentBounds.Left, ((contentBounds.Top / 8) * 8), contentBounds.Width, 1);
-                    contentBounds = System.Drawing.Rectangle.Union(contentBounds, r0);
+                    var alignedTopRow = new Rectangle(contentBounds.Left, ((contentBounds.Top / 8) * 8), contentBounds.Width, 1);
+                    contentBounds = System.Drawing.Rectangle.Union(contentBounds, alignedTopRow);
                 }
                 // This rounds up only and never shrinks: a height of 24 stays 24 and 25 becomes
                 // 32.
@@ -905,17 +905,17 @@ namespace NorleRio.Orion.Model {
             var resultBits = MonoBitmapDotMatrixHelper.GetBitmapDataInBytes(result, out resultStrideInBytes, out resultOffsetInBits, 0xFF);
 
             //Draw elements into result
-            IList<ElementModel> l2 = OrderElementListInverseBgToEnd(elements);
+            IList<ElementModel> orderedElements = OrderElementListInverseBgToEnd(elements);
             // Elements with InverseBg are drawn after all others, so their inverted background is
             // applied over content that is already placed.
-            foreach (ElementModel e in l2)
+            foreach (ElementModel e in orderedElements)
             {
                 Bitmap b = e.GetBitmapForPrinter(false);
                 try
                 {
                     if (b != null)
                     {
-                        int printheadIndex = pdList1.IndexOf(e.PrintheadData);
+                        int printheadIndex = printheadDataList.IndexOf(e.PrintheadData);
                         int offsetX = e.Location.X - contentBounds.X;
                         int offsetY = e.Location.Y - contentBounds.Y + jetOffsets[printheadIndex];
 
@@ -938,18 +938,18 @@ namespace NorleRio.Orion.Model {
         /// </summary>
         public static IList<ElementModel> OrderElementListInverseBgToEnd(IList<ElementModel> elements)
         {
-            IList<ElementModel> l0 = new List<ElementModel>();
+            IList<ElementModel> ordered = new List<ElementModel>();
             foreach (ElementModel e in elements)
             {
                 if (!e.InverseBg)
-                    l0.Add(e);
+                    ordered.Add(e);
             }
             foreach (ElementModel e in elements)
             {
                 if (e.InverseBg)
-                    l0.Add(e);
+                    ordered.Add(e);
             }
-            return l0; ;
+            return ordered;
         }
 
         public Bitmap GeneratePrintheadBitmap(PrintheadModel printhead, bool applyDotPattern, bool applyInvert, bool applyInverse, out Rectangle contentBound)
@@ -957,20 +957,20 @@ namespace NorleRio.Orion.Model {
             contentBound = Rectangle.Empty;
             Bitmap result = null;
 
-            var l0 = new Dictionary<ElementModel, Bitmap>();
+            var elementBitmaps = new Dictionary<ElementModel, Bitmap>();
             try
             {
                 //Get Bitmaps
                 MessageModel.PrintheadData pd = GetPrintheadData(printhead);
-                List<ElementModel> l = pd.GetElementList();
-                foreach (ElementModel e in l)
+                List<ElementModel> elements = pd.GetElementList();
+                foreach (ElementModel e in elements)
                 {
                     if (e.Visible)
                     {
                         Bitmap b = e.GetBitmapForPrinter(false);
                         if (b != null)
                         {
-                            l0.Add(e, b);
+                            elementBitmaps.Add(e, b);
                         }
                     }
                 }
@@ -999,18 +999,18 @@ namespace NorleRio.Orion.Model {
 
                     // As in GenerateElementsBitmap, inverse-background elements go last so they
                     // overlay the rest.
-                    IList<ElementModel> l2 = OrderElementListInverseBgToEnd(l);
-                    foreach (ElementModel e in l2)
+                    IList<ElementModel> orderedElements = OrderElementListInverseBgToEnd(elements);
+                    foreach (ElementModel e in orderedElements)
                     {
-                        if (l0.ContainsKey(e))
+                        if (elementBitmaps.ContainsKey(e))
                         {
-                            Bitmap b = l0[e];
+                            Bitmap b = elementBitmaps[e];
                             MonoBitmapDotMatrixHelper.SetBitmapOnBitmapBits(b, false, resultBits, resultStrideInBytes, resultOffsetInBits, e.Location.X - minX, e.Location.Y, e.InverseBg);
                             b.Dispose();
-                            l0[e] = null;
+                            elementBitmaps[e] = null;
                         }
                     }
-                    l0.Clear();
+                    elementBitmaps.Clear();
                     MonoBitmapDotMatrixHelper.SetBitmapDataFromBytes(result, resultBits);
 
                     // Rotation runs before inversion. Each is applied only when both the argument
@@ -1035,9 +1035,9 @@ namespace NorleRio.Orion.Model {
                         // ApplyDotPattern may hand back the same bitmap. The previous one is
                         // disposed only when a new instance was returned, so the result is never
                         // disposed.
-                        var r0 = result;
-                        result = MonoBitmapDotMatrixHelper.ApplyDotPattern(r0, ElementModel.PaintTheme.DODPrinterDotPattern, pd.Printhead.Printer.Configuration.CharacterWidthPercentage);
-                        if (result != r0) r0.Dispose();
+                        var unpatterned = result;
+                        result = MonoBitmapDotMatrixHelper.ApplyDotPattern(unpatterned, ElementModel.PaintTheme.DODPrinterDotPattern, pd.Printhead.Printer.Configuration.CharacterWidthPercentage);
+                        if (result != unpatterned) unpatterned.Dispose();
                     }
                 }
             }
@@ -1053,11 +1053,11 @@ namespace NorleRio.Orion.Model {
             {
                 // This disposes bitmaps that were never drawn, for example after an exception.
                 // Drawn ones were set to null above, so none is disposed twice.
-                foreach (KeyValuePair<ElementModel, Bitmap> b in l0)
+                foreach (KeyValuePair<ElementModel, Bitmap> b in elementBitmaps)
                 {
                     if (b.Value != null) b.Value.Dispose();
                 }
-                l0.Clear();
+                elementBitmaps.Clear();
             }
             return result;
         }
