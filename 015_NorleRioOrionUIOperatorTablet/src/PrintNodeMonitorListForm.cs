@@ -195,14 +195,14 @@ namespace NorleRio.Orion.UIOperatorTablet
 
                 List<PrinterStatusModel> printerStatusProdRecordList = new List<PrinterStatusModel>();
 
-                PrinterModel printer2;
+                PrinterModel representativePrinter;
 
                 foreach (SubstrateModel substrate in substrateList)
                 {
-                    printer2 = substrate.Printheads[0].Printer;                  // use the first head printer as representative of the substrate
-                    if (printerStatusList.ContainsKey(printer2))
+                    representativePrinter = substrate.Printheads[0].Printer;                  // use the first head printer as representative of the substrate
+                    if (printerStatusList.ContainsKey(representativePrinter))
                     {
-                        printerStatusProdRecordList.Add(printerStatusList[printer2]);
+                        printerStatusProdRecordList.Add(printerStatusList[representativePrinter]);
                     }
                 }
 
@@ -1908,13 +1908,10 @@ namespace NorleRio.Orion.UIOperatorTablet
         {
             List<PrinterModel> validPrinterList = new List<PrinterModel>();
 
-            PrinterModel printer;
-
             foreach (PrintNodeMonitor pnm in _monitorList.Values)
             {
-                foreach (PrinterModel printer2 in pnm.PrintNode.GetNonVirtualPrinters())
+                foreach (PrinterModel printer in pnm.PrintNode.GetNonVirtualPrinters())
                 {
-                    printer = printer2;
                     if (!validPrinterList.Contains(printer)) validPrinterList.Add(printer);
                 }
             }
@@ -1928,9 +1925,8 @@ namespace NorleRio.Orion.UIOperatorTablet
                 printerList.AddRange(_printerStatusList.Keys);
 
                 PrinterStatusModel printerStatus;
-                foreach (PrinterModel printer2 in printerList)
+                foreach (PrinterModel printer in printerList)
                 {
-                    printer = printer2;
                     if (!validPrinterList.Contains(printer))
                     {
                         printerStatus = _printerStatusList[printer];
