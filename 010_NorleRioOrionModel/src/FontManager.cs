@@ -1071,14 +1071,11 @@ namespace NorleRio.Orion.Model
         {
             List<IFont> fullList = this.GetFontList(FontTypeEnum.Native);
 
-            List<IFont> list2;
             if (!nativeOnly)
             {
-                list2 = this.GetFontList(FontTypeEnum.Custom);
-                fullList.AddRange(list2);
+                fullList.AddRange(this.GetFontList(FontTypeEnum.Custom));
 
-                list2 = this.GetFontList(FontTypeEnum.UserDefined);
-                fullList.AddRange(list2);
+                fullList.AddRange(this.GetFontList(FontTypeEnum.UserDefined));
             }
 
             List<IFont> outputList = new List<IFont>();
