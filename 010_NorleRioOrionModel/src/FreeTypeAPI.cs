@@ -982,13 +982,13 @@ namespace NorleRio.Orion.Model
             // Values that are not integers read as -1, which means not found.
             foreach (PropertyList item in _setting.Sections)
             {
-                foreach (KeyValuePair<string, string> item2 in item.Properties)
+                foreach (KeyValuePair<string, string> faceEntry in item.Properties)
                 {
                     // 以"."结尾的字体名称按前缀进行匹配
-                    if (item2.Key == faceName || (faceName.EndsWith(".") && item2.Key.StartsWith(faceName)))
+                    if (faceEntry.Key == faceName || (faceName.EndsWith(".") && faceEntry.Key.StartsWith(faceName)))
                     {
                         fileName = GetFileNameFromSectionId(item.Id);
-                        faceIndex = item.GetIntProperty(item2.Key, -1);
+                        faceIndex = item.GetIntProperty(faceEntry.Key, -1);
                     }
 
                     // A non-negative face index ends the search within this section.
