@@ -177,15 +177,13 @@ namespace NorleRio.Orion.Communication {
             }
         }
         public void InitializeTcpClient(string ipAddress, int port) {
-            bool flag = (ipAddress != null) && ipAddress != "0.0.0.0";
-            if (!flag) {
+            if (!((ipAddress != null) && ipAddress != "0.0.0.0")) {
                 this._ipAddress = string.Empty;
             } else {
                 this._ipAddress = ipAddress;
             }
             this._port = port;
-            flag = this._port != 0;
-            if (!flag) {
+            if (this._port == 0) {
                 this._port = TcpClientWrapper.DEFAULT_TCP_PORT;
             }
 
@@ -238,32 +236,26 @@ namespace NorleRio.Orion.Communication {
         /// </summary>
         private ITcpProtocol GetProtocolInstance(string printerType, string protocolId, string softwareVersion, string firmwareVersion) {
             ITcpProtocol protocol = null;
-            bool flag = protocolId.Equals(TcpProtocolJetline.ProtocolName, StringComparison.OrdinalIgnoreCase);
-            if (flag) {
+            if (protocolId.Equals(TcpProtocolJetline.ProtocolName, StringComparison.OrdinalIgnoreCase)) {
                 protocol = new TcpProtocolJetline();
             } else {
-                flag = protocolId.Equals(TcpProtocolCoPilot.ProtocolName, StringComparison.OrdinalIgnoreCase);
-                if (flag) {
+                if (protocolId.Equals(TcpProtocolCoPilot.ProtocolName, StringComparison.OrdinalIgnoreCase)) {
                     protocol = new TcpProtocolCoPilot();
                 } else {
-                    flag = protocolId.Equals(TcpProtocolCoPilotDOD.ProtocolName, StringComparison.OrdinalIgnoreCase);
-                    if (flag) {
+                    if (protocolId.Equals(TcpProtocolCoPilotDOD.ProtocolName, StringComparison.OrdinalIgnoreCase)) {
                         protocol = new TcpProtocolCoPilotDOD();
                     } else {
-                        flag = protocolId.Equals(TcpProtocolSoloPilot.ProtocolName, StringComparison.OrdinalIgnoreCase);
-                        if (flag) {
+                        if (protocolId.Equals(TcpProtocolSoloPilot.ProtocolName, StringComparison.OrdinalIgnoreCase)) {
                             protocol = new TcpProtocolSoloPilot();
                         } else {
                             // The CIJ set is matched on the end of the id, not the whole id. Any
                             // id ending with that name selects it unless an earlier exact match
                             // applied. This test comes before the Turbo test, so a Turbo id ending
                             // with the CIJ name would pick CIJ.
-                            flag = protocolId.EndsWith(TcpProtocolCIJ.ProtocolName, StringComparison.OrdinalIgnoreCase);
-                            if (flag) {
+                            if (protocolId.EndsWith(TcpProtocolCIJ.ProtocolName, StringComparison.OrdinalIgnoreCase)) {
                                 protocol = new TcpProtocolCIJ();
                             } else {
-                                flag = protocolId.Equals(TcpProtocolCoPilotTurbo.ProtocolName, StringComparison.OrdinalIgnoreCase);
-                                if (flag) {
+                                if (protocolId.Equals(TcpProtocolCoPilotTurbo.ProtocolName, StringComparison.OrdinalIgnoreCase)) {
                                     protocol = new TcpProtocolCoPilotTurbo();
                                 } else {
                                     throw new Exception(string.Format("Unsupported printer protocol {0} for printer type {1}.", protocolId, printerType));
@@ -294,14 +286,14 @@ namespace NorleRio.Orion.Communication {
             Exception exception = null;
             TcpRequest request = new TcpRequest(TcpCommandEnum.Connect, null, null, null, null, TcpFtpCommandResultEnum.Unknown);
             try {
-                uiMessage = ThisUtils.GetResourceString("TCPCMD_CONNECT", new object[] { this._ipAddress, this._port });
+                uiMessage = ThisUtils.GetResourceString("TCPCMD_CONNECT", this._ipAddress, this._port);
                 this.NotifyTcpConnecting(request, uiMessage);
 
                 // An empty address is turned into an exception inside the try block, so it is
                 // reported through the completed event like any other connect failure.
                 if (string.IsNullOrEmpty(this._ipAddress)) {
                     System.Diagnostics.Debug.Print("Orion thrown Exception below for Connect - IP Empty");
-                    throw new Exception(ThisUtils.GetResourceString("TCPCMD_CONNECT_INVALIDIPADDRESS", new object[0]));
+                    throw new Exception(ThisUtils.GetResourceString("TCPCMD_CONNECT_INVALIDIPADDRESS"));
                 }
 
                 this._tcpClient.Connect(out connectReplyString, CommunicationTimeout.ConnectTimeout);
@@ -322,14 +314,14 @@ namespace NorleRio.Orion.Communication {
                 connectMessage = this._ipAddress; // Setting the printer name is like the connection name
                 if (connectSendIdOrErrorCode == 0) {
                     // Add the welcome message to the Connect success message.
-                    uiMessage = ThisUtils.GetResourceString("TCPCMD_CONNECT_RET0", new object[] { connectMessage, welcomeMessage });
+                    uiMessage = ThisUtils.GetResourceString("TCPCMD_CONNECT_RET0", connectMessage, welcomeMessage);
                 } else {
-                    uiMessage = ThisUtils.GetResourceString("TCPCMD_CONNECT_RET10", new object[] { connectMessage, connectSendIdOrErrorCode });
+                    uiMessage = ThisUtils.GetResourceString("TCPCMD_CONNECT_RET10", connectMessage, connectSendIdOrErrorCode);
                 }
                 request.ResultType = TcpFtpCommandResultEnum.Success;
             } catch (Exception e) {
                 exception = e;
-                uiMessage = ThisUtils.GetResourceString("TCPCMD_CONNECT_RET100", new object[] { this._ipAddress, e.Message });
+                uiMessage = ThisUtils.GetResourceString("TCPCMD_CONNECT_RET100", this._ipAddress, e.Message);
                 request.ResultType = TcpFtpCommandResultEnum.Exception;
             }
 
@@ -361,7 +353,7 @@ namespace NorleRio.Orion.Communication {
             TcpRequest request = new TcpRequest(TcpCommandEnum.Disconnect, null, null, null, null, TcpFtpCommandResultEnum.Unknown);
             Exception exception = null;
             try {
-                uiMessage = ThisUtils.GetResourceString("TCPCMD_DISCONNECT", new object[0]);
+                uiMessage = ThisUtils.GetResourceString("TCPCMD_DISCONNECT");
                 this.NotifyTcpRequesting(request, uiMessage);
 
                 this._tcpClient.Disconnect();
@@ -370,11 +362,11 @@ namespace NorleRio.Orion.Communication {
                 // raised. Callers that reconnect right after this call depend on that pause.
                 Thread.Sleep(200);
 
-                uiMessage = ThisUtils.GetResourceString("TCPCMD_DISCONNECT_RET0", new object[0]);
+                uiMessage = ThisUtils.GetResourceString("TCPCMD_DISCONNECT_RET0");
                 request.ResultType = TcpFtpCommandResultEnum.Success;
             } catch (Exception e) {
                 exception = e;
-                uiMessage = ThisUtils.GetResourceString("TCPCMD_DISCONNECT_RET100", new object[] { e.Message });
+                uiMessage = ThisUtils.GetResourceString("TCPCMD_DISCONNECT_RET100", e.Message);
                 request.ResultType = TcpFtpCommandResultEnum.Exception;
             }
 
@@ -2256,7 +2248,7 @@ namespace NorleRio.Orion.Communication {
                     // Command is marked as not supported.
 
                     request.ResultType = TcpFtpCommandResultEnum.NotSupported;
-                    uiMessage = ThisUtils.GetResourceString("TCPCMD_NOTSUPPORTED", new object[] { originalCommand.ToString() });
+                    uiMessage = ThisUtils.GetResourceString("TCPCMD_NOTSUPPORTED", originalCommand.ToString());
                     // An unsupported command is reported with result NotSupported in the completed
                     // event, and then still raised to the caller as a NotSupportedException.
                     // Callers of the TcpCmd_ methods must therefore expect an exception, not a
