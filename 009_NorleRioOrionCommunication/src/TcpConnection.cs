@@ -575,16 +575,16 @@ namespace NorleRio.Orion.Communication {
         }
 
         public bool TcpCmd_SetManualSpeed(int manualSpeed, out TcpFtpCommandResultEnum resultType) {
-            string writeTriggerReuslt;
-            resultType = this.TcpCmd_SendTcpCommand(TcpCommandEnum.SetManualSpeed, manualSpeed.ToString(), out writeTriggerReuslt);
+            string result;
+            resultType = this.TcpCmd_SendTcpCommand(TcpCommandEnum.SetManualSpeed, manualSpeed.ToString(), out result);
             return (resultType == TcpFtpCommandResultEnum.Success);
         }
 
         public bool TcpCmd_SetManualSpeedDecimal(decimal manualSpeed, out TcpFtpCommandResultEnum resultType) {
-            string writeTriggerReuslt;
+            string result;
             // The decimal is written with the invariant culture, so the decimal separator does not
             // depend on the PC's regional settings.
-            resultType = this.TcpCmd_SendTcpCommand(TcpCommandEnum.SetManualSpeed, manualSpeed.ToString(System.Globalization.CultureInfo.InvariantCulture), out writeTriggerReuslt);
+            resultType = this.TcpCmd_SendTcpCommand(TcpCommandEnum.SetManualSpeed, manualSpeed.ToString(System.Globalization.CultureInfo.InvariantCulture), out result);
             return (resultType == TcpFtpCommandResultEnum.Success);
         }
 
@@ -595,8 +595,8 @@ namespace NorleRio.Orion.Communication {
         }
 
         public bool TcpCmd_SetEncoderTimeout(int EncoderTimeout, out TcpFtpCommandResultEnum resultType) {
-            string writeTriggerReuslt;
-            resultType = this.TcpCmd_SendTcpCommand(TcpCommandEnum.SetEncoderTimeout, EncoderTimeout.ToString(), out writeTriggerReuslt);
+            string result;
+            resultType = this.TcpCmd_SendTcpCommand(TcpCommandEnum.SetEncoderTimeout, EncoderTimeout.ToString(), out result);
             return (resultType == TcpFtpCommandResultEnum.Success);
         }
 
@@ -791,18 +791,18 @@ namespace NorleRio.Orion.Communication {
         public PrinterOperatorModeEnum TcpCmd_GetOperatorMode(out TcpFtpCommandResultEnum resultType) {
             string result;
             resultType = this.TcpCmd_SendTcpCommand(TcpCommandEnum.GetOperatorMode, out result);
-            PrinterOperatorModeEnum writeMode = PrinterOperatorModeEnum.Unknown;
+            PrinterOperatorModeEnum operatorMode = PrinterOperatorModeEnum.Unknown;
             if (resultType == TcpFtpCommandResultEnum.Success) {
                 // Jetline vs CoPilot
                 if (result.Equals("Persist", StringComparison.OrdinalIgnoreCase)) {
-                    writeMode = PrinterOperatorModeEnum.Persistent;
+                    operatorMode = PrinterOperatorModeEnum.Persistent;
                 } else if (result.Equals("True", StringComparison.OrdinalIgnoreCase)) {
-                    writeMode = PrinterOperatorModeEnum.On;
+                    operatorMode = PrinterOperatorModeEnum.On;
                 } else if (result.Equals("False", StringComparison.OrdinalIgnoreCase)) {
-                    writeMode = PrinterOperatorModeEnum.Off;
+                    operatorMode = PrinterOperatorModeEnum.Off;
                 }
             }
-            return writeMode;
+            return operatorMode;
         }
 
         public bool TcpCmd_SetOperatorMode(PrinterOperatorModeEnum operatorMode, out TcpFtpCommandResultEnum resultType) {
@@ -1054,11 +1054,11 @@ namespace NorleRio.Orion.Communication {
         public int TcpCmd_GetSpitActive(out TcpFtpCommandResultEnum resultType) {
             string result;
             resultType = this.TcpCmd_SendTcpCommand(TcpCommandEnum.GetSpitActive, out result);
-            int speed = -1;
+            int spitActive = -1;
             if (resultType == TcpFtpCommandResultEnum.Success) {
-                speed = GeneralUtility.StringToInt32(result, -1);
+                spitActive = GeneralUtility.StringToInt32(result, -1);
             }
-            return speed;
+            return spitActive;
         }
 
         public bool TcpCmd_WriteProductionCounter(int productionCounter, out TcpFtpCommandResultEnum resultType) {
@@ -1151,8 +1151,8 @@ namespace NorleRio.Orion.Communication {
             return (resultType == TcpFtpCommandResultEnum.Success) ? result : null;
         }
 
-        public bool TcpCmd_SetLanguage(string ssid, out TcpFtpCommandResultEnum resultType) { 
-            resultType = this.TcpCmd_SendTcpCommand(TcpCommandEnum.SetLanguage, ssid);
+        public bool TcpCmd_SetLanguage(string language, out TcpFtpCommandResultEnum resultType) { 
+            resultType = this.TcpCmd_SendTcpCommand(TcpCommandEnum.SetLanguage, language);
             return (resultType == TcpFtpCommandResultEnum.Success);
         }
 
@@ -1484,15 +1484,15 @@ namespace NorleRio.Orion.Communication {
         public bool TcpCmd_GetRemoteMode(out TcpFtpCommandResultEnum resultType) {
             string result;
             resultType = this.TcpCmd_SendTcpCommand(TcpCommandEnum.GetRemoteMode, out result);
-            bool flag = false;
+            bool remoteModeOn = false;
             if (resultType == TcpFtpCommandResultEnum.Success) {
                 if (result.Equals("ON", StringComparison.OrdinalIgnoreCase)) {
-                    flag = true;
+                    remoteModeOn = true;
                 } else if (result.Equals("OFF", StringComparison.OrdinalIgnoreCase)) {
-                    flag = false;
+                    remoteModeOn = false;
                 }
             }
-            return flag;
+            return remoteModeOn;
         }
 
         public bool TcpCmd_SetRemoteMode(bool remoteModeOn, out TcpFtpCommandResultEnum resultType) {
@@ -1550,11 +1550,11 @@ namespace NorleRio.Orion.Communication {
         public int TcpCmd_GetRemoteMulticastPort(out TcpFtpCommandResultEnum resultType) {
             string result;
             resultType = this.TcpCmd_SendTcpCommand(TcpCommandEnum.GetRemoteMulticastPort, out result);
-            int timeout = -1;
+            int port = -1;
             if (resultType == TcpFtpCommandResultEnum.Success) {
-                timeout = GeneralUtility.StringToInt32(result, -1);
+                port = GeneralUtility.StringToInt32(result, -1);
             }
-            return timeout;
+            return port;
         }
 
         public bool TcpCmd_SetRemoteMulticastPort(int port, out TcpFtpCommandResultEnum resultType) {
@@ -1566,11 +1566,11 @@ namespace NorleRio.Orion.Communication {
         public int TcpCmd_GetRemoteTcpPort(out TcpFtpCommandResultEnum resultType) {
             string result;
             resultType = this.TcpCmd_SendTcpCommand(TcpCommandEnum.GetRemoteTcpPort, out result);
-            int timeout = -1;
+            int port = -1;
             if (resultType == TcpFtpCommandResultEnum.Success) {
-                timeout = GeneralUtility.StringToInt32(result, -1);
+                port = GeneralUtility.StringToInt32(result, -1);
             }
-            return timeout;
+            return port;
         }
 
         public bool TcpCmd_SetRemoteTcpPort(int port, out TcpFtpCommandResultEnum resultType) {

@@ -1228,9 +1228,9 @@ namespace NorleRio.PrintMonitor.Communication
             return resultType == TcpFtpCommandResultEnum.Success ? output : null;
         }
 
-        public bool TcpCmd_SetLanguage(String ssid, out TcpFtpCommandResultEnum resultType)
+        public bool TcpCmd_SetLanguage(String language, out TcpFtpCommandResultEnum resultType)
         {
-            resultType = TcpCmd_SendTcpCommand(TcpCommandEnum.SetLanguage, ssid);
+            resultType = TcpCmd_SendTcpCommand(TcpCommandEnum.SetLanguage, language);
             return resultType == TcpFtpCommandResultEnum.Success;
         }
 
