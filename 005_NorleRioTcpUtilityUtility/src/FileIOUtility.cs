@@ -211,10 +211,10 @@ namespace NorleRio.TcpUtility.Utility
 
         public static void SafeCopyFile(string sourceFile, string destinationFile)
         {
-            FileInfo fi1 = new FileInfo(sourceFile);
-            FileInfo fi2 = new FileInfo(destinationFile);
+            FileInfo sourceInfo = new FileInfo(sourceFile);
+            FileInfo destinationInfo = new FileInfo(destinationFile);
 
-            DirectoryInfo di = fi2.Directory;
+            DirectoryInfo di = destinationInfo.Directory;
             // Creates the whole missing folder chain; when the folder exists, an existing
             // read-only target is made writable so CopyTo with overwrite can replace it.
             if (!di.Exists)
@@ -226,7 +226,7 @@ namespace NorleRio.TcpUtility.Utility
                 MakeFileAttributeWritable(destinationFile);
             }
 
-            fi1.CopyTo(destinationFile, true);
+            sourceInfo.CopyTo(destinationFile, true);
             // The copy carries over the source attributes, so they are cleared again on the
             // result.
             MakeFileAttributeWritable(destinationFile);
@@ -603,11 +603,11 @@ namespace NorleRio.TcpUtility.Utility
 
         public static void CreateVerticalLineMetaFile(string file, int width, int height)
         {
-            Graphics graphics1 = System.Drawing.Graphics.FromHwnd(IntPtr.Zero);
+            Graphics screenGraphics = System.Drawing.Graphics.FromHwnd(IntPtr.Zero);
             Rectangle recMetaRect = new Rectangle(0, 0, width, height);
             // The metafile records against the screen device context from FromHwnd(IntPtr.Zero);
             // the HDC must be released only after the metafile is disposed.
-            Metafile metafile = new Metafile(file, graphics1.GetHdc(), recMetaRect, MetafileFrameUnit.Pixel);
+            Metafile metafile = new Metafile(file, screenGraphics.GetHdc(), recMetaRect, MetafileFrameUnit.Pixel);
 
             Graphics gp = Graphics.FromImage(metafile);
             SolidBrush sbrush = new SolidBrush(Color.Black);
@@ -617,8 +617,8 @@ namespace NorleRio.TcpUtility.Utility
             gp.Flush();
             gp.Dispose();
             metafile.Dispose();
-            graphics1.ReleaseHdc();
-            graphics1.Dispose();
+            screenGraphics.ReleaseHdc();
+            screenGraphics.Dispose();
         }
 
         #endregion File Data Read/Write

@@ -1130,11 +1130,11 @@ namespace NorleRio.Orion.Communication
                 // The folder name is normalized before the URL is built.
                 Uri remoteUri = BuildUri(FileIOUtility.NormalizeFtpFolderName(remotePath));
                 ftpRequest = CreateFtpWebRequest(remoteUri, WebRequestMethods.Ftp.ListDirectoryDetails);
-                StringBuilder result1 = new StringBuilder();
+                StringBuilder listing = new StringBuilder();
 
-                using (WebResponse response1 = ftpRequest.GetResponse() as FtpWebResponse)
+                using (WebResponse response = ftpRequest.GetResponse() as FtpWebResponse)
                 {
-                    StreamReader reader = new StreamReader(((FtpWebResponse)response1).GetResponseStream());
+                    StreamReader reader = new StreamReader(((FtpWebResponse)response).GetResponseStream());
                     string line = reader.ReadLine();
 
                     while (line != null)
@@ -1142,17 +1142,17 @@ namespace NorleRio.Orion.Communication
                         // The lines are joined with newline and split again with empty entries
                         // removed, so blank lines are dropped. An empty folder gives a zero-length
                         // array, not null.
-                        result1.Append(line + "\n");
+                        listing.Append(line + "\n");
                         line = reader.ReadLine();
                     }
 
                     reader.Close();
-                    ((FtpWebResponse)response1).Close();
+                    ((FtpWebResponse)response).Close();
                     reader.Dispose();
                 }
                 // Each entry is a raw LIST detail line in the server's own format, not just a file
                 // name.
-                files = result1.ToString().Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                files = listing.ToString().Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
 
                 message = ThisUtils.GetResourceString("FTP_LISTFILES_RET0", remotePath, files.Length);
                 result = TcpFtpCommandResultEnum.Success;

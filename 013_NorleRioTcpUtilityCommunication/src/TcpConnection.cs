@@ -275,10 +275,10 @@ namespace NorleRio.TcpUtility.Communication
 				uiMessage = string.Empty; // welcome message will be logged.
 				ret = true;
 			}
-			catch (Exception ex1)
+			catch (Exception e)
 			{
-				ex = ex1;
-				uiMessage = ThisUtils.GetResourceString("TCPCMD_CONNECT_RET100", new object[] { _ipAddress, ex1.Message });
+				ex = e;
+				uiMessage = ThisUtils.GetResourceString("TCPCMD_CONNECT_RET100", new object[] { _ipAddress, e.Message });
 			}
 			if(uiMessage != string.Empty)
 			{
@@ -330,10 +330,10 @@ namespace NorleRio.TcpUtility.Communication
 
 				uiMessage = ThisUtils.GetResourceString("TCPCMD_DISCONNECT_RET0");
 			}
-			catch (Exception ex1)
+			catch (Exception e)
 			{
-				ex = ex1;
-				uiMessage = ThisUtils.GetResourceString("TCPCMD_DISCONNECT_RET100", new object[] { ex1.Message });
+				ex = e;
+				uiMessage = ThisUtils.GetResourceString("TCPCMD_DISCONNECT_RET100", new object[] { e.Message });
 			}
 			uiMessage += "\r\n" + new string('-', 80);
 			// The dashed line marks the end of a session in the log.
@@ -711,10 +711,10 @@ namespace NorleRio.TcpUtility.Communication
 				}
 				ret = true;
 			}
-			catch (Exception ex1)
+			catch (Exception e)
 			{
-				uiMessage = ex1.Message;
-				ex = ex1;
+				uiMessage = e.Message;
+				ex = e;
 			}
 
 			if (uiMessage != string.Empty)

@@ -2750,11 +2750,11 @@ namespace NorleRio.PrintMonitor
                 // width: a header needing 80 pixels with content of 50 keeps 80. The last column
                 // then fills what is left.
                 col.AutoResize(ColumnHeaderAutoResizeStyle.HeaderSize);
-                int width1 = col.Width;
+                int headerWidth = col.Width;
                 col.AutoResize(ColumnHeaderAutoResizeStyle.ColumnContent);
-                if (col.Width < width1)
+                if (col.Width < headerWidth)
                 {
-                    col.Width = width1;
+                    col.Width = headerWidth;
                 }
             }
             ResizeListViewLastColumn(lv);

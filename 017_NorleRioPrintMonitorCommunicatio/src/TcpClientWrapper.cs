@@ -679,19 +679,19 @@ namespace NorleRio.PrintMonitor.Communication
                                     Array.Copy(dataBytes, lineStart, newBytes, 0, newBytes.Length);
 
                                     string ackString = System.Text.Encoding.UTF8.GetString(newBytes);
-                                    string out1 = ackString.TrimEnd(new[] { '\n', '\r' });
+                                    string ackLine = ackString.TrimEnd(new[] { '\n', '\r' });
 
                                     // Print-complete lines raise the event and never count as a
                                     // command reply, so they cannot be mistaken for an ACK.
-                                    if (out1.Equals("ACK-Print Complete", StringComparison.OrdinalIgnoreCase))
+                                    if (ackLine.Equals("ACK-Print Complete", StringComparison.OrdinalIgnoreCase))
                                     {
                                         NotifyPrintComplete(newBytes, ackString);
                                     }
-                                    else if (out1.StartsWith("ACK-Print Complete Ex-", StringComparison.OrdinalIgnoreCase))
+                                    else if (ackLine.StartsWith("ACK-Print Complete Ex-", StringComparison.OrdinalIgnoreCase))
                                     {
                                         NotifyPrintComplete(newBytes, ackString);
                                     }
-                                    else if (out1.Equals("ACK-Purge Complete", StringComparison.OrdinalIgnoreCase))
+                                    else if (ackLine.Equals("ACK-Purge Complete", StringComparison.OrdinalIgnoreCase))
                                     {
                                         // ignored for now                                 
                                     }

@@ -366,10 +366,10 @@ namespace NorleRio.PrintMonitor.Model
                 Array.IndexOf(_snLength, serialNo.Length) >= 0 &&
                 MatchSNStartWith(serialNo))
             {
-                string serialNo1 = serialNo.Trim().ToUpperInvariant();
+                string normalizedSerialNo = serialNo.Trim().ToUpperInvariant();
                 // SNFormat is anchored as ^...$, so it must match the whole serial number; an
                 // empty format only accepts an empty string.
-                if (this._snFormat.IsMatch(serialNo1))
+                if (this._snFormat.IsMatch(normalizedSerialNo))
                     return true;
             }
             return false;

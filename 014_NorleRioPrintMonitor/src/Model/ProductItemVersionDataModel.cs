@@ -171,8 +171,8 @@ namespace NorleRio.PrintMonitor.Model
 
             Version = Application.ProductVersion;
             string binaryPath = Assembly.GetEntryAssembly().Location;
-            FileInfo fi1 = new FileInfo(binaryPath);
-            ReleaseDateTime = fi1.LastWriteTime;
+            FileInfo binaryInfo = new FileInfo(binaryPath);
+            ReleaseDateTime = binaryInfo.LastWriteTime;
         }
 
         public bool ContainsSameProperties(ProductItemVersionDataModel item)
