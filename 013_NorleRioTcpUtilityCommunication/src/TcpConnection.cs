@@ -245,7 +245,7 @@ namespace NorleRio.TcpUtility.Communication
 
 			try
 			{
-				uiMessage = ThisUtils.GetResourceString("TCPCMD_CONNECT", new object[] { _ipAddress, _port });
+				uiMessage = ThisUtils.GetResourceString("TCPCMD_CONNECT", _ipAddress, _port);
 				NotifyTcpConnecting(null, uiMessage);
 
 				// Force the app to stop if connecting when no TCP/IP address has been provided, eg. A customer
@@ -278,7 +278,7 @@ namespace NorleRio.TcpUtility.Communication
 			catch (Exception e)
 			{
 				ex = e;
-				uiMessage = ThisUtils.GetResourceString("TCPCMD_CONNECT_RET100", new object[] { _ipAddress, e.Message });
+				uiMessage = ThisUtils.GetResourceString("TCPCMD_CONNECT_RET100", _ipAddress, e.Message);
 			}
 			if(uiMessage != string.Empty)
 			{
@@ -333,7 +333,7 @@ namespace NorleRio.TcpUtility.Communication
 			catch (Exception e)
 			{
 				ex = e;
-				uiMessage = ThisUtils.GetResourceString("TCPCMD_DISCONNECT_RET100", new object[] { e.Message });
+				uiMessage = ThisUtils.GetResourceString("TCPCMD_DISCONNECT_RET100", e.Message);
 			}
 			uiMessage += "\r\n" + new string('-', 80);
 			// The dashed line marks the end of a session in the log.
