@@ -449,7 +449,7 @@ namespace NorleRio.PrintMonitor
             // If the custom values equal the fixed defaults written below, the box is cleared so
             // the settings record non-customized multicast. Keep these literals in step with the
             // else branch.
-            if (customizedUDPSettingsCheckBox.Checked && udpGroupIpAddressControl.Text == "239.77.69.66" && udpPortNumericUpDown.Value == 46810)
+            if (customizedUDPSettingsCheckBox.Checked && udpGroupIpAddressControl.Text == AppSettings.DEFAULT_MULTICASTGROUP_IP && udpPortNumericUpDown.Value == AppSettings.DEFAULT_MULTICASTGROUP_PORT)
             {
                 customizedUDPSettingsCheckBox.Checked = false;
             }
@@ -463,8 +463,8 @@ namespace NorleRio.PrintMonitor
             {
                 // Whenever custom multicast is off, the fixed group and port are stored, whatever
                 // the disabled controls hold.
-                Host.Settings.MulticastIp = "239.77.69.66";
-                Host.Settings.MulticastPort = 46810;
+                Host.Settings.MulticastIp = AppSettings.DEFAULT_MULTICASTGROUP_IP;
+                Host.Settings.MulticastPort = AppSettings.DEFAULT_MULTICASTGROUP_PORT;
             }
             Host.Settings.ScanIPMode = scanIPCheckBox.Checked;
             Host.Settings.ExtraIPs = extraIPsTextBox.Text.Trim();

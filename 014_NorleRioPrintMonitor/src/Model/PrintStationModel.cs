@@ -106,7 +106,7 @@ namespace NorleRio.PrintMonitor.Model {
 
         protected bool _enableTcpPrint = false; // Enable TCP print
 
-        protected int _tcpPrintPort = 4003;
+        protected int _tcpPrintPort = AppSettings.DEFAULT_TCPPRINT_PORT;
 
         #endregion
 
@@ -869,7 +869,7 @@ namespace NorleRio.PrintMonitor.Model {
             }
 
             _enableTcpPrint = props.GetBoolProperty("EnableTcpPrint", false);  // default value false
-            _tcpPrintPort = props.GetIntProperty("TcpPrintPort", 4003);
+            _tcpPrintPort = props.GetIntProperty("TcpPrintPort", AppSettings.DEFAULT_TCPPRINT_PORT);
 
             _saveForReference = props.GetBoolProperty("SaveForReference", false);  // default value false
 

@@ -26,7 +26,7 @@ namespace NorleRio.PrintMonitor.Model
             PingTimeout = CommunicationTimeout.PingTimeout;
             ConnectTimeout = CommunicationTimeout.ConnectTimeout;
             UdpMulticastTimeout = CommunicationTimeout.MulticastTimeout;
-            PrinterPort = 4000;
+            PrinterPort = AppSettings.DEFAULT_TCP_PORT;
             StartIP = string.Empty;
             EndIP = string.Empty;
             ExtraIPs = string.Empty;

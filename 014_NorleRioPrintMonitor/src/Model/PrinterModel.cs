@@ -96,7 +96,7 @@ namespace NorleRio.PrintMonitor.Model
             set { _mac = value; }
         }
 
-        protected int _port = 4000;
+        protected int _port = AppSettings.DEFAULT_TCP_PORT;
         public int Port
         {
             get { return _port; }
@@ -455,7 +455,7 @@ namespace NorleRio.PrintMonitor.Model
             _sn = props.Id;
             _prettyName = props.GetProperty("PrettyName", String.Empty);
             _ip = props.GetProperty("IP", String.Empty);
-            _port = props.GetIntProperty("Port", 4000);
+            _port = props.GetIntProperty("Port", AppSettings.DEFAULT_TCP_PORT);
             _heads = props.GetIntProperty("Heads", 2);
             _mac = props.GetProperty("Mac", String.Empty);
             _version = props.GetProperty("Version", String.Empty);
