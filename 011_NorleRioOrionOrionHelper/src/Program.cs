@@ -26,9 +26,9 @@ namespace NorleRio.Orion.OrionHelper
                 {
                     // Opens the 32-bit view of HKLM, so a 64-bit process still writes to the same
                     // place as 32-bit callers. The base key is disposed after the write.
-                    using (Microsoft.Win32.RegistryKey subkey = Microsoft.Win32.RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry32))
+                    using (Microsoft.Win32.RegistryKey baseKey = Microsoft.Win32.RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry32))
                     {
-                        ret = DoWriteRegistry_Core(subkey, args);
+                        ret = DoWriteRegistry_Core(baseKey, args);
                     }                    
                 }
                 else if (args[0].Equals("-regCR", StringComparison.OrdinalIgnoreCase))

@@ -2216,7 +2216,7 @@ y = offsetY + (py + 1) / 2;
                                              0xC0, 0xC3, 0xCC, 0xCF, 0xF0, 0xF3, 0xFC, 0xFF };
             int rowByteOffset = 0;
             int x2;
-            byte b, b2;
+            byte b, doubledByte;
             int upper, lower;
             int colOffset = 0;
             int i = 0;
@@ -2229,8 +2229,8 @@ y = offsetY + (py + 1) / 2;
                     b = srcBits[colOffset + i];
                     i++;
                     upper = (b & 0xF0) >> 4;
-                    b2 = doubleBits[upper];
-                    newBits[rowByteOffset + x2] = b2;
+                    doubledByte = doubleBits[upper];
+                    newBits[rowByteOffset + x2] = doubledByte;
                     // Writing stops at the new row stride. A source wider than half the new width
                     // is cut off on the right.
                     if (++x2 >= newScanRowSize)
@@ -2239,8 +2239,8 @@ y = offsetY + (py + 1) / 2;
                     }
 
                     lower = b & 0x0F;
-                    b2 = doubleBits[lower];
-                    newBits[rowByteOffset + x2] = b2;
+                    doubledByte = doubleBits[lower];
+                    newBits[rowByteOffset + x2] = doubledByte;
                     if (++x2 >= newScanRowSize)
                     {
                         break;
@@ -2391,7 +2391,7 @@ y = offsetY + (py + 1) / 2;
 
             // The tolerance is a fraction of 256. A value of 0.1 gives 26, which makes a ±26 box
             // per channel and also a Euclidean distance under 26.
-            byte minor2 = (byte)Math.Round((float)256 * tollerence, 0);
+            byte channelTolerance = (byte)Math.Round((float)256 * tollerence, 0);
 
             int w = bmp.Width;
             int h = bmp.Height;
@@ -2400,12 +2400,12 @@ y = offsetY + (py + 1) / 2;
             byte r = transparentColor.R;
             byte g = transparentColor.G;
             byte b = transparentColor.B;
-            byte minR = (byte)((r > minor2) ? r - minor2 : 0);
-            byte minG = (byte)((g > minor2) ? g - minor2 : 0);
-            byte minB = (byte)((b > minor2) ? b - minor2 : 0);
-            byte maxR = (byte)((r + minor2 < 255) ? r + minor2 : 255);
-            byte maxG = (byte)((g + minor2 < 255) ? g + minor2 : 255);
-            byte maxB = (byte)((b + minor2 < 255) ? b + minor2 : 255);
+            byte minR = (byte)((r > channelTolerance) ? r - channelTolerance : 0);
+            byte minG = (byte)((g > channelTolerance) ? g - channelTolerance : 0);
+            byte minB = (byte)((b > channelTolerance) ? b - channelTolerance : 0);
+            byte maxR = (byte)((r + channelTolerance < 255) ? r + channelTolerance : 255);
+            byte maxG = (byte)((g + channelTolerance < 255) ? g + channelTolerance : 255);
+            byte maxB = (byte)((b + channelTolerance < 255) ? b + channelTolerance : 255);
             for (y = 0; y < h; y++)
             {
 
@@ -2418,7 +2418,7 @@ y = offsetY + (py + 1) / 2;
                     gTest = bmpBits[offset + 1];
                     rTest = bmpBits[offset + 2];
                     if (rTest >= minR && rTest <= maxR && gTest >= minG && gTest <= maxG && bTest >= minB && bTest <= maxB
-                        && (((rTest - r) * (rTest - r) + (gTest - g) * (gTest - g) + (bTest - b) * (bTest - b)) < minor2 * minor2))
+                        && (((rTest - r) * (rTest - r) + (gTest - g) * (gTest - g) + (bTest - b) * (bTest - b)) < channelTolerance * channelTolerance))
                     {
                         // Only alpha is cleared. The colour bytes are kept.
                         bmpBits[offset + 3] = 0;
