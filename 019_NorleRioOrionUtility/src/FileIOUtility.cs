@@ -348,12 +348,13 @@ namespace NorleRio.Orion.Utility
                                 xmlDoc.Load(xmlFile);
                                 resultMsg = string.Format("Xml document \"{0}\" corrupted and Orion recoverd the last backup file.\n\n{1}", fileName, xmlException.Message);
                             }
-                            catch (Exception e2)
+                            catch (Exception backupException)
                             {
-                                // The message carries e2, the error from reloading the restored
-                                // backup, not the first parse error. By this point xmlFile already
-                                // holds the bad backup and the original is only in the .bad copy.
-                                resultMsg = string.Format("Xml document \"{0}\" corrupted and last backup file corrupted too.\n\n{1}", fileName, e2.Message);
+                                // The message carries backupException, the error from reloading the
+                                // restored backup, not the first parse error. By this point xmlFile
+                                // already holds the bad backup and the original is only in the .bad
+                                // copy.
+                                resultMsg = string.Format("Xml document \"{0}\" corrupted and last backup file corrupted too.\n\n{1}", fileName, backupException.Message);
                                 throw new Exception(resultMsg);
                             }
                         }
