@@ -498,15 +498,15 @@ namespace NorleRio.PrintMonitor
         /// </summary>
         private void ResetUIData()
         {
-            SafeSetNumericUpDown(connectNumericUpDown, 3000);
-            SafeSetNumericUpDown(pingNumericUpDown, 3000);
-            SafeSetNumericUpDown(multicastNumericUpDown, 3000);
+            SafeSetNumericUpDown(connectNumericUpDown, CommunicationTimeout.DefaultConnectTimeout);
+            SafeSetNumericUpDown(pingNumericUpDown, CommunicationTimeout.DefaultPingTimeout);
+            SafeSetNumericUpDown(multicastNumericUpDown, CommunicationTimeout.DefaultMulticastTimeout);
 
-            SafeSetNumericUpDown(ftpNumericUpDown, 8000);
-            SafeSetNumericUpDown(tcpNumericUpDown, 10000);
-            SafeSetNumericUpDown(buildMessageNumericUpDown, 30000);
-            SafeSetNumericUpDown(reloadConfigNumericUpDown, 15000);
-            SafeSetNumericUpDown(tcpPrintTimeoutNumericUpDown, 120000);
+            SafeSetNumericUpDown(ftpNumericUpDown, CommunicationTimeout.DefaultFtpCommandTimeout);
+            SafeSetNumericUpDown(tcpNumericUpDown, CommunicationTimeout.DefaultGeneralTcpCommandTimeout);
+            SafeSetNumericUpDown(buildMessageNumericUpDown, CommunicationTimeout.DefaultBuildMessageTcpCommandTimeout);
+            SafeSetNumericUpDown(reloadConfigNumericUpDown, CommunicationTimeout.DefaultReloadConfigTcpCommandTimeout);
+            SafeSetNumericUpDown(tcpPrintTimeoutNumericUpDown, TcpPrintServer.DefaultTcpPrintTimeout);
         }
 
         /// <summary>

@@ -577,37 +577,37 @@ namespace NorleRio.PrintMonitor.Model {
         /// </summary>
         private void ClearDefaultCommunicationTimeout()
         {
-            if ( this.ConnectTimeout == 3000)
+            if ( this.ConnectTimeout == CommunicationTimeout.DefaultConnectTimeout)
             {
                 RemoveOption(AppSettings.SECTIONNAME_COMMUNICATION, "ConnectTimeout");
             }
 
-            if (this.PingTimeout == 3000)
+            if (this.PingTimeout == CommunicationTimeout.DefaultPingTimeout)
             {
                 RemoveOption(AppSettings.SECTIONNAME_COMMUNICATION, "PingTimeout");
             }
 
-            if (this.MulticastTimeout == 3000)
+            if (this.MulticastTimeout == CommunicationTimeout.DefaultMulticastTimeout)
             {
                 RemoveOption(AppSettings.SECTIONNAME_COMMUNICATION, "MulticastTimeout");
             }
 
-            if (this.GeneralTcpCommandTimeout == 10000)
+            if (this.GeneralTcpCommandTimeout == CommunicationTimeout.DefaultGeneralTcpCommandTimeout)
             {
                 RemoveOption(AppSettings.SECTIONNAME_COMMUNICATION, "GeneralTcpCommandTimeout");
             }
 
-            if (this.BuildMessageTcpCommandTimeout == 30000)
+            if (this.BuildMessageTcpCommandTimeout == CommunicationTimeout.DefaultBuildMessageTcpCommandTimeout)
             {
                 RemoveOption(AppSettings.SECTIONNAME_COMMUNICATION, "BuildMessageTcpCommandTimeout");
             }
 
-            if (this.ReloadConfigTcpCommandTimeout == 15000)
+            if (this.ReloadConfigTcpCommandTimeout == CommunicationTimeout.DefaultReloadConfigTcpCommandTimeout)
             {
                 RemoveOption(AppSettings.SECTIONNAME_COMMUNICATION, "ReloadConfigTcpCommandTimeout");
             }
 
-            if (this.FtpCommandTimeout == 8000)
+            if (this.FtpCommandTimeout == CommunicationTimeout.DefaultFtpCommandTimeout)
             {
                 RemoveOption(AppSettings.SECTIONNAME_COMMUNICATION, "FtpCommandTimeout");
             }
@@ -615,7 +615,7 @@ namespace NorleRio.PrintMonitor.Model {
 
         public int ConnectTimeout {
             get {
-                return this.GetIntOption(AppSettings.SECTIONNAME_COMMUNICATION, "ConnectTimeout", 3000);
+                return this.GetIntOption(AppSettings.SECTIONNAME_COMMUNICATION, "ConnectTimeout", CommunicationTimeout.DefaultConnectTimeout);
             }
             set {
 
@@ -633,7 +633,7 @@ namespace NorleRio.PrintMonitor.Model {
 
         public int PingTimeout {
             get {
-                return this.GetIntOption(AppSettings.SECTIONNAME_COMMUNICATION, "PingTimeout", 3000);
+                return this.GetIntOption(AppSettings.SECTIONNAME_COMMUNICATION, "PingTimeout", CommunicationTimeout.DefaultPingTimeout);
             }
             set {
                 if (value >= 500 && value <= 120000)
@@ -646,7 +646,7 @@ namespace NorleRio.PrintMonitor.Model {
 
         public int MulticastTimeout {
             get {
-                return this.GetIntOption(AppSettings.SECTIONNAME_COMMUNICATION, "MulticastTimeout", 3000);
+                return this.GetIntOption(AppSettings.SECTIONNAME_COMMUNICATION, "MulticastTimeout", CommunicationTimeout.DefaultMulticastTimeout);
             }
             set {
                 // Unlike the other timeouts this setter has no range check, so any value is stored
@@ -661,7 +661,7 @@ namespace NorleRio.PrintMonitor.Model {
             get 
             {
                 return this.GetIntOption(AppSettings.SECTIONNAME_COMMUNICATION, "GeneralTcpCommandTimeout", 
-                    10000);
+                    CommunicationTimeout.DefaultGeneralTcpCommandTimeout);
             }
             set 
             {
@@ -676,7 +676,7 @@ namespace NorleRio.PrintMonitor.Model {
         public int BuildMessageTcpCommandTimeout {
             get {
                 return this.GetIntOption(AppSettings.SECTIONNAME_COMMUNICATION, "BuildMessageTcpCommandTimeout", 
-                    30000);
+                    CommunicationTimeout.DefaultBuildMessageTcpCommandTimeout);
             }
             set {
                 if ( value >= 500 && value <= 120000)
@@ -692,7 +692,7 @@ namespace NorleRio.PrintMonitor.Model {
             get 
             {
                 return this.GetIntOption(AppSettings.SECTIONNAME_COMMUNICATION, "ReloadConfigTcpCommandTimeout", 
-                    15000);
+                    CommunicationTimeout.DefaultReloadConfigTcpCommandTimeout);
             }
             set
             {
@@ -708,7 +708,7 @@ namespace NorleRio.PrintMonitor.Model {
         public int FtpCommandTimeout {
             get {
                 return this.GetIntOption(AppSettings.SECTIONNAME_COMMUNICATION, "FtpCommandTimeout", 
-                    8000);
+                    CommunicationTimeout.DefaultFtpCommandTimeout);
             }
             set {
                 if (value >= 500 && value <= 120000)
@@ -724,7 +724,7 @@ namespace NorleRio.PrintMonitor.Model {
             get 
             {
                 // The default of 120000 equals the setter's upper limit.
-                return this.GetIntOption(AppSettings.SECTIONNAME_COMMUNICATION, "TcpPrintTimeout", 120000);
+                return this.GetIntOption(AppSettings.SECTIONNAME_COMMUNICATION, "TcpPrintTimeout", TcpPrintServer.DefaultTcpPrintTimeout);
             }
             set 
             {
