@@ -97,7 +97,7 @@ namespace NorleRio.Orion.Model
         GS1DataBarLimitedCCB,
         GS1DataBarExpandedCCB,
         GS1DataBarExpandedStackedCCB,
-        // Names of an older symbology list (message editor ribbon, 001 MainForm.5/.6): they stand
+        // Names of an older symbology list (message editor ribbon, MainForm.BarcodeProperties/.BarcodeOptionsAndTextData): they stand
         // in switches beside the symbologies above, so they keep values of their own.
         UPSMaxiCode,
         UpcE0,
