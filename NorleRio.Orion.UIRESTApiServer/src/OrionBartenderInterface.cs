@@ -517,8 +517,8 @@ namespace NorleRio.Orion.UIRESTApiServer
                 case "cms":
                 case "centimeter":
                 case "centimeters":
-                    // Rounded to 3 places: 1/2.54 becomes 0.394.
-                    unitConvertFactor = (float)Math.Round(1 / 2.54, 3);
+                    // 1 cm is 1/2.54 inch, so 10 cm gives about 3.937 inches.
+                    unitConvertFactor = (float)(1 / 2.54);
                     break;
                 case "millimeters":
                 case "mm":
