@@ -1161,10 +1161,8 @@ namespace NorleRio.Orion.OrionHelper
                     catch
                     {
                     }
-                    // This disposes the drive collection inside its own foreach, after the first
-                    // disk drive has been handled.
-                    diskDriveCollection.Dispose();
                 }
+                diskDriveCollection.Dispose();
                 return usbDrives;
             }
         }

@@ -811,10 +811,8 @@ namespace NorleRio.Orion.Utility
                     }
                     catch
                     { }
-                    // This runs inside the foreach, after the first disk has been handled. Later
-                    // passes then work on a collection that has already been disposed.
-                    managementObjectCollection.Dispose();
                 }
+                managementObjectCollection.Dispose();
 
                 return removableDrives;
             }
