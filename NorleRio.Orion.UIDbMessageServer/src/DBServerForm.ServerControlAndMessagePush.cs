@@ -237,10 +237,8 @@ namespace NorleRio.Orion.UIDbMessageServer
                 if (printerConn != null)
                 {
                     this.UpdatePrinterStatusIcon(printerConn.Printer);
+                    this.RemovePrinterMonitor(printerConn.Printer, true, false);
                 }
-                // This runs even when the sender is not a PrinterConnectionModel, so printerConn
-                // can be null here and the Printer access then throws.
-                this.RemovePrinterMonitor(printerConn.Printer, true, false);
             }
         }
 
