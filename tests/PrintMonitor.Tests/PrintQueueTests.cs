@@ -365,6 +365,36 @@ namespace NorleRio.PrintMonitor.Tests
         }
 
         [Fact]
+        public void TcpPrintServerReceivesAJobAfterItIsStoppedAndStartedAgain()
+        {
+            int port = PrintMonitorFixture.FreePort();
+            TcpPrintServer server = new TcpPrintServer(port);
+            string received = null;
+            server.TcpPrintFileReceived += (sender, e) => received = (string)((object[])((NorleRio.Orion.Model.DataEventArgs)e).Data)[3];
+            server.StartServer();
+            server.StopServer();
+            server.StartServer();
+            try
+            {
+                TcpClient client = null;
+                Assert.True(PrintMonitorFixture.WaitFor(() => { try { client = new TcpClient("127.0.0.1", port); return true; } catch (SocketException) { return false; } }, 5000));
+                using (client)
+                {
+                    byte[] zpl = Encoding.ASCII.GetBytes("^XA^FDAGAIN^FS^XZ");
+                    client.GetStream().Write(zpl, 0, zpl.Length);
+                }
+
+                // The second start listens again, so the job is received.
+                Assert.True(PrintMonitorFixture.WaitFor(() => received != null, 10000));
+                Assert.Equal("^XA^FDAGAIN^FS^XZ", File.ReadAllText(received));
+            }
+            finally
+            {
+                server.StopServer();
+            }
+        }
+
+        [Fact]
         public void UnreadablePageEndsTheJobInErrorWithoutSendingAnything()
         {
             object manager = _f.NewDocManager(true);

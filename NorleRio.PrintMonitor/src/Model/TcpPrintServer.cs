@@ -108,6 +108,7 @@ namespace NorleRio.PrintMonitor.Model
 
             LogRunningStatus(string.Format("Starting TCP Server [Port={0}] ...", _tcpPort));
 
+            _stoppingServer = false;
             _tcpServerThread = new Thread(TcpServerThread);
             _tcpServerThread.Name = "TcpPrintingServer.TcpServerThread." + _tcpPort;
             _tcpServerThread.IsBackground = true;
