@@ -1570,6 +1570,7 @@ namespace NorleRio.Orion.Model
                             {
                                 if (_jobList.Count == 0)
                                 {
+                                    _jobExecutionThread = null;
                                     break;
                                 }
                             }
@@ -1579,11 +1580,13 @@ namespace NorleRio.Orion.Model
                     {
                         // Idle and not connected: the thread ends. Disconnect still runs, so the
                         // status cache is cleared and PrinterDisconnectedHandler fires even though
-                        // nothing is open.
+                        // nothing is open; the thread is already cleared then, so a job a handler
+                        // queues starts a new thread.
                         lock (_jobListLock)
                         {
                             if (_jobList.Count == 0)
                             {
+                                _jobExecutionThread = null;
                                 Disconnect(tcpConnection, ftpConnection);
                                 break;
                             }
@@ -1603,9 +1606,8 @@ namespace NorleRio.Orion.Model
                 if (_jobList.Count == 0) System.Threading.Thread.Sleep(50);
             }
 
-            // Cleared before the completed notification, so a handler that queues work and calls
-            // ExecutePrinterJob starts a new thread.
-            _jobExecutionThread = null;
+            // The thread was cleared under the queue lock where it decided to end, so a job queued
+            // from then on, also by a completed-notification handler, starts a new thread.
             NotifyJobExecutionThreadCompleted();
         }
 

@@ -126,5 +126,33 @@ namespace NorleRio.Orion.Model.Tests
             Assert.False(printer.PrinterConnection.IsConnected());
             Host.PrinterManagerInstance.RemoveItem(printer, false);
         }
+
+        [Fact]
+        public void AJobQueuedAsTheIdleJobThreadEndsStartsANewThread()
+        {
+            Host.Settings.ScanIPMode = true;
+            Host.Settings.StartIP = Host.Settings.EndIP = "127.0.0.23";
+            PrinterModel printer = NewPrinter("CP2401005", "127.0.0.23", 4023);
+            Host.PrinterManagerInstance.UpdateItem(printer, false);
+
+            PrinterJob late = new PrinterJob(PrinterJobTypeEnum.Pause, 0);
+            ManualResetEvent done = new ManualResetEvent(false);
+            late.JobCompletedEvent += (s, e) => done.Set();
+            // The first disconnect notice comes from the idle, unconnected thread as it ends.
+            EventHandler queueLate = null;
+            queueLate = (s, e) =>
+            {
+                printer.PrinterConnection.PrinterDisconnectedHandler -= queueLate;
+                printer.PrinterConnection.AddJob(late);
+                printer.PrinterConnection.ExecutePrinterJob(null, true);
+            };
+            printer.PrinterConnection.PrinterDisconnectedHandler += queueLate;
+            printer.PrinterConnection.AddJob(new PrinterJob(PrinterJobTypeEnum.Pause, 0));
+            printer.PrinterConnection.ExecutePrinterJob(null, true);
+
+            Assert.True(done.WaitOne(TimeSpan.FromSeconds(60)), "the late job did not run");
+            Assert.True(late.Succeeded);
+            Host.PrinterManagerInstance.RemoveItem(printer, false);
+        }
     }
 }
