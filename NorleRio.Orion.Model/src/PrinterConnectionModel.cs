@@ -1188,23 +1188,25 @@ namespace NorleRio.Orion.Model
                         lock (_jobListLock)
                         {
                             _jobList[0].CommandResultUIMessage = errorMessage;
-                            foreach (PrinterJob printerJob in _jobList)
+                            PrinterJob[] failedJobs = _jobList.ToArray();
+                            _jobList.Clear();
+                            foreach (PrinterJob printerJob in failedJobs)
                             {
                                 CompleteJob(printerJob, ProcessCompleteTypeEnum.Error);
                             }
-                            _jobList.Clear();
                         }
                         
                         NotifyPrinterConnectionInitializeError(errorMessage);
-                        // Jobs queued while the error notification ran, for example by one of its
-                        // handlers, are failed the same way.
+                        // Jobs queued while the jobs above completed or the error notification
+                        // ran, for example by one of their handlers, are failed the same way.
                         lock (_jobListLock)
                         {
-                            foreach (PrinterJob printerJob in _jobList)
+                            PrinterJob[] failedJobs = _jobList.ToArray();
+                            _jobList.Clear();
+                            foreach (PrinterJob printerJob in failedJobs)
                             {
                                 CompleteJob(printerJob, ProcessCompleteTypeEnum.Error);
                             }
-                            _jobList.Clear();
                         }
                         return false;
                     }

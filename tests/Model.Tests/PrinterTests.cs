@@ -154,5 +154,27 @@ namespace NorleRio.Orion.Model.Tests
             Assert.True(late.Succeeded);
             Host.PrinterManagerInstance.RemoveItem(printer, false);
         }
+
+        [Fact]
+        public void AJobQueuedWhileJobsFailOnAnInitializeVetoFailsToo()
+        {
+            Host.Settings.ScanIPMode = true;
+            Host.Settings.StartIP = Host.Settings.EndIP = "127.0.0.24";
+            PrinterModel printer = NewPrinter("CP2401006", "127.0.0.24", 4024);
+            Host.PrinterManagerInstance.UpdateItem(printer, false);
+            printer.PrinterConnection.InitializeHandler += (s, e) => e.Cancel = true;
+
+            PrinterJob first = new PrinterJob(PrinterJobTypeEnum.Pause, 0);
+            PrinterJob queued = new PrinterJob(PrinterJobTypeEnum.Pause, 0);
+            bool queuedCompleted = false;
+            first.JobCompletedEvent += (s, e) => printer.PrinterConnection.AddJob(queued);
+            queued.JobCompletedEvent += (s, e) => queuedCompleted = true;
+            printer.PrinterConnection.AddJob(first);
+
+            Assert.False(printer.PrinterConnection.ExecutePrinterJob(null, true));
+            Assert.True(queuedCompleted);
+            Assert.False(queued.Succeeded);
+            Host.PrinterManagerInstance.RemoveItem(printer, false);
+        }
     }
 }
