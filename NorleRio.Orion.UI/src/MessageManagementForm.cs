@@ -302,7 +302,7 @@ namespace NorleRio.Orion.UI
 
                 // Characters not allowed in file names are adjusted and the name is cut to the
                 // smallest printer limit.
-                label = FileIOUtility.ValidatePathName(e.Label, nLimitLen);
+                label = FileIOUtility.ValidatePathName(label, nLimitLen);
 
                 string sourceFile = PrintNodeManager.StorageAgent.GetMessage(_printNodeId, label);
                 // If the name is already taken, a unique variant in the same folder is used.
@@ -313,9 +313,9 @@ namespace NorleRio.Orion.UI
                     label = FileIOUtility.GetFileNameWithoutExtensionFromFullPath(label);
                 }
 
-                // When the name had to change, the user confirms the adjusted name first.
-                // Declining keeps the old name.
-                if (label != e.Label)
+                // When the name had to change, the user confirms the adjusted name first; the typed
+                // extension alone is no change. Declining keeps the old name.
+                if (label != e.Label && label + ".orion" != e.Label)
                 {
                     if (!GeneralUtility.YesToPrompt(this, ThisUtils.GetResourceString("MESSAGEMGMT_WARNING_INVALIDMSGNAME", label), false))
                     {

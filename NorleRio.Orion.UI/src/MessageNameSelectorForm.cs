@@ -285,9 +285,9 @@ namespace NorleRio.Orion.UI
 
             #region Verify new message name
             int maxLen = MessageManagementForm.GetMessageFileNameMaxLength(printNode);
-            // The name is sanitised from the raw label, with invalid characters replaced by '_'
-            // and the result held to the node's maximum length.
-            newMsgName = FileIOUtility.ValidatePathName(e.Label, maxLen, '_');
+            // The name is sanitised from the typed name without its extension, with invalid
+            // characters replaced by '_' and the result held to the node's maximum length.
+            newMsgName = FileIOUtility.ValidatePathName(newMsgName, maxLen, '_');
 
             string filePath = PrintNodeManager.StorageAgent.
                 GetMessage(_printNodeId, newMsgName);
@@ -299,9 +299,9 @@ namespace NorleRio.Orion.UI
                     filePath, dir, false);
                 newMsgName = FileIOUtility.GetFileNameWithoutExtensionFromFullPath(newMsgName);
             }
-            // The user confirms any name that differs from what was typed, whether it was changed
-            // by sanitising or by the uniqueness check.
-            if (newMsgName != e.Label)
+            // The user confirms any name that differs from what was typed (its extension aside), whether
+            // it was changed by sanitising or by the uniqueness check.
+            if (newMsgName != e.Label && newMsgName + ".orion" != e.Label)
             {
                 if (!GeneralUtility.YesToPrompt(this, ThisUtils.GetResourceString("MESSAGEMGMT_WARNING_INVALIDMSGNAME",
                     newMsgName)))

@@ -79,5 +79,23 @@ namespace NorleRio.Orion.Printers.Tests
 
             _o.CloseAll<MessageManagementForm>();
         }
+
+        [Fact]
+        public void O10_MessageRenamedWithTheExtensionTypedIsHeldToTheNameLimitWithoutIt()
+        {
+            PrintNodeModel node = _o.Station("Rename", _o.Printer(0));
+            _o.Message(node, "Old", "OLD");
+            string name = new string('n', MessageManagementForm.GetMessageFileNameMaxLength(node) - 2);
+            _o.Press(() => _o.PrintNodes.MessageManagement(null, node.Id, "Old"));
+            MessageManagementForm form = null;
+            _o.WaitUntil(() => (form = Application.OpenForms.OfType<MessageManagementForm>().FirstOrDefault(f => f.Visible)) != null
+                && Field<ListView>(form, "messageListView").Items.Count == 1, "the station's message");
+
+            _o.Run(() => Call(form, "messageListView_AfterLabelEdit", null, new LabelEditEventArgs(0, name + ".orion")));
+            Assert.True(PrintNodeManager.StorageAgent.ExistsMessage(node.Id, name));
+            Assert.Equal(name, _o.Run(() => Field<ListView>(form, "messageListView").Items[0].Text));
+
+            _o.CloseAll<MessageManagementForm>();
+        }
     }
 }
