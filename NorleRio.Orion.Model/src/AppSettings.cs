@@ -3614,8 +3614,8 @@ namespace NorleRio.Orion.Model
         /// <param name="xHits"></param>
         public void SetLastXHits(string printheadTypeId, int xHits)
         {
-            // Expects the cache to exist, so GetLastXHits must have run at least once before this
-            // call.
+            // The cache is built from the stored text first when GetLastXHits has not run yet.
+            if (_lastXHitsList == null) GetLastXHits(printheadTypeId);
             string t = printheadTypeId.ToUpperInvariant();
             if (_lastXHitsList.ContainsKey(t))
             {

@@ -35,6 +35,14 @@ namespace NorleRio.Orion.Model.Tests
         }
 
         [Fact]
+        public void XHitsCanBeSetBeforeAnyAreRead()
+        {
+            Host.Settings.SetLastXHits("cp256", 3);
+            Assert.Equal(3, Host.Settings.GetLastXHits("CP256"));
+            Host.Settings.SetLastXHits("cp256", 1);
+        }
+
+        [Fact]
         public void RefusingLicenceLibraryLeavesTheTrialState()
         {
             Assert.False(Host.SkipLicenseCheck());
