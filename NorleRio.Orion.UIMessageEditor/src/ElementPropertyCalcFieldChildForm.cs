@@ -227,7 +227,6 @@ namespace NorleRio.Orion.UIMessageEditor
                 _groupSeparator = string.Empty;
             else
                 _groupSeparator = groupSepComboBox.Text;
-			_groupSeparator = string.Empty;
 
             System.Exception ex = null;
             string data = _calcFieldElement.GetDisplayData(_formula, ElementDisplayFormatEnum.RealData);
@@ -324,7 +323,6 @@ namespace NorleRio.Orion.UIMessageEditor
                 _groupSeparator = string.Empty;
             else
                 _groupSeparator = groupSepComboBox.Text;
-			_groupSeparator = string.Empty;
 
             string data = _calcFieldElement.GetDisplayData(_formula, ElementDisplayFormatEnum.RealData);
             if (string.IsNullOrEmpty(data)) data = "1234.56789";

@@ -163,6 +163,44 @@ namespace NorleRio.Orion.Tests
         }
 
         [Fact]
+        public void CalcFieldPropertyPage_KeepsTheGroupSeparatorTheUserPicks()
+        {
+            _orion.NewMessage("Calc page");
+            _orion.WhenShown<ElementPropCalcFieldForm>(f =>
+            {
+                MainFormFixture.Field<TextBox>(f, "formulaTextBox").Text = "1234567";
+                MainFormFixture.Field<ComboBox>(f, "dataTypeComboBox").SelectedIndex = (int)CalcFieldElementDataTypeEnum.Integer;
+                MainFormFixture.Call(f, "okButton_Click", null, System.EventArgs.Empty);
+            });
+            _orion.Press("ribbonButton_Element_CalcField_CalcField_Click");
+            CalcFieldElementModel calc = _orion.Run(() => _orion.Document.GetPrintheadData(_orion.Station.Substrates[0].Printheads[0]).GetElementList().OfType<CalcFieldElementModel>().Single());
+            bool setting = _orion.Run(() => Host.Settings.TestElementPropertyEditor);
+            try
+            {
+                // On the calc field page the whole number is grouped with ",", checked and then applied.
+                _orion.Run(() => { Host.Settings.TestElementPropertyEditor = true; MainFormFixture.Call(_orion.Main, "ShowElementProperties", calc, _orion.Editor); });
+                string preview = _orion.Run(() =>
+                {
+                    Form window = MainFormFixture.Field<Form>(_orion.Main, "_elementPropContainer");
+                    Form page = MainFormFixture.Field<System.Collections.IList>(window, "_propertyPages").OfType<Form>().First(f => f.GetType().Name == "ElementPropertyCalcFieldChildForm");
+                    MainFormFixture.Field<ComboBox>(page, "groupSepComboBox").SelectedIndex = 2;
+                    MainFormFixture.Call(page, "ValidateUIData", false);
+                    string shown = MainFormFixture.Field<TextBox>(page, "previewTextBox").Text;
+                    MainFormFixture.Call(page, "generalUIDataChangedEventHandler", null, System.EventArgs.Empty);
+                    window.Close();
+                    return shown;
+                });
+                Assert.Equal("1,234,567", preview);
+                Assert.Equal(",", _orion.Run(() => calc.GroupSeparator));
+            }
+            finally
+            {
+                _orion.Run(() => Host.Settings.TestElementPropertyEditor = setting);
+            }
+            _orion.CloseAll();
+        }
+
+        [Fact]
         public void MoveToLeftMost_OfAnElementThatDoesNotPrint_PutsItAtTheEdge()
         {
             _orion.NewMessage("Do not print");
