@@ -695,16 +695,16 @@ namespace NorleRio.Orion.UI
                         {
                             outFile = exporter.OutputFiles[0];
                             // Worked example: with DpiX 600, DpiY 300 and a page rendered 1000 px
-                            // wide, the new width is 1000*300/600 = 500. With DpiX 300 and DpiY
-                            // 600 the width is also 500. Either way the width is scaled by the
-                            // smaller DPI over the larger, and the height is left unchanged.
+                            // wide, the new width is 1000*600/300 = 2000. With DpiX 300 and DpiY
+                            // 600 it is 1000*300/600 = 500. Either way the width is scaled by
+                            // DpiX over DpiY, and the height is left unchanged.
                             if (printheadType.DpiX != printheadType.DpiY && pdfImportDpiCorrection)
                             {
                                 using (Bitmap org = new Bitmap(outFile))
                                 {
                                     Size newsize = org.Size;
                                     if (printheadType.DpiX > printheadType.DpiY)
-                                        newsize.Width = (int)Math.Round(org.Width * printheadType.DpiY / printheadType.DpiX);
+                                        newsize.Width = (int)Math.Round(org.Width * printheadType.DpiX / printheadType.DpiY);
                                     else
                                         newsize.Width = (int)Math.Round(org.Width * printheadType.DpiX / printheadType.DpiY);
                                     using (Bitmap target = new Bitmap(org, newsize))

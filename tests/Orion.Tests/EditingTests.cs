@@ -201,6 +201,32 @@ namespace NorleRio.Orion.Tests
         }
 
         [Fact]
+        public void PdfPageImport_ForAHeadWithMoreDotsAcross_WidensThePage()
+        {
+            // A one inch square page, for a head type of 300 dots down and 600 across an inch.
+            string folder = System.IO.Path.Combine(_orion.Root, "Temp");
+            System.IO.Directory.CreateDirectory(folder);
+            string pdf = System.IO.Path.Combine(folder, "Square.pdf");
+            System.IO.File.WriteAllText(pdf, "%PDF-1.1\n1 0 obj<</Type/Catalog/Pages 2 0 R>>endobj\n2 0 obj<</Type/Pages/Kids[3 0 R]/Count 1>>endobj\n"
+                + "3 0 obj<</Type/Page/Parent 2 0 R/MediaBox[0 0 72 72]>>endobj\ntrailer<</Root 1 0 R>>\n%%EOF\n");
+            NorleRio.Orion.Utility.PropertyList wide = new NorleRio.Orion.Utility.PropertyList { Id = "Wide300x600" };
+            wide.SetProperty("JetCount", "300");
+            wide.SetProperty("OrificeHeight", "1.0");
+            wide.SetProperty("DpiX", "600");
+            string image = _orion.Run(() =>
+            {
+                Host.PrintheadTypeManagerInstance.PrintheadTypes.Add(new PrintheadTypeModel(wide));
+                Host.Settings.PdfImportPageIndex = 1;
+                Host.Settings.PdfImportDpiY = 0;
+                Host.Settings.PdfImportDpiCorrection = true;
+                Host.Settings.SetDonotShowOptionDlg("PDFImportOptionsForm", true);
+                return MessageEditorForm.GenerateImageFromPDFPage_C1("C1", null, pdf, System.IO.Path.Combine(folder, "Square.jpg"), new PrintheadModel { PrintheadTypeId = "Wide300x600" });
+            });
+            using (System.Drawing.Image page = System.Drawing.Image.FromFile(image))
+                Assert.Equal(new System.Drawing.Size(600, 300), page.Size);
+        }
+
+        [Fact]
         public void MoveToLeftMost_OfAnElementThatDoesNotPrint_PutsItAtTheEdge()
         {
             _orion.NewMessage("Do not print");
