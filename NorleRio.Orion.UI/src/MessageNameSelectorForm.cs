@@ -299,8 +299,8 @@ namespace NorleRio.Orion.UI
                     filePath, dir, false);
                 newMsgName = FileIOUtility.GetFileNameWithoutExtensionFromFullPath(newMsgName);
             }
-            // The user confirms any name that differs from what was typed (its extension aside), whether
-            // it was changed by sanitising or by the uniqueness check.
+            // The user confirms any name that differs from what was typed (its extension aside),
+            // whether it was changed by sanitising or by the uniqueness check.
             if (newMsgName != e.Label && newMsgName + ".orion" != e.Label)
             {
                 if (!GeneralUtility.YesToPrompt(this, ThisUtils.GetResourceString("MESSAGEMGMT_WARNING_INVALIDMSGNAME",

@@ -926,7 +926,7 @@ namespace NorleRio.Orion.UI
 			MailMessage mail = null;
 			try
 			{
-				string bootstrapEmailAccount = Host.Settings.GetOption("General", "SmtpEmailAccount", string.Empty);
+				string bootstrapEmailAccount = Host.Settings.GetOption(AppSettings.SECTIONNAME_GENERAL, "SmtpEmailAccount", string.Empty);
 				mail = new MailMessage(bootstrapEmailAccount, emailTo, subject, body);
 				foreach (string att in files)
 				{
@@ -934,7 +934,7 @@ namespace NorleRio.Orion.UI
 					mail.Attachments.Add(data);
 				}
 				SmtpClient smtp = new SmtpClient("smtp.gmail.com", 587);
-				smtp.Credentials = new NetworkCredential(bootstrapEmailAccount, Host.Settings.GetOption("General", "SmtpEmailPassword", string.Empty));
+				smtp.Credentials = new NetworkCredential(bootstrapEmailAccount, Host.Settings.GetOption(AppSettings.SECTIONNAME_GENERAL, "SmtpEmailPassword", string.Empty));
 				smtp.EnableSsl = true;
 				smtp.Send(mail);
 			}
